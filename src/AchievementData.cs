@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class AchievementData : IF_DataClassFunction<AchievementData> {
+	public enum eInt{
+		Code = 0,
+        HeadTextCode,
+        BodyTextCode,
+        PreCompleteCode,
+        NextCode,
+        CompleteMainCode,
+        CompleteSubCode,
+        RewardCode,
+        RewardValue,
+	}
+	public enum eShort{
+		CompleteCount = 0,
+	}
+	
+	BaseData m_data;
+
+	public byte		GetAttribute(eByte value) { return m_data.GetByteAtrribut((int)value); }
+	public short	GetAttribute(eShort value) { return m_data.GetShortAtrribut((int)value); }
+	public int		GetAttribute(eInt value) { return m_data.GetIntAtrribut((int)value); }
+	public uint		GetAttribute(eUInt value) { return m_data.GetUIntAtrribut((int)value); }
+	public string	GetAttribute(eStr value) { return m_data.GetStringAtrribut((int)value); }
+
+	public void InitBaseData(BaseData p_data) { m_data = p_data; }
+	public AchievementData GetThis(){return this;}
+
+	public int Code{get{return GetAttribute (eInt.Code);}}
+
+};

@@ -1,0 +1,204 @@
+public static class AudioConstants
+{
+	public static int GetSoundID(eNote id) { return (int)id; }
+	public static int GetSoundID(eBGM id) { return (int)id; }
+	public static int GetSoundID(eEffect id) { return (int)id; }
+	public static int GetSoundID(eVoice id) { return (int)id; }
+
+	public static int GetSelectCharacterSoundID(DefineEnum.eCharacterType characterType)
+	{ 
+		return 0;
+	}
+
+	public enum eNote
+	{
+		NORMAL_GOOD= 1002,
+		NORMAL_PERFECT = 1008,
+		MISS = 1003,
+		HOLD_GOOD = 1004,
+		HOLD_PERFECT = 1004,
+		SLIDE_GOOD =1006,
+		SLIDE_PERFECT=1006,
+		BAD = 1007,
+
+
+		LEFT_SWING = 1009,
+		RIGHT_SWING= 1009,
+		UP_SWING=1010,
+
+		TWIN_PERFECT = 1008,
+		TWIN_GOOD=1011,
+
+		SWING_APEAR=1012,
+	}
+
+	//@tooltip BGM 파일 ID
+	public enum eBGM
+	{
+		LOUNGE = 3001,
+		LOADING = 2050,
+		LOTTO =3010,
+		LOGINTITL = 3011,
+
+		BATTLE_1 = 3012, 
+
+		RACING = 3013,
+		BATTLE_2 = 3014,
+		BATTLE_CHI_1 = 3015,
+		BATTLE_CHI_2 = 3016,
+		BATTLE_CHI_3 = 3017,
+		BATTLE_CHI_4 = 3018,
+		BATTLE_CHI_5 = 3019,
+		KRAKEN_TRACKING = 3020,
+
+	}
+	
+	private static eBGM[] battleBGMList =	
+	{
+		eBGM.BATTLE_1,
+		eBGM.BATTLE_2,
+
+		eBGM.BATTLE_CHI_1,
+		eBGM.BATTLE_CHI_2,
+		eBGM.BATTLE_CHI_3,
+		eBGM.BATTLE_CHI_4,
+		eBGM.BATTLE_CHI_5,
+	};
+
+	public static int GetSelectBattleBGM() { return GetSoundID(battleBGMList[UnityEngine.Random.Range(0,battleBGMList.Length)]); }
+	
+	//@tooltip 보통 Effect 파일 ID
+	public enum eEffect
+	{
+		ITEMSELCT = 2002,
+		ENCHANT_FAIL01 = 2003,
+		ENCHANT_SUCCESS =2004,
+		NORMALBTN=2005,
+		CASTING = 2006,
+
+		GET_COIN = 2008,
+		RANK_UP = 2010,
+		LEVEL_UP = 2011,
+		
+		START_FISHING = 2012,
+		COLLISION_BOAT = 2063,
+		SEND_MAIL = 2014,
+		SELL=2015,
+
+		STRETCH_LINE_FAIL= 2016,
+		RACE_RESULT =2017,
+		BROKEN_LINE_FAIL=2018,
+
+		SHOW_RESULT = 2019,
+		NEW_RECORD_MARK =2020,
+		
+		FISH_SWIM = 2021,
+		LOTTO_SHUFFLE = 2024,
+		LOTTO_LEVER=2025,
+
+		LOTTO_SHOWITEM=2026,
+		LOTTO_COIN=2027,
+
+		SHOP_INTRO = 2028,
+		BUY_ITEM = 2029,
+
+		AQUARIUM = 2030,
+		FEEDING = 2031,
+		GET_AQU_REWARD = 2032,
+
+		USING_DRINK = 2033,
+		USING_DETECTOR = 2035,
+		
+		TENTION_WARNING = 2037,
+		GET_CLEANPOINT = 2038,
+		
+		BROKEN_LINE = 2039,
+		FISH_CATCH = 2040,
+		
+		CHARGE_CASH = 2041,
+
+		COMPLETE_QUEST = 2042,
+		SELECT_LOGIN = 2043,
+
+		REELING = 2044,
+		HOOKING = 2045,
+		CASTING_ROD = 2046,
+		
+		BAIT_FALL = 2048,
+		BOAT_FORWARD_MOVE = 2049,
+
+		WATER_BG_01 = 2050,
+
+		WATER_BG_02 = 2051,
+		
+		ROD_UP = 2052,
+		WATER_SPARK_01 = 2053,
+		
+		CATCH_CONG = 2054,
+
+		RACING_COUNT = 2055,
+		RACING_GO = 2056,
+		WATER_SPARK_02 = 2057,
+		RACING_ITEMGET_1 = 2058,
+		RACING_ITEMACCEPT = 2059,
+
+		RACING_END = 2060,
+		
+		RACING_SHARKAPPEAR = 2061,
+		RACING_SHARKATTACK = 2062,
+		RACING_COLLSION = 2063,
+
+		RACING_ITEMGET_2 = 2064,
+		RACING_SPEEDUP = 2065,
+
+		RACING_OVERTAKE = 2066,
+		//배틀 시퀀스 추가
+		//@ 킬라큰, 릭터킬라큰
+		KRAKEN_MOVE = 2067,
+		KRAKEN_ATTACK = 2068,
+
+		RAIDER_KRAKEN_APPEAR = 2069,
+		RAIDER_KRAKEN_MOVE = 2070,
+
+		DO_REPAIR_BOAT = 2071,
+		COMPLETE_REPAIR_BOAT = 2072,
+
+		DO_SALVAGE = 2073,
+		COMPLETE_SALVAGE = 2074,
+
+		SEA_SEAGULL = 2075,
+
+		RESULT_SCORE = 2076,
+		RESULT_RANK = 2077,
+		RESULT_GET_SCORE = 2078,
+
+
+		INC_MARBLE_RELIC_EXP = 2079,
+		CMP_MARBLE_RELRIC_LEVEL = 2080,
+		
+		GET_TREATURE_MODE_FLOATING = 2058
+	}
+
+	//@tooltip 보이스 파일 ID
+	public enum eVoice
+	{
+		SELECT_FEMALE = 4001,
+		SELECT_MALE = 4002,
+		SELECT_OVERMALE = 4003,
+
+		FEVER_01 = 4004,
+		FEVER_02 = 4005,
+		FEVER_03 = 4006,
+		FEVER_04 = 4007,
+		
+		SKILL_01 = 4008,
+		SKILL_02 = 4009,
+		SKILL_03 = 4010,
+		SKILL_04 = 4011,
+		SKILL_05 = 4012,
+		SKILL_06 = 4013,
+
+		SELECT_SINGLE_MODE = 4044,
+
+	}
+}

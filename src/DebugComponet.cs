@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class DebugComponet : MonoBehaviour
+{
+	void Start ()
+    {
+
+    }
+	
+	void Update ()
+    {
+	
+	}
+
+    void OnDestroy()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DestroyEndAniScript : MonoBehaviour
+{
+    public void EndAni()
+    {
+        Destroy(gameObject, 0.5f);
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using Google2u;
+
+public class EditNetwork : MonoBehaviour
+{
+    
+    void SendNetwork()
+    {
+
+        SYSMgr_Billing.purchase("50");
+    }
+
+    void OnGUI()
+    {
+        if (GUI.Button(new Rect(0, 0, 100, 50), "Send"))
+        {
+            SendNetwork();
+        }
+
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ErrorResult
+{
+    bool sucess;
+    int errorCode;
+}

@@ -1,0 +1,8 @@
+public class GenericData<T>
+{
+   private T data;
+   public GenericData(T value)
+   {
+      data = value;
+   }
+}

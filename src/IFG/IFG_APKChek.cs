@@ -1,0 +1,7 @@
+namespace IFG
+{
+	public interface IFG_APKChek
+	{
+		void CheckAPK(string hashValue);
+	}
+}

@@ -1,0 +1,8 @@
+namespace IFG
+{
+    public interface IFG_DeviceSetting
+    {
+        void SetBright();
+        void RecovetyBright();
+    }
+}

@@ -1,0 +1,7 @@
+namespace IFG
+{
+    public interface IFG_Logout
+    {
+        void Logout();
+    }
+}

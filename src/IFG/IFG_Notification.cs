@@ -1,0 +1,8 @@
+namespace IFG
+{
+    public interface IFG_Notification
+    {
+        void Init();
+        string DeviceToken();
+    }
+}

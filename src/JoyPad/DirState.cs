@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace JoyPad
+{
+    public enum DirState
+    {
+        LEFT = 0,
+        MIDDLE ,
+        RIGHT ,
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class LottoData : IF_DataClassFunction<LottoData> {
+	public enum eInt{
+		Code = 0,
+		GoodsCode,
+        GoodsValue,
+	}
+    public enum eShort
+    {
+        Licence = 0,
+        Pattern,
+    }
+	
+	BaseData m_data;
+
+	public byte		GetAttribute(eByte value) { return m_data.GetByteAtrribut((int)value); }
+	public short	GetAttribute(eShort value) { return m_data.GetShortAtrribut((int)value); }
+	public int		GetAttribute(eInt value) { return m_data.GetIntAtrribut((int)value); }
+	public uint		GetAttribute(eUInt value) { return m_data.GetUIntAtrribut((int)value); }
+	public string	GetAttribute(eStr value) { return m_data.GetStringAtrribut((int)value); }
+
+	public void InitBaseData(BaseData p_data) { m_data = p_data; }
+	public LottoData GetThis(){return this;}
+
+	public int Code{get{return GetAttribute (eInt.Code);}}
+
+};

@@ -1,0 +1,29 @@
+using UnityEngine;
+/// <summary>
+/// 毎回変化する値のマスターデータ
+/// 仕掛け　釣り糸の太さ
+/// </summary>
+public class PlayValueData : IF_DataClassFunction<PlayValueData>{
+	public enum eInt
+	{
+		Code		= 0,
+		Type		,
+		BaseValue	,
+		MinValue	,
+		MaxValue	,
+	};
+	
+	BaseData m_data;
+	
+	///コードを取得する
+	public int				Code					{get{return GetAttribute(eInt.Code);}}
+	
+	public void InitBaseData(BaseData p_data)		{ m_data = p_data; }
+	public PlayValueData GetThis()					{ return this; }
+	
+	public byte		GetAttribute(eByte value)		{return m_data.GetByteAtrribut((int)value);}
+	public short	GetAttribute(eShort value)		{return m_data.GetShortAtrribut((int)value);}
+	public int		GetAttribute(eInt value)		{return m_data.GetIntAtrribut((int)value);}
+	public uint		GetAttribute(eUInt value)		{return m_data.GetUIntAtrribut((int)value);}
+ 	public string	GetAttribute(eStr value)		{return m_data.GetStringAtrribut((int)value);}
+}

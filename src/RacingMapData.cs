@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class RacingMapData : IF_DataClassFunction<RacingMapData> {
+	public enum eInt{
+		Code = 0,
+		Icon,
+		TextCode,
+		DetailTextCode,
+		BGM,
+	}
+	public enum eShort{
+		SceneIndex = 0,
+		Lab,
+		Difficult,
+		UseKey,
+		UseCash,
+		ItemType,
+	}
+	public enum eUInt{
+		RewardValue = 0
+	}
+	
+	BaseData m_data;
+
+	public byte		GetAttribute(eByte value) { return m_data.GetByteAtrribut((int)value); }
+	public short	GetAttribute(eShort value) { return m_data.GetShortAtrribut((int)value); }
+	public int		GetAttribute(eInt value) { return m_data.GetIntAtrribut((int)value); }
+	public uint		GetAttribute(eUInt value) { return m_data.GetUIntAtrribut((int)value); }
+	public string	GetAttribute(eStr value) { return m_data.GetStringAtrribut((int)value); }
+
+	public void InitBaseData(BaseData p_data) { m_data = p_data; }
+	public RacingMapData GetThis(){return this;}
+
+	public int Code{get{return GetAttribute (eInt.Code);}}
+
+};

@@ -1,0 +1,76 @@
+using UnityEngine;
+
+public partial class ReefObjectData : IF_DataClassFunction< ReefObjectData >
+{
+    public enum eInt
+    {
+        Code,
+        StageCode,
+        posX,
+        posY,
+        posZ,
+
+        rotX,
+        rotY,
+        rotZ,
+
+        scaleX,
+        scaleY,
+        scaleZ,
+
+        ObjNumber
+    }
+
+    private BaseData m_data = null;
+
+
+
+    public ReefObjectData()
+    {
+
+    }
+
+
+    public byte GetAttribute( eByte value )
+    {
+        return m_data.GetByteAtrribut( (int)value );
+    }
+
+    public short GetAttribute( eShort value )
+    {
+        return m_data.GetShortAtrribut( (int)value );
+    }
+
+    public int GetAttribute( eInt value )
+    {
+        return m_data.GetIntAtrribut( (int)value );
+    }
+
+    public uint GetAttribute( eUInt value )
+    {
+        return m_data.GetUIntAtrribut( (int)value );
+    }
+
+    public string GetAttribute( eStr value )
+    {
+        return m_data.GetStringAtrribut( (int)value );
+    }
+
+    public void InitBaseData( BaseData p_data )
+    {
+        m_data = p_data;
+    }
+
+    public ReefObjectData GetThis()
+    {
+        return this;
+    }
+
+    public int Code
+    {
+        get
+        {
+            return GetAttribute( eInt.Code );
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+public class RelicExchangeData : IF_DataClassFunction<RelicExchangeData>
+{
+	public enum eInt
+	{
+		Code=0,					//代表コード
+		ItemCode,				//交換アイテムコード
+		Count,					//アイテムの個数
+		
+		RelicPieceCode,			//レリックピースコード
+		RelicPieceCount,		//レリックピースの個数
+	};
+	
+	public enum eShort
+	{
+		Obj_First			,
+		Obj_Second			,
+	};
+	private	BaseData		m_data;
+	
+	public int Code								{get{return GetAttribute(eInt.Code);}}
+	public void InitBaseData(BaseData p_data)	{m_data = p_data;}
+	public RelicExchangeData GetThis(){return this;}
+	
+	public byte		GetAttribute(eByte value)	{return m_data.GetByteAtrribut((int)value);}
+	public short	GetAttribute(eShort value)	{return m_data.GetShortAtrribut((int)value);}
+	public int		GetAttribute(eInt value)	{return m_data.GetIntAtrribut((int)value);}
+	public uint		GetAttribute(eUInt value)	{return m_data.GetUIntAtrribut((int)value);}
+ 	public string	GetAttribute(eStr value)	{return m_data.GetStringAtrribut((int)value);}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SYSMgr_Debug : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

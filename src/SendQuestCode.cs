@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SendQuestCode : MonoBehaviour
+{
+   public int sendCode;
+
+   public void SendCode()
+   {
+   }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ShowNextScene : MonoBehaviour
+{
+   void Start()
+   {
+      Application.LoadLevel(1);
+   }
+}

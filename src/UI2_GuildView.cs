@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class UI2_GuildView : MonoBehaviour {
+    #region variables
+    [SerializeField]
+    UI2_TopStateView_AddBack m_topView;
+    [SerializeField]
+    GeneralTabView[] m_tabList;
+    #endregion
+
+    #region properties
+
+    public UI2_TopStateView_AddBack TopView {
+        get {
+            return m_topView;
+        }
+        set {
+            m_topView = value;
+        }
+    }
+
+    public GeneralTabView[] TabList {
+        get {
+            return m_tabList;
+        }
+        set {
+            m_tabList = value;
+        }
+    }
+
+    #endregion
+}

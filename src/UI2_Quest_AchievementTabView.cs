@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class UI2_Quest_AchievementTabView : MonoBehaviour 
+{
+	[SerializeField] UIDraggablePanel2 m_dragPanel;
+	public UIDraggablePanel2 DragPanel   { get { return m_dragPanel;  }  set { m_dragPanel = value;  } }
+}

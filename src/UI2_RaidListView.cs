@@ -1,0 +1,17 @@
+using UnityEngine;
+
+
+public class UI2_RaidListView : MonoBehaviour
+{
+
+    [SerializeField]
+    private UI2_TopStateView_AddBack m_topView;
+
+    [SerializeField]
+    private GeneralTabView[] m_tabList = null;
+
+
+
+    public UI2_TopStateView_AddBack TopView { get { return m_topView; } set { m_topView = value; } }
+    public GeneralTabView[] TabList { get { return m_tabList; } set { m_tabList = value; } }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class UI2_View : MonoBehaviour
+{
+	public abstract void Init () ;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using DataTable;
+
+    enum eFishState
+    {
+        Idle,
+        Nomar,
+        Excitement ,
+        Berserk ,
+        Burrow ,
+        Die
+    } ;

@@ -1,0 +1,7 @@
+public enum eRacingEffectObject
+{
+    SPEEDUP,
+    SPEEDDOWN,
+    DISODER,
+    RANDOM,
+}

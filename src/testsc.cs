@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class testsc : MonoBehaviour {
+
+    void Awake() {
+    }
+}
