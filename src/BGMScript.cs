@@ -3,7 +3,6 @@ using Engine.Utility;
 
 using UnityEngine;
 using UI_Enum;
-using UI;
 
 public class BGMScript : MonoBehaviour {
 	public AudioSource bg1;

@@ -1,7 +1,5 @@
 using UnityEngine;
-using UI;
 using Replay;
-using DataTable;
 using DefineEnum;
 
 public struct UIItemStateInfo

@@ -1,7 +1,5 @@
 using UnityEngine;
-using UI;
 using DefineEnum;
-using DataTable;
 using IUI2;
 
 namespace IUI2

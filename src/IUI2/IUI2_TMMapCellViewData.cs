@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI;
 using IUI2;
 
 namespace IUI2

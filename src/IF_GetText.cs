@@ -1,0 +1,5 @@
+// A data row that has a display text.
+public interface IF_GetText
+{
+    string GetText();
+}
