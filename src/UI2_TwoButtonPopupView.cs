@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Bleak;
 
 public class UI2_TwoButtonPopupView : MonoUI, IF_UIZIndex {
 	[SerializeField] protected UILabel m_mainBodyLabel;

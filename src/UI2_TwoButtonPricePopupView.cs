@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Bleak;
 
 public class UI2_TwoButtonPricePopupView : UI2_TwoButtonPopupView, IF_UIZIndex {
 	[SerializeField] private UI2_Price m_price;

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Application: level loading through PlayerLoop, the data folders (settings
-// UNITY_PERSISTENT_DATA_PATH and UNITY_DATA_PATH point them elsewhere), the platform, Quit.
+// UNITY_PERSISTENT_DATA_PATH and UNITY_DATA_PATH point them elsewhere; data is found above the start folder), the platform, Quit.
 using System;
 using System.IO;
 
@@ -22,7 +22,14 @@ namespace UnityEngine
             }
             set { s_persistent = value; Directory.CreateDirectory(value); }
         }
-        public static string dataPath { get; set; } = Environment.GetEnvironmentVariable("UNITY_DATA_PATH") ?? Path.GetFullPath("data");
+        public static string dataPath { get; set; } = Environment.GetEnvironmentVariable("UNITY_DATA_PATH") ?? FindData(Directory.GetCurrentDirectory()) ?? FindData(AppContext.BaseDirectory) ?? Path.GetFullPath("data");
+        // The project's data folder: the nearest "data" folder above the start folder that holds the bundles.
+        static string FindData(string from)
+        {
+            for (DirectoryInfo dir = new DirectoryInfo(from); dir != null; dir = dir.Parent)
+                if (Directory.Exists(Path.Combine(dir.FullName, "data", "data"))) return Path.Combine(dir.FullName, "data");
+            return null;
+        }
         public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
         public static string temporaryCachePath { get { return Path.GetTempPath(); } }
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;

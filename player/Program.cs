@@ -1,0 +1,76 @@
+using System;
+using System.Globalization;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+// The start: boots the game's first scene, then reads typed commands (the stand-in for the touch
+// screen): tap PATH, type PATH TEXT, wait N, show, quit. With no more input it runs until the game quits.
+public static class Program
+{
+    public static void Main()
+    {
+        Console.OutputEncoding = Encoding.UTF8;
+        Scenes.Boot();
+        string line;
+        while (!PlayerLoop.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            Run(line.Trim());
+        }
+        while (!PlayerLoop.QuitRequested)
+        {
+            PlayerLoop.Frame();
+            Thread.Sleep((int)(PlayerLoop.FrameStep * 1000));
+        }
+    }
+
+    public static void Run(string line)
+    {
+        string[] parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length == 0) return;
+        switch (parts[0])
+        {
+            case "wait":
+                PlayerLoop.Run(parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : 1f);
+                break;
+            case "show":
+                Console.Write(Show());
+                break;
+            case "quit":
+                Application.Quit();
+                break;
+            case "tap":
+            case "type":
+                GameObject target = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
+                if (target == null) { Console.WriteLine("no active object at " + (parts.Length > 1 ? parts[1] : "")); break; }
+                if (parts[0] == "tap") UICamera.Tap(target);
+                else if (target.GetComponents<UIInput>().Length == 0) Console.WriteLine("no input at " + parts[1]);
+                else target.GetComponents<UIInput>()[0].Submit(parts.Length > 2 ? parts[2] : "");
+                PlayerLoop.Frame();
+                break;
+            default:
+                Console.WriteLine("commands: tap PATH, type PATH TEXT, wait SECONDS, show, quit");
+                break;
+        }
+    }
+
+    // Each active object's path, with its label's text where it has one.
+    public static string Show()
+    {
+        StringBuilder text = new StringBuilder();
+        foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+        {
+            if (go.transform.parent != null) continue;
+            Show(go.transform, "/" + go.name, text);
+        }
+        return text.ToString();
+    }
+
+    static void Show(Transform t, string path, StringBuilder text)
+    {
+        if (!t.gameObject.activeInHierarchy) return;
+        UILabel[] labels = t.GetComponents<UILabel>();
+        text.Append(path).Append(labels.Length > 0 && !string.IsNullOrEmpty(labels[0].text) ? "  \"" + labels[0].text + "\"" : "").Append('\n');
+        foreach (Transform child in t) Show(child, path + "/" + child.name, text);
+    }
+}

@@ -1,0 +1,4 @@
+public interface IF_UIZIndex
+{
+    int ZIndex { get; set; }
+}

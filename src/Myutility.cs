@@ -1,0 +1,295 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+// Data code packing: code = mainCodeIndex * 100000 + subCode * 10 (the last digit stays 0, so the
+// next row of a table is code + NextSubCode()). HA001 = 11200010, OK9999 = 23499990.
+// String form: two capital letters for the main code index, base 16 from 'A'
+// (index = (first - 'A') * 16 + (second - 'A'): "AA" = 0, "CA" = 32, "HA" = 112, "OK" = 234),
+// then the sub code in at least 3 digits: "HA003".
+//
+// Binary layout of ReadAttribute / ReadAttribute_Exel / WriteAttribute (little-endian, as
+// BinaryReader and BinaryWriter do it): byte 1 byte, short Int16, int Int32, uint UInt32,
+// long Int64, string = Int32 byte length then that many UTF-8 bytes (no terminator).
+public static class Myutility
+{
+    public enum TIMELIST
+    {
+        INITLOAD,
+    }
+
+    private const int MAINCODE_UNIT = 100000;
+    private const int SUBCODE_UNIT = 10;
+    private const int MAINCODE_LETTER_BASE = 16;
+
+    private static Dictionary<TIMELIST, float> m_startTimes = new Dictionary<TIMELIST, float>();
+
+    #region Code
+    public static int ConvertCodeToInt(int mainCodeIndex, int subCode)
+    {
+        return mainCodeIndex * MAINCODE_UNIT + subCode * SUBCODE_UNIT;
+    }
+
+    public static int GetMainCodeIndexByCode(int code)
+    {
+        return code / MAINCODE_UNIT;
+    }
+
+    public static int GetSubCodeIndexByCode(int code)
+    {
+        return (code % MAINCODE_UNIT) / SUBCODE_UNIT;
+    }
+
+    public static string ConvertDataMaincodeIndexToMainCodeChar(int mainCodeIndex)
+    {
+        char first = (char)('A' + mainCodeIndex / MAINCODE_LETTER_BASE);
+        char second = (char)('A' + mainCodeIndex % MAINCODE_LETTER_BASE);
+        return string.Format("{0}{1}", first, second);
+    }
+
+    public static string ConvetIntCodeToStrCode(int code)
+    {
+        return string.Format("{0}{1}", ConvertDataMaincodeIndexToMainCodeChar(GetMainCodeIndexByCode(code)), GetSubCodeIndexByCode(code).ToString("D3"));
+    }
+
+    // "HA003" -> ConvertCodeToInt(112, 3). Answers 0 (no data) for a string that is not a code.
+    public static int ConvertStrCodeToIntCode(string strCode)
+    {
+        if (string.IsNullOrEmpty(strCode))
+            return 0;
+
+        int mainCodeIndex = 0;
+        int lastLetter = 0;
+        int digitPos = 0;
+        for (; digitPos < strCode.Length; digitPos++)
+        {
+            char ch = char.ToUpperInvariant(strCode[digitPos]);
+            if (ch < 'A' || ch > 'Z')
+                break;
+            lastLetter = ch - 'A';
+            mainCodeIndex = mainCodeIndex * MAINCODE_LETTER_BASE + lastLetter;
+        }
+
+        int subCode;
+        if (digitPos == 0 || digitPos > 2 || lastLetter >= MAINCODE_LETTER_BASE
+            || !int.TryParse(strCode.Substring(digitPos), out subCode) || subCode < 0 || subCode >= MAINCODE_UNIT / SUBCODE_UNIT)
+        {
+            Debug.LogError(string.Format("ConvertStrCodeToIntCode: not a code \"{0}\"", strCode));
+            return 0;
+        }
+        return ConvertCodeToInt(mainCodeIndex, subCode);
+    }
+
+    // Asset bundle name of a resource group: GetResourceName("CA", 1) = "CA-001".
+    public static string GetResourceName(string mainCode, int first)
+    {
+        return string.Format("{0}-{1}", mainCode, first.ToString("D3"));
+    }
+    #endregion
+
+    #region Binary attribute
+    public static void ReadAttribute(out byte value, ref BinaryReader br)
+    {
+        value = br.ReadByte();
+    }
+
+    public static void ReadAttribute(out short value, ref BinaryReader br)
+    {
+        value = br.ReadInt16();
+    }
+
+    public static void ReadAttribute(out int value, ref BinaryReader br)
+    {
+        value = br.ReadInt32();
+    }
+
+    public static void ReadAttribute(out uint value, ref BinaryReader br)
+    {
+        value = br.ReadUInt32();
+    }
+
+    public static void ReadAttribute(out long value, ref BinaryReader br)
+    {
+        value = br.ReadInt64();
+    }
+
+    public static void ReadAttribute(out string value, ref BinaryReader br)
+    {
+        int length = br.ReadInt32();
+        byte[] bytes = br.ReadBytes(length);
+        if (bytes.Length != length)
+            throw new EndOfStreamException(string.Format("string of {0} bytes, {1} left", length, bytes.Length));
+        value = Encoding.UTF8.GetString(bytes);
+    }
+
+    // The string cells of the data tables (exported from Excel): the same layout as ReadAttribute.
+    public static void ReadAttribute_Exel(out string value, ref BinaryReader br)
+    {
+        ReadAttribute(out value, ref br);
+    }
+
+    public static void WriteAttribute(int value, ref BinaryWriter bw)
+    {
+        bw.Write(value);
+    }
+
+    public static void WriteAttribute(long value, ref BinaryWriter bw)
+    {
+        bw.Write(value);
+    }
+
+    public static void WriteAttribute(string value, ref BinaryWriter bw)
+    {
+        byte[] bytes = Encoding.UTF8.GetBytes(value == null ? string.Empty : value);
+        bw.Write(bytes.Length);
+        bw.Write(bytes);
+    }
+    #endregion
+
+    #region GameObject
+    // The child at path ("A/B") under root; root itself for an empty path; null when it is missing.
+    public static GameObject FindChildrenByPath(this GameObject root, string path)
+    {
+        if (root == null)
+            return null;
+        if (string.IsNullOrEmpty(path))
+            return root;
+
+        Transform child = root.transform.Find(path);
+        if (child == null)
+            return null;
+
+        return child.gameObject;
+    }
+
+    // Component T on the child at path; null when the child or component is missing.
+    public static T FindChildrenByPath<T>(this GameObject root, string path) where T : Component
+    {
+        GameObject child = FindChildrenByPath(root, path);
+        if (child == null)
+            return null;
+
+        return child.GetComponent<T>();
+    }
+
+    public static void SafeActive(GameObject obj, bool active)
+    {
+        if (obj != null && obj.activeSelf != active)
+            obj.SetActive(active);
+    }
+
+    public static void SafeActive(Component component, bool active)
+    {
+        if (component != null)
+            SafeActive(component.gameObject, active);
+    }
+
+    public static T SafeAddComponent<T>(GameObject obj) where T : Component
+    {
+        T component = obj.GetComponent<T>();
+        if (component == null)
+            component = obj.AddComponent<T>();
+        return component;
+    }
+
+    public static T SafeAddComponentByPath<T>(GameObject root, string path) where T : Component
+    {
+        GameObject child = FindChildrenByPath(root, path);
+        if (child == null)
+            return null;
+
+        return SafeAddComponent<T>(child);
+    }
+    #endregion
+
+    #region ID
+    public static T FindID<T>(List<T> list, long id) where T : IF_GetID
+    {
+        return list.Find(x => x != null && x.ID == id);
+    }
+
+    public static void RemoveID<T>(List<T> list, long id) where T : IF_GetID
+    {
+        list.RemoveAll(x => x != null && x.ID == id);
+    }
+
+    // The ID just above the highest in the list: 200, 300, 400 give 401.
+    public static long GetNextID<T>(List<T> list) where T : IF_GetID
+    {
+        long last = 0;
+        foreach (T item in list)
+        {
+            if (item != null && item.ID > last)
+                last = item.ID;
+        }
+        return last + 1;
+    }
+    #endregion
+
+    #region Random
+    public static void IndexShuffle(ref List<int> indexList)
+    {
+        for (int i = indexList.Count - 1; i > 0; i--)
+        {
+            int j = Random.Range(0, i + 1);
+            int temp = indexList[i];
+            indexList[i] = indexList[j];
+            indexList[j] = temp;
+        }
+    }
+
+    // Index picked at random, each weighted by its probability; 0 when all weights are 0.
+    public static int GetSelect(int[] probs)
+    {
+        int total = 0;
+        for (int i = 0; i < probs.Length; i++)
+        {
+            if (probs[i] > 0)
+                total += probs[i];
+        }
+        if (total <= 0)
+            return 0;
+
+        int pick = Random.Range(0, total);
+        for (int i = 0; i < probs.Length; i++)
+        {
+            if (probs[i] <= 0)
+                continue;
+            if (pick < probs[i])
+                return i;
+            pick -= probs[i];
+        }
+        return probs.Length - 1;
+    }
+    #endregion
+
+    #region Path
+    public static string GetApplicationDataFileWWWPath(string dir, string fileName)
+    {
+        return string.Format("file://{0}/{1}/{2}", Application.dataPath, dir, fileName);
+    }
+
+    // iOS keeps the file out of iCloud backup with this flag; no other platform has it.
+    public static void SetNobackupDeviceFlag(string path)
+    {
+    }
+    #endregion
+
+    #region Log
+    public static void Log(string message)
+    {
+        Debug.Log(message);
+    }
+
+    public static void NetLog(string message)
+    {
+        Debug.Log("[NET] " + message);
+    }
+
+    public static void SetStartTime(TIMELIST type)
+    {
+        m_startTimes[type] = Time.realtimeSinceStartup;
+    }
+    #endregion
+}
