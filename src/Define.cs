@@ -653,7 +653,7 @@ internal static class Define
 		bool isLeadership = (_grade >= 1) ? true : false;
 		if (!isLeadership)
 		{
-			UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316), SYSMgr_Localize.GetText(1062), UI_PopupMgr.eButtonStyle.YES);
+			UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316), SYSMgr_Localize.GetText(1062));
 		}
 		return isLeadership;	//	체크해서 값을 리턴.
 	}
@@ -662,7 +662,7 @@ internal static class Define
 		bool isLeadership = (_grade >= 2) ? true : false;
 		if (!isLeadership)
 		{
-			UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316), SYSMgr_Localize.GetText(1062), UI_PopupMgr.eButtonStyle.YES);	//	길드 권한이 없습니다.
+			UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316), SYSMgr_Localize.GetText(1062));	//	길드 권한이 없습니다.
 		}
 		return isLeadership;
 	}

@@ -17,8 +17,8 @@ public class InvenSlotCount
 		
 		_baseCount[(byte)eInvenCategory.CLOTH] = cloth;
 		_baseCount[(byte)eInvenCategory.MARBLE] = marble;
-		_baseCount[(byte)eInvenCategory.BASE_GEAR] = baseGear;
-		_baseCount[(byte)eInvenCategory.BASE_BOAT] = baseBoat;
+		_baseCount[(byte)eInvenCategory.GEAR] = baseGear;
+		_baseCount[(byte)eInvenCategory.BOAT] = baseBoat;
 	}
 	
 	public bool IsAbleUnlock(eInvenCategory key)

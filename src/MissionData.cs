@@ -37,4 +37,10 @@ public class MissionData : IF_DataClassFunction<MissionData> {
 	public int Code{get{return GetAttribute (eInt.Code);}}
 
     public const int MaxReward = 1;
+
+    public static class MISSIONTYPE
+    {
+        public const int LEVEL = (int)DefineEnum.eMissionRank.LEVEL;
+        public const int ACHIEVEMENT_GOLD = (int)DefineEnum.eMissionRank.ACHIEVEMENT_GOLD;
+    }
 };

@@ -24,6 +24,7 @@ public static class Myutility
     private const int MAINCODE_LETTER_BASE = 16;
 
     private static Dictionary<TIMELIST, float> m_startTimes = new Dictionary<TIMELIST, float>();
+    private static List<int> m_accIDs = new List<int>();
 
     #region Code
     public static int ConvertCodeToInt(int mainCodeIndex, int subCode)
@@ -185,6 +186,18 @@ public static class Myutility
             SafeActive(component.gameObject, active);
     }
 
+    // Puts child under parent; with isReset it sits at the parent's origin, unturned and unscaled.
+    public static void SetTransformByParent(Transform child, Transform parent, bool isReset = true)
+    {
+        child.parent = parent;
+        if (!isReset)
+            return;
+
+        child.localPosition = Vector3.zero;
+        child.localRotation = Quaternion.identity;
+        child.localScale = Vector3.one;
+    }
+
     public static T SafeAddComponent<T>(GameObject obj) where T : Component
     {
         T component = obj.GetComponent<T>();
@@ -224,6 +237,28 @@ public static class Myutility
                 last = item.ID;
         }
         return last + 1;
+    }
+    #endregion
+
+    #region AccID
+    // Gathers the account ids that a list of users shows (between PushStart and PushEnd), each once,
+    // so that their profile images are asked for together.
+    public static void AccID_PushStart()
+    {
+        m_accIDs.Clear();
+    }
+
+    public static void AccID_Push(int accID)
+    {
+        if (!m_accIDs.Contains(accID))
+            m_accIDs.Add(accID);
+    }
+
+    public static List<int> AccID_PushEnd()
+    {
+        List<int> accIDs = new List<int>(m_accIDs);
+        m_accIDs.Clear();
+        return accIDs;
     }
     #endregion
 
@@ -280,6 +315,11 @@ public static class Myutility
     public static void Log(string message)
     {
         Debug.Log(message);
+    }
+
+    public static void LogError(string message)
+    {
+        Debug.LogError(message);
     }
 
     public static void NetLog(string message)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleDBJapan;
 
 public class PlayerDataCS : MonoBehaviour {
     private static int count = 0; // Supposed to count the copies of this script, in case it is added more than once.

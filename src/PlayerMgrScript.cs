@@ -68,7 +68,7 @@ public class PlayerMgrScript : MonoBehaviour, ISkillSystem
 	List<JewelSimpleInfo> ISkillSystem.ActiveSkill( ActiveCondition_1 ac_1, ActiveCondition_2 ac_2 )
 	{
 		ISkillSystem skillSystem = this;
-		int chance = ( int )( ( skillSystem.GetPassiveValue( eNewState.LUCK ) + GameMgr.Instance.Player.MySkillMgr.GetSkillValue( eSkill.LUCK ) ) * 0.25f + skillSystem.GetPassiveValue( eNewState.ACTIVE_CHANCE ) );
+		int chance = ( int )( ( skillSystem.GetPassiveValue( eNewState.LUCK ) + GameMgr.Instance.Player.MySkillMgr.GetSkillValue( eSkill.ALL_PASSIVE_LUCK_CONS ) ) * 0.25f + skillSystem.GetPassiveValue( eNewState.ACTIVE_CHANCE ) );
 		return GameMgr.Instance.SysMarble._marbleSkillMgr.ActiveSkill( ac_1, ac_2, chance );
 	}
 
@@ -88,7 +88,7 @@ public class PlayerMgrScript : MonoBehaviour, ISkillSystem
 	{
 		eValueType valueType = _playerState[ state ].Type;
 		int value = ( ( ISkillSystem )this ).GetPassiveValue( state );
-		if( valueType == eValueType.NORMAL )
+		if( valueType == eValueType.INT )
 		{
 			return value.ToString();
 		}
@@ -153,7 +153,7 @@ public class PlayerMgrScript : MonoBehaviour, ISkillSystem
 	// 아바타 정보 초기화 .
 	void AvataInfoInit()
 	{
-		AvataInfo[] characterInfoList = new AvataInfo[ 3 ];
+		AvataInfo[] characterInfoList = m_characterInfoList;
 		characterInfoList[(int)DefineEnum.eCharacterType.N] = new AvataInfo(0, 0, 0, 0);
 		characterInfoList[(int)DefineEnum.eCharacterType.Female] = new AvataInfo(0, 0, 1, 0);
 		characterInfoList[(int)DefineEnum.eCharacterType.Male] = new AvataInfo(0, 0, 1, 0);
@@ -641,7 +641,7 @@ public class PlayerMgrScript : MonoBehaviour, ISkillSystem
 			
 			return Define.MaxStaminaByLevel( Level ) + 
 				   m_characterInfoList[ (int) SelectCharacter].addStamina + 
-			       MySkillMgr.GetSkillValue( eSkill.STAMINA_MAX_COUNT ) + 
+			       MySkillMgr.GetSkillValue( eSkill.STMINA_PASSIVE_MAXUP_CONST ) + 
 				   ( CachVipData == null ? 0 : CachVipData.GetAttribute ( VIPData.eInt.AddStamina ) );
 		}
 	}	
@@ -2473,7 +2473,7 @@ public class PlayerMgrScript : MonoBehaviour, ISkillSystem
 	}
 	
 	// action과 itemType은 너무 유사하여 구분하기가 헷갈리니 action이 추가될 경우에는 표를 유심히 점검 할것!
-	public static RequestAsync RequestCommonLog_Item( ItemType type, ItemAction action, int itemCode, int count, GoodsSort goods, int price, int beforeMoney, int afterMoney )
+	public static RequestAsync RequestCommonLog_Item( ItemType type, ItemAction action, int itemCode, int count, GoodsSort goods = GoodsSort.NONE, int price = 0, int beforeMoney = 0, int afterMoney = 0 )
 	{	
 		int reqCommand = CMD_GAME.REQ_COMMON_LOG_ITEM_MOVE;
 		int reqID = RequestAsync.GetREQID();
@@ -2561,7 +2561,7 @@ public class PlayerMgrScript : MonoBehaviour, ISkillSystem
 		int winpoint = m_userBasicInfo.m_winPoint;
 	
 		int get = 0;
-		if( state == DefineEnum.eVSMODEWINSTATE.DROW )
+		if( state == DefineEnum.eVSMODEWINSTATE.Draw )
 		{
 			get = 0;
 		}
@@ -2606,7 +2606,7 @@ public class PlayerMgrScript : MonoBehaviour, ISkillSystem
 		{
 			currentCount = GameMgr.Instance.SysMarble.GetIndexListMarble( false ).Count;
 		}
-		else if( category == eInvenCategory.COSTUME )
+		else if( category == eInvenCategory.CLOTH )
 		{
 			currentCount = GameMgr.Instance.Inventory.GetListInvenItem_Costume( false ).Count;
 		}
@@ -2655,7 +2655,7 @@ public class PlayerMgrScript : MonoBehaviour, ISkillSystem
 			}
 			currentCount = GameMgr.Instance.SysMarble.GetIndexListMarble( false ).Count;
 		}
-		else if( category == eInvenCategory.COSTUME )
+		else if( category == eInvenCategory.CLOTH )
 		{
 			currentCount = GameMgr.Instance.Inventory.GetListInvenItem_Costume( false ).Count;
 		}

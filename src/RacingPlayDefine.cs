@@ -3,6 +3,8 @@ using UnityEngine;
 #region 데이터 테이블 커스텀 enum
 public enum eSkill : byte
 {
+	HEADDAMAGE_CHECK = 0, //모자 옵션 (아이템 HeadOP)
+	VALUE_BAITLASTTIME_ADD = 1, //미끼 지속 (아이템 Tast)
 
 	ALL_PASSIVE_ATTACK_CONS = 10, //공격력,
 	ALL_PASSIVE_LUCK_CONS, //행운

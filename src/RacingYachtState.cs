@@ -65,7 +65,7 @@ public class PlayerState
 	
 	public PlayerState(LoadAllDataScript DB)
 	{
-		_stateList = new StateValue[(int)eNewState.MAX] ;		
+		_stateList = new StateValue[(int)eNewState.END] ;		
 		for(int i = 0, size = _stateList.Length; i < size; ++i)
 		{
 			if(i == 0 || i == 20)	// Setting.
@@ -114,7 +114,7 @@ public class PlayerState
 	
 	public void Clear()
 	{
-		for(int i = 0, size = (int)eNewState.MAX; i < size; ++i)
+		for(int i = 0, size = (int)eNewState.END; i < size; ++i)
 			this[(eNewState)i].Clear();
 	}
 	#endregion	

@@ -20,6 +20,7 @@ public class RequestAsync : System.IDisposable
 
     float startTime;
     float doTime;
+    public const int RES_OK = 1;
     public float waitTime = 10.0f;
 
     object _lock = new object();
@@ -267,7 +268,7 @@ public class RequestAsync : System.IDisposable
         , int code
         , int subCode
         , byte[] msg
-        , System.Func<int> callback, bool first = false )
+        , System.Func<int> callback = null, bool first = false )
     {
         RequestAsync req = new RequestAsync( serverType, code, subCode, msg, callback, first );
 

@@ -75,7 +75,7 @@ public class SYSMgr_FishBook : MonoBehaviour
         StepData stepData = GameMgr.Instance.Database.FindData<StepData>(stepCode);
         for(int i=0; i<10; i++)
         {
-            int fishCode = stepData.GetAttribute((StepData.eInt)(StepData.eInt.Fish0+i));
+            int fishCode = stepData.GetAttribute((StepData.eInt)(StepData.eInt.Fish1+i));
 
             for(int j=0; j<m_fishBookList.Length; j++)
             {
@@ -101,7 +101,7 @@ public class SYSMgr_FishBook : MonoBehaviour
 
         for(int i = 0; i  < CONTAIN_FISH_MAX; ++i)
         {
-            int containFishcode = stepData.GetAttribute((StepData.eInt)(StepData.eInt.Fish0+i));
+            int containFishcode = stepData.GetAttribute((StepData.eInt)(StepData.eInt.Fish1+i));
             for(indexCard = 0; indexCard < cardTotalListMax; ++indexCard)
             {
                 int cardFishCode = m_fishBookList[indexCard].fishBasecode;
@@ -233,7 +233,7 @@ public class SYSMgr_FishBook : MonoBehaviour
                 if(m_fishBookBonusData[i].IsComplete)
                 {
                     string titleText = SYSMgr_Localize.GetText(1169);
-                    UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316), titleText, UI_Popup_Default.ePopupChoice.OK);
+                    UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316), titleText);
 
 					FishBookBonusData bonusData = GameMgr.Instance.Database.FindData<FishBookBonusData>(m_fishBookBonusData[i].FishbookBonusCode);
                     SendCompesation(bonusData.GetAttribute(FishBookBonusData.eInt.RewardCode),
@@ -337,7 +337,7 @@ public class SYSMgr_FishBook : MonoBehaviour
                 StepData stepData = GameMgr.Instance.Database.FindData<StepData>(stepCode);
                 for(int k=0; k<10; k++)
                 {
-                    int fishCode = stepData.GetAttribute((StepData.eInt)(StepData.eInt.Fish0+k));
+                    int fishCode = stepData.GetAttribute((StepData.eInt)(StepData.eInt.Fish1+k));
                     if(fishCode != 0)
                     {
                         
@@ -398,7 +398,7 @@ public class SYSMgr_FishBook : MonoBehaviour
             int fishMax = 10;
             for(int j=0; j<fishMax; j++)
             {
-                int fishCode = step.GetAttribute((StepData.eInt)(StepData.eInt.Fish0+j));
+                int fishCode = step.GetAttribute((StepData.eInt)(StepData.eInt.Fish1+j));
                 
                 // fish Code가 0일 경우 다음 피쉬를 체크한다.
                 if(fishCode == 0)
@@ -799,7 +799,7 @@ public class MyFishBookBonusData
 
         for(int i=0, imax=(int)DefineTable.eCNT.FISH_BOOK_BONUS; i<imax; i++)
         {
-            if(data.GetAttribute(FishBookBonusData.eInt.Fish00Code + i) == 0)
+            if(data.GetAttribute(FishBookBonusData.eInt.FishCode_00 + i) == 0)
                 m_check[i] = 1;
             else
                 m_check[i] = 0;
@@ -849,7 +849,7 @@ public class MyFishBookBonusData
         for(int i=0; i<max; i++)
         {
             m_check[i] = CMsg.ReadByte();
-            int fishCode = bonusData.GetAttribute(FishBookBonusData.eInt.Fish00Code + i);
+            int fishCode = bonusData.GetAttribute(FishBookBonusData.eInt.FishCode_00 + i);
 
             if(fishCode == 0 && m_check[i] == 0)
                 m_check[i] = 1;
@@ -881,8 +881,8 @@ public class MyFishBookBonusData
                 continue;
 
             // 물고기의 보너스 조건이 일치하면
-            if(data.GetAttribute(FishBookBonusData.eInt.Fish00Code+i) == fish.fishBasecode &&
-                data.GetAttribute(FishBookBonusData.eShort.Fish00Grade+i) <= fish.grade)
+            if(data.GetAttribute(FishBookBonusData.eInt.FishCode_00+i) == fish.fishBasecode &&
+                data.GetAttribute(FishBookBonusData.eShort.FishGrade_00+i) <= fish.grade)
             {
                 m_check[i] = 1;
                 trigger = true;

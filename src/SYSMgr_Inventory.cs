@@ -881,9 +881,9 @@ public class SYSMgr_Inventory : MonoBehaviour
 
         int completeCode = 0;
         if (Myutility.GetMainCodeIndexByCode(code) == 9)
-            completeCode = Myutility.ConvertCodeToInt((int)MissionDataScript.eTYPE.ITEMUSE, (int)DefineItemCode.eDispatchType.GACHA);
+            completeCode = Myutility.ConvertCodeToInt((int)DefineEnum.eMissionRank.ITEMUSE, (int)DefineItemCode.eDispatchType.GACHA);
         else
-            completeCode = Myutility.ConvertCodeToInt((int)MissionDataScript.eTYPE.ITEMUSE, (int)DefineItemCode.eDispatchType.EQUIP);
+            completeCode = Myutility.ConvertCodeToInt((int)DefineEnum.eMissionRank.ITEMUSE, (int)DefineItemCode.eDispatchType.EQUIP);
         
         StartCoroutine(GameMgr.Instance.Mission.ReciveMissionCompleteCode(completeCode, code));
 
@@ -949,7 +949,7 @@ public class SYSMgr_Inventory : MonoBehaviour
 			str = SYSMgr_Localize.GetText(1035);
 		}
 
-        UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316), str, UI_PopupScript.POPUP_STATE.OK);
+        UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316), str);
 
         return isResult;
     }
@@ -1427,7 +1427,7 @@ public class SYSMgr_Inventory : MonoBehaviour
             tempPrice = (int)(tempPrice * 0.05f);
             tempPrice *= count;
             result._originPrice = tempPrice;
-            result._skill = (int)(tempPrice * (GameMgr.Instance.Player.MySkillMgr.GetSkillValue(eSkill.SELL_ITEM) * 0.01f));
+            result._skill = (int)(tempPrice * (GameMgr.Instance.Player.MySkillMgr.GetSkillValue(eSkill.GOLD_PASSIVE_SELLINC_RATE) * 0.01f));
         }
         return result;
     }

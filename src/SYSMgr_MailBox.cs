@@ -75,7 +75,7 @@ public class SYSMgr_MailBox : MonoBehaviour
             {
                 if (isMsg)
                 {
-                    UI_PopupMgr.CreatePopup( SYSMgr_Localize.GetText(5273), UI_Popup.PopupType.ONEBUTTON);
+                    UI_PopupMgr.CreatePopup( string.Empty, SYSMgr_Localize.GetText(5273));
                 }
             }
         }

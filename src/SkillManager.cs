@@ -132,7 +132,7 @@ public class SkillData
     public SkillData Init(int code)
     {
         m_code = code;
-        int len = (int)eSkillValueType.Max;
+        int len = (int)eSkillValueType.End;
         m_value = new int[len];
 
         SkillTypeData data = GameMgr.Instance.Database.FindData<SkillTypeData>(code);
@@ -151,7 +151,7 @@ public class SkillData
         {
             for (int i = 0; i < len; i++)
             {
-                m_value[i] = data.GetAttribute(SkillTypeData.eShort.DefaultValue + i);
+                m_value[i] = data.GetAttribute(SkillTypeData.eShort.ActiveRate + i);
             }
 
             m_valueType = (eSkillValueType)data.GetAttribute(SkillTypeData.eShort.ValueType);

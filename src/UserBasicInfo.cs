@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleDBJapan;
 
 [System.SerializableAttribute]
 public class UserBasicInfo

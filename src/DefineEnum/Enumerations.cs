@@ -169,8 +169,10 @@ namespace DefineEnum
     #region 캐릭터 성별 체크
     public enum eCharacterType : byte
     {
+		N = 0,
 	    Female = 1,
 		Male = 2,
+		OverMale,
 	    END,
 		
     }

@@ -250,7 +250,7 @@ namespace UnityEngine
                     if (c is MonoBehaviour && c.m_awoken) Call(c, "OnLevelWasLoaded", Application.loadedLevel);
         }
 
-        // Ends the run: every object is destroyed, as when the player quits. Used between tests.
+        // Ends the run: every object is destroyed, as when the player quits, and the clock starts again. Used between tests.
         public static void Reset()
         {
             foreach (GameObject go in s_objects.ToArray()) go.DestroyNow();
@@ -258,6 +258,7 @@ namespace UnityEngine
             s_destroyQueue.Clear();
             s_pendingLevel = null;
             QuitRequested = false;
+            Time.Reset();
         }
     }
 }

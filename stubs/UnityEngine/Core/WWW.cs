@@ -1,5 +1,6 @@
 // Stand-in for Unity's WWW: a file:// URL (or a plain path) is read from the local disk at once;
-// a folder is an asset bundle. Other addresses answer an error, as with no network.
+// a folder is an asset bundle (a bundle that the project holds no folder for answers blank
+// placeholders). Other addresses answer an error, as with no network.
 using System;
 using System.IO;
 using System.Text;
@@ -19,6 +20,7 @@ namespace UnityEngine
             if (url.Contains("://") && !url.StartsWith("file://")) error = "Could not resolve host: " + url;
             else if (Directory.Exists(path)) m_path = path;
             else if (File.Exists(path)) m_bytes = File.ReadAllBytes(path);
+            else if (path.EndsWith(".assetbundle")) m_path = path;
             else error = "Couldn't open file " + path;
         }
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }

@@ -1,0 +1,5 @@
+// Main codes of the play tables (a row's code is Myutility.ConvertCodeToInt(main code, sub code)).
+public static class eTableRefCode
+{
+    public const int ValueData = 49;        // PlayValueData, sub code = eNewState
+}
