@@ -6,6 +6,15 @@ public static class AssetBundleMgr
 {
     const string DATA_DIR = "data";
 
+    // Where the bundles come from: NONE = built into the game (nothing to patch), PATCH = kept up to date by the patch server.
+    public enum eBundleType
+    {
+        NONE,
+        PATCH,
+    }
+
+    public static eBundleType BundleType = eBundleType.PATCH;
+
     static Dictionary<string, AssetBundle> m_bundles = new Dictionary<string, AssetBundle>();
 
     // A resource named as its bundle's last path part ("CA/CA-001" holds "CA-001").

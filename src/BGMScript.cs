@@ -1,8 +1,5 @@
-using Engine;
-using Engine.Utility;
 
 using UnityEngine;
-using UI_Enum;
 
 public class BGMScript : MonoBehaviour {
 	public AudioSource bg1;

@@ -280,8 +280,8 @@ public class ItemStateData
 		System.Text.StringBuilder builder = new System.Text.StringBuilder();
 		for(int i = 0, cnt = 10; i < cnt; ++i)
 		{
-			int code1 = package.GetAttribute(PackageData.eInt.ITEM1_CODE + i * 2);
-			int count1 = package.GetAttribute(PackageData.eInt.ITEM1_COUNT + i * 2);
+			int code1 = package.GetAttribute(PackageData.eInt.ItemCode_01 + i * 2);
+			int count1 = package.GetAttribute(PackageData.eInt.ItemValue_01 + i * 2);
 			if(code1 == 0 || count1 == 0)
 				continue;
 

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-using Engine;
-using Engine.Utility;
-using Data;
 
 public class BigFishingZone : MonoBehaviour
 {
@@ -113,7 +110,7 @@ public class BigFishingZone : MonoBehaviour
                     m_enteredPlayer = true;
                     m_effect.SetActive(false);
 
-                    int missionCode = Myutility.ConvertCodeToInt((int)TableCode.MissionData, (int)MissionData.eMissionKind.Fish);
+                    int missionCode = Myutility.ConvertCodeToInt(Define.CM_FISHINGZONE, 0);
                     StartCoroutine(GameMgr.Instance.Mission.ReciveMissionCompleteCode(missionCode, 0));
                     UI_PopupMgr.ChangeManual(true, new string[] { SYSMgr_Localize.GetText(1322), string.Format(SYSMgr_Localize.GetText(2038), m_fishName), string.Format(SYSMgr_Localize.GetText(2033), m_fishName) });
 

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-using Engine;
-using Engine.Utility;
-using UI_Enum;
 
 
 public class CastScript : MonoBehaviour

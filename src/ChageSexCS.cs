@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Engine;
-using Engine.Utility;
 
 public class ChageSexCS : MonoBehaviour 
 {

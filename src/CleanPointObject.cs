@@ -166,7 +166,7 @@ public class CleanPointObject : MonoBehaviour
 			basicPoint = 5;
 			
 			// 튜토리얼 체크 갱신
-			GameMgr.Instance.Tutorial.CompleteCheck((int)Tutorial.TutorialType.QUEST_COMPLETE);
+			GameMgr.Instance.Tutorial.CompleteCheck((int)SYSMgr_Tutorial.eCondition.QuestComplete);
 			GameMgr.Instance.MapIndicate.RemoveIndicate(m_cleanPointCode, MapIndicate.type.QUEST);
 		}
 		else

@@ -2624,7 +2624,7 @@ public class CsNoteManager : MonoBehaviour, ILog
             int activeDmg = marbleSkillMgr.GetActiveValue(eNewState.HOOK_ATK);
             this.JudgeNoteHookDmg(nJudge, addDmg, addvalueRate, activeDmg);
             StartCoroutine(Hook_effect(nJudge));
-            if (FishingSceneController.Instance.GetTutoNumber() == 2 && m_battleType == eBattleType.BATTLE)
+            if (FishingSceneController.Instance.GetTutoNumber() == 2 && m_battleType == eBattleType.NORMAL)
             {
                 GameMgr.Instance.Tutorial.StartTutorial(15);
                 GameMgr.Instance.Tutorial.SaveFirstTutorial(15);
@@ -2787,9 +2787,9 @@ public class CsNoteManager : MonoBehaviour, ILog
     {
         int newDmg = dmg;
 
-        newDmg += GameMgr.Instance.Player.MySkillMgr.GetSkillValue(eSkill.PASSIVE_NOTEDAMAGE_CONS, eSkillValueType.Constant_02);
-        newDmg += GameMgr.Instance.Player.MySkillMgr.GetSkillValue(eSkill.PASSIVE_NOTEDAMAGE_UP);
-        newDmg += (int)((float)newDmg * (GameMgr.Instance.Player.MySkillMgr.GetSkillValue(eSkill.PASSIVE_NOTEDAMAGE_CONS) * 0.01f));
+        newDmg += GameMgr.Instance.Player.MySkillMgr.GetSkillValue(eSkill.ALL_PASSIVE_ATTACK_CONS, eSkillValueType.Constant_02);
+        newDmg += GameMgr.Instance.Player.MySkillMgr.GetSkillValue(eSkill.USING_PASSIVE_ATTACK2_CONS);
+        newDmg += (int)((float)newDmg * (GameMgr.Instance.Player.MySkillMgr.GetSkillValue(eSkill.ALL_PASSIVE_ATTACK_CONS) * 0.01f));
 
         return newDmg;
     }
@@ -3231,7 +3231,7 @@ public class CsNoteManager : MonoBehaviour, ILog
         limitValue += addDeadZoneLimitValue * 0.001f;
         warningIndicateRate = 0.9f;
 
-        doTimePhase_01 += (((float)GameMgr.Instance.Player.MySkillMgr.GetSkillValue(eSkill.PASSIVE_TENSION_DEAD)) + (float)_addTentionDeadTime + marbleSkillMgr.GetActiveValue(eNewState.TENTION_DEAD_TIME)) * 0.001f;
+        doTimePhase_01 += (((float)GameMgr.Instance.Player.MySkillMgr.GetSkillValue(eSkill.FISHING_ACTIVE_DEADZONETIME_INCREASE_CONS)) + (float)_addTentionDeadTime + marbleSkillMgr.GetActiveValue(eNewState.TENTION_DEAD_TIME)) * 0.001f;
         doTimePhase_01 += (float)addDeadZoneLimitTime * 0.001f;
         yield return new WaitForSeconds(doTimePhase_01);
 

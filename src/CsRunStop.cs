@@ -45,7 +45,7 @@ public class CsRunStop : MonoBehaviour
 	{
 		SYSMgr_Audio.Instance.PlayBGMSound();
 		Time.timeScale = 1.0f;
-		m_noteMgr.FishGameOver((int)iCatchProtocol.eEndType.GIVEUP);
+		m_noteMgr.FishGameOver((int)FishingSceneController.eFishingFail.GIVEUP);
 	}
 
 	private void SetValue(int value)

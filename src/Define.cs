@@ -3,6 +3,15 @@ using System;
 
 internal static class Define
 {
+	// The treasure mode player's state (GDTreasureMode.playerState) as the kraken looks at it.
+	public enum eTreasureCard
+	{
+		General = 0,
+		Repair = 1,
+		Salvage = 2,
+		SamePosition = 3,
+	}
+
 	#region const value
 	
 	private const string SceneBasicePath = "FishHunterAsset/Scene/";

@@ -175,7 +175,7 @@ internal class FishSelector
         int count = this.m_fishRate.Count;
         while (i < count)
         {
-            if (this.m_fishList[i].battleType == eBattleType.Normal && this.m_fishList[i].taste == taste)
+            if (this.m_fishList[i].battleType == eBattleType.NORMAL && this.m_fishList[i].taste == taste)
             {
                 return true;
             }

@@ -79,7 +79,7 @@ public class FishingSceneController : MonoBehaviour, IF_SceneRelease
    private string[] m_txt;
 
    [SerializeField]
-   private eFishingState fishingState = eFishingState.NONE;
+   private eFishingState fishingState = eFishingState.Start;
 
    public int m_feverFishCode = 0;
 
@@ -897,7 +897,7 @@ public class FishingSceneController : MonoBehaviour, IF_SceneRelease
 
    private IEnumerator State_Start()
    {
-      while (FishingState == eFishingState.NONE)
+      while (FishingState == eFishingState.Start)
       {
          yield return null;
       }
@@ -1160,7 +1160,7 @@ public class FishingSceneController : MonoBehaviour, IF_SceneRelease
 
       m_fishObjectData.SetStartHP();
       cs_NoteMgr.SetupPlayerState(m_player.GetAttackState(), 
-      _marbleSkillMgr.GetPassiveValue(eNewState.LUCK) + GameMgr.Instance.Player.MySkillMgr.GetSkillValue(eSkill.FISHING_PASSIVE_LUCK));
+      _marbleSkillMgr.GetPassiveValue(eNewState.LUCK) + GameMgr.Instance.Player.MySkillMgr.GetSkillValue(eSkill.ALL_PASSIVE_LUCK_CONS));
       cs_NoteMgr.StartHook();
       RunFish_SetStartFihsingPoint();
 
@@ -1179,7 +1179,7 @@ public class FishingSceneController : MonoBehaviour, IF_SceneRelease
       yield return new WaitForSeconds(0.5f);
 
       cs_NoteMgr.SetupPlayerState(m_player.GetAttackState(),
-      _marbleSkillMgr.GetPassiveValue(eNewState.LUCK) + GameMgr.Instance.Player.MySkillMgr.GetSkillValue(eSkill.FISHING_PASSIVE_LUCK));
+      _marbleSkillMgr.GetPassiveValue(eNewState.LUCK) + GameMgr.Instance.Player.MySkillMgr.GetSkillValue(eSkill.ALL_PASSIVE_LUCK_CONS));
       cs_NoteMgr.StartRaid();
       RunFish_SetStartFihsingPoint();
 
@@ -2259,13 +2259,13 @@ public class FishingSceneController : MonoBehaviour, IF_SceneRelease
 
       if (selectFishCode == m_fishingZoneFishCode)
       {
-         bigFishRate += 2000 + skillMgr.GetSkillValue(eSkill.FISHING_PASSIVE_ZONEFISH_BIGFISH_RATE) * 100;
+         bigFishRate += 2000 + skillMgr.GetSkillValue(eSkill.CASTING_PASSIVE_ZONEBIGFISHUP_RATE) * 100;
       }
 
       bigFishRate += castingResult;
-      bigFishRate += skillMgr.GetSkillValue(eSkill.FISHING_PASSIVE_BIGFISH_RATE) * 100;
-      bigFishRate += Mathf.Clamp((_marbleSkillMgr.GetPassiveValue(eNewState.LUCK) + skillMgr.GetSkillValue(eSkill.FISHING_PASSIVE_LUCK)) / 4 * 120, 0, 255);
-      bigFishRate += skillMgr.GetSkillValue(eSkill.ITEM_BIGFISH_RATE) * 100;
+      bigFishRate += skillMgr.GetSkillValue(eSkill.CASTING_PASSIVE_BIGFISHUP_RATE) * 100;
+      bigFishRate += Mathf.Clamp((_marbleSkillMgr.GetPassiveValue(eNewState.LUCK) + skillMgr.GetSkillValue(eSkill.ALL_PASSIVE_LUCK_CONS)) / 4 * 120, 0, 255);
+      bigFishRate += skillMgr.GetSkillValue(eSkill.USING_PASSIVE_BIGFISHUP_CONS) * 100;
       bigFishRate += _marbleSkillMgr.GetPassiveValue(eNewState.BIGFISH_CHANCE);
 
       return bigFishRate;
@@ -2281,9 +2281,9 @@ public class FishingSceneController : MonoBehaviour, IF_SceneRelease
 
       if (m_gameMode == DefineEnum.eGameMode.SINGLE)
       {
-         int selectTaste = skillMgr.GetSkillValue(eSkill.FISHING_ACTIVE_TASTE_SELECT);
-         int selectSpecies = skillMgr.GetSkillValue(eSkill.FISHING_ACTIVE_SPECIES_SELECT);
-         int recommendRate = skillMgr.GetSkillValue(eSkill.FISHING_ACTIVE_SPECIES_SELECT, eSkillValueType.Constant_02);
+         int selectTaste = skillMgr.GetSkillValue(eSkill.FISHING_PASSIVE_GETFISHUP_SOMETASTE_RATE);
+         int selectSpecies = skillMgr.GetSkillValue(eSkill.FISHING_PASSIVE_GETFISHUP_SOMESPECIES_RATE);
+         int recommendRate = skillMgr.GetSkillValue(eSkill.FISHING_PASSIVE_GETFISHUP_SOMESPECIES_RATE, eSkillValueType.Constant_02);
          int questFishCode = GameMgr.Instance.Mission.QuestFishCode;
 
          if (isRaidAppear && GameMgr.Instance.Player.IsAbleSpawnRaid())
@@ -2362,9 +2362,9 @@ public class FishingSceneController : MonoBehaviour, IF_SceneRelease
          return;
       }
 
-      int taste = skillMgr.GetSkillValue(eSkill.FISHING_ACTIVE_TASTE_SELECT);
-      int species = skillMgr.GetSkillValue(eSkill.FISHING_ACTIVE_SPECIES_SELECT);
-      int recommend = skillMgr.GetSkillValue(eSkill.FISHING_ACTIVE_SPECIES_SELECT, eSkillValueType.Constant_02);
+      int taste = skillMgr.GetSkillValue(eSkill.FISHING_PASSIVE_GETFISHUP_SOMETASTE_RATE);
+      int species = skillMgr.GetSkillValue(eSkill.FISHING_PASSIVE_GETFISHUP_SOMESPECIES_RATE);
+      int recommend = skillMgr.GetSkillValue(eSkill.FISHING_PASSIVE_GETFISHUP_SOMESPECIES_RATE, eSkillValueType.Constant_02);
       int noQuestFishCode = 0;
 
       m_fishSelector.SetFishProbability(2000, 1, _marbleSkillMgr.GetPassiveValue(eNewState.BOSS_CHANCE) * 10, 0, 2000);
@@ -2402,7 +2402,7 @@ public class FishingSceneController : MonoBehaviour, IF_SceneRelease
 
       GameMgr.Instance.Player.SetAllOptionSetup();
 
-      m_autoFishing = GameMgr.Instance.Player.MySkillMgr.GetSkillValue(eSkill.FISHING_ACTIVE_MARBLESETUP) == 100 ? true : false;
+      m_autoFishing = GameMgr.Instance.Player.MySkillMgr.GetSkillValue(eSkill.FISHING_AUTOFISH) == 100 ? true : false;
 
 
       int useStamina = GetSpendStamina();
@@ -2542,7 +2542,7 @@ public class FishingSceneController : MonoBehaviour, IF_SceneRelease
    /// <returns></returns>
    private bool CheckBait()
    {
-      if (GameMgr.Instance.Tutorial.State != eTutorialState.NONE)
+      if (GameMgr.Instance.Tutorial.State != SYSMgr_Tutorial.eTutorialState.NONE)
       {
          return true;
       }
@@ -2573,7 +2573,7 @@ public class FishingSceneController : MonoBehaviour, IF_SceneRelease
    /// <returns></returns>
    private int GetSpendStamina()
    {
-      if (GameMgr.Instance.Tutorial.State != eTutorialState.NONE)
+      if (GameMgr.Instance.Tutorial.State != SYSMgr_Tutorial.eTutorialState.NONE)
       {
          return 0;
       }

@@ -10,6 +10,7 @@ public struct MapIndicate
 		CLEANSHOP,
 		KRAKEN,
 		TREASUREBOX,
+		PLAYER,
 
 		END,
 	};

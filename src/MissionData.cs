@@ -19,6 +19,8 @@ public class MissionData : IF_DataClassFunction<MissionData> {
         CompleteExp,              
         RewardCode,        
         RewardValue,            
+        CompleteReward01_Code = RewardCode,
+        CompleteReward01_Count = RewardValue,
 	}
 	public enum eShort{
 		CompleteCount = 0,

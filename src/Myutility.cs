@@ -17,6 +17,8 @@ public static class Myutility
     public enum TIMELIST
     {
         INITLOAD,
+        CATCH,
+        CASTING,
     }
 
     private const int MAINCODE_UNIT = 100000;
@@ -32,6 +34,12 @@ public static class Myutility
         return mainCodeIndex * MAINCODE_UNIT + subCode * SUBCODE_UNIT;
     }
 
+    // The main code given by its two letters: ConvertCodeToInt('H', 'A', 3) = "HA003".
+    public static int ConvertCodeToInt(char first, char second, int subCode)
+    {
+        return ConvertCodeToInt((char.ToUpperInvariant(first) - 'A') * MAINCODE_LETTER_BASE + (char.ToUpperInvariant(second) - 'A'), subCode);
+    }
+
     public static int GetMainCodeIndexByCode(int code)
     {
         return code / MAINCODE_UNIT;
@@ -40,6 +48,12 @@ public static class Myutility
     public static int GetSubCodeIndexByCode(int code)
     {
         return (code % MAINCODE_UNIT) / SUBCODE_UNIT;
+    }
+
+    // The gap between the codes of two rows that follow each other in a table.
+    public static int NextSubCode()
+    {
+        return SUBCODE_UNIT;
     }
 
     public static string ConvertDataMaincodeIndexToMainCodeChar(int mainCodeIndex)
@@ -86,6 +100,23 @@ public static class Myutility
     public static string GetResourceName(string mainCode, int first)
     {
         return string.Format("{0}-{1}", mainCode, first.ToString("D3"));
+    }
+
+    // A resource inside its group: GetResourceName("CA", 1, 2) = "CA-001-002"; GetResourceName("CC", 1, 0, 1) = "CC-001-000-001".
+    public static string GetResourceName(string mainCode, int first, int second)
+    {
+        return string.Format("{0}-{1}", GetResourceName(mainCode, first), second.ToString("D3"));
+    }
+
+    public static string GetResourceName(string mainCode, int first, int second, int third)
+    {
+        return string.Format("{0}-{1}", GetResourceName(mainCode, first, second), third.ToString("D3"));
+    }
+
+    // The row of a reference table (main code refMainCode) that belongs to code: same sub code.
+    public static int ConvertRefCode(int refMainCode, int code)
+    {
+        return ConvertCodeToInt(refMainCode, GetSubCodeIndexByCode(code));
     }
     #endregion
 
@@ -186,6 +217,20 @@ public static class Myutility
             SafeActive(component.gameObject, active);
     }
 
+    // Shows or hides the object's parent (the holder of a button in a grid).
+    public static void SetActiveParent(GameObject obj, bool active)
+    {
+        if (obj != null && obj.transform.parent != null)
+            SafeActive(obj.transform.parent.gameObject, active);
+    }
+
+    // The same, and with isAllParent every parent up to the root.
+    public static void SetActiveParent(GameObject obj, bool active, bool isAllParent)
+    {
+        for (Transform parent = obj == null ? null : obj.transform.parent; parent != null; parent = isAllParent ? parent.parent : null)
+            SafeActive(parent.gameObject, active);
+    }
+
     // Puts child under parent; with isReset it sits at the parent's origin, unturned and unscaled.
     public static void SetTransformByParent(Transform child, Transform parent, bool isReset = true)
     {
@@ -196,6 +241,45 @@ public static class Myutility
         child.localPosition = Vector3.zero;
         child.localRotation = Quaternion.identity;
         child.localScale = Vector3.one;
+    }
+
+    // Puts target where source stands in the world (position and rotation), keeping target's parent.
+    public static void SetTransformByWorldTransform(Transform target, Transform source)
+    {
+        target.position = source.position;
+        target.rotation = source.rotation;
+    }
+
+    public static void SetLayerRecursively(GameObject obj, int layer)
+    {
+        if (obj == null)
+            return;
+        obj.layer = layer;
+        foreach (Transform child in obj.transform)
+            SetLayerRecursively(child.gameObject, layer);
+    }
+
+    // The first component T on a descendant of root named name (root included); null when there is none.
+    public static T FindOnlyChild<T>(GameObject root, string name) where T : Component
+    {
+        foreach (T component in root.GetComponentsInChildren<T>(true))
+        {
+            if (component.gameObject.name == name)
+                return component;
+        }
+        return null;
+    }
+
+    public static T FindOnlyChild<T>(Transform root, string name) where T : Component
+    {
+        return FindOnlyChild<T>(root.gameObject, name);
+    }
+
+    // A point of a source area (centre sourceOffset, size sourceSize) to the same place of a dest area (centre destPos, size destSize).
+    public static Vector2 ConvertSourcePositionToDestPosition(Vector2 sourcePos, Vector2 sourceOffset, Vector2 sourceSize, Vector2 destPos, Vector2 destSize)
+    {
+        return new Vector2(destPos.x + (sourcePos.x - sourceOffset.x) / sourceSize.x * destSize.x,
+            destPos.y + (sourcePos.y - sourceOffset.y) / sourceSize.y * destSize.y);
     }
 
     public static T SafeAddComponent<T>(GameObject obj) where T : Component
@@ -260,6 +344,22 @@ public static class Myutility
         m_accIDs.Clear();
         return accIDs;
     }
+
+    // The GF platform's answer to a picture request: "gfID,url" entries joined by '@', as the ids were sent.
+    public static Dictionary<string, string> GF_ProfileURLParser(string urlData)
+    {
+        Dictionary<string, string> urlDic = new Dictionary<string, string>();
+        if (string.IsNullOrEmpty(urlData))
+            return urlDic;
+
+        foreach (string entry in urlData.Split('@'))
+        {
+            int comma = entry.IndexOf(',');
+            if (comma > 0)
+                urlDic[entry.Substring(0, comma)] = entry.Substring(comma + 1);
+        }
+        return urlDic;
+    }
     #endregion
 
     #region Random
@@ -272,6 +372,34 @@ public static class Myutility
             indexList[i] = indexList[j];
             indexList[j] = temp;
         }
+    }
+
+    public static void IndexShuffle(ref int[] indexArray)
+    {
+        for (int i = indexArray.Length - 1; i > 0; i--)
+        {
+            int j = Random.Range(0, i + 1);
+            int temp = indexArray[i];
+            indexArray[i] = indexArray[j];
+            indexArray[j] = temp;
+        }
+    }
+
+    // The value rounded up / cut down to three decimal places.
+    public static float FloatCellingby3Point(float value)
+    {
+        return Mathf.Ceil(value * 1000f) / 1000f;
+    }
+
+    public static float FloatTruncastby3Point(float value)
+    {
+        return (float)System.Math.Truncate(value * 1000f) / 1000f;
+    }
+
+    // A table's per-mille value as a ratio: 1000 = 1.0.
+    public static float ConvertToFloat(int value)
+    {
+        return value * 0.001f;
     }
 
     // Index picked at random, each weighted by its probability; 0 when all weights are 0.
@@ -330,6 +458,17 @@ public static class Myutility
     public static void SetStartTime(TIMELIST type)
     {
         m_startTimes[type] = Time.realtimeSinceStartup;
+    }
+
+    // Logs how long it took since SetStartTime of the same type.
+    public static void SetEndTime(TIMELIST type)
+    {
+        float start;
+        if (m_startTimes.TryGetValue(type, out start))
+        {
+            Log(string.Format("[TIME] {0} : {1:0.000}s", type, Time.realtimeSinceStartup - start));
+            m_startTimes.Remove(type);
+        }
     }
     #endregion
 }

@@ -190,6 +190,7 @@ public class BannerData : IDisposable {
 		return this.noticeType == type && noticeVersion != version;
 	}
 
+	enum eState { NON_STATE, FILE_STATE }
 	private int state;
 	public bool IsDonwLoad() {
 		bool isDone = false;

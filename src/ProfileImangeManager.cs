@@ -42,7 +42,7 @@ public class ProfileImangeManager : FG_SingletoneGeneric<ProfileImangeManager>
 			
 			int reqResult = reqAsync.GetResult();
 		
-			if(reqResult == RequestAsync.SUCCEEDED)
+			if(reqResult == RequestAsync.RES_OK)
 			{
 				GetGFProfileImgUrlFromgfID(GameMgr.Instance.Player.GfIDList);
 			}
@@ -84,7 +84,7 @@ public class ProfileImangeManager : FG_SingletoneGeneric<ProfileImangeManager>
 					
 					int reqResult = reqAsync.GetResult();
 				
-					if(reqResult == RequestAsync.SUCCEEDED)
+					if(reqResult == RequestAsync.RES_OK)
 					{
 						GetGFProfileImgUrlFromgfID(GameMgr.Instance.Player.GfIDList);
 					}

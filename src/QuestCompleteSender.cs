@@ -51,7 +51,7 @@ public class QuestCompleteSender : MonoBehaviour
         int mainCode = mData.GetAttribute(MissionData.eInt.CompleteMainCode);
         int subCode = mData.GetAttribute(MissionData.eInt.CompleteSubCode);
 
-        questMgr.ReciveMissionCompleteCode(mainCode, subCode);
+        StartCoroutine(questMgr.ReciveMissionCompleteCode(mainCode, subCode));
     }
 
 	public void Action_CompleteQuest()
@@ -79,7 +79,7 @@ public class QuestCompleteSender : MonoBehaviour
 
         SYSMgr_Mission questMgr = GameMgr.Instance.Mission;
 
-        questMgr.ReciveMissionCompleteCode(mainCode, subCode);
+        StartCoroutine(questMgr.ReciveMissionCompleteCode(mainCode, subCode));
     }
 
     public int ConvertStringCodeToInt(string code)
@@ -99,7 +99,7 @@ public class QuestCompleteSender : MonoBehaviour
 
         if (digitPos == 1)
         {
-            return Myutility.ConvertCodeToInt(code[0], System.Convert.ToInt32(number));
+            return Myutility.ConvertCodeToInt(char.ToUpperInvariant(code[0]) - 'A', System.Convert.ToInt32(number));
         }
         else if (digitPos == 2)
         {

@@ -5,7 +5,8 @@ using UnityEngine;
 /// </summary>
 public enum eRacingEffectObject : byte
 {
-    BOOST, SLOW, STOP, RANDOM
+    BOOST, SLOW, STOP, RANDOM,
+    SPEEDUP = BOOST, SPEEDDOWN = SLOW, DISODER = STOP,
 }
 
 public class RacingEffectObject : MonoBehaviour

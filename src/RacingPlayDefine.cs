@@ -54,6 +54,8 @@ public enum eSkill : byte
 	USING_PASSIVE_RAIDONCE_CONS, //레이드보스를 잡은 개수만큼 공격력 증가 ( 누적으로 인한 스택증가가 아님 )  
 	USING_PASSIVE_BIGFISHUP_CONS, //특정어종을 잡은 개수만큼 빅피시 확률 증가 
 	USING_BUY_STAMINACHARGE_CONS, //스테미나 예약시 금액 할인 (상점 이용)
+	FISHING_ACTIVE_RAID_APPEAR, //레이드 출현
+	FISHING_ACTIVE_BOSS_APPEAR, //보스 출현
 
 	END ,
 

@@ -15,6 +15,9 @@ public class RelicItemData : IF_DataClassFunction<RelicItemData>
 		StateBase_1,			//ステータス　基礎値１
 		StateRange_1,			//　　　　　　変動幅１
 		StateUpValue_1,			//　　　　　　レベルアップでの上昇値１
+		Ability_Base_0 = StateBase_1,		// the same three, as the detail view reads them
+		Ability_Range_0 = StateRange_1,
+		Ability_Base_Up_0 = StateUpValue_1,
 		
 		MinKillerRate = 27,		//キラー効果最小値 (0～10：付けない　1：１０％ 2：２０％　・・・  10：１００％)
 		MaxKillerRate = 28,		//キラー効果最大値 (0～10：付けない　1：１０％ 2：２０％　・・・  10：１００％)

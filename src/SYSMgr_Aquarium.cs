@@ -321,7 +321,7 @@ public class SYSMgr_Aquarium : MonoBehaviour
 		
 		GameMgr.Instance.PatchMgr.AddDownLoadResources(urlList.ToArray());
 		urlList.Clear();
-		return GameMgr.Instance.PatchMgr.IsDownLoadResources();
+		return GameMgr.Instance.PatchMgr.IsDownLoadResources(null);
 	}
 	
 	public bool OtherAquariumResourceDownLoad()
@@ -340,7 +340,7 @@ public class SYSMgr_Aquarium : MonoBehaviour
 		
 		GameMgr.Instance.PatchMgr.AddDownLoadResources(urlList.ToArray());
 		urlList.Clear();
-		return GameMgr.Instance.PatchMgr.IsDownLoadResources();
+		return GameMgr.Instance.PatchMgr.IsDownLoadResources(null);
 	}
 	
 	public bool UnLock_Slot(int aquID)
@@ -387,7 +387,7 @@ public class SYSMgr_Aquarium : MonoBehaviour
 		
 		if(result)
 		{
-			UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316), SYSMgr_Localize.GetText(1286), UI_PopupMgr.ePopupType.OK );
+			UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316), SYSMgr_Localize.GetText(1286), UI_PopupMgr.POPUP_OK );
 		}
 
 		return result;
@@ -630,7 +630,7 @@ public class SYSMgr_Aquarium : MonoBehaviour
 	//구입이 가능한 수조 코드 list(수조 구매창에서 사용)
 	public int[] GetList_BuyAquariumCode()
 	{
-		return GameMgr.Instance.Database.GetCodeArray((int)LoadAllDataScript.eNAME.AQUARIUMDATA01);
+		return GameMgr.Instance.Database.GetCodeArray(Define.MC_DATA_NORMALAQUARIUM);
 	}
 	
 	//수조 안에 존재하는 물고기의 Index List(Index는 보는 관점에 따라 다르다. list - fishindex or scroll list - code)

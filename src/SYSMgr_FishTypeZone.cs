@@ -59,7 +59,7 @@ public class SYSMgr_FishTypeZone : MonoBehaviour {
 		
 		
 		LoadAllDataScript loader = GameMgr.Instance.Database ;
-		int[] arrayIndex = loader.GetCodeArray((int)Define.eDATA_DB.FISHTYPEZONEINDEX_DATA) ;
+		int[] arrayIndex = loader.GetCodeArray(Define.MC_DATA_FISHTYPEZONEINDEX) ;
 		int maxIndex = arrayIndex.Length ;
 		FishTypeZoneIndexData indexData ;
 		int currentStage = FishingSceneController.Instance.StageCode ;

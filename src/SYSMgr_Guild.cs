@@ -156,7 +156,7 @@ public class SYSMgr_Guild : MonoBehaviour
 
         for (int i = 0; i < count; i++)
         {
-            if (m_guildMemberListData[i].Position == (short)eMemberPosition.SUBMASTER)
+            if (m_guildMemberListData[i].Position == (short)DefineEnum.SYS_GUILD_POSITION.SUBMASTER)
                 return true;
         }
 

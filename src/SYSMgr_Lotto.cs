@@ -206,7 +206,7 @@ public class SYSMgr_Lotto : MonoBehaviour
 
     public void CreateRemainProductPopup()
     {
-        UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316) , SYSMgr_Localize.GetText(1165), UI_Popup.PopupType.ONEBUTTON);
+        UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316) , SYSMgr_Localize.GetText(1165), 0);
     }
 
 

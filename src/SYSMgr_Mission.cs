@@ -164,7 +164,7 @@ public class SYSMgr_Mission : MonoBehaviour
         int achieveCount = m_achieveData.Count;
         for (int i = 0; i < achieveCount; i++)
         {
-            if (m_achieveData[i].Complete != MyMissionData.MissonComplete.ING)
+            if (m_achieveData[i].Complete != MyMissionData.MissonComplete.DONE)
             {
                 result += 1;
             }
@@ -519,7 +519,7 @@ public class SYSMgr_Mission : MonoBehaviour
         int stepIndex = 0;
         for (int i = 0; i < 5; i++)
         {
-            StepData stepData = database.FindData<StepData>(mapData.GetAttribute((MapData.eInt)((int)MapData.eInt.BranchCode1 + i)));
+            StepData stepData = database.FindData<StepData>(mapData.GetAttribute((MapData.eInt)((int)MapData.eInt.Step1 + i)));
 
             for (int j = 0; j < 10; j++)
             {
@@ -573,7 +573,7 @@ public class SYSMgr_Mission : MonoBehaviour
     }
 
     // 일반 유효확인
-    public IEnumerator ReciveMissionCompleteCode(int maincode, int subcode)
+    public IEnumerator ReciveMissionCompleteCode(int maincode, int subcode = 0)
     {
         if (GameMgr.Instance.GameMode == DefineEnum.eGameMode.SINGLE)
         {
@@ -906,7 +906,7 @@ public class SYSMgr_Mission : MonoBehaviour
             }
             else if(m_mainQuest.GetCode() == 11200010 )
             {
-                if (m_mainQuest.Complete == MyMissionData.MissonComplete.ING)
+                if (m_mainQuest.Complete == MyMissionData.MissonComplete.DONE)
                 {
                     currentQuestState = QuestState.TALK;
                 }
@@ -921,7 +921,7 @@ public class SYSMgr_Mission : MonoBehaviour
             }
             else
             {
-                if (m_mainQuest.Complete == MyMissionData.MissonComplete.ING)
+                if (m_mainQuest.Complete == MyMissionData.MissonComplete.DONE)
                 {
                     if (m_mainQuest.CompleteCount <= m_mainQuest.CurrentCompleteCount)
                     {

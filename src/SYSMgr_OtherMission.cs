@@ -158,7 +158,7 @@ public class SYSMgr_OtherMission
         return GetMissionCodeList(TYPE_WEEKLY);
     }
 
-    public IEnumerator UpdateMissionRoutine(eCompleteCode completeCode, int count)
+    public IEnumerator UpdateMissionRoutine(eCompleteCode completeCode, int count = 1)
     {
         UpdateMission(completeCode, count);
         yield return StaticCoroutine.StartRoutine(RequestUpdateRoutine());

@@ -760,8 +760,7 @@ public class SYSMgr_Rank : MonoBehaviour
         else
         {
             UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText((int)SYSMgr_Localize.eIDXText.POPUP_ERROR),
-                                    SYSMgr_Localize.GetText((int)SYSMgr_Localize.eIDXText.POPUP_ERROR_DESC),
-                                    UI_PopupMgr.POPUP_BUTTON.OK);
+                                    SYSMgr_Localize.GetText((int)SYSMgr_Localize.eIDXText.POPUP_ERROR_DESC));
         }
 
         return result;
@@ -788,8 +787,7 @@ public class SYSMgr_Rank : MonoBehaviour
         else
         {
             UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText((int)SYSMgr_Localize.eIDXText.POPUP_ERROR),
-                                        SYSMgr_Localize.GetText((int)SYSMgr_Localize.eIDXText.POPUP_ERROR_DESC),
-                                        UI_PopupMgr.POPUP_BUTTON.OK);
+                                        SYSMgr_Localize.GetText((int)SYSMgr_Localize.eIDXText.POPUP_ERROR_DESC));
         }
 
         return result;
@@ -816,8 +814,7 @@ public class SYSMgr_Rank : MonoBehaviour
         else
         {
             UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText((int)SYSMgr_Localize.eIDXText.POPUP_ERROR),
-                                        SYSMgr_Localize.GetText((int)SYSMgr_Localize.eIDXText.POPUP_ERROR_DESC),
-                                        UI_PopupMgr.POPUP_BUTTON.OK);
+                                        SYSMgr_Localize.GetText((int)SYSMgr_Localize.eIDXText.POPUP_ERROR_DESC));
         }
 
         return result;
@@ -1123,8 +1120,7 @@ public class SYSMgr_Rank : MonoBehaviour
         else
         {
             UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText((int)SYSMgr_Localize.eIDXText.POPUP_ERROR),
-                                        SYSMgr_Localize.GetText((int)SYSMgr_Localize.eIDXText.POPUP_ERROR_DESC),
-                                        UI_PopupMgr.POPUP_BUTTON.OK);
+                                        SYSMgr_Localize.GetText((int)SYSMgr_Localize.eIDXText.POPUP_ERROR_DESC));
         }
 
         return result;

@@ -32,4 +32,21 @@ public class SYSMgr_Stage : MonoBehaviour
     {
         return FishingStageCodes[index];
     }
+
+    // The racing stages are the RacingMapData rows (main code Define.MC_DATA_RACINGMAP) in code order.
+    public int GetCountRacingStage()
+    {
+        return GameMgr.Instance.Database.GetCodeArray(Define.MC_DATA_RACINGMAP).Length;
+    }
+
+    public int GetRacingStageCode(int index)
+    {
+        return GameMgr.Instance.Database.GetCodeArray(Define.MC_DATA_RACINGMAP)[index];
+    }
+
+    // The treasure maps are the TreasureMapData rows (main code Define.MC_DATA_TREASUREMAP) in code order.
+    public int[] GetCodeListTreasureStageMode()
+    {
+        return GameMgr.Instance.Database.GetCodeArray(Define.MC_DATA_TREASUREMAP);
+    }
 }

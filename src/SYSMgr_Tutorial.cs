@@ -236,7 +236,11 @@ public class SYSMgr_Tutorial : MonoBehaviour
         None = 0,
         UIView = 1,
         QuestComplete = 2,
-        WAIT = 3
+        WAIT = 3,
+        FISH_HOOK = 6,
+        FISH_HIT = 7,
+        FISH_CATCH = 8,
+        FISH_PROGRESS_END = 11
     }
 
     public void CompleteCheck(int condition)

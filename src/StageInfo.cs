@@ -30,15 +30,15 @@
     {
       if (second == 0)
       {
-        minimapUI = Resources.Load(string.Format("{0}/{1}", "M-Minimap", Myutility.GetResourceName('M', (short)first, 0))) as GameObject;
-        miniMapTex = Resources.Load(string.Format("{0}/{1}", "M-Minimap", Myutility.GetResourceName('M', (short)first, 1))) as Texture2D;
+        minimapUI = Resources.Load(string.Format("{0}/{1}", "M-Minimap", Myutility.GetResourceName("M", (short)first, 0))) as GameObject;
+        miniMapTex = Resources.Load(string.Format("{0}/{1}", "M-Minimap", Myutility.GetResourceName("M", (short)first, 1))) as Texture2D;
       }
       else
       {
-        minimapUI = Resources.Load(string.Format("{0}/{1}-{2}", "M-Minimap", Myutility.GetResourceName('M', (short)first, 0), second)) as GameObject;
-        miniMapTex = Resources.Load(string.Format("{0}/{1}-{2}", "M-Minimap", Myutility.GetResourceName('M', (short)first, 1), second)) as Texture2D;
+        minimapUI = Resources.Load(string.Format("{0}/{1}-{2}", "M-Minimap", Myutility.GetResourceName("M", (short)first, 0), second)) as GameObject;
+        miniMapTex = Resources.Load(string.Format("{0}/{1}-{2}", "M-Minimap", Myutility.GetResourceName("M", (short)first, 1), second)) as Texture2D;
       }
-      stepMapTex = Resources.Load(string.Format("{0}/{1}", "M-Minimap", Myutility.GetResourceName('M', (short)first, 2))) as Texture2D;
+      stepMapTex = Resources.Load(string.Format("{0}/{1}", "M-Minimap", Myutility.GetResourceName("M", (short)first, 2))) as Texture2D;
     }
     public int GetStepIndex(float x, float z)
     {

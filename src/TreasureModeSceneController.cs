@@ -790,7 +790,7 @@ public class TreasureModeSceneController : MonoBehaviour, IF_SceneRelease
         if (_salvageIndex == -1)
         {
             Myutility.Log("선택된 박스가 없습니다.");
-			UI_PopupMgr.CreatePopup(string.Empty, SYSMgr_Localize.GetText(5153), UI_PopupMgr.PopupType.OK);
+			UI_PopupMgr.CreatePopup(string.Empty, SYSMgr_Localize.GetText(5153), UI_PopupMgr.POPUP_OK);
             return;
         }
 
@@ -867,7 +867,7 @@ public class TreasureModeSceneController : MonoBehaviour, IF_SceneRelease
 
     public TreasureStageData GetTreasureStageData()
     {
-        int[] list = GameMgr.Instance.Database.GetCodeArray(DataType.Type.TREASURE_STAGE_LIST);
+        int[] list = GameMgr.Instance.Database.GetCodeArray(Define.MC_DATA_TREASURE_STAGE);
         for (int i = 0; i < list.Length; i++)
         {
             var stageInfo = GameMgr.Instance.Database.FindData<TreasureStageData>(list[i]);
@@ -939,14 +939,14 @@ public class TreasureModeSceneController : MonoBehaviour, IF_SceneRelease
         if (gameInfo.currBoatHP.Data >= gameInfo.maxBoatHP.Data)
         {
             Myutility.Log("이미 풀피");
-			UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(5154), UI_PopupMgr.PopupType.OK);
+			UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(5154), UI_PopupMgr.POPUP_OK);
             return;
         }
 
         if (gameInfo.repairItemCount.Data == 0)
         {
             Myutility.Log("자제가 없어서 회복할 수 없음");
-			UI_PopupMgr.CreatePopup(string.Empty, SYSMgr_Localize.GetText(5155), UI_PopupMgr.PopupType.OK);
+			UI_PopupMgr.CreatePopup(string.Empty, SYSMgr_Localize.GetText(5155), UI_PopupMgr.POPUP_OK);
             return;
         }
 
@@ -1006,7 +1006,7 @@ public class TreasureModeSceneController : MonoBehaviour, IF_SceneRelease
             {
                 Myutility.Log("자제가 없어서 회복할 수 없음");
                 EndRepair();
-				UI_PopupMgr.CreatePopup(string.Empty, SYSMgr_Localize.GetText(5155), UI_PopupMgr.PopupType.OK);
+				UI_PopupMgr.CreatePopup(string.Empty, SYSMgr_Localize.GetText(5155), UI_PopupMgr.POPUP_OK);
             }
         }
     }
@@ -1052,7 +1052,7 @@ public class TreasureModeSceneController : MonoBehaviour, IF_SceneRelease
         TmKraken.ShowKrakenAttack(targetTrans, delegate () {
             UI_PopupMgr.CreatePopup(string.Empty, SYSMgr_Localize.GetText(5162),
                 delegate () { GoLounge(); }, false,
-                UI_PopupMgr.PopupType.OK);
+                UI_PopupMgr.POPUP_OK);
         });
     }
 
@@ -1072,7 +1072,7 @@ public class TreasureModeSceneController : MonoBehaviour, IF_SceneRelease
 
         if (tmPlayer.yacht.VeloCity != 0)
         {
-			UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(5139), UI_PopupMgr.PopupType.OK);
+			UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(5139), UI_PopupMgr.POPUP_OK);
             return;
         }
 
@@ -1125,7 +1125,7 @@ public class TreasureModeSceneController : MonoBehaviour, IF_SceneRelease
     private void GoLoungePopup()
     {
         UI_PopupMgr.CreatePopup(string.Empty, SYSMgr_Localize.GetText(5099), string.Empty, SYSMgr_Localize.GetText(1495),
-             SYSMgr_Localize.GetText(1424), SuccessTreasureMode, null, UI_PopupMgr.PopupType.OK_CANCEL);
+             SYSMgr_Localize.GetText(1424), SuccessTreasureMode, null, UI_PopupMgr.POPUP_OK);
     }
     #region Buff
     private void ActBuffSpeedUp()
@@ -1215,7 +1215,7 @@ public class TreasureModeSceneController : MonoBehaviour, IF_SceneRelease
     {
         SetupSuccessReuslt();
 
-        MailSystemScript ms = GameMgr.Instance.Mail;
+        SYSMgr_MailBox ms = GameMgr.Instance.Mail;
 
         int count = _resultData.GetTreasureItemCount();
         for (int i = 0; i < count; i++)
@@ -1368,7 +1368,7 @@ public class TreasureModeSceneController : MonoBehaviour, IF_SceneRelease
         }
         _isBackAct = true;
 
-        UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316), SYSMgr_Localize.GetText(1174), string.Empty, SYSMgr_Localize.GetText(1495), SYSMgr_Localize.GetText(1424), EventBack(), EventCancle(), UI_PopupMgr.PopupType.OK_CANCEL);
+        UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316), SYSMgr_Localize.GetText(1174), string.Empty, SYSMgr_Localize.GetText(1495), SYSMgr_Localize.GetText(1424), EventBack(), EventCancle(), UI_PopupMgr.POPUP_OK);
     }
 
     private IEnumerator EventCancle()

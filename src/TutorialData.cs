@@ -19,6 +19,8 @@ public class TutorialData : IF_DataClassFunction<TutorialData>
 		Exp,				//獲得exp
 		RewardCodeList,		//報酬アイテムコードリスト
 		RewardValueList,	//報酬アイテム量リスト
+		Reward01_Code = RewardCodeList,
+		Reward01_Count = RewardValueList,
 	};
 	public enum eShort
 	{

@@ -42,7 +42,7 @@ public class UI2_1vs1FriendListViewController : MonoUI2,UI2_Move
 			
 			int reqResult = reqAsync.GetResult();
 			
-			if (reqResult != Result.eResult.SUCCESS.GetHashCode())
+			if (reqResult != NetworkManager.eResult.SUCCESS.GetHashCode())
 			{
 
 			}
@@ -115,7 +115,7 @@ public class UI2_1vs1FriendListViewController : MonoUI2,UI2_Move
 			
 			int reqResult = reqAsync.GetResult();
 			
-			if (reqResult != Result.eResult.SUCCESS.GetHashCode())
+			if (reqResult != NetworkManager.eResult.SUCCESS.GetHashCode())
 			{
 
 			}

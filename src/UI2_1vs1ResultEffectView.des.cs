@@ -13,7 +13,7 @@ public class UI2_1vs1ResultEffectView: MonoBehaviour
 
 	public void SetViewData(DefineEnum.eVSMODEWINSTATE state)
 	{
-		if(state == DefineEnum.eVSMODEWINSTATE.DRAW)
+		if(state == DefineEnum.eVSMODEWINSTATE.Draw)
 		{
 			m_win.SetActive(false);
 			m_lose.SetActive(false);

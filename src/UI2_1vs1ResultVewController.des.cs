@@ -36,7 +36,7 @@ public class UI2_1vs1ResultVewController : MonoUI2, UI2_Move
 			yield return NetworkManager.WaitRequest(reqAsync);
 			int reqResult = reqAsync.GetResult();
 			
-			if (reqResult != Result.eResult.SUCCESS.GetHashCode())
+			if (reqResult != NetworkManager.eResult.SUCCESS.GetHashCode())
 			{
 
 			}
@@ -56,7 +56,7 @@ public class UI2_1vs1ResultVewController : MonoUI2, UI2_Move
 		}
 		else
 		{
-			m_view.SetViewData(state == DefineEnum.eVSMODEWINSTATE.DRAW ? true : false, GameMgr.Instance.Vsmode.GetVSDataByPlayer(0),GameMgr.Instance.Vsmode.GetVSDataByPlayer(1));
+			m_view.SetViewData(state == DefineEnum.eVSMODEWINSTATE.Draw ? true : false, GameMgr.Instance.Vsmode.GetVSDataByPlayer(0),GameMgr.Instance.Vsmode.GetVSDataByPlayer(1));
 		}
 	}
 

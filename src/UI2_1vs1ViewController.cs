@@ -269,7 +269,7 @@ public class UI2_1vs1ViewController : MonoUI2, UI2_Move {
 		}
 		if(m_currentState == eState.RULEWAIT) {
 			if(IsOutCheck()) { return; }
-			if(_vsMode.RuleInfo.m_ruleType == DefineEnum.eVSModeRuleType.NONE || false == _vsMode.IsSetVsPlayerInfo){ return;}
+			if(_vsMode.RuleInfo.m_ruleType == (int)DefineEnum.VSRuleType.NONE || false == _vsMode.IsSetVsPlayerInfo){ return;}
 			SetMatchData();
 			m_currentState = eState.READYOFF;
 			m_view.SetViewDataState(3);

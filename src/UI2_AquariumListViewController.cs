@@ -144,7 +144,7 @@ public class UI2_AquariumListViewController : MonoUI2, UI2_Move
 			int mainID = GameMgr.Instance.Player.MainAquariumID;
 			if(mainID == aquID)
 			{
-				UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316), SYSMgr_Localize.GetText(1202), UI_PopupMgr.UI_PopupMgrStyle.DISPLAY_ONE_BUTTON);
+				UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316), SYSMgr_Localize.GetText(1202), UI_PopupMgr.POPUP_OK);
 				return;
 			}
 			StartCoroutine(SetMainAquarium(aquID));
@@ -218,7 +218,7 @@ public class UI2_AquariumListViewController : MonoUI2, UI2_Move
 			UI_PopupMgr.CreatePopup(
 				SYSMgr_Localize.GetText(1280),
 				SYSMgr_Localize.GetText(1497),
-				UI_PopupMgr.UI_PopupMgrStyle.DISPLAY_ONE_BUTTON);
+				UI_PopupMgr.POPUP_OK);
 			return;
 		}
 

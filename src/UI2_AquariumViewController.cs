@@ -111,7 +111,7 @@ public class UI2_AquariumViewController : MonoUI2, UI2_Move
 			UI_PopupMgr.CreatePopup(
 				SYSMgr_Localize.GetText(1280),
 				SYSMgr_Localize.GetText(1497),
-				UI_PopupMgr.UI_PopupMgrStyle.DISPLAY_ONE_BUTTON);
+				UI_PopupMgr.POPUP_OK);
 			return;
 		}
 

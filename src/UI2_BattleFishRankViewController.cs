@@ -12,7 +12,7 @@ public class UI2_BattleFishRankViewController : MonoUI2, UI2_Move
 	{
 		for (int i = 0; i < this.m_view.TabList.Length; i++)
 		{
-			this.m_view.TabList[i].ActionFunction = new TabView<GameObject>.ActTabView(Act_Tab);
+			this.m_view.TabList[i].ActionFunction = Act_Tab;
 		}
 		this.m_tabViewController = new UI2_GeneralTabViewController(this.m_view.TabList);
 		UIEventListener.Get(this.m_view.BtnClose).onClick = new UIEventListener.VoidDelegate(this.Act);

@@ -1,7 +1,6 @@
 using DefineEnum;
 using System;
 using System.Collections;
-using TsBundle;
 using UnityEngine;
 
 public class UI2_BattleMenuViewController : MonoUI2, UI2_Move, UI2_Menu

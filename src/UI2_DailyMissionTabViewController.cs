@@ -68,7 +68,7 @@ public class UI2_DailyMissionTabViewController : MonoUI2,UI2_Move
         cellView._lbCount.text = countText;
         cellView._reward.SetReward(itemData.itemType,itemData.iconCode,itemData.grade,rewardCount);
 		
-		if(state == OtherMyMissionData.MissonComplete.NON)
+		if(state == OtherMyMissionData.MissonComplete.DONE)
 		{
 			cellView._btnNonReward.SetActive(true);
 			cellView._btnGetReward.SetActive(false);
@@ -101,7 +101,7 @@ public class UI2_DailyMissionTabViewController : MonoUI2,UI2_Move
             OtherMyMissionData myMissionData = GameMgr.Instance.SysOtherMission.FindDailyMyMission(_codeList[cellIndex]);
             DefineEnum.eRewardItemType rewardType = Define.ConvertRewardCodeToEnum(myMissionData.RewardCode);
 
-            if (rewardType == DefineEnum.eRewardItemType.INVALID) return;
+            if (rewardType == DefineEnum.eRewardItemType.NONE) return;
             if (rewardType == DefineEnum.eRewardItemType.CASH) return;
             if (rewardType == DefineEnum.eRewardItemType.EXP) return;
             if (rewardType == DefineEnum.eRewardItemType.LICENCE) return;

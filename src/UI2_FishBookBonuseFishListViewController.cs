@@ -50,7 +50,7 @@ public class UI2_FishBookBonuseFishListViewController : MonoUI2 , UI2_Move
 		int fishBookCount =0;
 		for (int i = 0, imax = 5; i < imax; i++)
 		{
-			int fishCode = fishBookBonusData.GetAttribute ((FishBookBonusData.eInt)(FishBookBonusData.eInt.COMMON + i));
+			int fishCode = fishBookBonusData.GetAttribute ((FishBookBonusData.eInt)(FishBookBonusData.eInt.FishCode_00 + i));
 
 			if (fishCode != 0)
 			{
@@ -95,11 +95,11 @@ public class UI2_FishBookBonuseFishListViewController : MonoUI2 , UI2_Move
 
 			cell.transform.parent.gameObject.SetActive(true);
 
-			int fishCode = fishBookBonusData.GetAttribute ((FishBookBonusData.eInt)(FishBookBonusData.eInt.COMMON + i));
+			int fishCode = fishBookBonusData.GetAttribute ((FishBookBonusData.eInt)(FishBookBonusData.eInt.FishCode_00 + i));
 
 			if (fishCode == 0)
 				continue;
-			int grade = fishBookBonusData.GetAttribute ((FishBookBonusData.eShort)(FishBookBonusData.eShort.COMMON + i));
+			int grade = fishBookBonusData.GetAttribute ((FishBookBonusData.eShort)(FishBookBonusData.eShort.FishGrade_00 + i));
 			byte check = myFishBookBonusData.GetCheck(i);
 
 			FishBaseData fishBaseData = GameMgr.Instance.Database.FindData<FishBaseData> (fishCode);

@@ -78,7 +78,7 @@ public class UI2_FishCardViewController : MonoUI2, UI2_Move
 			yield return NetworkManager.WaitRequest(reqAsync);
 			
 			int reqResult = reqAsync.GetResult();
-			if (reqResult != (int)eCODE.OK )
+			if (reqResult != (int)NetworkManager.eResult.SUCCESS )
 			{
 			}
 		}

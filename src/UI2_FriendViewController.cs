@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Collections;
 using DataDefine;
+using FRIEND = DataDefine.FRIEND;
 using UnityEngine;
 
 public class UI2_FriendViewController : MonoUI2, UI2_Move
@@ -538,7 +539,7 @@ public class UI2_FriendViewController : MonoUI2, UI2_Move
 		cell.CellIndex = index;
 		
 		UserSimpleData data = GameMgr.Instance.Friend.FindFriendData(
-			(m_isSearch == false) ? SYSMgr_Friend.eType.PROPOSE : SYSMgr_Friend.eType.SEARCHED, 
+			(m_isSearch == false) ? SYSMgr_Friend.eType.PROPOSELIST : SYSMgr_Friend.eType.SEARCHLIST, 
 			m_dataIndexList[index]);
 		
 		string name = data.NickName;
@@ -565,7 +566,7 @@ public class UI2_FriendViewController : MonoUI2, UI2_Move
 				return;
 			}
 			
-			int accID = GameMgr.Instance.Friend.FindFriendData((m_isSearch == false) ? SYSMgr_Friend.eType.PROPOSE : SYSMgr_Friend.eType.SEARCHED, m_dataIndexList[cellindex]).AccID;
+			int accID = GameMgr.Instance.Friend.FindFriendData((m_isSearch == false) ? SYSMgr_Friend.eType.PROPOSELIST : SYSMgr_Friend.eType.SEARCHLIST, m_dataIndexList[cellindex]).AccID;
 			TaskCoroutine.StartCoroutine(this, ActComplete, NetRequestProposeFriendAdd(accID));
 		}
 	}

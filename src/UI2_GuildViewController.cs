@@ -38,9 +38,9 @@ public class UI2_GuildViewController : MonoUI2, UI2_Move
 		this.InitAct_GuildRank();
 		this.InitAct_MyGuild();
 		this.InitAct_GuildManagement();
-		this.m_view.TabList[0].ActionFunction = new TabView<GameObject>.ActTabView(this.ActTab_GuildRank);
-		this.m_view.TabList[1].ActionFunction = new TabView<GameObject>.ActTabView(this.ActTab_MyGuild);
-		this.m_view.TabList[2].ActionFunction = new TabView<GameObject>.ActTabView(this.ActTab_GuildManagement);
+		this.m_view.TabList[0].ActionFunction = this.ActTab_GuildRank;
+		this.m_view.TabList[1].ActionFunction = this.ActTab_MyGuild;
+		this.m_view.TabList[2].ActionFunction = this.ActTab_GuildManagement;
 		this.m_tabViewController = new UI2_GeneralTabViewController(this.m_view.TabList);
 		this.m_memberViewController.Init(this.gameObject);
 		this.m_managementMemverViewController.Init(this.gameObject);
@@ -438,7 +438,7 @@ public class UI2_GuildViewController : MonoUI2, UI2_Move
 
 	private void Donate(int money)
 	{
-		if (GameMgr.Instance.Player.IsCheckingMoneyWithAddValue(DefineEnum.eCashType.GOLD, (long)(-(long)money)))
+		if (GameMgr.Instance.Player.IsCheckingMoneyWithAddValue(DefineEnum.eCashType.GOLD, -money))
 		{
 			base.StartCoroutine(this.DonateRoutine(money));
 		}
@@ -446,7 +446,7 @@ public class UI2_GuildViewController : MonoUI2, UI2_Move
 
 	private IEnumerator DonateRoutine(int money)
 	{
-		yield return base.StartCoroutine(GameMgr.Instance.Player.ProcessMoneyWithAddActionWithValue(PlayerMgrScript.ActionSort.GUILDDONATE, DefineEnum.eCashType.GOLD, (long)(-(long)money)));
+		yield return base.StartCoroutine(GameMgr.Instance.Player.ProcessMoneyWithAddActionWithValue(PlayerMgrScript.ActionSort.GUILDDONATE, DefineEnum.eCashType.GOLD, -money));
 		using (RequestAsync reqAsync = GameMgr.Instance.Player.RequestUpdateUserInfo())
 		{
 			yield return NetworkManager.WaitRequest(reqAsync);
@@ -514,7 +514,7 @@ public class UI2_GuildViewController : MonoUI2, UI2_Move
 		else
 		{
 			int price = 30000;
-			if (GameMgr.Instance.Player.IsCheckingMoneyWithAddValue(DefineEnum.eCashType.GOLD, (long)(-(long)price)))
+			if (GameMgr.Instance.Player.IsCheckingMoneyWithAddValue(DefineEnum.eCashType.GOLD, -price))
 			{
 				using (RequestAsync reqAsync = GameMgr.Instance.Guild.RequestGuildCreate(text, markIndex))
 				{
@@ -525,7 +525,7 @@ public class UI2_GuildViewController : MonoUI2, UI2_Move
 						yield break;
 					}
 				}
-				yield return base.StartCoroutine(GameMgr.Instance.Player.ProcessMoneyWithAddActionWithValue(PlayerMgrScript.ActionSort.GUILDCREATE, DefineEnum.eCashType.GOLD, (long)(-(long)price)));
+				yield return base.StartCoroutine(GameMgr.Instance.Player.ProcessMoneyWithAddActionWithValue(PlayerMgrScript.ActionSort.GUILDCREATE, DefineEnum.eCashType.GOLD, -price));
 				using (RequestAsync reqAsync2 = GameMgr.Instance.Player.RequestUpdateUserInfo())
 				{
 					yield return NetworkManager.WaitRequest(reqAsync2);

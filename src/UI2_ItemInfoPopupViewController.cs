@@ -23,6 +23,12 @@ public class UI2_ItemInfoPopupViewController : MonoUI2,UI2_Move
 
 	InventoryItemData _invenItemData;
 	
+	public CharacterCostumScript Avata
+	{
+		get { return m_avata; }
+		set { m_avata = value; }
+	}
+
 	[SerializeField]
 	public GameObject CallObject
 	{
@@ -143,7 +149,7 @@ public class UI2_ItemInfoPopupViewController : MonoUI2,UI2_Move
 			{
 				yield return NetworkManager.WaitRequest(reqAsync);
 				int reqResult = reqAsync.GetResult();
-				if (reqResult != (int)RequestAsync.eResult.Request_Success)
+				if (reqResult != (int)NetworkManager.eResult.SUCCESS)
 				{
 				}
 			}
@@ -187,7 +193,7 @@ public class UI2_ItemInfoPopupViewController : MonoUI2,UI2_Move
 			{
 				yield return NetworkManager.WaitRequest(reqAsync);
 				int reqResult = reqAsync.GetResult();
-				if (reqResult != (int)RequestAsync.eResult.Request_Success)
+				if (reqResult != (int)NetworkManager.eResult.SUCCESS)
 				{
 				}
 			}
@@ -304,7 +310,7 @@ public class UI2_ItemInfoPopupViewController : MonoUI2,UI2_Move
 
 			UI_PopupMgr.CreateCounterPopup(SYSMgr_Localize.GetText(1316), SYSMgr_Localize.GetText(5078),  
 			                               SYSMgr_Localize.GetText(1495), SYSMgr_Localize.GetText(1424), 
-			                               minValue, maxValue,  currentValue,  SellUsingItem);
+			                               minValue, maxValue,  currentValue,  SellUsingItem, null);
 		}
 
 	}
@@ -429,7 +435,7 @@ public class UI2_ItemInfoPopupViewController : MonoUI2,UI2_Move
 			{
 				yield return NetworkManager.WaitRequest(reqAsync);
 				int reqResult = reqAsync.GetResult();
-				if (reqResult == (int)RequestAsync.eResult.Request_Success)
+				if (reqResult == (int)NetworkManager.eResult.SUCCESS)
 				{
 				}
 			}
@@ -448,7 +454,7 @@ public class UI2_ItemInfoPopupViewController : MonoUI2,UI2_Move
 			{
 				yield return NetworkManager.WaitRequest(reqAsync);
 				int reqResult = reqAsync.GetResult();
-				if (reqResult == (int)RequestAsync.eResult.Request_Success)
+				if (reqResult == (int)NetworkManager.eResult.SUCCESS)
 				{
 				}
 			}
@@ -464,7 +470,7 @@ public class UI2_ItemInfoPopupViewController : MonoUI2,UI2_Move
 		{
 			yield return NetworkManager.WaitRequest(reqAsync);
 			int reqResult = reqAsync.GetResult();
-			if (reqResult == (int)RequestAsync.eResult.Request_Success)
+			if (reqResult == (int)NetworkManager.eResult.SUCCESS)
 			{
 			}
 		}
@@ -476,7 +482,7 @@ public class UI2_ItemInfoPopupViewController : MonoUI2,UI2_Move
 		{
 			yield return NetworkManager.WaitRequest(reqAsync);
 			int reqResult = reqAsync.GetResult();
-			if (reqResult != (int)RequestAsync.eResult.Request_Success)
+			if (reqResult != (int)NetworkManager.eResult.SUCCESS)
 			{
 			}
 		}
@@ -485,7 +491,7 @@ public class UI2_ItemInfoPopupViewController : MonoUI2,UI2_Move
         {
 			yield return NetworkManager.WaitRequest(reqAsync);
 			int reqResult = reqAsync.GetResult();
-			if (reqResult != (int)RequestAsync.eResult.Request_Success)
+			if (reqResult != (int)NetworkManager.eResult.SUCCESS)
 			{
 			}
 		}

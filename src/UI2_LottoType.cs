@@ -51,8 +51,8 @@ public class UI2_LottoType : MonoBehaviour {
 		m_labelText.text = info;
 		m_labelCouponNumber.text = couponTotalCount.ToString();
 
-		DefineEnum.eCashType couponType = (DefineEnum.eCashType)((type == 0) ? ((int)DefineEnum.eCashType.CASH_TICKET) : ((int)DefineEnum.eCashType.RELIC_TICKET));
-		DefineEnum.eCashType cashType = (DefineEnum.eCashType)((type == 0) ? ((int)DefineEnum.eCashType.FLESH) : ((int)DefineEnum.eCashType.CASH));
+		DefineEnum.eCashType couponType = (DefineEnum.eCashType)((type == 0) ? ((int)DefineEnum.eCashType.NORMALCOUPONE) : ((int)DefineEnum.eCashType.PREMIUMCOUPONE));
+		DefineEnum.eCashType cashType = (DefineEnum.eCashType)((type == 0) ? ((int)DefineEnum.eCashType.GOLD) : ((int)DefineEnum.eCashType.CASH));
 
 		UI2_Price btnPrice = Myutility.FindChildrenByPath<UI2_Price>(m_btnSelect1, "PRICE/PREFAB_PRICE_5");
 		if(btnPrice != null) {

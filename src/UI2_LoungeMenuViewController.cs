@@ -62,7 +62,7 @@ public class UI2_LoungeMenuViewController : MonoUI2 , UI2_Move , UI2_Menu {
 			GameMgr.Instance.VisitUserAccID = GameMgr.Instance.Player.AccID;
 			Uimgr.HideUI(callViewCode);
 			
-			UI2_ProfileViewController.PROFILETYPE = 0;
+			UI2_ProfilePopupViewController.PROFILETYPE = 0;
 			Uimgr.ShowUI(UI2_ViewCode.Profile);
 		}
 		else if(g == m_view.BtnLogOut)

@@ -8,6 +8,7 @@ public class UI2_MarbleSettingPopupViewController : MonoUI2, UI2_Move
     private long _itemID;
 
     private UI2_MarbleSettingPopupView m_view;
+    public System.Action _callback;
 
     public UI2_MarbleSettingPopupViewController()
     {
@@ -72,7 +73,7 @@ public class UI2_MarbleSettingPopupViewController : MonoUI2, UI2_Move
         // 현재 슬롯에 장착 가능
         if (result == 1)
         {
-            base.TaskCoroutine.StartCoroutine(this, ActComplete, IEEquipMarble());
+            TaskCoroutine.StartCoroutine(this, ActComplete, IEEquipMarble());
         }
         // 장착 실패: 슬롯에 장착할 수 없는 구슬 타입
         else if (result == 3)

@@ -131,7 +131,7 @@ public class UI2_MarbleSocketEditViewController : MonoUI2 ,UI2_Move
         {
             
             string confirmText = SYSMgr_Localize.GetText(1920);
-            UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316), confirmText, string.Empty, SYSMgr_Localize.GetText(1882), SYSMgr_Localize.GetText(1424),_tabHole_resetPriceInfo, Act_SocketReset);
+            UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316), confirmText, string.Empty, SYSMgr_Localize.GetText(1882), SYSMgr_Localize.GetText(1424),_tabHole_resetPriceInfo, Act_SocketReset, null);
 
         }
     }
@@ -574,7 +574,7 @@ public class UI2_MarbleSocketEditViewController : MonoUI2 ,UI2_Move
             _levelUPEffRoutine = null;
             TabEnchant_SetMarbleInfo(_selectIndex);
         }
-        _levelUPEffRoutine = new TaskCoroutine(this, EffAddExp(mData.exp, destExp));
+        _levelUPEffRoutine = new TaskCoroutine(this, EffAddExp(mData.exp, destExp), null);
         TaskCoroutine.StartCoroutine(_levelUPEffRoutine);
         TaskCoroutine.StartCoroutine(this, ActComplete, EnchantRoutine(mData.ID, count));
         

@@ -49,7 +49,7 @@ public class UI2_QuestTalkViewController : MonoBehaviour, UI2_Move
         int npcCode = talkdata.GetAttribute(QuestTalkData.eInt.NpcCode);
         NPCData npcData = GameMgr.Instance.Database.FindData<NPCData>(npcCode);
 		
-		if(isNpc3d == (int)DefineNpcExpress.NPC_TALKTYPE.TYPE_2_3DNPC)
+		if(isNpc3d == (int)DefineEnum.eNpcExpress.OBJECT3D)
 		{
             Set3DNpcView(npcCode);
 		}

@@ -156,7 +156,7 @@ public class UI2_QuestViewController : MonoUI2, UI2_Move
                     int price = Define.GetTeleportPrice(count);
 
                     string text = string.Format(SYSMgr_Localize.GetText(1821), price);
-                    UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316), text, string.Empty, SYSMgr_Localize.GetText(1495), SYSMgr_Localize.GetText(1424), price, DefineEnum.eCashType.GOLD, TeleportMoveRoutine(price));
+                    UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(1316), text, string.Empty, SYSMgr_Localize.GetText(1495), SYSMgr_Localize.GetText(1424), price, DefineEnum.eCashType.GOLD, TeleportMoveRoutine(price), null);
                 }
             }
         }

@@ -118,7 +118,7 @@ public class UI2_RacingMoveViewController : MonoUI2, UI2_Move
         InventoryItemData partsItemData = GameMgr.Instance.Inventory.FindItemByID(_yachtIDList[m_selectedIndex], SYSMgr_Inventory.eItemType.EQUIP);
         
 
-        int parts = (int)SYSMgr_Inventory.eEquipPart.Yacht;
+        int parts = 7;
         
         // 기존 요트 장착 해제
         if (invenItemData.itemID != 0L)
@@ -233,7 +233,7 @@ public class UI2_RacingMoveViewController : MonoUI2, UI2_Move
         _yachtIDList.Clear();
         _yachtIDList.AddRange(GameMgr.Instance.Inventory.GetYachtListInvenItemID(GameMgr.Instance.Player.Level, GameMgr.Instance.Player.SelectCharacter));
 
-        long prevYachit = GameMgr.Instance.Inventory.FindPartsItemByparsIndex((int)SYSMgr_Inventory.eEquipPart.Yacht).itemID;
+        long prevYachit = GameMgr.Instance.Inventory.FindPartsItemByparsIndex(7).itemID;
         if (prevYachit != 0L)
         {
             _yachtIDList.Insert(0, prevYachit);

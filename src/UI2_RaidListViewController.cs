@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using cc;
-using ccU3DEngine;
 using UnityEngine;
 
 public class UI2_RaidListViewController : MonoUI2, UI2_Move

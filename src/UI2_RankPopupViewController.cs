@@ -1,6 +1,4 @@
 using System;
-using cc;
-using ccU3DEngine;
 using UnityEngine;
 
 public class UI2_RankPopupView : MonoBehaviour

@@ -207,7 +207,7 @@ public class UI2_TMMapSelectViewController : MonoUI2, UI2_Move
             }
         }
 
-        yield return StartCoroutine(GameMgr.Instance.SysOtherMission.UpdateMissionRoutine(SYSMgr_OtherMission.eCompleteCode.TreasureEnter));
+        yield return StartCoroutine(GameMgr.Instance.SysOtherMission.UpdateMissionRoutine(SYSMgr_OtherMission.eCompleteCode.TreasureEnter, 1));
 
         /// 상태를 변경합니다.
         GameMgr.Instance.StageCode = mapCode;

@@ -1,5 +1,4 @@
 using System;
-using Data;
 
 public class UI2_TopBackAddViewController
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Replay;
 using DefineEnum;
 
 public struct UIItemStateInfo

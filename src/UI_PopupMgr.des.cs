@@ -17,6 +17,7 @@ public class UI_PopupMgr
 		END,
 	};
 
+	public const int POPUP_OK = 0;	// the layer of a plain one-button popup
 	static List<IF_UIZIndex> m_zIndexList = new List<IF_UIZIndex>();
 	static int m_zIndex = 0;
 	public static List<IF_UIZIndex> IndexList
@@ -97,6 +98,21 @@ public class UI_PopupMgr
 		popup.SetPopup(m_zIndex, bodyText, subBodyText, okText, cancleText, callbackMain, callbackSub);
 
 		m_zIndex++;
+	}
+
+	public static void CreatePopup(string headText, string bodyText, string subBodyText, string okText, string cancleText, System.Action callbackMain, int layer = 0)
+	{
+		CreatePopup(headText, bodyText, subBodyText, okText, cancleText, callbackMain, null, layer);
+	}
+
+	public static void CreatePopup(string headText, string bodyText, string subBodyText, string okText, string cancleText, System.Collections.IEnumerator callbackMain, int layer = 0)
+	{
+		CreatePopup(headText, bodyText, subBodyText, okText, cancleText, callbackMain, (System.Collections.IEnumerator)null, layer);
+	}
+
+	public static void CreatePopup(string headText, string bodyText, string subBodyText, string okText, string cancleText, int price, DefineEnum.eCashType type, System.Collections.IEnumerator callbackOk, int layer = 0)
+	{
+		CreatePopup(headText, bodyText, subBodyText, okText, cancleText, price, type, callbackOk, (System.Collections.IEnumerator)null, layer);
 	}
 
 	public static void CreateReversePopup(string headText, string bodyText, string subBodyText, string okText, string cancleText, System.Action callbackMain, System.Action callbackSub, int layer = 0)

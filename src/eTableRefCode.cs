@@ -2,4 +2,5 @@
 public static class eTableRefCode
 {
     public const int ValueData = 49;        // PlayValueData, sub code = eNewState
+    public const int YachtAddData = 24;     // YachtAddData, sub code = the yacht item's sub code
 }

@@ -106,6 +106,23 @@ namespace DefineEnum
 
 
 
+	// The answer of a request to the server.
+	public enum ReceiveType
+	{
+		SUCCESS = RequestAsync.RES_OK,
+	}
+
+	public enum eNetRequest
+	{
+		Success = RequestAsync.RES_OK,
+	}
+
+	// Main codes of the reward tables.
+	public enum eRewardCodeEx
+	{
+		LevelUP = StaticMarbleData.DataTableName.LevelReward,
+	}
+
 	public enum eUserState
 	{
 		LOGIN,
@@ -190,6 +207,7 @@ namespace DefineEnum
 	#region VS RULE 정의
     public enum VSRuleType
     {
+		NONE = 0 ,
 		FAST_TARGET = 1 ,
 		FAST_TARGEGRADE = 2 ,
 		BIGFISH = 3 ,

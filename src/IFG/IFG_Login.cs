@@ -14,7 +14,7 @@ namespace IFG
         void CallLoginModule(Action<string> resultCallback);
         void RequestCreateAccount(string nickName, Action<int> requestCallback);
         void RequestCreateGuestAccount(string nickName, Action<int> requestCallback);
-        void CallBindingModule(Action<int> resultCallback);
+        void CallBindingModule(Action<int> resultCallback = null);
         void RequestBindAccount(int accID, Action<int> requestCallback);
         #endregion
 

@@ -24,6 +24,13 @@ namespace PatchSystem
 		NEW,
 	}
 
+	// What a patch index line names: a folder (sent zipped) or one bundle file.
+	public enum ePatchType
+	{
+		FOLDER,
+		FILE,
+	}
+
 	public enum eCheckState
 	{
 		DELETE,

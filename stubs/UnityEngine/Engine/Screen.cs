@@ -24,6 +24,7 @@ namespace UnityEngine
     public static class Handheld
     {
         public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode) { return true; }
+        public static void Vibrate() { }
     }
 
     public static class Caching

@@ -16,6 +16,7 @@ namespace UnityEngine
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
+        public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         // Unity rounds halves to the even number, as Math.Round does.
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
 

@@ -1,0 +1,8 @@
+namespace DefineEnum
+{
+    // A VS score that is not a score: the opponent has not connected yet.
+    public enum eVSMODEWAITERROR
+    {
+        ConnectWait = -1,
+    }
+}

@@ -1,0 +1,6 @@
+public enum GetTouchRacing
+{
+	NULL,
+	LEFT,
+	RIGHT,
+}

@@ -1,0 +1,4 @@
+public interface IF_RaacingEffect
+{
+	void SetracingEffect(eRacingEffectObject effectType, float remainTime, params float[] values);
+}

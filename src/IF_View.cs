@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IF_View<T>
+{
+	T Init(GameObject root);
+}

@@ -1,0 +1,5 @@
+// Layers of UI_PopupMgr.CreatePopup.
+public static class POPUP_TYPE
+{
+    public const int OK = 0;
+}

@@ -1,0 +1,111 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+// The shop's lists: the cash charges on sale, and the items of the shop list (Define.MC_DATA_SHOPLIST) that the selected
+// character can wear, which the level-up shop offers by the level that unlocks them.
+public class SYSMgr_Shop : MonoBehaviour
+{
+    public List<int> m_cashShopItem = new List<int>();
+    List<int> m_shopItem = new List<int>();
+    byte m_characterType;
+
+    // The price after the sale: saleRate comes in as the screen's own sale (percent) and goes out as the one applied.
+    public static void GetShopItemPriceInfo(int price, int partsIndex, DefineEnum.eCashType type, ref int saleRate, out int salePrice)
+    {
+        if (type == DefineEnum.eCashType.REALMONEY || saleRate <= 0)
+        {
+            saleRate = 0;
+            salePrice = price;
+            return;
+        }
+
+        saleRate = Mathf.Min(saleRate, 100);
+        salePrice = Mathf.Max(1, Mathf.CeilToInt(price * (1f - saleRate * 0.01f)));
+    }
+
+    public void SelectShopDataByCharacterType(byte characterType)
+    {
+        LoadAllDataScript database = GameMgr.Instance.Database;
+        m_characterType = characterType;
+
+        m_cashShopItem.Clear();
+        m_cashShopItem.AddRange(database.GetCodeArray(Define.MC_DATA_CASHCHARGE));
+
+        m_shopItem.Clear();
+        m_shopItem.AddRange(database.GetCodeArray<ShopItemData>(Define.MC_DATA_SHOPLIST, IsWearable));
+    }
+
+    bool IsWearable(ShopItemData shopData)
+    {
+        ItemData itemData = GameMgr.Instance.Database.FindData<ItemData>(shopData.GetAttribute(ShopItemData.eInt.ItemCode));
+        if (itemData == null)
+            return false;
+
+        int charType = itemData.GetAttribute(ItemData.eShort.CharType);
+        return charType == 0 || charType == m_characterType;
+    }
+
+    // The shop list's items that the cloth shop (cloth) or the gear shop (all the others) sells.
+    public int[] GetListShop(bool cloth)
+    {
+        LoadAllDataScript database = GameMgr.Instance.Database;
+        List<int> result = new List<int>();
+        for (int i = 0, count = m_shopItem.Count; i < count; ++i)
+        {
+            int itemCode = database.FindData<ShopItemData>(m_shopItem[i]).GetAttribute(ShopItemData.eInt.ItemCode);
+            if ((Define.ConvertToInvenCategoryFromCode(itemCode) == eInvenCategory.CLOTH) == cloth)
+                result.Add(m_shopItem[i]);
+        }
+        return result.ToArray();
+    }
+
+    // Buys count of itemCode for price in type's money: spends the money, puts the item into the inventory, tells the server
+    // and logs it; onEnd hears whether it was bought.
+    public IEnumerator BuyItem(int itemCode, int count, DefineEnum.eCashType type, int price, System.Action<bool> onEnd)
+    {
+        PlayerMgrScript player = GameMgr.Instance.Player;
+        if (player.IsFullInvenAndPopup(itemCode, count) || !player.IsCheckingMoneyWithAddValue(type, -price))
+        {
+            if (onEnd != null) onEnd(false);
+            yield break;
+        }
+
+        yield return StartCoroutine(player.ProcessMoneyWithAddActionWithValue(PlayerMgrScript.ActionSort.SHOP_BUY, type, -price));
+
+        RequestAsync req;
+        if (Myutility.GetMainCodeIndexByCode(itemCode) == 30)
+            req = GameMgr.Instance.SysMarble.RequestMarbleAdd(GameMgr.Instance.SysMarble.AddMarble(itemCode));
+        else if (Define.SeparateItemTypeByItemcode(itemCode) == SYSMgr_Inventory.eItemType.USING)
+            req = GameMgr.Instance.Inventory.RequestUsingItemUpdate(GameMgr.Instance.Inventory.AddUsingItemCount(itemCode, count));
+        else
+            req = GameMgr.Instance.Inventory.RequestEquipItemAdd(GameMgr.Instance.Inventory.AddEquipItem(itemCode));
+
+        int result;
+        using (req)
+        {
+            yield return NetworkManager.WaitRequest(req);
+            result = req.GetResult();
+        }
+
+        NetworkManager.Request(PlayerMgrScript.RequestCommonLog_Item(PlayerMgrScript.ItemType.GET, PlayerMgrScript.ItemAction.BUY, itemCode, count,
+            PlayerMgrScript.ConvertToGoodsSort(type), price), null);
+        NetworkManager.Request(player.RequestUpdateUserInfo(), null);
+
+        if (onEnd != null) onEnd(result == (int)DefineEnum.eNetRequest.Success);
+    }
+
+    public int[] GetListLevelupShop(int level)
+    {
+        LoadAllDataScript database = GameMgr.Instance.Database;
+        List<int> result = new List<int>();
+        for (int i = 0, count = m_shopItem.Count; i < count; ++i)
+        {
+            ShopItemData shopData = database.FindData<ShopItemData>(m_shopItem[i]);
+            ItemData itemData = database.FindData<ItemData>(shopData.GetAttribute(ShopItemData.eInt.ItemCode));
+            if (itemData.GetAttribute(ItemData.eShort.Level) == level)
+                result.Add(m_shopItem[i]);
+        }
+        return result.ToArray();
+    }
+}

@@ -1,0 +1,8 @@
+namespace UserInfo
+{
+    // The result of a request (RequestAsync.GetResult).
+    public enum eNetworkResult
+    {
+        OK = RequestAsync.RES_OK,
+    }
+}
