@@ -77,4 +77,16 @@ public class CoreTests : IDisposable
         Assert.False(popup);
         Assert.Empty(UI_PopupMgr.IndexList);
     }
+
+    [Fact]
+    public void DefineSortsItemsByCodeAndWritesMeasures()
+    {
+        Assert.Equal(SYSMgr_Inventory.eItemType.USING, Define.SeparateItemTypeByItemcode(Myutility.ConvertCodeToInt(Define.MC_DATA_BAIT, 1)));
+        Assert.Equal(SYSMgr_Inventory.eItemType.EQUIP, Define.SeparateItemTypeByItemcode(Myutility.ConvertCodeToInt(Define.MC_DATA_ROD, 1)));
+        Assert.Equal(Define.MC_DATA_ROD, Define.GetPartsIndexByCode(Myutility.ConvertCodeToInt(Define.MC_DATA_ROD, 7)));
+        Assert.Equal("5mm", Define.GetFishLengthText(5));
+        Assert.Equal("12.3cm", Define.GetFishLengthText(123));
+        Assert.Equal("1.500m", Define.GetFishLengthText(1500));
+        Assert.Equal("2.500kg", Define.GetFishWeightText(2500));
+    }
 }
