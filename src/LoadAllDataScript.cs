@@ -304,7 +304,7 @@ public class LoadAllDataScript : MonoBehaviour
                     break;
             }
         }
-        while (br.PeekChar() != -1)
+        while (br.BaseStream.Position < br.BaseStream.Length)   // PeekChar throws on a code whose bytes read as a 4-byte UTF-8 start (PK1016)
         {
             m_byteList.Clear();
             m_shortList.Clear();

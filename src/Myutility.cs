@@ -161,6 +161,11 @@ public static class Myutility
         ReadAttribute(out value, ref br);
     }
 
+    public static void WriteAttribute(byte value, ref BinaryWriter bw)
+    {
+        bw.Write(value);
+    }
+
     public static void WriteAttribute(int value, ref BinaryWriter bw)
     {
         bw.Write(value);

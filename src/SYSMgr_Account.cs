@@ -121,6 +121,8 @@ public class SYSMgr_Account: MonoBehaviour {
 			GameMgr.Instance.Player.SetAccount(m_accID, nickname);
 			Save ();
 			NetworkManager.SetServerIPPort (SeverType.GAME, gameip, gameport);
+			NetworkManager.SetServerIPPort (SeverType.CHAT, chatIP, chatPort);
+			NetworkManager.SetServerIPPort (SeverType.BATTLE, CMsg.ReadCharString(), CMsg.ReadInt());
 		}
 		else if (result == 7) {
 			// 버전이 틀린 경우

@@ -134,7 +134,7 @@ public class SYSMgr_Audio : MonoBehaviour {
 		AudioClip clip = GetPreloadResouce(soundID);
 		if(clip == null)
 		{ 
-			clip = (AudioClip)AssetBundleMgr.LoadResource(AssetBundle, soundID.ToString());
+			clip = AssetBundleMgr.LoadResource(AssetBundle, soundID.ToString()) as AudioClip;
 		}
 
 		m_bgmID = soundID;
@@ -197,7 +197,7 @@ public class SYSMgr_Audio : MonoBehaviour {
 		AudioClip clip = GetPreloadResouce(soundID);
 		if(clip == null)
 		{
-			clip = (AudioClip)AssetBundleMgr.LoadResource(AssetBundle, soundID.ToString());
+			clip = AssetBundleMgr.LoadResource(AssetBundle, soundID.ToString()) as AudioClip;
 		}
 
 		m_id[INDEX_UI] = 0;
@@ -213,7 +213,7 @@ public class SYSMgr_Audio : MonoBehaviour {
 		AudioClip clip = GetPreloadResouce(soundID);
 		if(clip == null)
 		{
-			clip = (AudioClip)AssetBundleMgr.LoadResource(AssetBundle, soundID.ToString());
+			clip = AssetBundleMgr.LoadResource(AssetBundle, soundID.ToString()) as AudioClip;
 		}
 		
 		if(clip == null) return;
@@ -235,7 +235,7 @@ public class SYSMgr_Audio : MonoBehaviour {
 		AudioClip clip = GetPreloadResouce(soundID);
 		if(clip == null)
 		{
-			clip = (AudioClip)AssetBundleMgr.LoadResource(AssetBundle, soundID.ToString());
+			clip = AssetBundleMgr.LoadResource(AssetBundle, soundID.ToString()) as AudioClip;
 		}
 
 		for(int i= 3, max = m_audioSourceList.Length; i<max; ++i)
@@ -257,7 +257,7 @@ public class SYSMgr_Audio : MonoBehaviour {
 		AudioClip clip = GetPreloadResouce(soundID);
 		if(clip == null)
 		{
-			clip = (AudioClip)AssetBundleMgr.LoadResource(AssetBundle, soundID.ToString());
+			clip = AssetBundleMgr.LoadResource(AssetBundle, soundID.ToString()) as AudioClip;
 		}
 
 

@@ -17,6 +17,62 @@ namespace GameServer
 
         public static readonly Dictionary<int, Action<PacketReader, PacketWriter, Server>> ByCode = new Dictionary<int, Action<PacketReader, PacketWriter, Server>>();
 
+        // The accounts that joined while this process runs: by their e-mail id, guest device key or Facebook id.
+        class Account { public int AccID; public string Nick, Password; }
+        static readonly Dictionary<string, Account> s_accounts = new Dictionary<string, Account>();
+        static int s_lastAccID = 1000;
+        public const byte WRONG_PASSWORD = 2, NO_ACCOUNT_ID = 3, NO_ACCOUNT = 5, DUPLICATED = 5;
+        public const byte START_CHARACTER = 1;
+        public const int START_LEVEL = 1, START_GOLD = 1000, START_CASH = 10, START_ENERGY = 10;
+
+        static Answers()
+        {
+            ByCode[258] = (q, a, s) => { q.ReadInt(); Login(a, s, MAIL + q.ReadString(), q.ReadCharString(), WRONG_PASSWORD, NO_ACCOUNT_ID); };
+            ByCode[260] = (q, a, s) => { string id = q.ReadString(), pw = q.ReadCharString(); a.Write(Join(MAIL + id, q.ReadString(), pw)); };
+            ByCode[264] = (q, a, s) => { q.ReadInt(); Login(a, s, "fb:" + q.ReadCharString(), null, 0, NO_ACCOUNT); };
+            ByCode[266] = (q, a, s) => { string id = q.ReadCharString(); a.Write(Join("fb:" + id, q.ReadString(), null)).Write((short)0); };
+            ByCode[276] = (q, a, s) => { q.ReadInt(); Login(a, s, "guest:" + q.ReadCharString(), null, 0, NO_ACCOUNT); };
+            ByCode[278] = (q, a, s) => { string nick = q.ReadString(); a.Write(Join("guest:" + Guest(q.ReadCharString()), nick, null)); };
+            // GS_INIT (user info): a new user's basic info (UserBasicInfo.Unpack), then the stamina time stamp.
+            ByCode[0x500] = (q, a, s) => a.Write(SUCCESS).Write(START_CHARACTER).Write(START_GOLD).Write(START_CASH).Write(START_ENERGY).Write(START_LEVEL)
+                .Write(0).Write((short)0).Write(0).Write(0).Write(0).Write(0)   // exp, licence, guild, wins, losses, win points
+                .Write(0).Write((short)0).Write(0).Write(0)                     // the biggest fish: none
+                .Write((byte)1).Write((byte)1).Write((byte)0).Write((short)0).Write(0).Write((byte)0).Write((short)0) // characters open, slots, aquarium, step jump, guild position
+                .Write((short)0).Write((short)0).Write((short)0).Write(0L);    // tournament places, stamina time
+            // The championship info: none is held (a held one's answer carries its start date and stage).
+            ByCode[4608] = (q, a, s) => a.Write((byte)0);
+            // The user's equip, using and parts item lists (the account id echoed, the parts' character type too): empty.
+            ByCode[0x600] = ByCode[0x608] = (q, a, s) => a.Write(SUCCESS).Write(q.ReadInt()).WriteZeros(ZERO_FILL);
+            ByCode[0x610] = (q, a, s) => a.Write(SUCCESS).Write(q.ReadInt()).Write(q.ReadByte()).WriteZeros(ZERO_FILL);
+        }
+
+        // The client cuts a guest key to 15 characters when it logs in; the join sends it whole.
+        static string Guest(string key) { return key.Length > 15 ? key.Substring(0, 15) : key; }
+
+        public const string MAIL = "mail:";
+
+        public static byte Join(string key, string nick, string password)
+        {
+            lock (s_accounts)
+            {
+                if (s_accounts.ContainsKey(key) || string.IsNullOrEmpty(nick)) return DUPLICATED;
+                foreach (Account other in s_accounts.Values) if (other.Nick == nick) return DUPLICATED;
+                s_accounts[key] = new Account { AccID = ++s_lastAccID, Nick = nick, Password = password };
+                return SUCCESS;
+            }
+        }
+
+        // A login's answer: the account id, nickname and the game, chat and battle servers' addresses (this server's own).
+        static void Login(PacketWriter answer, Server server, string key, string password, byte wrongPassword, byte noAccount)
+        {
+            Account account;
+            lock (s_accounts) s_accounts.TryGetValue(key, out account);
+            if (account == null) { answer.Write(noAccount); return; }
+            if (password != null && password != account.Password) { answer.Write(wrongPassword); return; }
+            answer.Write(SUCCESS).Write(account.AccID).Write(account.Nick);
+            for (int i = 0; i < 3; i++) answer.WriteChar(Server.HOST).Write(server.Port);
+        }
+
         public static byte[] Answer(PacketReader request, Server server)
         {
             PacketWriter answer = new PacketWriter();

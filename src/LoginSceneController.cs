@@ -1,0 +1,139 @@
+using UnityEngine;
+using System.Collections;
+
+// The login scene's controller: it opens the login screen, and once the player has logged in it runs the
+// patch check, sends the game, chat and battle servers' first requests and moves to the lounge.
+public class LoginSceneController : MonoBehaviour, IF_SceneRelease
+{
+    const string COUNTRY_CODE = "KOR";
+
+    static LoginSceneController instance;
+
+    // Where the patch index (PatchIndex.txt) is read from.
+    [SerializeField] private string m_patchServer;
+
+    public static LoginSceneController Instance
+    {
+        get { return instance; }
+    }
+
+    public string PatchServer
+    {
+        get { return m_patchServer; }
+        set { m_patchServer = value; }
+    }
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    void OnDestroy()
+    {
+        if (instance == this)
+        {
+            instance = null;
+        }
+    }
+
+    void Start()
+    {
+        GameMgr gm = GameMgr.Instance;
+        gm.state = DefineEnum.eUserState.LOGIN;
+        gm.ILogin.Init();
+        InitSystems(gm);
+        UI2_UIManager.Instance.GetUIController<UI2_LoginViewController>(UI2_ViewCode.LoginView);
+        UI2_UIManager.Instance.ShowUI(UI2_ViewCode.LoginView);
+    }
+
+    // The game manager's systems start afresh for the user who logs in (the data is loaded by now).
+    static void InitSystems(GameMgr gm)
+    {
+        gm.Player.Init();
+        gm.Player.Setup();
+        gm.GameSetting.Init();
+        gm.Inventory.Init();
+        gm.SysMarble.Init();
+        gm.SysRelic.Init();
+        gm.Friend.Init();
+        gm.Guild.Init();
+        gm.Tutorial.Init();
+        gm.Rank.Init();
+        gm.Mission.Init();
+        gm.Raid.Init();
+        gm.Aquarium.Init();
+        gm.FishBook.Init();
+        gm.MapIndicate.Init();
+        gm.Guide.Init();
+        gm.GameEvent.Init();
+        gm.Mail.Init();
+        gm.Championship.Init();
+        gm.Jackpot.Init();
+        gm.Lotto.Init();
+        gm.Account.Init();
+        gm.SysLeaderboard.Init();
+        gm.SysTreasureMapPiece.Init();
+    }
+
+    public void LoginComplete()
+    {
+        StartCoroutine(EnterGameRoutine());
+    }
+
+    IEnumerator EnterGameRoutine()
+    {
+        GameMgr gm = GameMgr.Instance;
+        PlayerMgrScript player = gm.Player;
+        NetworkManager.DisConnectLoginServer();
+
+        gm.PatchMgr.PatchServer = m_patchServer;
+        yield return StartCoroutine(gm.PatchMgr.InitPatchInfo());
+        bool patched = false;
+        gm.PatchMgr.AddBaseDataDownload();
+        gm.PatchMgr.IsForceDownLoadResources(result => patched = true);
+        while (!patched)
+        {
+            yield return null;
+        }
+
+        using (RequestAsync reqAsync = player.RequestUserInfo(COUNTRY_CODE))
+        {
+            yield return NetworkManager.WaitRequest(reqAsync);
+            if (reqAsync.GetResult() != RequestAsync.RES_OK)
+            {
+                yield break;
+            }
+        }
+        foreach (SeverType type in new[] { SeverType.CHAT, SeverType.BATTLE })
+        {
+            if (!NetworkManager.GetSocketInstance(type).HasAddress)
+            {
+                continue;
+            }
+            using (RequestAsync reqAsync = type == SeverType.CHAT ? player.RequestChatServerInit() : player.RequestBattleServerInit())
+            {
+                yield return NetworkManager.WaitRequest(reqAsync);
+                if (reqAsync.GetResult() != RequestAsync.RES_OK)
+                {
+                    yield break;
+                }
+            }
+        }
+        bool loaded = false;
+        gm.RequestWait(() => loaded = true, gm.Inventory.RequestEquipItemList(player.AccID), gm.Inventory.RequestUsingItemList(player.AccID),
+            gm.Inventory.RequestPartsItemList(player.AccID, player.SelectCharacter));
+        while (!loaded)
+        {
+            yield return null;
+        }
+        gm.MoveToLoungeScene();
+    }
+
+    void IF_SceneRelease.SceneRelease()
+    {
+        UI2_UIManager uiMgr = UI2_UIManager.Instance;
+        uiMgr.ClearUI();
+        uiMgr.DestroyUI();
+        GameMgr.Instance.Sceneloader.CompleteRelease();
+    }
+}

@@ -1,0 +1,183 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+// The login screen: a guest logs in with this device's key (a new guest joins first with the nickname typed),
+// an e-mail account logs in or joins with the id, password and nickname typed, a Facebook user logs in with the
+// device's Facebook id (joining first with the nickname typed). A login that succeeds hands over to the login scene.
+public class UI2_LoginViewController : MonoUI2, UI2_Move
+{
+    const string KEY_FACEBOOK_ID = "FACEBOOK_ID";
+    const int RES_NO_ACCOUNT = 5;
+
+    #region Prefab Binding
+    [SerializeField] private UI2_LoginView m_view;
+    #endregion
+
+    // A guest or Facebook join that waits for the nickname to be typed.
+    private Action<string> m_joinWithNickName;
+
+    public override void Init()
+    {
+        ViewCode = UI2_ViewCode.LoginView;
+        UIEventListener.Get(m_view.BtnGuestLogin).onClick = Act;
+        UIEventListener.Get(m_view.BtnLogin).onClick = Act;
+        UIEventListener.Get(m_view.BtnJoin).onClick = Act;
+        UIEventListener.Get(m_view.BtnFacebookLogin).onClick = Act;
+        m_view.InputNickName.onSubmit = OnSubmitNickName;
+        m_view.gameObject.SetActive(false);
+    }
+
+    public override bool ViewActiveSelf
+    {
+        get { return m_view.gameObject.activeSelf; }
+    }
+
+    private void Act(GameObject g)
+    {
+        if (IsActiveAble == false)
+            return;
+
+        SYSMgr_Account account = GameMgr.Instance.Account;
+        if (g == m_view.BtnGuestLogin)
+        {
+            StartRequest(GameMgr.Instance.ILogin.RequestGuestLogin, nick => GameMgr.Instance.ILogin.RequestCreateGuestAccount(nick, JoinResult(Act_GuestLogin)));
+        }
+        else if (g == m_view.BtnLogin)
+        {
+            Act_AccountLogin();
+        }
+        else if (g == m_view.BtnJoin)
+        {
+            IsActiveAble = false;
+            StartCoroutine(RequestRoutine(account.RequestAccountCreate(m_view.InputID.text, m_view.InputPassword.text, m_view.InputNickName.text), JoinResult(Act_AccountLogin)));
+        }
+        else if (g == m_view.BtnFacebookLogin)
+        {
+            Act_FacebookLogin();
+        }
+    }
+
+    private void Act_GuestLogin()
+    {
+        StartRequest(GameMgr.Instance.ILogin.RequestGuestLogin, null);
+    }
+
+    private void Act_AccountLogin()
+    {
+        IsActiveAble = false;
+        StartCoroutine(RequestRoutine(GameMgr.Instance.Account.RequestAccountLogin(m_view.InputID.text, m_view.InputPassword.text), LoginResult(null)));
+    }
+
+    private void Act_FacebookLogin()
+    {
+        SYSMgr_Account account = GameMgr.Instance.Account;
+        IsActiveAble = false;
+        StartCoroutine(RequestRoutine(account.RequestFacebookLogin(FacebookID()), LoginResult(nick =>
+            StartCoroutine(RequestRoutine(account.RequestFacebookJoin(FacebookID(), nick), JoinResult(Act_FacebookLogin))))));
+    }
+
+    // The Facebook stand-in's user: this device's id, made once and kept across runs.
+    private static string FacebookID()
+    {
+        string id = PlayerPrefs.GetString(KEY_FACEBOOK_ID, string.Empty);
+        if (string.IsNullOrEmpty(id))
+        {
+            id = Guid.NewGuid().ToString("N").Substring(0, 15);
+            PlayerPrefs.SetString(KEY_FACEBOOK_ID, id);
+            PlayerPrefs.Save();
+        }
+        return id;
+    }
+
+    private void StartRequest(Action<Action<int>> request, Action<string> join)
+    {
+        IsActiveAble = false;
+        request(LoginResult(join));
+    }
+
+    private IEnumerator RequestRoutine(RequestAsync request, Action<int> callback)
+    {
+        using (request)
+        {
+            yield return NetworkManager.WaitRequest(request);
+            callback(request.GetResult());
+        }
+    }
+
+    // A login's result: success goes on into the game; no account asks for the nickname to join with.
+    private Action<int> LoginResult(Action<string> join)
+    {
+        return result =>
+        {
+            IsActiveAble = true;
+            if (result == RequestAsync.RES_OK)
+            {
+                IsActiveAble = false;
+                LoginSceneController.Instance.LoginComplete();
+            }
+            else if (result == RES_NO_ACCOUNT && join != null)
+            {
+                if (string.IsNullOrEmpty(m_view.InputNickName.text))
+                {
+                    m_joinWithNickName = join;
+                    m_view.InputNickName.selected = true;
+                }
+                else
+                {
+                    IsActiveAble = false;
+                    join(m_view.InputNickName.text);
+                }
+            }
+        };
+    }
+
+    // A join's result: the new account logs in; a failure has shown its popup.
+    private Action<int> JoinResult(Action login)
+    {
+        return result =>
+        {
+            IsActiveAble = true;
+            if (result == RequestAsync.RES_OK)
+            {
+                login();
+            }
+        };
+    }
+
+    private void OnSubmitNickName(string nickName)
+    {
+        if (m_joinWithNickName == null || string.IsNullOrEmpty(nickName) || IsActiveAble == false)
+            return;
+        Action<string> join = m_joinWithNickName;
+        m_joinWithNickName = null;
+        IsActiveAble = false;
+        join(nickName);
+    }
+
+    #region Page Open & Close
+    public void Show()
+    {
+        m_view.gameObject.SetActive(true);
+        IsActiveAble = true;
+    }
+
+    public void Hide()
+    {
+        IsActiveAble = false;
+        m_view.gameObject.SetActive(false);
+        Uimgr.HideComplete(ViewCode);
+    }
+    #endregion
+
+    #region Page Logic
+    public override void UIRefresh()
+    {
+    }
+
+    public override void Back()
+    {
+        GameMgr.Instance.EscapeKey();
+    }
+    #endregion
+}
