@@ -1,0 +1,65 @@
+using System;
+using System.Reflection;
+using Xunit;
+using System.Threading;
+using UnityEngine;
+using Stopwatch = System.Diagnostics.Stopwatch;
+
+// What the tests of the jobs share: the typed commands of the player, run on the game's frames,
+// and the way into the lounge as a new guest.
+public static class GameSession
+{
+    public const string LOGIN_VIEW = "/UI2_UIManager/LoginView/view/";
+
+    public static void Tap(string path) { UICamera.Tap(GameObject.Find(path)); PlayerLoop.Frame(); }
+    public static void Type(string path, string text) { GameObject.Find(path).GetComponent<UIInput>().Submit(text); PlayerLoop.Frame(); }
+
+    // Frames until done, for at most 20 seconds of wall time (the server answers on its own threads).
+    public static bool RunUntil(Func<bool> done)
+    {
+        for (Stopwatch wall = Stopwatch.StartNew(); !done() && wall.Elapsed.TotalSeconds < 20; Thread.Sleep(1)) PlayerLoop.Frame();
+        return done();
+    }
+
+    public static string Label(string path)
+    {
+        GameObject label = GameObject.Find(path);
+        return label == null ? null : label.GetComponent<UILabel>().text;
+    }
+
+    // From the login screen: a new guest joins with the nickname and the game reaches the lounge.
+    public static bool JoinAsGuest(string nickname)
+    {
+        Tap(LOGIN_VIEW + "btnGuestLogin");
+        if (!RunUntil(() => GameObject.Find(LOGIN_VIEW + "inputNickName").GetComponent<UIInput>().selected)) return false;
+        Type(LOGIN_VIEW + "inputNickName", nickname);
+        return RunUntil(() => Application.loadedLevelName == GameMgr.LOUNGE_SCENE && RequestAsync.ReqCount == 0);
+    }
+}
+
+// A test that plays the game from its start against the server stand-in (in-process on a free 127.0.0.1 port):
+// it begins on the login screen and ends with every object gone.
+public abstract class SessionTest : IDisposable
+{
+    protected readonly GameServer.Server m_server = new GameServer.Server(0) { Log = s => { } };
+
+    protected SessionTest()
+    {
+        Environment.SetEnvironmentVariable(NetworkManager.LOGIN_SERVER_SETTING, "127.0.0.1:" + m_server.Port);
+        typeof(SYSMgr_Audio).GetField("count", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);   // a new play: statics start afresh
+        Debug.Verbose = false;
+        Scenes.Boot();
+        PlayerLoop.Run(2f);
+        Assert.Equal(GameMgr.LOGIN_SCENE, Application.loadedLevelName);
+    }
+
+    public virtual void Dispose()
+    {
+        UI_PopupMgr.IndexList.Clear();
+        PlayerLoop.Reset();
+        Debug.Verbose = true;
+        Environment.SetEnvironmentVariable(NetworkManager.LOGIN_SERVER_SETTING, null);
+        m_server.Dispose();
+    }
+
+}
