@@ -14,7 +14,9 @@ public static class Scenes
         { "Boot", () => { Root<GameMgr>().Database.COMMONDATA = "commondata.assetbundle"; Root<CIViewController>(); Root<SYSMgr_Audio>(); } },
         { "Logo", () => Root<ShowLogo>() },
         { GameMgr.LOGIN_SCENE, () => { Root<UI2_UIManager>(); Root<LoginSceneController>().PatchServer = "file://" + Application.dataPath + "/Resources/PatchIndex"; } },
-        { GameMgr.LOUNGE_SCENE, () => { Lounge(Root<UI2_UIManager>()); Root<MainLoungeSceneController>(); } },
+        { GameMgr.LOUNGE_SCENE, () => { Lounge(Root<UI2_UIManager>()); CharacterSelect(Root<MainLoungeSceneController>()); } },
+        { MainLoungeSceneController.RACING_SCENE, () => { Root<UI2_UIManager>(); YachtClips(Root<RacingSceneController>().c_PlayerYacht); } },   // the race (issue 10): yacht, camera, map, shark and play view wired
+        { MainLoungeSceneController.FISHING_SCENE, () => { Root<UI2_UIManager>(); Root<FishingSceneController>(); } },   // the fishing battle (issues 6, 7)
     };
 
     static T Root<T>() where T : Component
@@ -31,6 +33,274 @@ public static class Scenes
         UI2_MainLoungeView lounge = view.AddComponent<UI2_MainLoungeViewController>().GetComponentsInChildren<UI2_MainLoungeView>(true)[0];
         lounge.BtnRankRewardList = Children(lounge.GridRankReward.transform, "btnRankReward", 4);
         lounge._eventList = Children(lounge._eventGrid.transform, "btnEvent", 8);
+        GameObject.Placeholder(UI2_ViewCode.LOUNGE_MENU.ToString(), false).AddComponent<UI2_LoungeMenuViewController>().transform.SetParent(ui.transform, false);   // the top bar's menu
+        Inventory(ui);
+        Quest(ui);
+        Aquarium(ui);
+        FishBook(ui);
+        RankAndRacing(ui);
+        Friend(ui);
+        CashCharge(GameMgr.Instance.CashCharageViewController);
+        Shop(ui);
+    }
+
+    // The shop (issue 17): the lounge's shop menu (its parts found by path) and the gear and cloth shops, a shop slot cell a line.
+    static void Shop(UI2_UIManager ui)
+    {
+        Transform menu = Part<UI2_ShopMainViewController>(ui.transform, UI2_ViewCode.Shop_Lounge.ToString()).transform;
+        Part<UI2_TopStateView_AddBack>(menu, "03_UI_SHOP_LOUNGE/TOP/PREFAB_TOP_BACK"); Part<UITexture>(menu, "03_UI_SHOP_LOUNGE/BOTTOM/AD/Texture"); Part<Transform>(menu, "03_UI_SHOP_LOUNGE/BOTTOM/AD/BUTTON_BUY");
+        foreach (string btn in new[] { "A_GEAR", "B_CLOTH", "C_SOCKET", "D_RELICS" }) Part<Transform>(menu, "03_UI_SHOP_LOUNGE/RIGHT/BTNZ/" + btn + "/Button");
+        foreach (UI2_ViewCode code in new[] { UI2_ViewCode.Shop_Gear, UI2_ViewCode.Shop_Cloth })
+        {
+            UI2_ShopViewController shop = Part<UI2_ShopViewController>(ui.transform, code.ToString());
+            UIDraggablePanel2 panel = (UIDraggablePanel2)Get(shop, "m_dragPanel");
+            GameObject cellLine = GameObject.Placeholder("shopLine", false);
+            cellLine.transform.SetParent(panel.transform, false);
+            UI2_ShopSlotCellViewController cell = Part<UI2_ShopSlotCellViewController>(cellLine.transform, "cell");
+            cell.gameObject.AddComponent<UIDragPanelContents>();
+            Transform v = cell.View.transform;
+            Part<UILabel>(v, "itemSlotView/ENCHANT/Label");
+            for (int g = 1; g <= 7; g++) Part<UILabel>(v, "itemNameView/GRADE/GRADE_" + g + "/TEXT");
+            GameObject[] money = Children(Part<UI2_Price>(v, "price").transform, "money", 5);
+            for (int m = 0; m < money.Length; m++) Part<UILabel>(money[m].transform, "TEXT");
+            Field(Get(cell.View, "m_price"), "m_moneyType", money);
+            cellLine.AddComponent<cUIScrollListBase>().lineCell = new[] { cell.gameObject };
+            cellLine.SetActive(false);
+            panel.TemplatePrefab = cellLine;
+            UI2_ItemDetailInfo detail = ((UI2_ShopPopupView)Get(Get(shop, "m_popupViewController"), "m_view")).ItemDetailInfo;   // the buy popup's item detail, as ItemDetail wires one
+            Transform d = detail.transform, grid = Part<UIGrid>(d, "DETAIL/INFO/grid").transform;
+            GameObject[] rows = Children(grid, "state", 5);
+            foreach (GameObject row in rows) { Part<UILabel>(row.transform, "Label"); Part<UILabel>(row.transform, "TEXT"); Part<UILabel>(row.transform, "TITLE"); }
+            Field(detail, "m_statuseInfoList", rows);
+            Field(detail, "m_grid", grid.GetComponent<UIGrid>());
+            Part<UIDraggablePanel>(d, "DETAIL"); Part<UIPanel>(d, "DETAIL"); Part<BoxCollider>(d, "DETAIL/INFO");
+            Part<UILabel>(((UI2_ItemSlotView)Get(detail, "m_itemSlot")).transform, "ENCHANT/Label");
+            for (int g = 1; g <= 7; g++) Part<UILabel>(((UI2_ItemNameView)Get(detail, "m_itemName")).transform, "GRADE/GRADE_" + g + "/TEXT");
+        }
+    }
+
+    // The cash charge screen (issue 17, on GameMgr, wired once): a shop slot cell a line, its price in real money (the price's fifth money widget).
+    static void CashCharge(UI2_CashChargeViewController charge)
+    {
+        UIDraggablePanel2 panel = charge.GetComponentsInChildren<UI2_CashChargeView>(true)[0].dragPanel;
+        if (panel.TemplatePrefab != null && panel.TemplatePrefab.name == "cashLine") return;
+        GameObject cellLine = GameObject.Placeholder("cashLine", false);
+        cellLine.transform.SetParent(panel.transform, false);
+        UI2_ShopSlotCellViewController cell = Part<UI2_ShopSlotCellViewController>(cellLine.transform, "cell");
+        cell.gameObject.AddComponent<UIDragPanelContents>();
+        Transform v = cell.View.transform;
+        Part<UILabel>(v, "itemSlotView/ENCHANT/Label");
+        for (int g = 1; g <= 7; g++) Part<UILabel>(v, "itemNameView/GRADE/GRADE_" + g + "/TEXT");
+        GameObject[] money = Children(Part<UI2_Price>(v, "price").transform, "money", 5);
+        Widget2_SalePrice real = money[4].AddComponent<Widget2_SalePrice>();
+        Field(Get(cell.View, "m_price"), "m_moneyType", money);
+        cellLine.AddComponent<cUIScrollListBase>().lineCell = new[] { cell.gameObject };
+        cellLine.SetActive(false);
+        panel.TemplatePrefab = cellLine;
+    }
+
+    // The friend screen (issue 15): four tabs (invite, add, requests, list), each a "Tab" button and a "View"; the add,
+    // request and list tabs a list of user cells; the friend count label among the screen's parts.
+    static void Friend(UI2_UIManager ui)
+    {
+        UI2_FriendViewController friend = Part<UI2_FriendViewController>(ui.transform, UI2_ViewCode.Friend.ToString());
+        UI2_FriendView view = friend.GetComponentsInChildren<UI2_FriendView>(true)[0];
+        Part<UILabel>(((UIViewCollection)typeof(MonoUI2).GetField("uicollection", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(friend)).transform, "LB_FRIENDCOUNT");
+        GeneralTabView[] tabs = new GeneralTabView[4];
+        Type[] views = { typeof(UI2_Friend_InviteTabView), typeof(UI2_Friend_AddTabView), typeof(UI2_Friend_RequestTabView), typeof(UI2_Friend_ListTabView) };
+        Type[] cells = { null, typeof(UI2_FriendInviteCellViewController), typeof(UI2_FriendRequestCellViewController), typeof(UI2_FriendListCellViewController) };
+        for (int i = 0; i < tabs.Length; i++)
+        {
+            Transform root = Part<Transform>(view.transform, "tab" + i);
+            Part<Transform>(root, "Tab");
+            GameObject tabView = Part<Transform>(root, "View").gameObject;
+            Component v = tabView.AddComponent(views[i]);
+            tabs[i] = new GeneralTabView().Init(root.gameObject);
+            if (cells[i] == null) continue;
+            UIDraggablePanel2 panel = (UIDraggablePanel2)v.GetType().GetProperty("DragPanel").GetValue(v);
+            GameObject cellLine = GameObject.Placeholder("friendLine", false);
+            cellLine.transform.SetParent(panel.transform, false);
+            GameObject cell = Part<Transform>(cellLine.transform, "cell").gameObject;
+            cell.AddComponent(cells[i]); cell.AddComponent<UIDragPanelContents>();
+            cellLine.AddComponent<cUIScrollListBase>().lineCell = new[] { cell };
+            cellLine.SetActive(false);
+            panel.TemplatePrefab = cellLine;
+        }
+        UI2_Friend_InviteTabView invite = tabs[0].View.GetComponent<UI2_Friend_InviteTabView>();
+        foreach (GameObject button in new[] { invite.BtnInvite, invite.BtnEmail, invite.BtnMMS, invite.BtnLine }) Part<UILabel>(button.transform, "Label");
+        view.TabList = tabs;
+    }
+
+    // The inventory (issue 13): five tabs (cloth, marble, gear, boat, using), each a list of item cells.
+    static void Inventory(UI2_UIManager ui)
+    {
+        GameObject obj = GameObject.Placeholder(UI2_ViewCode.Inventory.ToString(), false);
+        obj.transform.SetParent(ui.transform, false);
+        UI2_InventoryViewController inven = obj.AddComponent<UI2_InventoryViewController>();
+        UI2_InventoryTabView[] tabs = new UI2_InventoryTabView[5];
+        for (int i = 0; i < tabs.Length; i++)
+        {
+            tabs[i] = Part<UI2_InventoryTabView>(obj.transform, "view/tab" + i);
+            GameObject cellLine = GameObject.Placeholder("itemLine", false);
+            cellLine.transform.SetParent(tabs[i].DragPanel.transform, false);
+            UI2_ItemSlotCellViewController cell = Part<UI2_ItemSlotCellViewController>(cellLine.transform, "cell");
+            cell.gameObject.AddComponent<UIDragPanelContents>();
+            Transform v = cell.View.transform;
+            Part<UI2_ItemSlotView>(v, "ICON/PREFAB_ITEM_ICON_1"); Part<UILabel>(v, "ICON/PREFAB_ITEM_ICON_1/ENCHANT/Label"); Part<UI2_ItemNameView>(v, "NAME/PREFAB_ITEM_NAME_1");
+            Part<UILabel>(v, "BASIC/A_LEVEL/LEVEL"); Part<UILabel>(v, "BASIC/B_EQUIP/EQUIP"); Part<UILabel>(v, "BACKGROUND/Label"); Part<UISprite>(v, "BACKGROUND/Sprite (498.psd)");
+            for (int g = 1; g <= 7; g++) Part<UILabel>(v, "NAME/PREFAB_ITEM_NAME_1/GRADE/GRADE_" + g + "/TEXT");   // the name in each grade's colour
+            cellLine.AddComponent<cUIScrollListBase>().lineCell = new[] { cell.gameObject };
+            cellLine.SetActive(false);
+            tabs[i].DragPanel.TemplatePrefab = cellLine;
+        }
+        Field(inven, "m_tabViews", tabs);
+        ItemDetail(inven.InfoPopupViewController.GetComponentsInChildren<UI2_AllItemDetailInfo>(true)[0]);
+        Part<UILabel>(((UI2_ItemInfoPopupView)Get(inven.InfoPopupViewController, "m_view")).BtnEnchant.transform, "Label");
+        Field(inven, "m_tabButtons", Children(obj.transform.Find("view"), "btnTab", 5));
+    }
+
+    // The aquarium (issue 12): the aquarium screen, its fish list and the list of aquariums (a cell a line).
+    static void Aquarium(UI2_UIManager ui)
+    {
+        Part<UI2_AquariumViewController>(ui.transform, UI2_ViewCode.Aquarium.ToString());
+        Part<UI2_AquariumFishListViewController>(ui.transform, UI2_ViewCode.FISHLIST.ToString());
+        UI2_AquariumListViewController list = Part<UI2_AquariumListViewController>(ui.transform, UI2_ViewCode.AQUARIUMLIST.ToString());
+        CellTemplate<UI2_AquariumListCellViewController>(list.GetComponentsInChildren<UI2_AquariumListView>(true)[0].DragPanel, "aquariumLine");
+    }
+
+    // A list's line of one cell, the template that its panel copies.
+    static void CellTemplate<T>(UIDraggablePanel2 panel, string name) where T : UI2_CellViewController
+    {
+        GameObject cellLine = GameObject.Placeholder(name, false);
+        cellLine.transform.SetParent(panel.transform, false);
+        T cell = Part<T>(cellLine.transform, "cell");
+        cell.gameObject.AddComponent<UIDragPanelContents>();
+        cellLine.AddComponent<cUIScrollListBase>().lineCell = new[] { cell.gameObject };
+        cellLine.SetActive(false);
+        panel.TemplatePrefab = cellLine;
+    }
+
+    // The fish book (issue 8): two tabs (the fish, the collection bonuses), each a button "tabN/Tab" and a view "tabN/View"
+    // with its list of maps and its list of cards or bonuses; the fish card and the bonus's fish list over it.
+    static void FishBook(UI2_UIManager ui)
+    {
+        UI2_AlmanacView view = Part<UI2_FishBookViewController>(ui.transform, UI2_ViewCode.FishBook.ToString()).GetComponentsInChildren<UI2_AlmanacView>(true)[0];
+        Part<UISprite>(view.transform, "tab0/Tab"); Part<UISprite>(view.transform, "tab1/Tab");
+        UI2_Almanac_FishTabView fish = Part<UI2_Almanac_FishTabView>(view.transform, "tab0/View");
+        UI2_Almanac_BonusTabView bonus = Part<UI2_Almanac_BonusTabView>(view.transform, "tab1/View");
+        CellTemplate<UI2_AlmanacMapListCellViewController>(fish.MapDragPanel, "mapLine");
+        CellTemplate<UI2_AlmanacCardlistCellViewControlloer>(fish.DragPanel, "cardLine");
+        CellTemplate<UI2_AlmanacMapListCellViewController>(bonus.MapDragPanel, "mapLine");
+        CellTemplate<UI2_AlmanacBonusListCellViewController>(bonus.BonusDragPanel, "bonusLine");
+        view.TabList = new[] { new GeneralTabView().Init(view.transform.Find("tab0").gameObject), new GeneralTabView().Init(view.transform.Find("tab1").gameObject) };
+        Part<UI2_FishCardViewController>(ui.transform, UI2_ViewCode.FISHCARD.ToString());
+        Part<UI2_FishBookBonuseFishListViewController>(ui.transform, UI2_ViewCode.FISHBOOKBONUSE_FISHLIST.ToString());
+    }
+
+    // The rank popup, the rank list of a racing map (issues 10, 16: a rank cell a line) and the racing mode screen.
+    static void RankAndRacing(UI2_UIManager ui)
+    {
+        Part<UI2_RankPopupViewController>(ui.transform, UI2_ViewCode.RankList.ToString());
+        UI2_RankViewController rank = Part<UI2_RankViewController>(ui.transform, UI2_ViewCode.RANK_RACING.ToString());
+        UIDraggablePanel2 panel = rank.GetComponentsInChildren<UI2_RankStageView>(true)[0].DragPanel;
+        Transform reward = rank.m_rewardViewController.GetComponentsInChildren<UIViewCollection>(true)[0].transform;   // last week's reward list: six rank lines
+        Part<Transform>(reward, "View"); Part<Transform>(reward, "View/BtnClose");
+        for (int i = 1; i <= 6; i++) Part<Transform>(reward, "View/RewardList/" + i);
+        GameObject cellLine = GameObject.Placeholder("rankLine", false);
+        cellLine.transform.SetParent(panel.transform, false);
+        UI2_RankListCellViewControlloer cell = Part<UI2_RankListCellViewControlloer>(cellLine.transform, "cell");
+        cell.gameObject.AddComponent<UIDragPanelContents>();
+        cellLine.AddComponent<cUIScrollListBase>().lineCell = new[] { cell.gameObject };
+        cellLine.SetActive(false);
+        panel.TemplatePrefab = cellLine;
+        Part<UI2_RacingMoveViewController>(ui.transform, UI2_ViewCode.RacingMode.ToString());
+    }
+
+    // An item's detail (the info popup's): its icon, name, level, parts and the rows of its stats.
+    static void ItemDetail(UI2_AllItemDetailInfo collection)
+    {
+        Myutility.SafeActive((Component)Get(collection, "m_itemInfo"), false);   // wired past the depth limit: made again whole
+        UI2_ItemDetailInfo detail = Part<UI2_ItemDetailInfo>(collection.transform, "itemDetail");
+        Field(collection, "m_itemInfo", detail);
+        Transform d = detail.transform, grid = Part<UIGrid>(d, "DETAIL/INFO/grid").transform;
+        GameObject[] rows = new GameObject[5];
+        for (int i = 0; i < rows.Length; i++)
+        {
+            rows[i] = GameObject.Placeholder("state" + i, false);
+            rows[i].transform.SetParent(grid, false);
+            Part<UILabel>(rows[i].transform, "Label"); Part<UILabel>(rows[i].transform, "TEXT"); Part<UILabel>(rows[i].transform, "TITLE");
+        }
+        Field(detail, "m_statuseInfoList", rows);
+        Field(detail, "m_grid", grid.GetComponent<UIGrid>());
+        Part<UIDraggablePanel>(d, "DETAIL"); Part<UIPanel>(d, "DETAIL"); Part<BoxCollider>(d, "DETAIL/INFO");
+        Part<UILabel>(((UI2_ItemSlotView)Get(detail, "m_itemSlot")).transform, "ENCHANT/Label");
+        Transform name = ((UI2_ItemNameView)Get(detail, "m_itemName")).transform;
+        for (int g = 1; g <= 7; g++) Part<UILabel>(name, "GRADE/GRADE_" + g + "/TEXT");
+    }
+
+    static object Get(object target, string name)
+    {
+        return target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
+    }
+
+    // The quest screen (issue 14): its story and event tabs ("tabN/Tab", "tabN/View"); the story tab shows the current quest and its two rewards.
+    static void Quest(UI2_UIManager ui)
+    {
+        GameObject obj = GameObject.Placeholder(UI2_ViewCode.QUEST.ToString(), false);
+        obj.transform.SetParent(ui.transform, false);
+        UI2_QuestView view = obj.AddComponent<UI2_QuestViewController>().GetComponentsInChildren<UI2_QuestView>(true)[0];
+        GeneralTabView[] tabs = new GeneralTabView[2];
+        for (int i = 0; i < tabs.Length; i++) { Part<Transform>(view.transform, "tab" + i + "/Tab"); tabs[i] = new GeneralTabView().Init(Part<Transform>(view.transform, "tab" + i + "/View").parent.gameObject); }
+        UI2_Quest_QuestTabView story = tabs[0].View.AddComponent<UI2_Quest_QuestTabView>();
+        Field(story, "m_reward", new[] { Reward(story.transform, "reward0"), Reward(story.transform, "reward1") });
+        view.TabList = tabs;
+    }
+
+    // A reward cell: one part a kind of reward (money kinds with their TEXT label, and the item slot), as its UIViewCollection lists them.
+    static UI2_Reward Reward(Transform parent, string name)
+    {
+        UI2_Reward reward = Part<UI2_Reward>(parent, name);
+        string[] kinds = { "CASH", "CLEAN", "NORMALCOUPON", "PREMIUMCOUPON", "EXP", "GOLD", "STAMINA" };
+        GameObject[] parts = new GameObject[kinds.Length + 1];
+        for (int i = 0; i < kinds.Length; i++) parts[i] = Part<UILabel>(reward.transform, kinds[i] + "/TEXT").transform.parent.gameObject;
+        parts[kinds.Length] = Part<UI2_ItemSlotView>(reward.transform, "ITEM").gameObject;
+        Field(reward.GetComponentsInChildren<UIViewCollection>(true)[0], "uiList", parts);
+        return reward;
+    }
+
+    // The player's yacht's animation clips (run, crashes, the end) as the racing scene's yacht holds them.
+    static void YachtClips(RacingYachtController yacht)
+    {
+        yacht.a_Clip = new RacingYachtController.AClip { _go = new AnimationClip { name = "go" }, _crushRight = new AnimationClip { name = "crushRight" },
+            _crushLeft = new AnimationClip { name = "crushLeft" }, _crushByShark = new AnimationClip { name = "crushByShark" }, _endBoat = new AnimationClip { name = "endBoat" } };
+        Transform t = yacht.transform;   // and its effects (collision, smoke, speed-up, recovery, waves)
+        yacht.effects = new RacingYachtController.Effects { e_Collision = Part<Transform>(t, "e_Collision").gameObject, e_Smoke50 = Part<Transform>(t, "e_Smoke50").gameObject,
+            e_Smoke25 = Part<Transform>(t, "e_Smoke25").gameObject, e_SpeedUp = Part<Transform>(t, "e_SpeedUp").gameObject, e_RecoveryHP = Part<Transform>(t, "e_RecoveryHP").gameObject,
+            e_Wave_F = Part<Transform>(t, "e_Wave_F").gameObject, e_Wave_B = Part<Transform>(t, "e_Wave_B").gameObject, e_Wave_L = Part<Transform>(t, "e_Wave_L").gameObject, e_Wave_R = Part<Transform>(t, "e_Wave_R").gameObject };
+    }
+
+    static T Part<T>(Transform root, string path) where T : Component
+    {
+        string[] names = path.Split('/');
+        for (int i = 0; i < names.Length; i++)
+        {
+            Transform child = root.Find(names[i]);
+            if (child == null) (child = GameObject.Placeholder(names[i], false).transform).SetParent(root, false);
+            root = child;
+        }
+        return root.gameObject.GetComponent<T>() ?? root.gameObject.AddComponent<T>();
+    }
+
+    static void Field(object target, string name, object value)
+    {
+        target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
+    }
+
+    // Character select's stage (issue 5): its two characters (1p, 2p), each dressed by its CharacterCostumScript.
+    static void CharacterSelect(MainLoungeSceneController scene)
+    {
+        CharacterSelectLoungeController select = (CharacterSelectLoungeController)typeof(MainLoungeSceneController).GetField("m_characterSelectController", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(scene);
+        Field(select, "m_characterList", new[] { Part<CharacterCostumScript>(select.transform, "character1"), Part<CharacterCostumScript>(select.transform, "character2") });
     }
 
     static GameObject[] Children(Transform parent, string name, int count)

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 public class CharacterGenerator
 {
     const string RESOURCE_PATH = "Character/";
+    const string ROD_BONE = "Rod00";
 
     string currentCharacter;
     Dictionary<string, CharacterElement> currentConfiguration = new Dictionary<string, CharacterElement>();
@@ -49,6 +50,8 @@ public class CharacterGenerator
         root.name = currentCharacter;
         if (root.animation == null)
             root.AddComponent<Animation>();
+        if (root.transform.Find(ROD_BONE) == null)   // a blank base (no model file) gets the bone that the rod hangs on
+            new GameObject(ROD_BONE).transform.SetParent(root.transform, false);
         return Generate(root);
     }
 

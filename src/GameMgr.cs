@@ -169,6 +169,7 @@ public class GameMgr : MonoBehaviour
         instance = this;
         DontDestroyOnLoad(gameObject);
         LevelUpViewController.Init();
+        if (CashCharageViewController != null) CashCharageViewController.Init();
         if (PopupType == null || PopupType.Length == 0)
         {
             PopupType = new GameObject[(int)UI_PopupMgr.POPUPTYPE.END];

@@ -121,7 +121,8 @@ public class LoginSceneController : MonoBehaviour, IF_SceneRelease
         }
         bool loaded = false;
         gm.RequestWait(() => loaded = true, gm.Inventory.RequestEquipItemList(player.AccID), gm.Inventory.RequestUsingItemList(player.AccID),
-            gm.Inventory.RequestPartsItemList(player.AccID, player.SelectCharacter));
+            gm.Inventory.RequestPartsItemList(player.AccID, 1), gm.Inventory.RequestPartsItemList(player.AccID, 2),   // both characters' (1p, 2p): character select dresses both
+            gm.Aquarium.RequestAquariumList(), gm.Aquarium.RequestFishListInAqarium());
         while (!loaded)
         {
             yield return null;

@@ -15,6 +15,7 @@ public class MainLoungeSceneController : MonoBehaviour, IF_SceneRelease
     [SerializeField] private LoungeController m_loungeController;
     [SerializeField] private CharacterSelectLoungeController m_characterSelectController;
     [SerializeField] private YachtScript m_yacht;
+    [SerializeField] private AquariumController m_aquariumController;
     [SerializeField] private Camera m_basicBGCamera;
     [SerializeField] private Camera m_raceBGCamera;
 
@@ -44,6 +45,7 @@ public class MainLoungeSceneController : MonoBehaviour, IF_SceneRelease
         gm.state = DefineEnum.eUserState.LOUNGE;
         uiMgr.GetUIController<UI2_MainLoungeViewController>(UI2_ViewCode.MainLoungeView).Set(m_loungeController, m_yacht);
         uiMgr.GetUIController<UI2_CharacterSelectViewController>(UI2_ViewCode.CharacterSelectView).Set(m_characterSelectController, m_yacht);
+        uiMgr.GetUIController<UI2_AquariumViewController>(UI2_ViewCode.Aquarium).Set(m_aquariumController);
         m_loungeController.SetActive(false);
         m_characterSelectController.SetActive(false);
         SetLoungeRenderSetting();

@@ -22,10 +22,12 @@ public class UI2_AquariumListCellView
 	public UILabel _lbNeedLevel;
 	public UILabel _lbPrice;
 	public UISprite _spPriceType;
+	public int ActCode;	// what the list does on a tap: enter 1, keep the caught fish 2, move fish 7; buy for gold 5, for cash 6
 
 	public void SetViewData(UITYPE type, string name, int iconCode, int fishCount, int maxCount, bool isMain)
 	{
 		SetCommon(name, iconCode, fishCount, maxCount);
+		ActCode = type == UITYPE.ENTER ? 1 : type == UITYPE.FISHKEEP ? 2 : 7;
 		Myutility.SafeActive(_lockObj, false);
 		Myutility.SafeActive(_mainMark, isMain);
 		for (int i = 0; i < _typeMarks.Length; i++)
@@ -35,6 +37,7 @@ public class UI2_AquariumListCellView
 	public void SetLockViewData(string name, int iconCode, int fishCount, int maxCount, int needLevel, bool isNeedCash, DefineEnum.eCashType type, int price)
 	{
 		SetCommon(name, iconCode, fishCount, maxCount);
+		ActCode = isNeedCash ? 6 : 5;
 		Myutility.SafeActive(_lockObj, true);
 		Myutility.SafeActive(_mainMark, false);
 		_lbNeedLevel.text = needLevel.ToString();

@@ -21,6 +21,6 @@ public class UI2_AquariumListCellViewController : UI2_CellViewController
 	void Act(GameObject g)
 	{
 		if (OnCallback == null) return;
-		OnCallback(CellIndex, 0);
+		OnCallback(CellIndex, View.ActCode);
 	}
 }

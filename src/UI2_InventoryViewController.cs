@@ -62,6 +62,8 @@ public class UI2_InventoryViewController : MonoUI2, UI2_Move
 		m_view.SetActive(true);
 		IsActiveAble = true;
 		SelectTab(m_category);
+		if (m_infoPopupViewController.Avata == m_baseAvata && m_baseAvata.Character == null)   // the screen's own figure, dressed as the player is
+			StartCoroutine(m_baseAvata.NewCharacterGenerate(GameMgr.Instance.Player.SelectCharacter, GameMgr.Instance.Inventory.GetListPartsCodes()));
 	}
 
 	public void Hide()

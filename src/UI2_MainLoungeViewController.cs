@@ -900,6 +900,7 @@ public class UI2_MainLoungeViewController : MonoUI2, UI2_Move
         m_loungeController.SetCamera();
 
         gm.Shop.SelectShopDataByCharacterType(characterType);
+        SYSMgr_Billing.init();
         Uimgr.PushUIStack(this.ViewCode);//uistack에 담기
 
         #region Check alert count

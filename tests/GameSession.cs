@@ -48,6 +48,10 @@ public abstract class SessionTest : IDisposable
         Environment.SetEnvironmentVariable(NetworkManager.LOGIN_SERVER_SETTING, "127.0.0.1:" + m_server.Port);
         typeof(SYSMgr_Audio).GetField("count", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);   // a new play: statics start afresh
         Debug.Verbose = false;
+        Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fishing-test-" + Guid.NewGuid().ToString("N"));
+        RequestAsync.ReqCount = 0;   // a new play: no request of an earlier play is still counted as open
+        RequestAsync.NetCount = 0;
+        PlayerPrefs.Reload();   // a new device: its own PlayerPrefs and save files, no guest key from an earlier play
         Scenes.Boot();
         PlayerLoop.Run(2f);
         Assert.Equal(GameMgr.LOGIN_SCENE, Application.loadedLevelName);
@@ -56,10 +60,11 @@ public abstract class SessionTest : IDisposable
     public virtual void Dispose()
     {
         UI_PopupMgr.IndexList.Clear();
+        typeof(UI_PopupMgr).GetField("m_zIndex", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);   // the popups' numbering starts afresh too
         PlayerLoop.Reset();
         Debug.Verbose = true;
         Environment.SetEnvironmentVariable(NetworkManager.LOGIN_SERVER_SETTING, null);
         m_server.Dispose();
+        System.IO.Directory.Delete(Application.persistentDataPath, true);
     }
-
 }

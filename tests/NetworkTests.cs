@@ -80,6 +80,7 @@ public class NetworkTests : IDisposable
     [Fact]
     public void RequestGoesToTheServerStandInAndItsAnswerRunsTheCallbackOnTheFrameLoop()
     {
+        RequestAsync.ReqCount = 0;   // no request of an earlier play is still counted as open
         GameServer.Answers.ByCode[TEST_CODE] = (req, answer, server) => answer.Write((byte)1).Write(req.ReadString()).Write(req.ReadInt());
         Environment.SetEnvironmentVariable(NetworkManager.LOGIN_SERVER_SETTING, "127.0.0.1:" + m_server.Port);
         Asker asker = new GameObject("Asker").AddComponent<Asker>();

@@ -34,22 +34,80 @@ namespace GameServer
             ByCode[276] = (q, a, s) => { q.ReadInt(); Login(a, s, "guest:" + q.ReadCharString(), null, 0, NO_ACCOUNT); };
             ByCode[278] = (q, a, s) => { string nick = q.ReadString(); a.Write(Join("guest:" + Guest(q.ReadCharString()), nick, null)); };
             // GS_INIT (user info): a new user's basic info (UserBasicInfo.Unpack), then the stamina time stamp.
-            ByCode[0x500] = (q, a, s) => a.Write(SUCCESS).Write(START_CHARACTER).Write(START_GOLD).Write(START_CASH).Write(START_ENERGY).Write(START_LEVEL)
+            ByCode[0x500] = (q, a, s) => a.Write(SUCCESS).Write(CharacterOf(q.ReadInt())).Write(START_GOLD).Write(START_CASH).Write(START_ENERGY).Write(START_LEVEL)
                 .Write(0).Write((short)0).Write(0).Write(0).Write(0).Write(0)   // exp, licence, guild, wins, losses, win points
                 .Write(0).Write((short)0).Write(0).Write(0)                     // the biggest fish: none
-                .Write((byte)1).Write((byte)1).Write((byte)0).Write((short)0).Write(0).Write((byte)0).Write((short)0) // characters open, slots, aquarium, step jump, guild position
+                .Write((byte)1).Write((byte)1).Write((byte)0).Write((short)0).Write(Aquariums.MAIN).Write((byte)0).Write((short)0) // characters open, slots, aquarium, step jump, guild position
                 .Write((short)0).Write((short)0).Write((short)0).Write(0L);    // tournament places, stamina time
+            // GS_USER_INFO_UPDATE: the user's basic info (UserBasicInfo.Pack), the character chosen first: it stays with the account.
+            ByCode[0x502] = (q, a, s) => { lock (s_characters) s_characters[s_gameAccID] = q.ReadByte(); a.Write(SUCCESS).WriteZeros(ZERO_FILL); };
             // The championship info: none is held (a held one's answer carries its start date and stage).
             ByCode[4608] = (q, a, s) => a.Write((byte)0);
             // The user's equip, using and parts item lists (the account id echoed, the parts' character type too): empty.
             ByCode[0x600] = ByCode[0x608] = (q, a, s) => a.Write(SUCCESS).Write(q.ReadInt()).WriteZeros(ZERO_FILL);
             ByCode[0x610] = (q, a, s) => a.Write(SUCCESS).Write(q.ReadInt()).Write(q.ReadByte()).WriteZeros(ZERO_FILL);
+            // The yacht (racing) records, kept by racing map index (issue 10): the logged-in account's record update answers
+            // its rank; the list is the map's records by score (accID, rank, score, nickname, level); the rank is the account's own.
+            ByCode[0xF04] = (q, a, s) => { int map = q.ReadInt(); long rec = q.ReadLong(); a.Write(SUCCESS).Write(map).Write(YachtRecord(map, rec)).Write(rec); };
+            ByCode[0xF06] = (q, a, s) =>
+            {
+                byte type = q.ReadByte(); int map = q.ReadInt(), offset = Math.Max(1, q.ReadInt()), count = q.ReadInt();
+                List<KeyValuePair<Account, long>> list = YachtRecords(map);
+                a.Write(SUCCESS).Write(type).Write(map).Write((short)Math.Max(0, Math.Min(count, list.Count - offset + 1)));
+                for (int i = offset - 1; i < list.Count && i < offset - 1 + count; i++) a.Write(list[i].Key.AccID).Write(i + 1).Write(list[i].Value).Write(list[i].Key.Nick).Write(START_LEVEL);
+            };
+            ByCode[0xF0A] = (q, a, s) => { int map = q.ReadInt(); a.Write(SUCCESS).Write(map).Write(YachtRecord(map, -1)).Write(YachtScore(map)).Write(0).Write(0L); };
+            Items.Register();   // the equip items each account holds (Items.cs)
+            Aquariums.Register(ByCode);   // the aquarium list and updates (Aquariums.cs)
+            Missions.Register(ByCode);   // the story quest and the achievements (Missions.cs)
+            Friends.Register(ByCode);   // the friend search and requests (Friends.cs, issue 15)
+        }
+
+        static Account s_current;   // the account that logged in last (one client at a time)
+        static readonly Dictionary<int, Dictionary<Account, long>> s_yachtRecords = new Dictionary<int, Dictionary<Account, long>>();
+        static List<KeyValuePair<Account, long>> YachtRecords(int map)
+        {
+            lock (s_yachtRecords)
+            {
+                List<KeyValuePair<Account, long>> list = s_yachtRecords.ContainsKey(map) ? new List<KeyValuePair<Account, long>>(s_yachtRecords[map]) : new List<KeyValuePair<Account, long>>();
+                list.Sort((x, y) => y.Value.CompareTo(x.Value));
+                return list;
+            }
+        }
+        static long YachtScore(int map) { foreach (var r in YachtRecords(map)) if (r.Key == s_current) return r.Value; return 0; }
+        // Keeps a better record of the current account (record < 0: none); answers its rank (0: none).
+        static int YachtRecord(int map, long record)
+        {
+            if (s_current == null) return 0;
+            lock (s_yachtRecords)
+            {
+                if (!s_yachtRecords.ContainsKey(map)) s_yachtRecords[map] = new Dictionary<Account, long>();
+                long old;
+                if (record >= 0 && (!s_yachtRecords[map].TryGetValue(s_current, out old) || record > old)) s_yachtRecords[map][s_current] = record;
+            }
+            List<KeyValuePair<Account, long>> list = YachtRecords(map);
+            return list.FindIndex(r => r.Key == s_current) + 1;
         }
 
         // The client cuts a guest key to 15 characters when it logs in; the join sends it whole.
         static string Guest(string key) { return key.Length > 15 ? key.Substring(0, 15) : key; }
 
         public const string MAIL = "mail:";
+
+        // The character that each account chose, by account id (a new account: NewCharacter; 0 is none yet, and the game
+        // opens character select); the game server's user is the account that last asked for its user info.
+        public static byte NewCharacter = START_CHARACTER;
+        static readonly Dictionary<int, byte> s_characters = new Dictionary<int, byte>();
+        static int s_gameAccID;
+        public static byte CharacterOf(int accID)
+        {
+            byte character;
+            lock (s_characters) { s_gameAccID = accID; if (!s_characters.TryGetValue(accID, out character)) s_characters[accID] = character = NewCharacter; }
+            return character;
+        }
+        public static int AccID(string key) { Account account; lock (s_accounts) return s_accounts.TryGetValue(key, out account) ? account.AccID : 0; }
+        public static int CurrentAccID { get { Account c = s_current; return c == null ? 0 : c.AccID; } }
+        public static List<KeyValuePair<int, string>> Users() { lock (s_accounts) { var users = new List<KeyValuePair<int, string>>(); foreach (Account a in s_accounts.Values) users.Add(new KeyValuePair<int, string>(a.AccID, a.Nick)); return users; } }
 
         public static byte Join(string key, string nick, string password)
         {
@@ -69,6 +127,7 @@ namespace GameServer
             lock (s_accounts) s_accounts.TryGetValue(key, out account);
             if (account == null) { answer.Write(noAccount); return; }
             if (password != null && password != account.Password) { answer.Write(wrongPassword); return; }
+            s_current = account;
             answer.Write(SUCCESS).Write(account.AccID).Write(account.Nick);
             for (int i = 0; i < 3; i++) answer.WriteChar(Server.HOST).Write(server.Port);
         }

@@ -184,7 +184,7 @@ namespace UnityEngine
             GameObject copy;
             try { copy = CopyTree(map); } finally { PlayerLoop.s_assetDepth = assetDepth; }
             copy.name = name + "(Clone)";
-            foreach (object o in map.Values)
+            foreach (object o in new List<object>(map.Values))   // a [Serializable] field's copy joins the map
                 if (o is Component) Object.RemapFields(o, map);
             if (parent != null) copy.transform.SetParent(parent, false);
             foreach (object o in new List<object>(map.Values))

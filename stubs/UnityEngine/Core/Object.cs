@@ -102,6 +102,13 @@ namespace UnityEngine
                     if (value == null) continue;
                     object mapped;
                     if (map.TryGetValue(value, out mapped)) f.SetValue(target, mapped);
+                    else if (!(value is Object) && !(value is Delegate) && f.FieldType.IsClass && f.FieldType.IsDefined(typeof(SerializableAttribute), false) && f.FieldType.Assembly != typeof(object).Assembly)
+                    {   // a [Serializable] class is copied by value, as Unity's serializer does, its references pointed at the copies
+                        object copy = s_memberwiseClone.Invoke(value, null);
+                        map[value] = copy;
+                        RemapFields(copy, map);
+                        f.SetValue(target, copy);
+                    }
                     else if (value is Array && typeof(Object).IsAssignableFrom(f.FieldType.GetElementType()))
                     {
                         Array src = (Array)value, dst = (Array)src.Clone();

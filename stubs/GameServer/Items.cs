@@ -1,0 +1,82 @@
+// The equip items (costumes, gear, boats) that each account holds, kept while this process runs: the list
+// answer (0x600) reads them, and the client's add (0x604), update (0x602) and remove (0x606) change them
+// for the account that last asked for its own list (the client asks it at login, before any change); the parts
+// (what each character wears: 0x610 lists, 0x612 sets) likewise.
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    public static class Items
+    {
+        public class Equip { public long ID; public int Code; public short Enchant; }
+        static readonly Dictionary<int, List<Equip>> s_equips = new Dictionary<int, List<Equip>>();
+        static int s_owner;
+        static readonly Dictionary<int, long[]> s_parts = new Dictionary<int, long[]>();   // by account and character type: the 9 parts' item ids
+        public static long[] Parts(int accID, byte character)
+        {
+            lock (s_equips)
+            {
+                long[] parts;
+                if (!s_parts.TryGetValue(accID * 16 + character, out parts)) s_parts[accID * 16 + character] = parts = new long[9];
+                return parts;
+            }
+        }
+
+        public static List<Equip> Of(int accID)
+        {
+            lock (s_equips)
+            {
+                List<Equip> list;
+                if (!s_equips.TryGetValue(accID, out list)) s_equips[accID] = list = new List<Equip>();
+                return list;
+            }
+        }
+
+        public static void Give(int accID, long id, int code, short enchant = 0)
+        {
+            lock (s_equips) Of(accID).Add(new Equip { ID = id, Code = code, Enchant = enchant });
+        }
+
+        static Equip Read(PacketReader q) { return new Equip { ID = q.ReadLong(), Code = q.ReadInt(), Enchant = q.ReadShort() }; }
+
+        public static void Register()
+        {
+            Answers.ByCode[0x600] = (q, a, s) =>
+            {
+                int accID = q.ReadInt();
+                a.Write(Answers.SUCCESS).Write(accID);
+                lock (s_equips)
+                {
+                    s_owner = accID;
+                    List<Equip> list = Of(accID);
+                    a.Write((short)list.Count);
+                    foreach (Equip e in list) a.Write(e.ID).Write(e.Code).Write(e.Enchant);
+                }
+            };
+            Answers.ByCode[0x604] = Answers.ByCode[0x602] = (q, a, s) =>
+            {
+                Equip e = Read(q);
+                lock (s_equips) { List<Equip> list = Of(s_owner); list.RemoveAll(x => x.ID == e.ID); list.Add(e); }
+                a.Write(Answers.SUCCESS);
+            };
+            Answers.ByCode[0x610] = (q, a, s) =>
+            {
+                int accID = q.ReadInt(); byte character = q.ReadByte();
+                a.Write(Answers.SUCCESS).Write(accID).Write(character);
+                foreach (long id in Parts(accID, character)) a.Write(id);
+            };
+            Answers.ByCode[0x612] = (q, a, s) =>
+            {
+                long[] parts = Parts(s_owner, q.ReadByte());
+                for (int i = 0; i < parts.Length; i++) parts[i] = q.ReadLong();
+                a.Write(Answers.SUCCESS);
+            };
+            Answers.ByCode[0x606] = (q, a, s) =>
+            {
+                long id = q.ReadLong();
+                lock (s_equips) Of(s_owner).RemoveAll(x => x.ID == id);
+                a.Write(Answers.SUCCESS);
+            };
+        }
+    }
+}
