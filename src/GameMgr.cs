@@ -389,35 +389,41 @@ public class GameMgr : MonoBehaviour
     // Puts a reward item into the player's marbles or inventory, tells the server and logs it; result.state 1 on success.
     public IEnumerator GetRewardItemRoutine(int itemCode, int count, IEResult result, PlayerMgrScript.ActionSort action, PlayerMgrScript.ItemAction itemAction)
     {
-        result.state = 0;
-        TouchBlockController.Instance.isEnabled = false;
-        if (Player.IsFullInvenAndPopup(itemCode, count))
+        try
         {
-            yield break;
-        }
-        RequestAsync request;
-        if (Myutility.GetMainCodeIndexByCode(itemCode) == Define.MC_DATA_MARBLE)
-        {
-            request = SysMarble.RequestMarbleAdd(SysMarble.AddMarble(itemCode));
-        }
-        else if (Define.SeparateItemTypeByItemcode(itemCode) == SYSMgr_Inventory.eItemType.USING)
-        {
-            request = Inventory.RequestUsingItemUpdate(Inventory.AddUsingItemCount(itemCode, count));
-        }
-        else
-        {
-            request = Inventory.RequestEquipItemAdd(Inventory.AddEquipItem(itemCode));
-        }
-        using (request)
-        {
-            yield return NetworkManager.WaitRequest(request);
-            if (request.GetResult() != RequestAsync.RES_OK)
+            result.state = 0;
+            if (Player.IsFullInvenAndPopup(itemCode, count))
             {
                 yield break;
             }
+            RequestAsync request;
+            if (Myutility.GetMainCodeIndexByCode(itemCode) == Define.MC_DATA_MARBLE)
+            {
+                request = SysMarble.RequestMarbleAdd(SysMarble.AddMarble(itemCode));
+            }
+            else if (Define.SeparateItemTypeByItemcode(itemCode) == SYSMgr_Inventory.eItemType.USING)
+            {
+                request = Inventory.RequestUsingItemUpdate(Inventory.AddUsingItemCount(itemCode, count));
+            }
+            else
+            {
+                request = Inventory.RequestEquipItemAdd(Inventory.AddEquipItem(itemCode));
+            }
+            using (request)
+            {
+                yield return NetworkManager.WaitRequest(request);
+                if (request.GetResult() != RequestAsync.RES_OK)
+                {
+                    yield break;
+                }
+            }
+            NetworkManager.Request(PlayerMgrScript.RequestCommonLog_Item(PlayerMgrScript.ItemType.GET, itemAction, itemCode, count), null);
+            result.state = 1;
         }
-        NetworkManager.Request(PlayerMgrScript.RequestCommonLog_Item(PlayerMgrScript.ItemType.GET, itemAction, itemCode, count), null);
-        result.state = 1;
+        finally
+        {
+            TouchBlockController.Instance.isEnabled = false;
+        }
     }
 
     // The Back key: the scene that listens (a battle) asks whether to leave.
