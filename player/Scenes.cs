@@ -16,7 +16,7 @@ public static class Scenes
         { GameMgr.LOGIN_SCENE, () => { Root<UI2_UIManager>(); Root<LoginSceneController>().PatchServer = "file://" + Application.dataPath + "/Resources/PatchIndex"; } },
         { GameMgr.LOUNGE_SCENE, () => { Lounge(Root<UI2_UIManager>()); CharacterSelect(Root<MainLoungeSceneController>()); } },
         { MainLoungeSceneController.RACING_SCENE, () => { Root<UI2_UIManager>(); YachtClips(Root<RacingSceneController>().c_PlayerYacht); } },   // the race (issue 10): yacht, camera, map, shark and play view wired
-        { MainLoungeSceneController.FISHING_SCENE, () => { Root<UI2_UIManager>(); Root<FishingSceneController>(); } },   // the fishing battle (issues 6, 7)
+        { MainLoungeSceneController.FISHING_SCENE, () => { Root<UI2_UIManager>(); Fishing(); } },   // the fishing battle (issues 6, 7)
     };
 
     static T Root<T>() where T : Component
@@ -35,6 +35,7 @@ public static class Scenes
         lounge._eventList = Children(lounge._eventGrid.transform, "btnEvent", 8);
         GameObject.Placeholder(UI2_ViewCode.LOUNGE_MENU.ToString(), false).AddComponent<UI2_LoungeMenuViewController>().transform.SetParent(ui.transform, false);   // the top bar's menu
         Inventory(ui);
+        CellTemplate<UI2_StageImageCellViewController>(Part<UI2_SingleModeViewController>(ui.transform, UI2_ViewCode.SingleMode.ToString()).GetComponentsInChildren<UI2_SingleModeView>(true)[0].DragPanel, "stageLine");   // the fishing stages
         Quest(ui);
         Aquarium(ui);
         FishBook(ui);
@@ -268,6 +269,74 @@ public static class Scenes
         return reward;
     }
 
+    // The fishing battle's scene: its controller and main camera; its parts are made before any of them wakes, as a scene loads whole.
+    static void Fishing()
+    {
+        GameObject root = GameObject.Placeholder(typeof(FishingSceneController).Name, false);
+        root.SetActive(false);
+        FishingSceneController scene = root.AddComponent<FishingSceneController>();
+        scene.cameras = new[] { Part<Camera>(root.transform, "Main Camera") };
+        Part<Transform>(scene.bait.transform, "Bait/T_Bait/into_bubble"); Part<Transform>(scene.bait.transform, "Bait/T_Bait/sparkling");
+        root.SetActive(true);
+        Transform ui = UI2_UIManager.Instance.transform;
+        UI2_BattleBoatViewController boat = Part<UI2_BattleBoatViewController>(ui, UI2_ViewCode.BattleBoat.ToString());   // the boat's screen: its joypad's two anchors, the scene's mini map
+        Myutility.SafeActive((Component)Get(boat, "m_miniampViewController"), false);
+        Field(boat, "m_miniampViewController", Part<UI2_BattleMiniMapViewController>(ui, UI2_ViewCode.MINIMAP.ToString()));
+        UI2_BattleBoatView boatView = boat.GetComponentsInChildren<UI2_BattleBoatView>(true)[0];
+        boatView._eventList = Children(boatView._eventGrid.transform, "btnEvent", 8);   // its eight event buttons, as the lounge's
+        JoyPad.UI_Joypad gear = boatView.Gear;
+        gear._transLeft = Part<Transform>(gear.transform.parent, "gearLeft"); gear._transRight = Part<Transform>(gear.transform.parent, "gearRight");
+        UI2_BattleCastingView cast = Part<UI2_BattleCastingViewController>(ui, UI2_ViewCode.BattleCasting.ToString()).GetComponentsInChildren<UI2_BattleCastingView>(true)[0];
+        Paths(cast.transform, "LEFT/BAIT/PREFAB_ITEM_ICON_2", "LEFT/BAIT/NAME/PREFAB_ITEM_NAME_1", "LEFT/BAIT/INFO/A_LEVEL/Label", "LEFT/BAIT/INFO/A_LEVEL/STAT", "LEFT/BAIT/BUTTON_BUY/Button", "LEFT/BAIT/AUTO",
+            "BOTTOM/CASTING/BAIT_LIST/BUTTON/BUTTON_LEFT", "BOTTOM/CASTING/BAIT_LIST/BUTTON/BUTTON_RIGHT", "BOTTOM/CASTING/BAIT_LIST/PAGE/Label");
+        for (int i = 1; i <= 8; i++) Paths(cast.transform, "BOTTOM/CASTING/BAIT_LIST/LIST/" + i + "/PREFAB_ITEM_ICON_1/SELECT");
+        Paths(cast.BtnAutoMode.transform, "ON", "OFF");
+    }
+
+    // The parts of the prefabs (art, not here) that the game finds by name or tag, by the prefab's name: a fishing stage's five
+    // pieces (DA-nnn_1 the surface with its water, map plane, intro camera, start and steps' points; _2 the under sea; _3 the
+    // fight's stage and spot) a yacht (AI-nnn...: its boat, fishing spot and a seat a character) a stage's mini map (M-nnn-000: its map and five steps' areas) and a big fish zone (Z-007_1: its model and effect).
+    static readonly Dictionary<string, Action<Transform>> s_prefabs = new Dictionary<string, Action<Transform>>
+    {
+        { "DA-_1", t => {
+            Tagged(t, "Stage", "Stage"); Part<EnvironmentRenderSetting>(t, "Stage/EnvironmentRenderSetting"); Part<Water>(t, "Stage/Daylight Water"); Part<Transform>(t, "Stage/Coordinate/Plane");
+            Tagged(t, "CameraAni_T", "CameraAni_T").gameObject.AddComponent<Animation>().clip = new AnimationClip { name = "intro" };
+            Tagged(t, "StartPoint", "StartPoint");
+            Transform steps = Tagged(t, "StepInfo", "StepInfo");
+            for (int i = 0; i < 5; i++) Part<Transform>(steps, i.ToString()).localPosition = new Vector3(100 * i, 0, 0); } },
+        { "DA-_2", t => { Tagged(t, "UnderSea", "UnderSea"); Part<EnvironmentRenderSetting>(t, "UnderSea/EnvironmentRenderSetting"); } },
+        { "DA-_3", t => { Tagged(t, "RunFish_Stage", "RunFish_Stage"); Part<Water>(t, "RunFish_Stage/Daylight Water"); Tagged(t, "RunFish_Pos", "RunFish_Pos"); } },
+        { "Z-", t => Paths(t, "Z-007_1", "pv") },
+        { "M-", t => { Part<UITexture>(t, "Map"); for (int i = 1; i <= 5; i++) Part<UIObjectSelect>(t, "Area" + i); } },
+        { "AI-", t => {
+            Part<MeshRenderer>(t, "BoatObj");
+            Tagged(t, "FishingPos", "FishingPos");
+            Transform seats = Tagged(t, "SeatPoint", "SeatPoint");
+            foreach (DefineEnum.eCharacterType c in Enum.GetValues(typeof(DefineEnum.eCharacterType))) Part<Transform>(seats, ((byte)c).ToString()); } },
+    };
+
+    // A prefab's parts by its name: the entry of its kind (the name's letters up to the dash), for a stage's piece with its number.
+    static void Prefab(GameObject prefab)
+    {
+        string name = prefab.name;
+        int dash = name.IndexOf('-'), piece = name.LastIndexOf('_');
+        Action<Transform> parts;
+        if (dash > 0 && (s_prefabs.TryGetValue(name.Substring(0, dash + 1) + (piece > dash ? name.Substring(piece) : ""), out parts) || s_prefabs.TryGetValue(name.Substring(0, dash + 1), out parts)))
+            parts(prefab.transform);
+    }
+
+    static void Paths(Transform root, params string[] paths)
+    {
+        foreach (string path in paths) Part<Transform>(root, path);
+    }
+
+    static Transform Tagged(Transform root, string path, string tag)
+    {
+        Transform part = Part<Transform>(root, path);
+        part.gameObject.tag = tag;
+        return part;
+    }
+
     // The player's yacht's animation clips (run, crashes, the end) as the racing scene's yacht holds them.
     static void YachtClips(RacingYachtController yacht)
     {
@@ -326,6 +395,7 @@ public static class Scenes
     {
         PlayerLoop.SceneNames = Names;
         PlayerLoop.SceneBuilder = Build;
+        PlayerLoop.PrefabBuilder = Prefab;
         Application.LoadLevel(Names[0]);
         PlayerLoop.Frame();
     }

@@ -4,9 +4,9 @@ using System.Collections.Generic;
 [System.Serializable]
 public class SkillManager
 {
-    private SkillData[] m_skills = new SkillData[56];
+    private SkillData[] m_skills = new SkillData[(int)eSkill.END];
 
-    private List<int> m_result = new List<int>(56);
+    private List<int> m_result = new List<int>((int)eSkill.END);
 
     public SkillManager()
     {
@@ -14,7 +14,7 @@ public class SkillManager
 
     public void Init()
     {
-        int callCount = 56;
+        int callCount = (int)eSkill.END;
         for (int i = 0; i < callCount; i++)
         {
             m_skills[i] = new SkillData().Init(Myutility.ConvertCodeToInt('S', i + 1));
@@ -23,7 +23,7 @@ public class SkillManager
 
     public void Clear()
     {
-        int callCount = 56;
+        int callCount = (int)eSkill.END;
         for (int i = 0; i < callCount; i++)
         {
             m_skills[i].Reset();

@@ -32,7 +32,12 @@ namespace UnityEngine
         public static GameObject Placeholder(string name, bool asset)
         {
             if (asset) PlayerLoop.s_assetDepth++;
-            try { return new GameObject(name) { m_placeholder = true }; }
+            try
+            {
+                GameObject go = new GameObject(name) { m_placeholder = true };
+                if (asset && PlayerLoop.PrefabBuilder != null) PlayerLoop.PrefabBuilder(go);
+                return go;
+            }
             finally { if (asset) PlayerLoop.s_assetDepth--; }
         }
 

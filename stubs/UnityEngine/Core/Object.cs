@@ -12,7 +12,7 @@ namespace UnityEngine
         static int s_nextId = 1;
         int m_id = s_nextId++;
         internal bool m_destroyed;
-        public string name { get; set; }
+        public string name { get; set; } = "";
         public HideFlags hideFlags { get; set; }
 
         public int GetInstanceID() { return m_id; }

@@ -15,6 +15,8 @@ namespace UnityEngine
         // Makes the root objects of the named scene; set by the player. Returns false for an unknown scene.
         public static Func<string, bool> SceneBuilder;
         public static string[] SceneNames = new string[0];
+        // Gives a blank placeholder prefab (by its name) the parts that the game finds in it by name or tag; set by the player.
+        public static Action<GameObject> PrefabBuilder;
         public static bool QuitRequested;
 
         internal static int s_assetDepth;

@@ -20,6 +20,7 @@ namespace UnityEngine
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == m_parent) return;
+            if (p != null && p.IsChildOf(this)) { Debug.LogError("Cannot make " + name + " a child of its own child " + p.name); return; }
             Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
             bool was = gameObject.activeInHierarchy;
             if (m_parent != null) m_parent.Children.Remove(this);
