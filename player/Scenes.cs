@@ -11,7 +11,7 @@ public static class Scenes
 
     static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>
     {
-        { "Boot", () => { Root<GameMgr>().Database.COMMONDATA = "commondata.assetbundle"; Root<CIViewController>(); Root<SYSMgr_Audio>(); } },
+        { "Boot", () => { LevelUp(Root<GameMgr>()).Database.COMMONDATA = "commondata.assetbundle"; Root<CIViewController>(); Root<SYSMgr_Audio>(); } },
         { "Logo", () => Root<ShowLogo>() },
         { GameMgr.LOGIN_SCENE, () => { Root<UI2_UIManager>(); Root<LoginSceneController>().PatchServer = "file://" + Application.dataPath + "/Resources/PatchIndex"; } },
         { GameMgr.LOUNGE_SCENE, () => { Lounge(Root<UI2_UIManager>()); CharacterSelect(Root<MainLoungeSceneController>()); } },
@@ -24,6 +24,14 @@ public static class Scenes
         return GameObject.Placeholder(typeof(T).Name, false).AddComponent<T>();
     }
 
+    // The level-up view (issue 5, on GameMgr, wired once): its three reward cells.
+    static GameMgr LevelUp(GameMgr gm)
+    {
+        UI2_LevelUpView view = gm.LevelUpViewController.GetComponentsInChildren<UI2_LevelUpView>(true)[0];
+        Field(view, "m_rewardList", new[] { Reward(view.transform, "reward0"), Reward(view.transform, "reward1"), Reward(view.transform, "reward2") });
+        return gm;
+    }
+
     // The lounge's screen as the scene holds it, with its four rank reward buttons (VS, stage, racing, world raid)
     // and its eight event buttons (catch, gold, clean, sale, exp, cash, cash2, shop).
     static void Lounge(UI2_UIManager ui)
@@ -34,6 +42,7 @@ public static class Scenes
         lounge.BtnRankRewardList = Children(lounge.GridRankReward.transform, "btnRankReward", 4);
         lounge._eventList = Children(lounge._eventGrid.transform, "btnEvent", 8);
         GameObject.Placeholder(UI2_ViewCode.LOUNGE_MENU.ToString(), false).AddComponent<UI2_LoungeMenuViewController>().transform.SetParent(ui.transform, false);   // the top bar's menu
+        Part<UI2_OptionViewController>(ui.transform, UI2_ViewCode.OPTION.ToString());   // the menu's options screen
         Inventory(ui);
         Quest(ui);
         Aquarium(ui);
