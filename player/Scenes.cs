@@ -42,6 +42,44 @@ public static class Scenes
         Friend(ui);
         CashCharge(GameMgr.Instance.CashCharageViewController);
         Shop(ui);
+        Lotto(ui);
+        Part<UI2_VIPViewController>(ui.transform, UI2_ViewCode.VIP.ToString());   // the top bar's VIP popup (issue 17)
+    }
+
+    // The lotto (issue 17): its screen, a product cell a line (an item cell as the inventory's), its two machines (each a
+    // "Ball" animation holding a result ball a grade) with their camera, and the prize's item info (ITEMINFO).
+    static void Lotto(UI2_UIManager ui)
+    {
+        UI2_LottoViewController lotto = Part<UI2_LottoViewController>(ui.transform, UI2_ViewCode.Lotto.ToString());
+        GameObject cellLine = GameObject.Placeholder("productLine", false);
+        UIDraggablePanel2 panel = lotto.GetComponentsInChildren<UI2_LottoView>(true)[0].DragPanel;
+        cellLine.transform.SetParent(panel.transform, false);
+        UI2_ItemSlotCellViewController cell = Part<UI2_ItemSlotCellViewController>(cellLine.transform, "cell");
+        cell.gameObject.AddComponent<UIDragPanelContents>();
+        Transform v = cell.View.transform;
+        Part<UI2_ItemSlotView>(v, "ICON/PREFAB_ITEM_ICON_1"); Part<UILabel>(v, "ICON/PREFAB_ITEM_ICON_1/ENCHANT/Label"); Part<UI2_ItemNameView>(v, "NAME/PREFAB_ITEM_NAME_1");
+        Part<UILabel>(v, "BASIC/A_LEVEL/LEVEL"); Part<UILabel>(v, "BASIC/B_EQUIP/EQUIP"); Part<UILabel>(v, "BACKGROUND/Label"); Part<UISprite>(v, "BACKGROUND/Sprite (498.psd)");
+        for (int g = 1; g <= 7; g++) Part<UILabel>(v, "NAME/PREFAB_ITEM_NAME_1/GRADE/GRADE_" + g + "/TEXT");
+        cellLine.AddComponent<cUIScrollListBase>().lineCell = new[] { cell.gameObject };
+        cellLine.SetActive(false);
+        panel.TemplatePrefab = cellLine;
+
+        LottoMachineController machine = (LottoMachineController)Get(lotto, "m_lottoMachine");
+        machine.m_mainCamera.gameObject.AddComponent<ThirdPersonCamera_Mode>();
+        machine.m_camera.AddComponent<Animation>();
+        for (int i = 0; i < machine.m_machine.Length; i++)
+        {
+            machine.m_machine[i] = new LottoMachine { _machine = Part<Transform>(machine.transform, "machine" + i).gameObject };
+            Part<Animation>(machine.m_machine[i]._machine.transform, "Ball");
+            foreach (string ball in new[] { "Blue", "Blue_1", "Green", "White", "Yellow", "Yellow_1" }) Part<Transform>(machine.m_machine[i]._machine.transform, "Ball/1_Result/" + ball);
+        }
+
+        UI2_ItemInfoViewController info = Part<UI2_ItemInfoViewController>(ui.transform, UI2_ViewCode.ITEMINFO.ToString());
+        Transform infoView = ((UI2_LottoItemInfoView)Get(info, "m_view")).transform;
+        UI2_AllItemDetailInfo detail = Part<UI2_AllItemDetailInfo>(infoView, "ItemInfo");
+        ItemDetail(detail);
+        Field(typeof(MonoUI2).GetField("uicollection", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(info), "uiList",
+            new[] { detail.gameObject, Part<Transform>(infoView, "IsDrop").gameObject });
     }
 
     // The shop (issue 17): the lounge's shop menu (its parts found by path) and the gear and cloth shops, a shop slot cell a line.

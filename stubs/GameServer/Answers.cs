@@ -24,6 +24,8 @@ namespace GameServer
         public const byte WRONG_PASSWORD = 2, NO_ACCOUNT_ID = 3, NO_ACCOUNT = 5, DUPLICATED = 5;
         public const byte START_CHARACTER = 1;
         public const int START_LEVEL = 1, START_GOLD = 1000, START_CASH = 10, START_ENERGY = 10;
+        public const short START_LICENCE = 1;   // the first licence ("Natural"), as the lotto's patterns begin with it
+        public static int NewGold = START_GOLD;   // a new user's gold (tests may give more)
 
         static Answers()
         {
@@ -34,8 +36,8 @@ namespace GameServer
             ByCode[276] = (q, a, s) => { q.ReadInt(); Login(a, s, "guest:" + q.ReadCharString(), null, 0, NO_ACCOUNT); };
             ByCode[278] = (q, a, s) => { string nick = q.ReadString(); a.Write(Join("guest:" + Guest(q.ReadCharString()), nick, null)); };
             // GS_INIT (user info): a new user's basic info (UserBasicInfo.Unpack), then the stamina time stamp.
-            ByCode[0x500] = (q, a, s) => a.Write(SUCCESS).Write(CharacterOf(q.ReadInt())).Write(START_GOLD).Write(START_CASH).Write(START_ENERGY).Write(START_LEVEL)
-                .Write(0).Write((short)0).Write(0).Write(0).Write(0).Write(0)   // exp, licence, guild, wins, losses, win points
+            ByCode[0x500] = (q, a, s) => a.Write(SUCCESS).Write(CharacterOf(q.ReadInt())).Write(NewGold).Write(START_CASH).Write(START_ENERGY).Write(START_LEVEL)
+                .Write(0).Write(START_LICENCE).Write(0).Write(0).Write(0).Write(0)   // exp, licence, guild, wins, losses, win points
                 .Write(0).Write((short)0).Write(0).Write(0)                     // the biggest fish: none
                 .Write((byte)1).Write((byte)1).Write((byte)0).Write((short)0).Write(Aquariums.MAIN).Write((byte)0).Write((short)0) // characters open, slots, aquarium, step jump, guild position
                 .Write((short)0).Write((short)0).Write((short)0).Write(0L);    // tournament places, stamina time
@@ -61,6 +63,9 @@ namespace GameServer
             Aquariums.Register(ByCode);   // the aquarium list and updates (Aquariums.cs)
             Missions.Register(ByCode);   // the story quest and the achievements (Missions.cs)
             Friends.Register(ByCode);   // the friend search and requests (Friends.cs, issue 15)
+            Lotto.Register();   // the lottos each account holds (Lotto.cs, issue 17)
+            Vip.Register();   // the VIP level and points (Vip.cs, issue 17)
+            Jackpot.Register();   // the stages' jackpots (Jackpot.cs, issue 17)
         }
 
         static Account s_current;   // the account that logged in last (one client at a time)
