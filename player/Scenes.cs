@@ -157,6 +157,15 @@ public static class Scenes
         ItemDetail(inven.InfoPopupViewController.GetComponentsInChildren<UI2_AllItemDetailInfo>(true)[0]);
         Part<UILabel>(((UI2_ItemInfoPopupView)Get(inven.InfoPopupViewController, "m_view")).BtnEnchant.transform, "Label");
         Field(inven, "m_tabButtons", Children(obj.transform.Find("view"), "btnTab", 5));
+        UI2_PartsItemSlotView[] parts = new UI2_PartsItemSlotView[8];   // the parts worn (head .. reel), a slot each
+        for (int i = 0; i < parts.Length; i++) parts[i] = Part<UI2_PartsItemSlotView>(obj.transform, "view/parts" + i);
+        Field(inven, "m_partsItemViews", parts);
+        UI2_ItemEnchantViewController enchant = Part<UI2_ItemEnchantViewController>(ui.transform, UI2_ViewCode.ITEMENCHANT.ToString());   // the item's enchant screen
+        UI2_ItemEnchantView enchantView = (UI2_ItemEnchantView)Get(enchant, "m_view");
+        foreach (GameObject btn in new[] { enchantView.BtnNormalEnchant, enchantView.BtnSpecialEnchant }) Price(Part<UI2_Price>(btn.transform, "PRICE/PREFAB_PRICE_1"));
+        Detail(enchantView.ItemDetailInfo);
+        Transform effect = ((GameObject)Get(enchant, "m_effectView")).transform;
+        effect.GetComponent<UIObjectSelect>().Init(Part<Transform>(effect, "FAIL").gameObject, Part<Transform>(effect, "SUCCESS").gameObject);
     }
 
     // The aquarium (issue 12): the aquarium screen, its fish list and the list of aquariums (a cell a line).
@@ -222,6 +231,12 @@ public static class Scenes
         Myutility.SafeActive((Component)Get(collection, "m_itemInfo"), false);   // wired past the depth limit: made again whole
         UI2_ItemDetailInfo detail = Part<UI2_ItemDetailInfo>(collection.transform, "itemDetail");
         Field(collection, "m_itemInfo", detail);
+        Detail(detail);
+    }
+
+    // An item's detail view: its state rows (each with the value after an enchant), slot and name in each grade.
+    static void Detail(UI2_ItemDetailInfo detail)
+    {
         Transform d = detail.transform, grid = Part<UIGrid>(d, "DETAIL/INFO/grid").transform;
         GameObject[] rows = new GameObject[5];
         for (int i = 0; i < rows.Length; i++)
@@ -229,6 +244,7 @@ public static class Scenes
             rows[i] = GameObject.Placeholder("state" + i, false);
             rows[i].transform.SetParent(grid, false);
             Part<UILabel>(rows[i].transform, "Label"); Part<UILabel>(rows[i].transform, "TEXT"); Part<UILabel>(rows[i].transform, "TITLE");
+            Part<UILabel>(rows[i].transform, "AFTER"); Part<Transform>(rows[i].transform, "IMAGE");
         }
         Field(detail, "m_statuseInfoList", rows);
         Field(detail, "m_grid", grid.GetComponent<UIGrid>());
@@ -236,6 +252,12 @@ public static class Scenes
         Part<UILabel>(((UI2_ItemSlotView)Get(detail, "m_itemSlot")).transform, "ENCHANT/Label");
         Transform name = ((UI2_ItemNameView)Get(detail, "m_itemName")).transform;
         for (int g = 1; g <= 7; g++) Part<UILabel>(name, "GRADE/GRADE_" + g + "/TEXT");
+    }
+
+    // A price: a widget a money kind (gold, cash, ...).
+    static void Price(UI2_Price price)
+    {
+        Field(price, "m_moneyType", Children(price.transform, "money", 5));
     }
 
     static object Get(object target, string name)

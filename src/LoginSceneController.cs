@@ -122,11 +122,13 @@ public class LoginSceneController : MonoBehaviour, IF_SceneRelease
         bool loaded = false;
         gm.RequestWait(() => loaded = true, gm.Inventory.RequestEquipItemList(player.AccID), gm.Inventory.RequestUsingItemList(player.AccID),
             gm.Inventory.RequestPartsItemList(player.AccID, 1), gm.Inventory.RequestPartsItemList(player.AccID, 2),   // both characters' (1p, 2p): character select dresses both
-            gm.Aquarium.RequestAquariumList(), gm.Aquarium.RequestFishListInAqarium());
+            gm.Aquarium.RequestAquariumList(), gm.Aquarium.RequestFishListInAqarium(), player.RequestUnlockInvenCount(),
+            gm.SysMarble.RequestMarbleList(player.AccID), gm.SysMarble.RequestSocketList(player.AccID), gm.SysMarble.RequestExpMarbleCount());   // the slots unlocked, the marbles and sockets
         while (!loaded)
         {
             yield return null;
         }
+        gm.SysMarble.Setup();   // the marbles in sockets count as worn
         gm.MoveToLoungeScene();
     }
 

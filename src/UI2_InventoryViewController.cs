@@ -13,6 +13,7 @@ public class UI2_InventoryViewController : MonoUI2, UI2_Move
 	[SerializeField] UILabel m_labelSlotCount;
 	[SerializeField] GameObject m_btnUnlock;
 	[SerializeField] UI2_ItemInfoPopupViewController m_infoPopupViewController;
+	[SerializeField] UI2_PartsItemSlotView[] m_partsItemViews;   // what the character wears, a slot a part: a tap shows the item to take it off
 
 	UI2_TopBackAddViewController m_topViewController;
 	CharacterCostumScript m_baseAvata;
@@ -36,6 +37,8 @@ public class UI2_InventoryViewController : MonoUI2, UI2_Move
 		for (int i = 0; i < m_tabButtons.Length; i++)
 			UIEventListener.Get(m_tabButtons[i]).onClick = Act_Tab;
 		UIEventListener.Get(m_btnUnlock).onClick = Act_Unlock;
+		for (int i = 0; i < m_partsItemViews.Length; i++)
+			UIEventListener.Get(m_partsItemViews[i].BtnTouch).onClick = Act_Parts;
 
 		m_infoPopupViewController.CallObject = gameObject;
 		m_infoPopupViewController.Init();
@@ -104,13 +107,42 @@ public class UI2_InventoryViewController : MonoUI2, UI2_Move
 		UI2_InventoryTabView tab = m_tabViews[(int)m_category];
 		tab.DragPanel.Init2(m_itemList.Count, SetCellData, Act_Cell);
 		SetSlotCount();
+		SetPartsData();
 	}
 
-	// Shows the listed cells again (after an item's state changed).
+	// Shows the items again (after an item's state changed: one worn leaves the list, one taken off comes back).
 	public void Refresh()
 	{
-		m_tabViews[(int)m_category].DragPanel.Refresh();
-		SetSlotCount();
+		RefreshData();
+	}
+
+	void SetPartsData()
+	{
+		for (int i = 0; i < m_partsItemViews.Length; i++)
+		{
+			InventoryItemData data = GameMgr.Instance.Inventory.FindPartsItemByparsIndex(i);
+			if (data.itemID == 0)
+			{
+				m_partsItemViews[i].View.SetEmpty();
+				continue;
+			}
+			BasicItemData basic = new BasicItemData(GameMgr.Instance.Database, data.item_code, data.enchantCount);
+			m_partsItemViews[i].View.SetViewData(basic.iconCode, basic.grade, basic.enchant, data.remainCount);
+		}
+	}
+
+	void Act_Parts(GameObject g)
+	{
+		if (!IsActiveAble)
+			return;
+
+		int parts = System.Array.FindIndex(m_partsItemViews, v => v.BtnTouch == g);
+		InventoryItemData data = GameMgr.Instance.Inventory.FindPartsItemByparsIndex(parts);
+		if (data.itemID == 0)
+			return;
+
+		m_infoPopupViewController.SetData(UI2_ItemInfoPopupViewController.eTYPE.PARTS, data.type, data.itemID);
+		m_infoPopupViewController.Show();
 	}
 
 	void SelectTab(eInvenCategory category)
@@ -199,6 +231,7 @@ public class UI2_InventoryViewController : MonoUI2, UI2_Move
 		using (RequestAsync reqAsync = player.RequestUpdateUnlockInvenCount())
 		{
 			yield return NetworkManager.WaitRequest(reqAsync);
+			reqAsync.GetResult();
 		}
 		SetSlotCount();
 	}

@@ -6,7 +6,7 @@ public class InventoryTests : SessionTest
 {
     static int s_players;
     // An e-mail account that the server holds a shirt (AB1001, enchanted +2) for, as the shop would have left it, logs in.
-    static void LoginWithShirt()
+    internal static void LoginWithShirt()
     {
         string id = "inven" + System.Threading.Interlocked.Increment(ref s_players) + "." + System.DateTime.Now.Ticks + "@sea.kr";
         GameServer.Answers.Join(GameServer.Answers.MAIL + id, "가방" + id.GetHashCode(), "pw");
@@ -29,10 +29,10 @@ public class InventoryTests : SessionTest
         Assert.Equal("1/12", GameSession.Label("/UI2_UIManager/Inventory/labelSlotCount"));
     }
 
-    const string CELL = "/UI2_UIManager/Inventory/view/tab0/dragPanel/Grid/itemLine/cell";
-    const string POPUP = "/UI2_UIManager/Inventory/infoPopupViewController/view/";
+    internal const string CELL = "/UI2_UIManager/Inventory/view/tab0/dragPanel/Grid/itemLine/cell";
+    internal const string POPUP = "/UI2_UIManager/Inventory/infoPopupViewController/view/";
 
-    static void OpenInventory()
+    internal static void OpenInventory()
     {
         LoginWithShirt();
         PlayerLoop.Run(1f);

@@ -61,6 +61,7 @@ namespace GameServer
             Aquariums.Register(ByCode);   // the aquarium list and updates (Aquariums.cs)
             Missions.Register(ByCode);   // the story quest and the achievements (Missions.cs)
             Friends.Register(ByCode);   // the friend search and requests (Friends.cs, issue 15)
+            Marbles.Register(ByCode);   // the marbles, sockets and enchant jewels each account holds (Marbles.cs, issue 13)
         }
 
         static Account s_current;   // the account that logged in last (one client at a time)

@@ -1,7 +1,7 @@
 // The equip items (costumes, gear, boats) that each account holds, kept while this process runs: the list
 // answer (0x600) reads them, and the client's add (0x604), update (0x602) and remove (0x606) change them
 // for the account that last asked for its own list (the client asks it at login, before any change); the parts
-// (what each character wears: 0x610 lists, 0x612 sets) likewise.
+// (what each character wears: 0x610 lists, 0x612 sets) and the inventory slots unlocked (0x550 lists, 0x552 sets) likewise.
 using System.Collections.Generic;
 
 namespace GameServer
@@ -19,6 +19,17 @@ namespace GameServer
                 long[] parts;
                 if (!s_parts.TryGetValue(accID * 16 + character, out parts)) s_parts[accID * 16 + character] = parts = new long[9];
                 return parts;
+            }
+        }
+
+        static readonly Dictionary<int, short[]> s_unlocks = new Dictionary<int, short[]>();
+        public static short[] Unlocks(int accID)
+        {
+            lock (s_unlocks)
+            {
+                short[] unlocks;
+                if (!s_unlocks.TryGetValue(accID, out unlocks)) s_unlocks[accID] = unlocks = new short[4];
+                return unlocks;
             }
         }
 
@@ -69,6 +80,14 @@ namespace GameServer
             {
                 long[] parts = Parts(s_owner, q.ReadByte());
                 for (int i = 0; i < parts.Length; i++) parts[i] = q.ReadLong();
+                a.Write(Answers.SUCCESS);
+            };
+            // The inventory slots unlocked, a count a category (cloth, marble, gear, boat): the client's update (0x552) keeps them.
+            Answers.ByCode[0x550] = (q, a, s) => { a.Write(Answers.SUCCESS); foreach (short n in Unlocks(s_owner)) a.Write(n); };
+            Answers.ByCode[0x552] = (q, a, s) =>
+            {
+                short[] unlocks = Unlocks(s_owner);
+                for (int i = 0; i < unlocks.Length; i++) unlocks[i] = q.ReadShort();
                 a.Write(Answers.SUCCESS);
             };
             Answers.ByCode[0x606] = (q, a, s) =>
