@@ -141,17 +141,7 @@ public static class Scenes
         for (int i = 0; i < tabs.Length; i++)
         {
             tabs[i] = Part<UI2_InventoryTabView>(obj.transform, "view/tab" + i);
-            GameObject cellLine = GameObject.Placeholder("itemLine", false);
-            cellLine.transform.SetParent(tabs[i].DragPanel.transform, false);
-            UI2_ItemSlotCellViewController cell = Part<UI2_ItemSlotCellViewController>(cellLine.transform, "cell");
-            cell.gameObject.AddComponent<UIDragPanelContents>();
-            Transform v = cell.View.transform;
-            Part<UI2_ItemSlotView>(v, "ICON/PREFAB_ITEM_ICON_1"); Part<UILabel>(v, "ICON/PREFAB_ITEM_ICON_1/ENCHANT/Label"); Part<UI2_ItemNameView>(v, "NAME/PREFAB_ITEM_NAME_1");
-            Part<UILabel>(v, "BASIC/A_LEVEL/LEVEL"); Part<UILabel>(v, "BASIC/B_EQUIP/EQUIP"); Part<UILabel>(v, "BACKGROUND/Label"); Part<UISprite>(v, "BACKGROUND/Sprite (498.psd)");
-            for (int g = 1; g <= 7; g++) Part<UILabel>(v, "NAME/PREFAB_ITEM_NAME_1/GRADE/GRADE_" + g + "/TEXT");   // the name in each grade's colour
-            cellLine.AddComponent<cUIScrollListBase>().lineCell = new[] { cell.gameObject };
-            cellLine.SetActive(false);
-            tabs[i].DragPanel.TemplatePrefab = cellLine;
+            ItemCells(tabs[i].DragPanel);
         }
         Field(inven, "m_tabViews", tabs);
         ItemDetail(inven.InfoPopupViewController.GetComponentsInChildren<UI2_AllItemDetailInfo>(true)[0]);
@@ -160,12 +150,83 @@ public static class Scenes
         UI2_PartsItemSlotView[] parts = new UI2_PartsItemSlotView[8];   // the parts worn (head .. reel), a slot each
         for (int i = 0; i < parts.Length; i++) parts[i] = Part<UI2_PartsItemSlotView>(obj.transform, "view/parts" + i);
         Field(inven, "m_partsItemViews", parts);
+        MarbleEdit(ui);
         UI2_ItemEnchantViewController enchant = Part<UI2_ItemEnchantViewController>(ui.transform, UI2_ViewCode.ITEMENCHANT.ToString());   // the item's enchant screen
         UI2_ItemEnchantView enchantView = (UI2_ItemEnchantView)Get(enchant, "m_view");
         foreach (GameObject btn in new[] { enchantView.BtnNormalEnchant, enchantView.BtnSpecialEnchant }) Price(Part<UI2_Price>(btn.transform, "PRICE/PREFAB_PRICE_1"));
         Detail(enchantView.ItemDetailInfo);
         Transform effect = ((GameObject)Get(enchant, "m_effectView")).transform;
         effect.GetComponent<UIObjectSelect>().Init(Part<Transform>(effect, "FAIL").gameObject, Part<Transform>(effect, "SUCCESS").gameObject);
+    }
+
+    // A list of item cells: its line of one cell, the template that its panel copies.
+    static void ItemCells(UIDraggablePanel2 panel)
+    {
+        GameObject cellLine = GameObject.Placeholder("itemLine", false);
+        cellLine.transform.SetParent(panel.transform, false);
+        UI2_ItemSlotCellViewController cell = Part<UI2_ItemSlotCellViewController>(cellLine.transform, "cell");
+        cell.gameObject.AddComponent<UIDragPanelContents>();
+        ItemCellView(cell.View.transform);
+        cellLine.AddComponent<cUIScrollListBase>().lineCell = new[] { cell.gameObject };
+        cellLine.SetActive(false);
+        panel.TemplatePrefab = cellLine;
+    }
+
+    // An item cell's parts: icon slot, name (in each grade's colour), level, parts, worn mark.
+    static void ItemCellView(Transform v)
+    {
+        Part<UI2_ItemSlotView>(v, "ICON/PREFAB_ITEM_ICON_1"); Part<UILabel>(v, "ICON/PREFAB_ITEM_ICON_1/ENCHANT/Label"); Part<UILabel>(v, "ICON/PREFAB_ITEM_ICON_1/LEVEL/Label"); Part<UI2_ItemNameView>(v, "NAME/PREFAB_ITEM_NAME_1");
+        Part<UILabel>(v, "BASIC/A_LEVEL/LEVEL"); Part<UILabel>(v, "BASIC/B_EQUIP/EQUIP"); Part<UILabel>(v, "BACKGROUND/Label"); Part<UISprite>(v, "BACKGROUND/Sprite (498.psd)");
+        for (int g = 1; g <= 7; g++) Part<UILabel>(v, "NAME/PREFAB_ITEM_NAME_1/GRADE/GRADE_" + g + "/TEXT");
+    }
+
+    // The marble socket shop (issue 13, "03_UI_SOCKET"): four tabs ("BOTTOM/BODY/<tab>/Tab" and ".../View"): holes (an item's
+    // sockets made again for gold), equip (marbles into an item's sockets, by the marble setting popup), enchant (a marble's exp
+    // from enchant jewels) and composition (two full marbles into the next).
+    static void MarbleEdit(UI2_UIManager ui)
+    {
+        UI2_MarbleSocketEditViewController edit = Part<UI2_MarbleSocketEditViewController>(ui.transform, UI2_ViewCode.Shop_MarbleEdit.ToString());
+        Transform root = edit.transform, body = Part<Transform>(root, "03_UI_SOCKET/BOTTOM/BODY");
+        Part<UI2_MarbleTopStateView_AddBack>(root, "03_UI_SOCKET/TOP/PREFAB_TOP_BACK");
+        Field(Collection(edit), "uiList", new[] { Part<Transform>(root, "ENCHANT_EFFECT_POPUP").gameObject, Part<UI2_ItemSlotView>(root, "ENCHANT_EFFECT_POPUP/ENCHANT_ITEM_SLOT").gameObject });
+        foreach (string tab in new[] { "A_TAB_HOLE", "B_TAB_EQUIP", "C_TAB_ENCHANT", "D_TAB_COMPOSITION" })
+        {
+            Part<Transform>(body, tab + "/Tab");
+            Transform view = Part<Transform>(body, tab + "/View");
+            ItemCells(Part<UIDraggablePanel2>(view, "Windows/Panel"));
+            Part<Transform>(view, "ITEMINFO_NONE"); Part<Transform>(view, "ITEMLIST_NONE"); Part<UILabel>(view, "TIP/CONTENTS_Label");
+        }
+        UI2_ShopPopupView holeInfo = Part<UI2_ShopPopupView>(body, "A_TAB_HOLE/View/ITEMINFO");
+        Price(holeInfo.Price); Detail(holeInfo.ItemDetailInfo);
+        Detail(Part<UI2_ItemDetailInfo>(body, "B_TAB_EQUIP/View/ITEMINFO/POPUP/PREFAB_ITEM_INFO_1"));
+        Part<Transform>(body, "B_TAB_EQUIP/View/ITEMINFO/POPUP/UNEQUIP/BUTTON_BUY_PRICE"); Part<Transform>(body, "B_TAB_EQUIP/View/ITEMINFO/POPUP/EQUIP/BUTTON_BUY_PRICE");
+        Transform enchant = Part<Transform>(body, "C_TAB_ENCHANT/View/ITEMINFO/POPUP");
+        UI2_MarbleDetailInfo marble = Part<UI2_MarbleDetailInfo>(enchant, "PREFAB_MARBLE_INFO_1");
+        Transform state = ((GameObject)Get(marble, "m_statuseInfo")).transform;
+        Part<UILabel>(state, "TEXT"); Part<UILabel>(state, "TITLE");
+        Part<UILabel>(((GameObject)Get(marble, "m_statuseInfo_level")).transform, "TEXT"); Part<UILabel>(marble.ItemSlot.transform, "LEVEL/Label");
+        for (int g = 1; g <= 7; g++) Part<UILabel>(marble.ItemName.transform, "GRADE/GRADE_" + g + "/TEXT");
+        Part<Transform>(enchant, "BUY/BUTTON_BUY_PRICE"); Part<UI2_ButtonCounter>(enchant, "ENCHANT_MARBLE/MARBLE/BTNZ"); Part<Transform>(enchant, "ENCHANT_EFFECT/LEVELUP");
+        Transform composition = Part<Transform>(body, "D_TAB_COMPOSITION/View");
+        foreach (string slot in new[] { "MARBLE_1", "MARBLE_2", "MARBLE_RESULT" })
+        {
+            Part<Transform>(composition, slot + "/NONE"); Part<Transform>(composition, slot + "/SELECTION");
+            ItemCellView(Part<UI2_ItemSlotCellView>(composition, slot + "/ITEMLIST").transform);
+        }
+        Part<UIButton>(composition, "COMBINE/BUTTON_COMBINE");
+        // the marble setting popup's prefab (an asset: the screen makes its copy under the prefab's root)
+        GameObject popup = GameObject.Placeholder("PREFAB_POPUP_SOCKET", true);
+        Transform p = popup.AddComponent<UI2_MarbleSettingPopupViewController>().transform;
+        Part<Transform>(p, "03_UI_POPUP_SOCKET/POPUP/CLOSE/BUTTON_CLOSE"); Part<UIButton>(p, "03_UI_POPUP_SOCKET/POPUP/EQUIP/BUTTON_EQUIP");
+        Detail(Part<UI2_ItemDetailInfo>(p, "03_UI_POPUP_SOCKET/POPUP/PREFAB_ITEM_INFO_1"));
+        ItemCells(Part<UIDraggablePanel2>(p, "03_UI_POPUP_SOCKET/POPUP/Windows/Panel"));
+        ((UIPrefab)Get(edit, "marbleSettingPopupPrefab"))._prefab = popup;
+    }
+
+    // A screen's named parts (MonoUI2's UIViewCollection).
+    static UIViewCollection Collection(MonoUI2 controller)
+    {
+        return (UIViewCollection)typeof(MonoUI2).GetField("uicollection", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(controller);
     }
 
     // The aquarium (issue 12): the aquarium screen, its fish list and the list of aquariums (a cell a line).

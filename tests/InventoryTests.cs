@@ -6,11 +6,12 @@ public class InventoryTests : SessionTest
 {
     static int s_players;
     // An e-mail account that the server holds a shirt (AB1001, enchanted +2) for, as the shop would have left it, logs in.
-    internal static void LoginWithShirt()
+    internal static void LoginWithShirt(System.Action<int> give = null)
     {
         string id = "inven" + System.Threading.Interlocked.Increment(ref s_players) + "." + System.DateTime.Now.Ticks + "@sea.kr";
         GameServer.Answers.Join(GameServer.Answers.MAIL + id, "가방" + id.GetHashCode(), "pw");
         GameServer.Items.Give(GameServer.Answers.AccID(GameServer.Answers.MAIL + id), 77, Myutility.ConvertCodeToInt(1, 1001), 2);
+        if (give != null) give(GameServer.Answers.AccID(GameServer.Answers.MAIL + id));   // and what else the server holds for the account
         GameSession.Type(GameSession.LOGIN_VIEW + "inputID", id);
         GameSession.Type(GameSession.LOGIN_VIEW + "inputPassword", "pw");
         GameSession.Tap(GameSession.LOGIN_VIEW + "btnLogin");

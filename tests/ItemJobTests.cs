@@ -79,4 +79,27 @@ public class ItemJobTests : SessionTest
         Assert.Equal("402", GameSession.Label(INVEN + "topView/labelGold"));
         Assert.Equal(3, GameServer.Items.Of(GameMgr.Instance.Player.AccID)[0].Enchant);
     }
+
+    // The rules these jobs rest on: an item at its most enchant (10 of 10) opens no enchant screen but the game's notice;
+    // the slots unlocked come from the server at login; with no cash left no slot unlocks (the game offers the cash charge).
+    [Fact]
+    public void MaxEnchantIsRefusedAndUnlockedSlotsComeFromTheServer()
+    {
+        InventoryTests.LoginWithShirt(acc => { GameServer.Items.Of(acc)[0].Enchant = 10; GameServer.Items.Unlocks(acc)[0] = 2; });
+        PlayerLoop.Run(1f);
+        GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnInventory");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(INVEN + "labelSlotCount") == "1/18"));
+        GameSession.Tap(InventoryTests.CELL);
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(InventoryTests.POPUP + "btnEnchant") != null));
+        GameSession.Tap(InventoryTests.POPUP + "btnEnchant");
+        Assert.Equal("더 이상 강화할 수 없습니다.", GameSession.Label("/GameMgr/PopupLayer80/POPUP_ONE/mainBodyLabel"));
+        Assert.Null(GameObject.Find(ENCHANT + "view"));
+        GameSession.Tap("/GameMgr/PopupLayer80/POPUP_ONE/mainBtn");
+        GameMgr.Instance.Player.UserBasicInfo.m_cash = 0;
+        GameSession.Tap(INVEN + "btnUnlock");
+        GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO_PRICE/mainBtn");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label("/GameMgr/PopupLayer80/POPUP_TWO/mainBodyLabel") == "캐시가 부족합니다. 충전할까요?"));
+        Assert.Equal("1/18", GameSession.Label(INVEN + "labelSlotCount"));
+        Assert.Equal(2, GameServer.Items.Unlocks(GameMgr.Instance.Player.AccID)[0]);
+    }
 }
