@@ -66,6 +66,7 @@ namespace GameServer
             Lotto.Register();   // the lottos each account holds (Lotto.cs, issue 17)
             Vip.Register();   // the VIP level and points (Vip.cs, issue 17)
             Jackpot.Register();   // the stages' jackpots (Jackpot.cs, issue 17)
+            Marbles.Register(ByCode);   // the marbles, sockets and enchant jewels each account holds (Marbles.cs, issue 13)
         }
 
         static Account s_current;   // the account that logged in last (one client at a time)
