@@ -78,7 +78,7 @@ public class LottoVipTests : SessionTest
         Assert.Equal("골드가 부족합니다.", GameSession.Label("/GameMgr/PopupLayer80/POPUP_TWO/mainBodyLabel"));
         GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO/subBtn");
         GameSession.Tap(LOTTO + "prenium/btnSelect2");
-        Assert.Equal("캐시가 부족합니다.", GameSession.Label("/GameMgr/PopupLayer80/POPUP_TWO/mainBodyLabel"));
+        Assert.Equal("캐시가 부족합니다. 충전할까요?", GameSession.Label("/GameMgr/PopupLayer80/POPUP_TWO/mainBodyLabel"));
         GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO/subBtn");
         GameSession.Tap(LOTTO + "normal/btnSelect1");
         Assert.Equal("일반 쿠폰이 부족합니다.", GameSession.Label(POPUP + "mainBodyLabel"));
