@@ -36,6 +36,7 @@ public static class Scenes
         GameObject.Placeholder(UI2_ViewCode.LOUNGE_MENU.ToString(), false).AddComponent<UI2_LoungeMenuViewController>().transform.SetParent(ui.transform, false);   // the top bar's menu
         Inventory(ui);
         Quest(ui);
+        Missions(ui, lounge);
         Aquarium(ui);
         FishBook(ui);
         RankAndRacing(ui);
@@ -254,6 +255,48 @@ public static class Scenes
         UI2_Quest_QuestTabView story = tabs[0].View.AddComponent<UI2_Quest_QuestTabView>();
         Field(story, "m_reward", new[] { Reward(story.transform, "reward0"), Reward(story.transform, "reward1") });
         view.TabList = tabs;
+    }
+
+    // The day's and the week's missions and the achievement list (issue 14): the mission screen's parts named in its own collection
+    // ("View", "BtnClose", the tabs "TabDailyMission" and "TabWeeklyMission", each "Tab" and "View" with its list of mission
+    // cells); the achievement list's close button and count on its view; the lounge's buttons with their new-alert marks.
+    static void Missions(UI2_UIManager ui, UI2_MainLoungeView lounge)
+    {
+        UI2_OtherMissionViewController other = Part<UI2_OtherMissionViewController>(ui.transform, UI2_ViewCode.OTHER_MISSION.ToString());
+        Collection(other);
+        Part<Transform>(other.transform, "View/BtnClose");
+        MonoUI2[] tabs = { Part<UI2_DailyMissionTabViewController>(other.transform, "View/TabDailyMission/View"), Part<UI2_WeeklyMissionTabViewController>(other.transform, "View/TabWeeklyMission/View") };
+        foreach (MonoUI2 tab in tabs)
+        {
+            Part<Transform>(tab.transform.parent, "Tab");
+            Collection(tab);
+            UIDraggablePanel2 panel = Part<UIDraggablePanel2>(tab.transform, "DragPanel");
+            CellTemplate<UI2_OtherMissionCellViewController>(panel, "missionLine");
+            Reward(panel.TemplatePrefab.transform.Find("cell"), "_reward");
+        }
+        UI2_AchievementViewController achieve = Part<UI2_AchievementViewController>(ui.transform, UI2_ViewCode.ACHIEVEMENT.ToString());
+        Transform view = ((Component)Get(achieve, "m_view")).transform;
+        ((GameObject)Get(achieve, "m_btnClose")).transform.SetParent(view, false);
+        ((Component)Get(achieve, "m_labelCompleteCount")).transform.SetParent(view, false);
+        UIDraggablePanel2 list = view.GetComponent<UI2_Quest_AchievementTabView>().DragPanel;
+        CellTemplate<UI2_OtherMissionCellViewController>(list, "achieveLine");
+        Reward(list.TemplatePrefab.transform.Find("cell"), "_reward");
+        var marks = new Dictionary<GameObject, NewAlertHandler.eAlert> { { lounge._otherMission, NewAlertHandler.eAlert.OTHER_MISSION }, { lounge.BtnSingleMode, NewAlertHandler.eAlert.FISHING },
+            { lounge.BtnVSMode, NewAlertHandler.eAlert.VSMODE }, { lounge.BtnRacingMode, NewAlertHandler.eAlert.RACE }, { lounge.BtnRaid, NewAlertHandler.eAlert.RAID }, { lounge.BtnAquarium, NewAlertHandler.eAlert.AQUARIUM } };
+        foreach (KeyValuePair<GameObject, NewAlertHandler.eAlert> mark in marks)
+        {
+            GameObject alert = GameObject.Placeholder("newAlert", false);
+            alert.SetActive(false);   // its kind is set before its Awake registers it
+            alert.transform.SetParent(mark.Key.transform, false);
+            alert.AddComponent<UI2_NewAlert>().alertType = mark.Value;
+            alert.SetActive(true);
+        }
+    }
+
+    // A screen's named parts looked for under its own object.
+    static void Collection(MonoUI2 screen)
+    {
+        typeof(MonoUI2).GetField("uicollection", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(screen, screen.gameObject.AddComponent<UIViewCollection>());
     }
 
     // A reward cell: one part a kind of reward (money kinds with their TEXT label, and the item slot), as its UIViewCollection lists them.

@@ -104,6 +104,7 @@ public class LoginSceneController : MonoBehaviour, IF_SceneRelease
                 yield break;
             }
         }
+        gm.Guide.Reset();   // the guides this account has stepped through (kept by account id)
         foreach (SeverType type in new[] { SeverType.CHAT, SeverType.BATTLE })
         {
             if (!NetworkManager.GetSocketInstance(type).HasAddress)
@@ -122,11 +123,22 @@ public class LoginSceneController : MonoBehaviour, IF_SceneRelease
         bool loaded = false;
         gm.RequestWait(() => loaded = true, gm.Inventory.RequestEquipItemList(player.AccID), gm.Inventory.RequestUsingItemList(player.AccID),
             gm.Inventory.RequestPartsItemList(player.AccID, 1), gm.Inventory.RequestPartsItemList(player.AccID, 2),   // both characters' (1p, 2p): character select dresses both
-            gm.Aquarium.RequestAquariumList(), gm.Aquarium.RequestFishListInAqarium());
+            gm.Aquarium.RequestAquariumList(), gm.Aquarium.RequestFishListInAqarium(), gm.Mission.RequestQuestList(), gm.Mission.RequestAchieveList());
         while (!loaded)
         {
             yield return null;
         }
+        if (gm.Mission.GetListIndexHaveAchievement().Length == 0)   // a new account: its first achievements go to the server
+        {
+            yield return StartCoroutine(gm.Mission.RegistAchivement());
+            using (RequestAsync reqAsync = gm.Mission.RequestAchieveList())
+            {
+                yield return NetworkManager.WaitRequest(reqAsync);
+                reqAsync.GetResult();
+            }
+        }
+        yield return StartCoroutine(gm.SysOtherMission.RequestDailyMissionInfoRoutine());   // the day's and the week's missions
+        yield return StartCoroutine(gm.SysOtherMission.RequestWeeklyMissionInfoRoutine());
         gm.MoveToLoungeScene();
     }
 

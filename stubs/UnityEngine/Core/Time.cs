@@ -24,6 +24,6 @@ namespace UnityEngine
             time += deltaTime;
         }
         internal static void LevelLoaded() { s_levelStart = time; }
-        internal static void Reset() { time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = s_levelStart = 0f; frameCount = 0; }
+        internal static void Reset() { time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = s_levelStart = 0f; frameCount = 0; timeScale = 1f; }
     }
 }

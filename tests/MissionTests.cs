@@ -1,0 +1,175 @@
+using UnityEngine;
+using Xunit;
+using Missions = GameServer.Missions;
+
+// The story quest, the day's and the week's missions, the achievements, the tutorial and the guide (issue 14), from the lounge.
+public class MissionTests : SessionTest
+{
+    const string LOUNGE = "/UI2_UIManager/MainLoungeView/view/";
+    const string TALK = "/GameMgr/Tutorial/questTalkViewController/view/";
+    const string DAILY = "/UI2_UIManager/OTHER_MISSION/View/TabDailyMission/View/DragPanel/Grid/missionLine/cell/";
+    const string WEEKLY = "/UI2_UIManager/OTHER_MISSION/View/TabWeeklyMission/";
+
+    public MissionTests() { GameMgr.Reset(); }   // no alert counted by an earlier play
+
+    [Fact]
+    public void QuestViewShowsTheQuestTheServerKeeps()
+    {
+        Missions.Of(m_server).Quest = new Missions.Mission { Code = 11200010, Count = 1 };   // the client sent its first catch earlier
+        Join("의뢰");
+        GameSession.Tap(LOUNGE + "btnQuest");
+        const string STORY = "/UI2_UIManager/QUEST/view/tab0/View/";
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(STORY + "labelTitle") == "첫 번째 의뢰"));
+        Assert.Equal("물고기 잡기 (1/1)", GameSession.Label(STORY + "labelObject"));
+        Assert.Equal("항구의 선장이 낚시를 가르쳐 주겠다고 한다.", GameSession.Label(STORY + "labelStory"));
+    }
+
+    // A new user's lounge starts tutorial 1: the captain's two pages, then the fishing button leads on to tutorial 2's talk.
+    [Fact]
+    public void TutorialStepsThroughItsTalkForANewUser()
+    {
+        Join("초보");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(TALK + "labelTalkText") == "어서 와! 여기는 라운지야."));
+        GameSession.Tap(TALK + "btnTouch");
+        Assert.Equal("가운데 버튼을 눌러 낚시를 시작해 봐.", GameSession.Label(TALK + "labelTalkText"));
+        GameSession.Tap(TALK + "btnTouch");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(TALK) == null));
+        Assert.Equal(SYSMgr_Tutorial.eTutorialState.DOING, GameMgr.Instance.Tutorial.State);
+
+        SYSMgr_Inventory inventory = GameMgr.Instance.Inventory;   // a rod, a reel and a yacht worn, as fishing needs
+        int[,] worn = { { 500010, (int)DefineEnum.eParts.ROD }, { 600010, (int)DefineEnum.eParts.REEL }, { 800010, (int)DefineEnum.eParts.YACHT } };
+        for (int i = 0; i < 3; i++) inventory.SetEquipPartsItem(inventory.AddEquipItem(worn[i, 0]), worn[i, 1], GameMgr.Instance.Player.SelectCharacter);
+        GameSession.Tap(LOUNGE + "btnSingleMode");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(TALK + "labelTalkText") == "잘했어! 이제 낚시할 곳을 골라 봐."));
+    }
+
+    [Fact]
+    public void GuideScreensOpenWithTheShopAndStepAwayByTaps()
+    {
+        Join("안내");
+        GameSession.Tap(LOUNGE + "btnShop");
+        const string GUIDE = "/GameMgr/Guide/screenListRoot/";
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(GUIDE + "140") != null));
+        Assert.Equal(0f, Time.timeScale);   // the game waits while the guide shows
+        GameSession.Tap(GUIDE + "140");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(GUIDE + "141") != null));
+        GameSession.Tap(GUIDE + "141");
+        Assert.Null(GameObject.Find(GUIDE + "141"));
+        Assert.Equal(1f, Time.timeScale);
+        GameMgr.Instance.Guide.StartGuid(13100140);   // a guide stepped through does not show again
+        Assert.False(GameMgr.Instance.Guide.IsGuideScreen());
+    }
+
+    // A race counts the day's race mission: it completes, and the lounge's mission button shows its new mark until opened.
+    [Fact]
+    public void ARaceCompletesTheDailyMissionAndMarksTheLoungesMissionButton()
+    {
+        Join("일일경주");
+        Assert.Null(GameObject.Find(LOUNGE + "_otherMission/newAlert"));
+        Race();
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(LOUNGE + "_otherMission/newAlert") != null));
+        Assert.Equal(1, Missions.Of(m_server).Daily[0].Count);   // the server keeps the count
+
+        GameSession.Tap(LOUNGE + "_otherMission");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(DAILY + "_lbCount") == "1/1"));
+        Assert.Equal("경주 1회 하기", GameSession.Label(DAILY + "_lbText"));
+        Assert.NotNull(GameObject.Find(DAILY + "_btnGetReward"));
+        Assert.Null(GameObject.Find(LOUNGE + "_otherMission/newAlert"));
+    }
+
+    // The day's list shows what the server keeps (a race done earlier today); its reward goes to the mailbox and the server
+    // keeps it taken; the week's tab lists the week's missions.
+    [Fact]
+    public void ACompletedDailyMissionPaysItsRewardAndTheWeeklyTabListsItsMissions()
+    {
+        Missions.Other race = Missions.Of(m_server).Daily[0];
+        race.Count = 1; race.State = 1;
+        Join("보상");
+        GameSession.Tap(LOUNGE + "_otherMission");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(DAILY + "_btnGetReward") != null));
+        Assert.Equal("100", GameSession.Label(DAILY + "_reward/GOLD/TEXT"));
+        GameSession.Tap(DAILY + "_btnGetReward");
+        Assert.True(GameSession.RunUntil(() => Program.Show().Contains("\"보상이 우편함으로 지급되었습니다.\"")));
+        Assert.Equal(2, race.State);
+        Assert.NotNull(GameObject.Find(DAILY + "_btnCompleteReward"));
+
+        GameSession.Tap(WEEKLY + "Tab");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(WEEKLY + "View/DragPanel/Grid/missionLine/cell/_lbText") == "일일 미션 5회 완료"));
+        Assert.Equal("0/5", GameSession.Label(WEEKLY + "View/DragPanel/Grid/missionLine/cell/_lbCount"));
+    }
+
+    // A new account's first achievements go to the server at login; the menu's achievement button lists them.
+    [Fact]
+    public void AchievementListShowsTheNewAccountsFirstAchievements()
+    {
+        Join("업적");
+        Assert.Equal(19200010, Assert.Single(Missions.Of(m_server).Achieves).Code);
+        GameSession.Tap(LOUNGE + "topView/btnMenue");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/LOUNGE_MENU/view/btnAchievement") != null));
+        GameSession.Tap("/UI2_UIManager/LOUNGE_MENU/view/btnAchievement");
+        const string LIST = "/UI2_UIManager/ACHIEVEMENT/view/";
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(LIST + "dragPanel/Grid/achieveLine/cell/_lbText") == "두 번째 수족관"));
+        Assert.Equal("0/1", GameSession.Label(LIST + "dragPanel/Grid/achieveLine/cell/_lbCount"));
+        Assert.Equal("500", GameSession.Label(LIST + "dragPanel/Grid/achieveLine/cell/_reward/GOLD/TEXT"));
+        Assert.Equal("0/1", GameSession.Label(LIST + "labelCompleteCount"));
+    }
+
+    // The rules these rest on: the story quest's state follows what the server keeps of it; a mission's reward is paid once it is
+    // complete only; an account that holds achievements gets none registered again.
+    [Theory]
+    [InlineData(0, SYSMgr_Mission.QuestState.TALK)]
+    [InlineData(1, SYSMgr_Mission.QuestState.COMPLETE)]
+    [InlineData(2, SYSMgr_Mission.QuestState.END)]
+    public void FirstQuestStateFollowsTheKeptState(short kept, SYSMgr_Mission.QuestState state)
+    {
+        Missions.Of(m_server).Quest = new Missions.Mission { Code = 11200010, State = kept };
+        Join("상태" + kept);
+        Assert.Equal(11200010, GameMgr.Instance.Mission.GetCurrentMainQuestCode());
+        Assert.Equal(state, GameMgr.Instance.Mission.currentQuestState);
+    }
+
+    [Fact]
+    public void AnUnfinishedMissionPaysNoReward()
+    {
+        Join("미완료");
+        bool paid = false, refused = false;
+        StaticCoroutine.StartRoutine(GameMgr.Instance.SysOtherMission.SendDailyRewardRoutine(SYSMgr_OtherMission.MISSION_CODE_DAILY_RACING, () => paid = true, () => refused = true));
+        Assert.True(GameSession.RunUntil(() => paid || refused));
+        Assert.False(paid);
+        Assert.Equal(OtherMyMissionData.MissonComplete.DONE, GameMgr.Instance.SysOtherMission.FindDailyMyMission(SYSMgr_OtherMission.MISSION_CODE_DAILY_RACING).State);
+        Assert.Equal(0, Missions.Of(m_server).Daily[0].State);
+    }
+
+    [Fact]
+    public void HeldAchievementsAreNotRegisteredAgain()
+    {
+        Missions.Of(m_server).Achieves.Add(new Missions.Mission { Code = 19200010, Count = 1, State = 1 });
+        Join("업적왕");
+        Assert.Equal(1, Assert.Single(Missions.Of(m_server).Achieves).Count);   // not sent again as new (count 0)
+        MyMissionData held = GameMgr.Instance.Mission.GetMyAchieveDataByIndex(0);
+        Assert.Equal(1, held.CurrentCompleteCount);
+        Assert.Equal(1, GameMgr.Instance.Mission.GetCountCompleteAchievement());
+    }
+
+    // A new guest in the lounge, its screen shown and taking taps.
+    static void Join(string nickname)
+    {
+        Assert.True(GameSession.JoinAsGuest(nickname));
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(LOUNGE + "topView/labelNickname") == nickname));
+    }
+
+    // A level-10 player with a yacht races from the lounge and comes back to it.
+    void Race()
+    {
+        GameMgr.Instance.Player.UserBasicInfo.m_level = (DInt)10;
+        long yacht = GameMgr.Instance.Inventory.AddEquipItem(800010);
+        GameMgr.Instance.Inventory.SetEquipPartsItem(yacht, 7, GameMgr.Instance.Player.SelectCharacter);
+        PlayerLoop.Run(2f);
+        GameSession.Tap(LOUNGE + "btnRacingMode");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/RacingMode/view/btnStart") != null));
+        GameSession.Tap("/UI2_UIManager/RacingMode/view/btnStart");
+        Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == MainLoungeSceneController.RACING_SCENE));
+        Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == GameMgr.LOUNGE_SCENE && GameObject.Find(LOUNGE + "topView") != null
+            && GameObject.Find("/UI2_UIManager/MainLoungeView").GetComponent<UI2_MainLoungeViewController>().IsActiveAble));
+    }
+}
