@@ -394,13 +394,13 @@ public static class Scenes
     static void Missions(UI2_UIManager ui, UI2_MainLoungeView lounge)
     {
         UI2_OtherMissionViewController other = Part<UI2_OtherMissionViewController>(ui.transform, UI2_ViewCode.OTHER_MISSION.ToString());
-        Collection(other);
+        OwnCollection(other);
         Part<Transform>(other.transform, "View/BtnClose");
         MonoUI2[] tabs = { Part<UI2_DailyMissionTabViewController>(other.transform, "View/TabDailyMission/View"), Part<UI2_WeeklyMissionTabViewController>(other.transform, "View/TabWeeklyMission/View") };
         foreach (MonoUI2 tab in tabs)
         {
             Part<Transform>(tab.transform.parent, "Tab");
-            Collection(tab);
+            OwnCollection(tab);
             UIDraggablePanel2 panel = Part<UIDraggablePanel2>(tab.transform, "DragPanel");
             CellTemplate<UI2_OtherMissionCellViewController>(panel, "missionLine");
             Reward(panel.TemplatePrefab.transform.Find("cell"), "_reward");
@@ -425,7 +425,7 @@ public static class Scenes
     }
 
     // A screen's named parts looked for under its own object.
-    static void Collection(MonoUI2 screen)
+    static void OwnCollection(MonoUI2 screen)
     {
         typeof(MonoUI2).GetField("uicollection", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(screen, screen.gameObject.AddComponent<UIViewCollection>());
     }
