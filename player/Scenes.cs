@@ -450,6 +450,20 @@ public static class Scenes
         FishingSceneController scene = root.AddComponent<FishingSceneController>();
         scene.cameras = new[] { Part<Camera>(root.transform, "Main Camera") };
         Part<Transform>(scene.bait.transform, "Bait/T_Bait/into_bubble"); Part<Transform>(scene.bait.transform, "Bait/T_Bait/sparkling");
+        PlayerAvataController avatar = scene.Player.GetComponent<PlayerAvataController>();
+        avatar.bait.SetActive(false); avatar.bait = scene.bait;   // the player's bait is the scene's
+        foreach (Component c in new Component[] { avatar, scene.fish.GetComponent<CsRunFishMovements>() })   // each cut of the fight's direction: its two tracked objects
+            foreach (System.Reflection.FieldInfo f in c.GetType().GetFields())
+                if (f.FieldType == typeof(DirctorTrans))
+                {
+                    DirctorTrans d = (DirctorTrans)f.GetValue(c);
+                    d.mainDirctorObject.SetActive(false);
+                    d.mainDirctorObject = Part<Transform>(root.transform, "Directors/" + f.Name).gameObject;   // the cut stands in the scene, apart from what it moves
+                    d.cameraTrans = Part<Transform>(d.mainDirctorObject.transform, "camera");
+                    d.objectsTrans = new[] { Part<Transform>(d.mainDirctorObject.transform, "object0"), Part<Transform>(d.mainDirctorObject.transform, "object1") };
+                }
+        AnimationCollector castClip = avatar.m_castAnimation;   // the cast's camera and the bait's flight
+        castClip.m_animationList = new[] { Part<Transform>(castClip.m_mainObject.transform, "CastCamera").gameObject, Part<Transform>(castClip.m_mainObject.transform, "CastBait/Catch_Dummy").parent.gameObject };
         root.SetActive(true);
         Transform ui = UI2_UIManager.Instance.transform;
         UI2_BattleBoatViewController boat = Part<UI2_BattleBoatViewController>(ui, UI2_ViewCode.BattleBoat.ToString());   // the boat's screen: its joypad's two anchors, the scene's mini map
@@ -478,7 +492,7 @@ public static class Scenes
             Transform steps = Tagged(t, "StepInfo", "StepInfo");
             for (int i = 0; i < 5; i++) Part<Transform>(steps, i.ToString()).localPosition = new Vector3(100 * i, 0, 0); } },
         { "DA-_2", t => { Tagged(t, "UnderSea", "UnderSea"); Part<EnvironmentRenderSetting>(t, "UnderSea/EnvironmentRenderSetting"); } },
-        { "DA-_3", t => { Tagged(t, "RunFish_Stage", "RunFish_Stage"); Part<Water>(t, "RunFish_Stage/Daylight Water"); Tagged(t, "RunFish_Pos", "RunFish_Pos"); } },
+        { "DA-_3", t => { Tagged(t, "RunFish_Stage", "RunFish_Stage"); Part<Water>(t, "RunFish_Stage/Daylight Water"); Tagged(t, "RunFish_Pos", "RunFish_Pos").localPosition = new Vector3(0, -0.5f, 0); } },   // low enough that the bait, which the cast's clip (not run here) would drop, is in the water
         { "Z-", t => Paths(t, "Z-007_1", "pv") },
         { "M-", t => { Part<UITexture>(t, "Map"); for (int i = 1; i <= 5; i++) Part<UIObjectSelect>(t, "Area" + i); } },
         { "AI-", t => {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // The fishing battle from the lounge (issues 6, 7): the single mode lists the stages; a stage tapped loads the fishing
-// scene, where the boat drives, the casting screen opens and a cast spends the bait and throws the line.
+// scene, where the boat drives, the casting screen opens and a cast spends the bait and throws the line, and a fish bites.
 public class FishingTests : SessionTest
 {
     const string CAST = "/UI2_UIManager/BattleCasting/view/";
@@ -17,7 +17,7 @@ public class FishingTests : SessionTest
     }
 
     [Fact]
-    public void AStageFromTheLoungeLoadsTheSceneWhereTheBoatDrivesAndACastThrowsTheLine()
+    public void AStageFromTheLoungeLoadsTheSceneWhereTheBoatDrivesAndACastBringsABite()
     {
         Assert.True(GameSession.JoinAsGuest("낚시꾼"));
         WearStarterGear();
@@ -38,6 +38,7 @@ public class FishingTests : SessionTest
         GameSession.Tap(CAST + "casting/btnCast");
         Assert.True(GameSession.RunUntil(() => FishingSceneController.Instance.FishingState == eFishingState.Casting));
         Assert.Equal(4, GameMgr.Instance.Inventory.GetCountUseItemByCode(Define.BAIT_LIST[1]));
+        Assert.True(GameSession.RunUntil(() => FishingSceneController.Instance.FishingState == eFishingState.Fight));   // the bait sinks and a fish bites
     }
 
     // Fishing needs a rod, a reel and a yacht worn: a new user without them is told so and stays in the lounge.
