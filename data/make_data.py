@@ -7,7 +7,7 @@ under data/source/<bundle>/, in the layout that LoadAllDataScript reads through 
   <table>     Int32 row count, Int32 attribute count, one type letter a attribute (b w i u s), then the rows
 A source table is a tab-separated file: '# main N' (the table's main code), a line of type letters,
 then a row a line. A code may be written as letters and digits ("PK1137"), as Myutility writes it.
-The note bundle (notedata_new) holds an Index of Int32 count and note-set names; here it has none.
+The note bundle (notedata_new) holds an Index of Int32 count and note-set names, and the sets (see notes()).
 Run: python3 data/make_data.py"""
 import os, re, struct
 
@@ -41,12 +41,27 @@ def table(path):
         out += b''.join(value(c, v) for c, v in zip(letters, r))
     return main, out
 
+def notes(src, dst, sets):
+    # A note set: a section a line (its code, its delay in ms, then its 16 notes, each "kind,position,twin position,count,
+    # delay ms,speed %"); the Index lists the sets in order (the 7th is the swing notes').
+    index = struct.pack('<i', len(sets))
+    for f in sets:
+        rows = [l.rstrip('\n').split('\t') for l in open(os.path.join(src, f), encoding='utf-8') if l.strip() and not l.startswith('#')]
+        out = struct.pack('<i', len(rows))
+        for r in rows:
+            out += struct.pack('<ii', code(r[0]), int(r[1]))
+            for n in r[2:18]:
+                out += struct.pack('<BBBBhh', *[int(x) for x in n.split(',')])
+        open(os.path.join(dst, f[:-4]), 'wb').write(out)
+        index += string(f[:-4] + '.bytes')
+    open(os.path.join(dst, 'Index'), 'wb').write(index)
+
 def bundle(name):
     src, dst = os.path.join(HERE, 'source', name), os.path.join(HERE, 'data', name)
     os.makedirs(dst, exist_ok=True)
     tables = sorted(f for f in os.listdir(src) if f.endswith('.tsv'))
     if name.startswith('notedata'):
-        open(os.path.join(dst, 'Index'), 'wb').write(struct.pack('<i', 0))
+        notes(src, dst, tables)
         return
     index = struct.pack('<i', len(tables))
     for f in tables:

@@ -451,8 +451,11 @@ public static class Scenes
         scene.cameras = new[] { Part<Camera>(root.transform, "Main Camera") };
         Part<Transform>(scene.bait.transform, "Bait/T_Bait/into_bubble"); Part<Transform>(scene.bait.transform, "Bait/T_Bait/sparkling");
         PlayerAvataController avatar = scene.Player.GetComponent<PlayerAvataController>();
+        CsRunFishMovements fishMove = scene.fish.GetComponent<CsRunFishMovements>();
+        avatar.m_mainCamera.SetActive(false); fishMove.m_csMainCamera.gameObject.SetActive(false);   // one main camera in the scene
+        avatar.m_mainCamera = scene.cameras[0].gameObject; fishMove.m_csMainCamera = scene.cameras[0].GetComponent<ThirdPersonCamera_Mode>();
         avatar.bait.SetActive(false); avatar.bait = scene.bait;   // the player's bait is the scene's
-        foreach (Component c in new Component[] { avatar, scene.fish.GetComponent<CsRunFishMovements>() })   // each cut of the fight's direction: its two tracked objects
+        foreach (Component c in new Component[] { avatar, fishMove })   // each cut of the fight's direction: its two tracked objects
             foreach (System.Reflection.FieldInfo f in c.GetType().GetFields())
                 if (f.FieldType == typeof(DirctorTrans))
                 {
@@ -462,6 +465,7 @@ public static class Scenes
                     d.cameraTrans = Part<Transform>(d.mainDirctorObject.transform, "camera");
                     d.objectsTrans = new[] { Part<Transform>(d.mainDirctorObject.transform, "object0"), Part<Transform>(d.mainDirctorObject.transform, "object1") };
                 }
+        NoteUI(scene);
         AnimationCollector castClip = avatar.m_castAnimation;   // the cast's camera and the bait's flight
         castClip.m_animationList = new[] { Part<Transform>(castClip.m_mainObject.transform, "CastCamera").gameObject, Part<Transform>(castClip.m_mainObject.transform, "CastBait/Catch_Dummy").parent.gameObject };
         root.SetActive(true);
@@ -473,11 +477,36 @@ public static class Scenes
         boatView._eventList = Children(boatView._eventGrid.transform, "btnEvent", 8);   // its eight event buttons, as the lounge's
         JoyPad.UI_Joypad gear = boatView.Gear;
         gear._transLeft = Part<Transform>(gear.transform.parent, "gearLeft"); gear._transRight = Part<Transform>(gear.transform.parent, "gearRight");
+        Part<Transform>(Part<UI2_BattleResultViewController>(ui, UI2_ViewCode.BattleResult.ToString()).GetComponentsInChildren<UI2_BattleResultView>(true)[0].BtnSell.transform, "JACKPOT");   // the catch's result
         UI2_BattleCastingView cast = Part<UI2_BattleCastingViewController>(ui, UI2_ViewCode.BattleCasting.ToString()).GetComponentsInChildren<UI2_BattleCastingView>(true)[0];
         Paths(cast.transform, "LEFT/BAIT/PREFAB_ITEM_ICON_2", "LEFT/BAIT/NAME/PREFAB_ITEM_NAME_1", "LEFT/BAIT/INFO/A_LEVEL/Label", "LEFT/BAIT/INFO/A_LEVEL/STAT", "LEFT/BAIT/BUTTON_BUY/Button", "LEFT/BAIT/AUTO",
             "BOTTOM/CASTING/BAIT_LIST/BUTTON/BUTTON_LEFT", "BOTTOM/CASTING/BAIT_LIST/BUTTON/BUTTON_RIGHT", "BOTTOM/CASTING/BAIT_LIST/PAGE/Label");
         for (int i = 1; i <= 8; i++) Paths(cast.transform, "BOTTOM/CASTING/BAIT_LIST/LIST/" + i + "/PREFAB_ITEM_ICON_1/SELECT");
         Paths(cast.BtnAutoMode.transform, "ON", "OFF");
+    }
+
+    // The note mini-game's screen (the scene's ui_Note, the note manager's): the pool's parent, the hook with its judgement
+    // clips and its perfect spot, and the notes.
+    static void NoteUI(FishingSceneController scene)
+    {
+        CsNoteManager notes = scene.o_NoteMgr.GetComponent<CsNoteManager>();
+        notes.m_NoteUI.SetActive(false);
+        Transform n = (notes.m_NoteUI = scene.ui_Note).transform;
+        Part<Transform>(n, "Clone");
+        CsRunHook hook = Part<CsRunHook>(n, "Hooking/hook");
+        hook.Fish = scene.fish; hook.mainCamera = scene.cameras[0];
+        Animation judge = Part<Animation>(hook.transform, "hook_jud");
+        foreach (string clip in new[] { "perfect", "good", "bad", "miss" }) judge.AddClip(new AnimationClip { name = clip }, clip);
+        Part<Transform>(hook.transform, "hook_jud/A_Perfect");
+        Part<Animation>(Part<CsRunNoteNormal>(n, "Note/note_nor").transform, "note");
+        Part<CsRunHookAnalysis>(n, "UI/HOOKING_NEW");
+        Part<Animation>(Part<CsRunReel>(n, "Landing/note_reel").transform, "REEL");   // the reeling
+        Transform swing = Part<CsRunSwing>(n, "Warnning/SWING").transform;   // the swing: its reel, its two arrows' guides, its time
+        Part<UILabel>(swing, "text/Label");
+        Part<Animation>(swing, "note_reel/REEL").clip = new AnimationClip { name = "REEL" };
+        foreach (string arrow in new[] { "Arrow_Left/Guide", "Arrow_Right/Guide" }) Part<Animation>(swing, arrow).clip = new AnimationClip { name = "Swing_guide" };
+        Part<Animation>(swing, "time").clip = new AnimationClip { name = "Swing_time" };
+        Part<UISprite>(Part<CsRunTarget>(n, "UI/Target").transform, "Sprite (093.psd)");
     }
 
     // The parts of the prefabs (art, not here) that the game finds by name or tag, by the prefab's name: a fishing stage's five

@@ -11,5 +11,5 @@ public static class CsRunNote
     public const int STATE_UNDERSEA = 6;
     public const int STATE_TURN = 7;
     public const int STATE_SWINGSWAY = 8;
-    public const int STATE_HOOK = 10;
+    public const int STATE_HOOK = 12;   // the hook judges in state 12 (CsRunHook)
 }

@@ -50,15 +50,19 @@ namespace GameServer
             ByCode[0x610] = (q, a, s) => a.Write(SUCCESS).Write(q.ReadInt()).Write(q.ReadByte()).WriteZeros(ZERO_FILL);
             // The yacht (racing) records, kept by racing map index (issue 10): the logged-in account's record update answers
             // its rank; the list is the map's records by score (accID, rank, score, nickname, level); the rank is the account's own.
-            ByCode[0xF04] = (q, a, s) => { int map = q.ReadInt(); long rec = q.ReadLong(); a.Write(SUCCESS).Write(map).Write(YachtRecord(map, rec)).Write(rec); };
+            ByCode[0xF04] = (q, a, s) => { int map = q.ReadInt(); long rec = q.ReadLong(); a.Write(SUCCESS).Write(map).Write(Record(map, rec)).Write(rec); };
             ByCode[0xF06] = (q, a, s) =>
             {
                 byte type = q.ReadByte(); int map = q.ReadInt(), offset = Math.Max(1, q.ReadInt()), count = q.ReadInt();
-                List<KeyValuePair<Account, long>> list = YachtRecords(map);
+                List<KeyValuePair<Account, long>> list = Records(map);
                 a.Write(SUCCESS).Write(type).Write(map).Write((short)Math.Max(0, Math.Min(count, list.Count - offset + 1)));
                 for (int i = offset - 1; i < list.Count && i < offset - 1 + count; i++) a.Write(list[i].Key.AccID).Write(i + 1).Write(list[i].Value).Write(list[i].Key.Nick).Write(START_LEVEL);
             };
-            ByCode[0xF0A] = (q, a, s) => { int map = q.ReadInt(); a.Write(SUCCESS).Write(map).Write(YachtRecord(map, -1)).Write(YachtScore(map)).Write(0).Write(0L); };
+            ByCode[0xF0A] = (q, a, s) => { int map = q.ReadInt(); a.Write(SUCCESS).Write(map).Write(Record(map, -1)).Write(Score(map)).Write(0).Write(0L); };
+            // A fishing stage's best scores, kept as the racing maps' records are (key STAGE + the stage's index): the update
+            // answers the rank and the score, the stage's rank the account's own.
+            ByCode[0xF00] = (q, a, s) => { int stage = q.ReadInt(); long score = q.ReadLong(); a.Write(SUCCESS).Write(stage).Write(Record(STAGE + stage, score)).Write((int)Score(STAGE + stage)); };
+            ByCode[0xF08] = (q, a, s) => { int stage = q.ReadInt(); a.Write(SUCCESS).Write(stage).Write(Record(STAGE + stage, -1)).Write(Score(STAGE + stage)).Write(0).Write(0L); };
             Items.Register();   // the equip items each account holds (Items.cs)
             Aquariums.Register(ByCode);   // the aquarium list and updates (Aquariums.cs)
             Missions.Register(ByCode);   // the story quest and the achievements (Missions.cs)
@@ -70,28 +74,29 @@ namespace GameServer
         }
 
         static Account s_current;   // the account that logged in last (one client at a time)
-        static readonly Dictionary<int, Dictionary<Account, long>> s_yachtRecords = new Dictionary<int, Dictionary<Account, long>>();
-        static List<KeyValuePair<Account, long>> YachtRecords(int map)
+        const int STAGE = 1000000;   // the records' key of fishing stage 0 (below it: the racing maps')
+        static readonly Dictionary<int, Dictionary<Account, long>> s_records = new Dictionary<int, Dictionary<Account, long>>();
+        static List<KeyValuePair<Account, long>> Records(int map)
         {
-            lock (s_yachtRecords)
+            lock (s_records)
             {
-                List<KeyValuePair<Account, long>> list = s_yachtRecords.ContainsKey(map) ? new List<KeyValuePair<Account, long>>(s_yachtRecords[map]) : new List<KeyValuePair<Account, long>>();
+                List<KeyValuePair<Account, long>> list = s_records.ContainsKey(map) ? new List<KeyValuePair<Account, long>>(s_records[map]) : new List<KeyValuePair<Account, long>>();
                 list.Sort((x, y) => y.Value.CompareTo(x.Value));
                 return list;
             }
         }
-        static long YachtScore(int map) { foreach (var r in YachtRecords(map)) if (r.Key == s_current) return r.Value; return 0; }
+        static long Score(int map) { foreach (var r in Records(map)) if (r.Key == s_current) return r.Value; return 0; }
         // Keeps a better record of the current account (record < 0: none); answers its rank (0: none).
-        static int YachtRecord(int map, long record)
+        static int Record(int map, long record)
         {
             if (s_current == null) return 0;
-            lock (s_yachtRecords)
+            lock (s_records)
             {
-                if (!s_yachtRecords.ContainsKey(map)) s_yachtRecords[map] = new Dictionary<Account, long>();
+                if (!s_records.ContainsKey(map)) s_records[map] = new Dictionary<Account, long>();
                 long old;
-                if (record >= 0 && (!s_yachtRecords[map].TryGetValue(s_current, out old) || record > old)) s_yachtRecords[map][s_current] = record;
+                if (record >= 0 && (!s_records[map].TryGetValue(s_current, out old) || record > old)) s_records[map][s_current] = record;
             }
-            List<KeyValuePair<Account, long>> list = YachtRecords(map);
+            List<KeyValuePair<Account, long>> list = Records(map);
             return list.FindIndex(r => r.Key == s_current) + 1;
         }
 
