@@ -477,6 +477,8 @@ public static class Scenes
         boatView._eventList = Children(boatView._eventGrid.transform, "btnEvent", 8);   // its eight event buttons, as the lounge's
         JoyPad.UI_Joypad gear = boatView.Gear;
         gear._transLeft = Part<Transform>(gear.transform.parent, "gearLeft"); gear._transRight = Part<Transform>(gear.transform.parent, "gearRight");
+        Part<UI2_BattleMenuViewController>(ui, UI2_ViewCode.BATTLE_MENU.ToString());   // the top bar's menu, and its options screen
+        Part<UI2_OptionViewController>(ui, UI2_ViewCode.OPTION.ToString());
         Part<Transform>(Part<UI2_BattleResultViewController>(ui, UI2_ViewCode.BattleResult.ToString()).GetComponentsInChildren<UI2_BattleResultView>(true)[0].BtnSell.transform, "JACKPOT");   // the catch's result
         UI2_BattleCastingView cast = Part<UI2_BattleCastingViewController>(ui, UI2_ViewCode.BattleCasting.ToString()).GetComponentsInChildren<UI2_BattleCastingView>(true)[0];
         Paths(cast.transform, "LEFT/BAIT/PREFAB_ITEM_ICON_2", "LEFT/BAIT/NAME/PREFAB_ITEM_NAME_1", "LEFT/BAIT/INFO/A_LEVEL/Label", "LEFT/BAIT/INFO/A_LEVEL/STAT", "LEFT/BAIT/BUTTON_BUY/Button", "LEFT/BAIT/AUTO",

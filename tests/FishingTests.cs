@@ -17,8 +17,8 @@ public class FishingTests : SessionTest
         inven.SetEquipPartsItem(inven.AddEquipItem(Myutility.ConvertCodeToInt(Define.MC_DATA_YACHT, 1)), (int)DefineEnum.eParts.YACHT, character);
     }
 
-    // From the lounge to a cast with five of the bait: the stage list, the fishing scene's boat, the casting screen, the cast.
-    static void CastFromTheLounge(string nickname, int bait)
+    // From the lounge to the casting screen: the stage list, the fishing scene's boat, the casting screen.
+    static void ToTheCastingScreen(string nickname)
     {
         Assert.True(GameSession.JoinAsGuest(nickname));
         WearStarterGear();
@@ -33,6 +33,12 @@ public class FishingTests : SessionTest
         PlayerLoop.Run(2f);
         GameSession.Tap("/UI2_UIManager/BattleBoat/view/btnFishingMode");
         Assert.True(GameSession.RunUntil(() => FishingSceneController.Instance.FishingState == eFishingState.CastingMode && GameObject.Find(CAST + "casting/btnCast") != null));
+    }
+
+    // Then a cast with five of the bait, to the bite.
+    static void CastFromTheLounge(string nickname, int bait)
+    {
+        ToTheCastingScreen(nickname);
 
         GameMgr.Instance.Inventory.AddUsingItemCount(bait, 5);
         GameMgr.Instance.Player._setBaitCode = bait;
@@ -82,6 +88,19 @@ public class FishingTests : SessionTest
         Assert.True(GameSession.RunUntil(() => FishingSceneController.Instance.FishingState == eFishingState.CastingMode));
         Assert.True((int)GameMgr.Instance.Player.UserBasicInfo.m_gold > gold);
         Assert.True(GameSession.RunUntil(() => GameSession.Label("/GameMgr/Mission/questTalkController/view/labelTalkText") == "잘했어! 첫 물고기를 잡았구나."));
+    }
+
+    // The battle menu (the top bar's menu button) leaves the map: asked and confirmed, the game goes back to the lounge.
+    [Fact]
+    public void TheBattleMenuLeavesTheMapForTheLounge()
+    {
+        ToTheCastingScreen("돌아가는낚시꾼");
+        GameSession.Tap(CAST + "topView/btnMenu");
+        GameSession.Tap("/UI2_UIManager/BATTLE_MENU/view/btnMapOut");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label("/GameMgr/PopupLayer80/POPUP_TWO/mainBodyLabel") == "낚시를 마치고 라운지로 돌아갈까요?"));
+        GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO/mainBtn");
+        Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == GameMgr.LOUNGE_SCENE && GameSession.Label("/UI2_UIManager/MainLoungeView/view/topView/labelNickname") == "돌아가는낚시꾼"));
+        Assert.Equal(DefineEnum.eGameMode.NONE, GameMgr.Instance.GameMode);
     }
 
     // Fishing needs a rod, a reel and a yacht worn: a new user without them is told so and stays in the lounge.
