@@ -472,7 +472,10 @@ public static class Scenes
         Transform ui = UI2_UIManager.Instance.transform;
         UI2_BattleBoatViewController boat = Part<UI2_BattleBoatViewController>(ui, UI2_ViewCode.BattleBoat.ToString());   // the boat's screen: its joypad's two anchors, the scene's mini map
         Myutility.SafeActive((Component)Get(boat, "m_miniampViewController"), false);
-        Field(boat, "m_miniampViewController", Part<UI2_BattleMiniMapViewController>(ui, UI2_ViewCode.MINIMAP.ToString()));
+        UI2_BattleMiniMapViewController minimap = Part<UI2_BattleMiniMapViewController>(ui, UI2_ViewCode.MINIMAP.ToString());
+        Field(boat, "m_miniampViewController", minimap);
+        UI2_BattleMiniMapView minimapView = minimap.GetComponentsInChildren<UI2_BattleMiniMapView>(true)[0];   // its list of a step's fish
+        minimapView.FlshList = Array.ConvertAll(Children(Part<Transform>(minimapView.transform, "fishList"), "fish", StepData.MAXFISH), f => f.AddComponent<UI2_BattleMiniMapFishList>());
         UI2_BattleBoatView boatView = boat.GetComponentsInChildren<UI2_BattleBoatView>(true)[0];
         boatView._eventList = Children(boatView._eventGrid.transform, "btnEvent", 8);   // its eight event buttons, as the lounge's
         JoyPad.UI_Joypad gear = boatView.Gear;

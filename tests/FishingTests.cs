@@ -17,8 +17,8 @@ public class FishingTests : SessionTest
         inven.SetEquipPartsItem(inven.AddEquipItem(Myutility.ConvertCodeToInt(Define.MC_DATA_YACHT, 1)), (int)DefineEnum.eParts.YACHT, character);
     }
 
-    // From the lounge to the casting screen: the stage list, the fishing scene's boat, the casting screen.
-    static void ToTheCastingScreen(string nickname)
+    // From the lounge to the boat: the stage list, the fishing scene's intro, the boat.
+    static void ToTheBoat(string nickname)
     {
         Assert.True(GameSession.JoinAsGuest(nickname));
         WearStarterGear();
@@ -31,6 +31,12 @@ public class FishingTests : SessionTest
         Assert.Equal(DefineEnum.eGameMode.SINGLE, GameMgr.Instance.GameMode);
 
         PlayerLoop.Run(2f);
+    }
+
+    // Then the casting screen.
+    static void ToTheCastingScreen(string nickname)
+    {
+        ToTheBoat(nickname);
         GameSession.Tap("/UI2_UIManager/BattleBoat/view/btnFishingMode");
         Assert.True(GameSession.RunUntil(() => FishingSceneController.Instance.FishingState == eFishingState.CastingMode && GameObject.Find(CAST + "casting/btnCast") != null));
     }
@@ -101,6 +107,19 @@ public class FishingTests : SessionTest
         GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO/mainBtn");
         Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == GameMgr.LOUNGE_SCENE && GameSession.Label("/UI2_UIManager/MainLoungeView/view/topView/labelNickname") == "돌아가는낚시꾼"));
         Assert.Equal(DefineEnum.eGameMode.NONE, GameMgr.Instance.GameMode);
+    }
+
+    // The boat screen's mini map shows the stage's steps; a step chosen shows its name, and the fast move takes the boat there.
+    [Fact]
+    public void TheMiniMapMovesTheBoatToAStep()
+    {
+        ToTheBoat("지도보는낚시꾼");
+        GameSession.Tap("/UI2_UIManager/BattleBoat/view/minimap");
+        const string MAP = "/UI2_UIManager/MINIMAP/view/";
+        GameSession.Tap(MAP + "mapPosition/M-001-000/Area2");
+        Assert.Equal("2구역", GameSession.Label(MAP + "labelZoneName"));
+        GameSession.Tap(MAP + "btnFastMove");
+        Assert.True(GameSession.RunUntil(() => FishingSceneController.Instance.yacht.transform.position == FishingSceneController.Instance.GetStepPosition(1)));
     }
 
     // Fishing needs a rod, a reel and a yacht worn: a new user without them is told so and stays in the lounge.
