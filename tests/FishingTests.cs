@@ -96,6 +96,38 @@ public class FishingTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameSession.Label("/GameMgr/Mission/questTalkController/view/labelTalkText") == "잘했어! 첫 물고기를 잡았구나."));
     }
 
+    const string NOTE = "/FishingSceneController/ui_Note/Clone/note_nor(Clone)";
+
+    // A note is judged by the tap's time in its one-second ring: at once bad (little damage, the fish gets farther), at two
+    // thirds good, near the end perfect (the most damage); a note let run out is a miss (no damage, the fish much farther).
+    [Fact]
+    public void NotesAreJudgedByTheTapsTiming()
+    {
+        CastFromTheLounge("박자낚시꾼", Define.BAIT_LIST[1]);
+        Assert.True(GameSession.RunUntil(HookShows));
+        GameSession.Tap(HOOK);
+        FishScript fish = FishingSceneController.Instance.fish.GetComponent<FishScript>();
+        CsNoteManager notes = FishingSceneController.Instance.Cs_NoteMgr;
+        int[] damage = new int[4];
+        float[] farther = new float[4];
+        int[] frames = { 0, 20, 27, 40 };   // bad, good, perfect, missed (the ring is gone at 30 frames)
+        for (int i = 0; i < frames.Length; i++)
+        {
+            Assert.True(GameSession.RunUntil(() => GameObject.Find(NOTE) != null));
+            int hp = fish.currentHP;
+            float distance = notes.CurrDistance;
+            for (int f = 0; f < frames[i]; f++) PlayerLoop.Frame();
+            if (GameObject.Find(NOTE) != null) GameSession.Tap(NOTE);
+            PlayerLoop.Frame();
+            damage[i] = hp - fish.currentHP;
+            farther[i] = notes.CurrDistance - distance;
+            Assert.True(GameSession.RunUntil(() => GameObject.Find(NOTE) == null));
+        }
+        Assert.True(0 < damage[0] && damage[0] < damage[1] && damage[1] < damage[2]);
+        Assert.Equal(0, damage[3]);
+        Assert.True(farther[0] > 0 && farther[1] == 0 && farther[2] == 0 && farther[3] > farther[0]);
+    }
+
     // The battle menu (the top bar's menu button) leaves the map: asked and confirmed, the game goes back to the lounge.
     [Fact]
     public void TheBattleMenuLeavesTheMapForTheLounge()
