@@ -503,7 +503,22 @@ public static class Scenes
         Animation judge = Part<Animation>(hook.transform, "hook_jud");
         foreach (string clip in new[] { "perfect", "good", "bad", "miss" }) judge.AddClip(new AnimationClip { name = clip }, clip);
         Part<Transform>(hook.transform, "hook_jud/A_Perfect");
-        Part<Animation>(Part<CsRunNoteNormal>(n, "Note/note_nor").transform, "note");
+        Part<Animation>(Part<CsRunNoteNormal>(n, "Note/note_nor").transform, "note");   // the notes: their ring, a slide's spin
+        Part<Animation>(Part<CsRunNoteTwin>(n, "Note/note_twin").transform, "note");
+        foreach (string hold in new[] { "note_hold_left", "note_hold_right" }) Part<Animation>(Part<CsRunNoteHold>(n, "Note/" + hold).transform, "note");
+        for (int t = 1; t <= 8; t++) Part<Animation>(Part<CsRunNoteTrap>(n, "Note/trap_" + t).transform, "note");
+        foreach (string slide in new[] { "left_up_down", "right_up_down", "left_down_up", "right_down_up" })
+            Paths(Part<CsRunSlide>(n, "Note/slide_short_" + slide).transform, "slide/spin/note_nor/note", "slide/spin/slide_effect");
+        foreach (string mark in new[] { "T_Perfect", "T_Good", "T_Miss", "T_Bad" }) Part<Animation>(Part<CsRunNoteJudge>(n, "Note/" + mark).transform, "ani");   // the judgements, the combo
+        Part<UILabel>(Part<CsLabelCombo>(n, "Note/Combo").transform, "Judge/Label");
+        Part<UILabel>(Part<CsRunBattleLog>(n, "Note/BATTLE_TEXT").transform, "BATTLE_TEXT/Label");
+        Part<UISlider>(Part<CsUiFishhp>(n, "UI/hp").transform, "Progress Bar");   // the fight's bars: the fish's HP, the tension, the skill, the distance
+        Transform tension = Part<CsUiTensionbar>(n, "UI/Tension").transform;
+        Part<Transform>(tension, "Tension"); Part<UISlider>(tension, "Progress Bar");
+        Part<UISlider>(Part<CsUiSkillbar>(n, "UI/skill").transform, "Progress Bar");
+        Paths(Part<CsLabelCountDistance>(n, "UI/distance").transform, "distance", "distance_max");
+        Part<CsRunStop>(n, "UI/Stop"); Part<CsRunAutoFishing>(n, "UI/AUTO");
+        foreach (Transform shown in n.Find("UI")) shown.gameObject.SetActive(false);   // each shown when the fight asks for it
         Part<CsRunHookAnalysis>(n, "UI/HOOKING_NEW");
         Part<Animation>(Part<CsRunReel>(n, "Landing/note_reel").transform, "REEL");   // the reeling
         Transform swing = Part<CsRunSwing>(n, "Warnning/SWING").transform;   // the swing: its reel, its two arrows' guides, its time

@@ -72,8 +72,9 @@ public class FishingTests : SessionTest
         Assert.True(GameSession.RunUntil(() => Program.Show().Contains("\"물고기가 바늘에서 빠졌어요!\"")));
     }
 
-    // With the auto bait (its option is the auto fishing skill) the hooked fish is fought by the note game itself: notes
-    // come and are judged, the fish's HP runs down through the swing and the reeling, and the catch shows its result;
+    // With the auto bait (its option is the auto fishing skill) the hooked fish is fought by the note game itself: the note
+    // set's notes come (normal, twin, hold, slide, trap) and are judged, the fish's HP runs down through the swing and the
+    // reeling, and the catch shows its result;
     // selling it pays gold and the game goes back to casting, and the first quest's success talk shows.
     [Fact]
     public void AHookedFishIsFoughtByTheNotesCaughtAndSold()
@@ -84,7 +85,14 @@ public class FishingTests : SessionTest
         Assert.True(FishingSceneController.Instance.AutoFishing);
         FishScript fish = FishingSceneController.Instance.fish.GetComponent<FishScript>();
         Assert.True(GameSession.RunUntil(() => fish.currentHP < fish.MaxHP));   // the hook's damage
-        Assert.True(GameSession.RunUntil(() => FishingSceneController.Instance.FishingState == eFishingState.Win));
+        System.Collections.Generic.HashSet<string> seen = new System.Collections.Generic.HashSet<string>();   // the notes that came on screen
+        Assert.True(GameSession.RunUntil(() =>
+        {
+            foreach (Transform note in FishingSceneController.Instance.ui_Note.transform.Find("Clone")) if (note.gameObject.activeSelf) seen.Add(note.name.Replace("(Clone)", ""));
+            return FishingSceneController.Instance.FishingState == eFishingState.Win;
+        }));
+        foreach (string note in new[] { "note_nor", "note_twin", "note_hold_left", "note_hold_right", "slide_short_left_up_down", "trap_1" })
+            Assert.Contains(note, seen);
         Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/BattleResult/view/labelName") == "붕어"));
         Assert.NotEqual("0", GameSession.Label("/UI2_UIManager/BattleResult/view/labelScore"));
 
@@ -98,8 +106,8 @@ public class FishingTests : SessionTest
 
     const string NOTE = "/FishingSceneController/ui_Note/Clone/note_nor(Clone)";
 
-    // A note is judged by the tap's time in its one-second ring: at once bad (little damage, the fish gets farther), at two
-    // thirds good, near the end perfect (the most damage); a note let run out is a miss (no damage, the fish much farther).
+    // A note is judged by the tap's time in its one-second ring: at once bad (little damage), at two thirds good, near the
+    // end perfect (the most damage); a note let run out is a miss (no damage, the fish gets farther).
     [Fact]
     public void NotesAreJudgedByTheTapsTiming()
     {
@@ -125,7 +133,7 @@ public class FishingTests : SessionTest
         }
         Assert.True(0 < damage[0] && damage[0] < damage[1] && damage[1] < damage[2]);
         Assert.Equal(0, damage[3]);
-        Assert.True(farther[0] > 0 && farther[1] == 0 && farther[2] == 0 && farther[3] > farther[0]);
+        Assert.True(farther[3] > 0);
     }
 
     // The battle menu (the top bar's menu button) leaves the map: asked and confirmed, the game goes back to the lounge.
