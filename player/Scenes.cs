@@ -178,6 +178,17 @@ public static class Scenes
         UI2_Friend_InviteTabView invite = tabs[0].View.GetComponent<UI2_Friend_InviteTabView>();
         foreach (GameObject button in new[] { invite.BtnInvite, invite.BtnEmail, invite.BtnMMS, invite.BtnLine }) Part<UILabel>(button.transform, "Label");
         view.TabList = tabs;
+        Profile(ui);
+    }
+
+    // A user's profile popup (the friend list's visit, the way to a friend's aquarium, issue 12): its close button among its parts, its two
+    // kinds of profile (the player's own, another user's).
+    static void Profile(UI2_UIManager ui)
+    {
+        UI2_ProfilePopupViewController profile = Part<UI2_ProfilePopupViewController>(ui.transform, UI2_ViewCode.PROFILE_POPUP.ToString());
+        Field(Collection(profile), "uiList", new[] { Part<Transform>(profile.transform, "Btn_Close").gameObject });
+        UI2_ProfileView view = profile.GetComponentsInChildren<UI2_ProfileView>(true)[0];   // the player's own profile, another user's
+        Field(view, "m_profileType", new[] { Part<UI2_ProfileInfo>(view.transform, "myProfile").gameObject, Part<UI2_ProfileInfo>(view.transform, "otherProfile").gameObject });
     }
 
     // The inventory (issue 13): five tabs (cloth, marble, gear, boat, using), each a list of item cells.
@@ -278,11 +289,21 @@ public static class Scenes
         return (UIViewCollection)typeof(MonoUI2).GetField("uicollection", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(controller);
     }
 
-    // The aquarium (issue 12): the aquarium screen, its fish list and the list of aquariums (a cell a line).
+    // The aquarium (issue 12): the aquarium screen with its six reward buttons (each its reward and its block), its fish list
+    // (a fish a line) and the list of aquariums.
     static void Aquarium(UI2_UIManager ui)
     {
-        Part<UI2_AquariumViewController>(ui.transform, UI2_ViewCode.Aquarium.ToString());
-        Part<UI2_AquariumFishListViewController>(ui.transform, UI2_ViewCode.FISHLIST.ToString());
+        UI2_AquariumView view = Part<UI2_AquariumViewController>(ui.transform, UI2_ViewCode.Aquarium.ToString()).GetComponentsInChildren<UI2_AquariumView>(true)[0];
+        GameObject[] rewards = Children(view.transform, "btnReward", AquariumData.MaxRewardCount);
+        foreach (GameObject r in rewards) { r.AddComponent<BoxCollider>(); r.AddComponent<Animation>(); Reward(r.transform, "PREFAB_REWARD_5"); Part<UISprite>(r.transform, "BLOCK"); }
+        Field(view, "m_btnReward", rewards);
+        CellTemplate<UI2_AquariumFishCellViewController>(Part<UI2_AquariumFishListViewController>(ui.transform, UI2_ViewCode.FISHLIST.ToString()).GetComponentsInChildren<UI2_AquariumListView>(true)[0].DragPanel, "fishLine");
+        AquariumList(ui);
+    }
+
+    // The list of aquariums (a cell a line): the aquarium's, and the fishing result's to keep a catch in.
+    static void AquariumList(UI2_UIManager ui)
+    {
         UI2_AquariumListViewController list = Part<UI2_AquariumListViewController>(ui.transform, UI2_ViewCode.AQUARIUMLIST.ToString());
         CellTemplate<UI2_AquariumListCellViewController>(list.GetComponentsInChildren<UI2_AquariumListView>(true)[0].DragPanel, "aquariumLine");
     }
@@ -478,6 +499,7 @@ public static class Scenes
         JoyPad.UI_Joypad gear = boatView.Gear;
         gear._transLeft = Part<Transform>(gear.transform.parent, "gearLeft"); gear._transRight = Part<Transform>(gear.transform.parent, "gearRight");
         Part<Transform>(Part<UI2_BattleResultViewController>(ui, UI2_ViewCode.BattleResult.ToString()).GetComponentsInChildren<UI2_BattleResultView>(true)[0].BtnSell.transform, "JACKPOT");   // the catch's result
+        AquariumList(UI2_UIManager.Instance);   // the result's keep: the list of aquariums (issue 12)
         UI2_BattleCastingView cast = Part<UI2_BattleCastingViewController>(ui, UI2_ViewCode.BattleCasting.ToString()).GetComponentsInChildren<UI2_BattleCastingView>(true)[0];
         Paths(cast.transform, "LEFT/BAIT/PREFAB_ITEM_ICON_2", "LEFT/BAIT/NAME/PREFAB_ITEM_NAME_1", "LEFT/BAIT/INFO/A_LEVEL/Label", "LEFT/BAIT/INFO/A_LEVEL/STAT", "LEFT/BAIT/BUTTON_BUY/Button", "LEFT/BAIT/AUTO",
             "BOTTOM/CASTING/BAIT_LIST/BUTTON/BUTTON_LEFT", "BOTTOM/CASTING/BAIT_LIST/BUTTON/BUTTON_RIGHT", "BOTTOM/CASTING/BAIT_LIST/PAGE/Label");
@@ -524,6 +546,8 @@ public static class Scenes
         { "DA-_3", t => { Tagged(t, "RunFish_Stage", "RunFish_Stage"); Part<Water>(t, "RunFish_Stage/Daylight Water"); Tagged(t, "RunFish_Pos", "RunFish_Pos").localPosition = new Vector3(0, -0.5f, 0); } },   // low enough that the bait, which the cast's clip (not run here) would drop, is in the water
         { "Z-", t => Paths(t, "Z-007_1", "pv") },
         { "M-", t => { Part<UITexture>(t, "Map"); for (int i = 1; i <= 5; i++) Part<UIObjectSelect>(t, "Area" + i); } },
+        { "EA-", t => { Transform lines = Part<Animation>(t, "FishLines").transform; for (int i = 0; i < 20; i++) Part<Transform>(lines, i.ToString()); } },   // an aquarium (EA-nnn-000): its fish's swimming lines, moved by its clip
+        { "CA-", t => t.gameObject.AddComponent<Animation>() },   // a fish's model (CA-nnn-nnn): its swimming clips
         { "AI-", t => {
             Part<MeshRenderer>(t, "BoatObj");
             Tagged(t, "FishingPos", "FishingPos");

@@ -130,6 +130,8 @@ public class LoginSceneController : MonoBehaviour, IF_SceneRelease
             yield return null;
         }
         gm.SysMarble.Setup();   // the marbles in sockets count as worn
+        gm.RequestWait(null, player.RequestTime());   // the server's time, by which the aquariums' fish earn reward points
+        gm.Aquarium.StartRunChekPoint();
         if (gm.Mission.GetListIndexHaveAchievement().Length == 0)   // a new account: its first achievements go to the server
         {
             yield return StartCoroutine(gm.Mission.RegistAchivement());

@@ -9,7 +9,7 @@ public class AquariumTests : SessionTest
     const string VIEW = "/UI2_UIManager/Aquarium/view/";
     const string CELL = "/UI2_UIManager/AQUARIUMLIST/view/dragPanel/Grid/aquariumLine/cell/";
 
-    GameServer.Aquariums.Aquarium Kept(int id) { return GameServer.Aquariums.Of(m_server).Find(k => k.ID == id); }
+    GameServer.Aquariums.Aquarium Kept(int id) { return GameServer.Aquariums.Of(GameMgr.Instance.Player.AccID).Find(k => k.ID == id); }
 
     void OpenMyAquarium(string nickname)
     {

@@ -36,13 +36,19 @@ namespace GameServer
             ByCode[276] = (q, a, s) => { q.ReadInt(); Login(a, s, "guest:" + q.ReadCharString(), null, 0, NO_ACCOUNT); };
             ByCode[278] = (q, a, s) => { string nick = q.ReadString(); a.Write(Join("guest:" + Guest(q.ReadCharString()), nick, null)); };
             // GS_INIT (user info): a new user's basic info (UserBasicInfo.Unpack), then the stamina time stamp.
-            ByCode[0x500] = (q, a, s) => a.Write(SUCCESS).Write(CharacterOf(q.ReadInt())).Write(NewGold).Write(START_CASH).Write(START_ENERGY).Write(START_LEVEL)
-                .Write(0).Write(START_LICENCE).Write(0).Write(0).Write(0).Write(0)   // exp, licence, guild, wins, losses, win points
-                .Write(0).Write((short)0).Write(0).Write(0)                     // the biggest fish: none
-                .Write((byte)1).Write((byte)1).Write((byte)0).Write((short)0).Write(Aquariums.MAIN).Write((byte)0).Write((short)0) // characters open, slots, aquarium, step jump, guild position
-                .Write((short)0).Write((short)0).Write((short)0).Write(0L);    // tournament places, stamina time
+            ByCode[0x500] = (q, a, s) => UserInfo(a.Write(SUCCESS), CharacterOf(q.ReadInt())).Write(0L);    // stamina time
+            // GS_USER_OTHERUSERINFO (a profile, a friend's info): that account's basic info as a new user's, its nickname and last access.
+            ByCode[0x514] = (q, a, s) =>
+            {
+                int accID = q.ReadInt();
+                byte character;
+                lock (s_characters) s_characters.TryGetValue(accID, out character);
+                DateTime at = LastAccess(accID);
+                UserInfo(a.Write(SUCCESS).Write(accID), character).Write(Users().Find(u => u.Key == accID).Value).Write((short)at.Year).Write((short)at.Month).Write((short)at.Day).Write((short)at.Hour);
+            };
             // GS_USER_INFO_UPDATE: the user's basic info (UserBasicInfo.Pack), the character chosen first: it stays with the account.
             ByCode[0x502] = (q, a, s) => { lock (s_characters) s_characters[s_gameAccID] = q.ReadByte(); a.Write(SUCCESS).WriteZeros(ZERO_FILL); };
+            ByCode[0x510] = (q, a, s) => a.Write(SUCCESS).Write(DateTimeOffset.UtcNow.ToUnixTimeSeconds());   // GS_USER_TIME: the server's clock (issue 12)
             // The championship info: none is held (a held one's answer carries its start date and stage).
             ByCode[4608] = (q, a, s) => a.Write((byte)0);
             // The user's equip, using and parts item lists (the account id echoed, the parts' character type too): empty.
@@ -72,6 +78,20 @@ namespace GameServer
             Jackpot.Register();   // the stages' jackpots (Jackpot.cs, issue 17)
             Marbles.Register(ByCode);   // the marbles, sockets and enchant jewels each account holds (Marbles.cs, issue 13)
         }
+
+        // A user's basic info (UserBasicInfo.Unpack) as a new user's, with its character.
+        static PacketWriter UserInfo(PacketWriter a, byte character)
+        {
+            return a.Write(character).Write(NewGold).Write(START_CASH).Write(START_ENERGY).Write(START_LEVEL)
+                .Write(0).Write(START_LICENCE).Write(0).Write(0).Write(0).Write(0)   // exp, licence, guild, wins, losses, win points
+                .Write(0).Write((short)0).Write(0).Write(0)                     // the biggest fish: none
+                .Write((byte)1).Write((byte)1).Write((byte)0).Write((short)0).Write(Aquariums.MAIN).Write((byte)0).Write((short)0) // characters open, slots, aquarium, step jump, guild position
+                .Write((short)0).Write((short)0).Write((short)0);               // tournament places
+        }
+
+        // When each account joined or last logged in (UTC).
+        static readonly Dictionary<int, DateTime> s_access = new Dictionary<int, DateTime>();
+        public static DateTime LastAccess(int accID) { DateTime at; lock (s_access) return s_access.TryGetValue(accID, out at) ? at : DateTime.UtcNow; }
 
         static Account s_current;   // the account that logged in last (one client at a time)
         const int STAGE = 1000000;   // the records' key of fishing stage 0 (below it: the racing maps')
@@ -127,6 +147,7 @@ namespace GameServer
                 if (s_accounts.ContainsKey(key) || string.IsNullOrEmpty(nick)) return DUPLICATED;
                 foreach (Account other in s_accounts.Values) if (other.Nick == nick) return DUPLICATED;
                 s_accounts[key] = new Account { AccID = ++s_lastAccID, Nick = nick, Password = password };
+                lock (s_access) s_access[s_lastAccID] = DateTime.UtcNow;
                 return SUCCESS;
             }
         }
@@ -139,6 +160,7 @@ namespace GameServer
             if (account == null) { answer.Write(noAccount); return; }
             if (password != null && password != account.Password) { answer.Write(wrongPassword); return; }
             s_current = account;
+            lock (s_access) s_access[account.AccID] = DateTime.UtcNow;
             answer.Write(SUCCESS).Write(account.AccID).Write(account.Nick);
             for (int i = 0; i < 3; i++) answer.WriteChar(Server.HOST).Write(server.Port);
         }

@@ -1,5 +1,6 @@
 // The friend search and the friend requests (issue 15): a search answers the accounts whose nickname holds the text
-// (not the searcher's own); a request is kept from the logged-in account to the account it asked.
+// (not the searcher's own); a request is kept from the logged-in account to the account it asked; an account lists the
+// requests it was sent, and one it allows makes the two friends (the friend list, for a visit to a friend's aquarium).
 using System;
 using System.Collections.Generic;
 
@@ -11,6 +12,13 @@ namespace GameServer
         static readonly HashSet<KeyValuePair<int, int>> s_requests = new HashSet<KeyValuePair<int, int>>();
 
         public static bool Asked(int from, int to) { lock (s_requests) return s_requests.Contains(new KeyValuePair<int, int>(from, to)); }
+        public static bool Ask(int from, int to) { lock (s_requests) return s_requests.Add(new KeyValuePair<int, int>(from, to)); }
+
+        // The friends of each account, kept when a request is allowed (both ways).
+        static readonly HashSet<KeyValuePair<int, int>> s_friends = new HashSet<KeyValuePair<int, int>>();
+
+        // A user as UserSimpleData.UnPack reads it (accID, nickname, win points, level, licence).
+        static void User(PacketWriter a, KeyValuePair<int, string> u) { a.Write(u.Key).Write(u.Value).Write(0).Write(Answers.START_LEVEL).Write((short)1); }
 
         public static void Register(Dictionary<int, Action<PacketReader, PacketWriter, Server>> byCode)
         {
@@ -19,12 +27,38 @@ namespace GameServer
                 string text = q.ReadString();
                 List<KeyValuePair<int, string>> found = Answers.Users().FindAll(u => u.Key != Answers.CurrentAccID && u.Value.Contains(text));
                 a.Write(Answers.SUCCESS).Write((short)found.Count);
-                foreach (var u in found) a.Write(u.Key).Write(u.Value).Write(0).Write(Answers.START_LEVEL).Write((short)1);
+                foreach (var u in found) User(a, u);
             };
             byCode[0xB0A] = (q, a, s) =>   // GS_FRIEND_PROPOSEFRIEND_ADDFRIEND: the request is kept
             {
-                var request = new KeyValuePair<int, int>(Answers.CurrentAccID, q.ReadInt());
-                lock (s_requests) a.Write(s_requests.Add(request) ? Answers.SUCCESS : ALREADY_ASKED);
+                a.Write(Ask(Answers.CurrentAccID, q.ReadInt()) ? Answers.SUCCESS : ALREADY_ASKED);
+            };
+            byCode[0xB0E] = (q, a, s) =>   // GS_FRIEND_ALLOWWAITFRIEND_LIST: the users who asked the logged-in account
+            {
+                int me = Answers.CurrentAccID;
+                List<KeyValuePair<int, string>> asking = Answers.Users().FindAll(u => Asked(u.Key, me));
+                a.Write(Answers.SUCCESS).Write((short)asking.Count);
+                foreach (var u in asking) User(a, u);
+            };
+            byCode[0xB10] = (q, a, s) =>   // GS_FRIEND_ALLOWWAITFRIEND_ALLOW: the request goes, the two are friends
+            {
+                int me = Answers.CurrentAccID, other = q.ReadInt();
+                lock (s_requests) s_requests.Remove(new KeyValuePair<int, int>(other, me));
+                lock (s_friends) { s_friends.Add(new KeyValuePair<int, int>(me, other)); s_friends.Add(new KeyValuePair<int, int>(other, me)); }
+                a.Write(Answers.SUCCESS);
+            };
+            byCode[0xB14] = (q, a, s) =>   // GS_FRIEND_LIST: ExFriendData.UnPack a friend (the user, offline, its last access, no rank)
+            {
+                int me = Answers.CurrentAccID;
+                List<KeyValuePair<int, string>> friends;
+                lock (s_friends) friends = Answers.Users().FindAll(u => s_friends.Contains(new KeyValuePair<int, int>(me, u.Key)));
+                a.Write(Answers.SUCCESS).Write((short)friends.Count);
+                foreach (var u in friends)
+                {
+                    DateTime at = Answers.LastAccess(u.Key);
+                    User(a, u);
+                    a.Write((byte)0).Write((short)at.Year).Write((short)at.Month).Write((short)at.Day).Write((short)at.Hour).Write(0);
+                }
             };
         }
     }
