@@ -39,6 +39,13 @@ public static class Program
             case "quit":
                 Application.Quit();
                 break;
+            case "press":
+            case "release":
+                GameObject held = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
+                if (held == null) { Console.WriteLine("no active object at " + (parts.Length > 1 ? parts[1] : "")); break; }
+                UICamera.Press(held, parts[0] == "press");
+                PlayerLoop.Frame();
+                break;
             case "tap":
             case "type":
                 GameObject target = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
@@ -49,7 +56,7 @@ public static class Program
                 PlayerLoop.Frame();
                 break;
             default:
-                Console.WriteLine("commands: tap PATH, type PATH TEXT, wait SECONDS, show, quit");
+                Console.WriteLine("commands: tap PATH, press PATH, release PATH, type PATH TEXT, wait SECONDS, show, quit");
                 break;
         }
     }

@@ -17,6 +17,7 @@ public static class Scenes
         { GameMgr.LOUNGE_SCENE, () => { Lounge(Root<UI2_UIManager>()); CharacterSelect(Root<MainLoungeSceneController>()); } },
         { MainLoungeSceneController.RACING_SCENE, () => { Root<UI2_UIManager>(); YachtClips(Root<RacingSceneController>().c_PlayerYacht); } },   // the race (issue 10): yacht, camera, map, shark and play view wired
         { MainLoungeSceneController.FISHING_SCENE, () => { Root<UI2_UIManager>(); Fishing(); } },   // the fishing battle (issues 6, 7)
+        { MainLoungeSceneController.TREASURE_SCENE, () => { TreasureUI(Root<UI2_UIManager>()); TreasureMode(); } },   // the treasure map mode (issue 11)
     };
 
     static T Root<T>() where T : Component
@@ -55,6 +56,52 @@ public static class Scenes
         Shop(ui);
         Lotto(ui);
         Part<UI2_VIPViewController>(ui.transform, UI2_ViewCode.VIP.ToString());   // the top bar's VIP popup (issue 17)
+        TreasureMapSelect(ui);
+        RelicShop(ui);
+    }
+
+    // The relic shop (issue 11, the shop menu's relics button): three tab buttons and three tabs (exchange, enchant, re-state),
+    // each tab its parts by name: a list of item cells, the item info (an item's or a relic's detail), the six relic piece kinds.
+    static void RelicShop(UI2_UIManager ui)
+    {
+        UI2_TMShopRelicViewController shop = Part<UI2_TMShopRelicViewController>(ui.transform, UI2_ViewCode.Shop_Relics.ToString());
+        Transform view = ((GameObject)Get(shop, "m_view")).transform;
+        Field(shop, "m_tabButtons", new[] { Part<Transform>(view, "btnTab0").gameObject, Part<Transform>(view, "btnTab1").gameObject, Part<Transform>(view, "btnTab2").gameObject });
+        foreach (string name in new[] { "m_relicTab", "m_enchantTab", "m_reStateTab" })
+        {
+            Transform tab = Collection((MonoUI2)Get(shop, name)).transform;
+            ItemCells(Part<UIDraggablePanel2>(tab, "ListWindow"));
+            foreach (string label in new[] { "Lb_TipTitle", "Lb_TipContents", "Lb_NeedPiece", "Lb_NowCleanPoint", "Treasure", "CleanPoint", "InitCash" }) Part<UILabel>(tab, label);
+            Paths(tab, "Eff_ItemInfo", "Eff_ItemList", "Btn_Exchange", "Btn_Enchant", "Btn_Init", "Btn_Restate", "Eff_Particle", "Eff_LevelUp");
+            Part<UIIcon>(tab, "Icon_RelicPiece"); Part<UIIcon>(tab, "Icon_UsingRelicPiece"); Part<UIIcon>(tab, "TreasureIcon");
+            for (int i = 1; i <= 6; i++) { Part<UIIcon>(tab, "RelicObj_" + i + "/Icon"); Part<UILabel>(tab, "RelicObj_" + i + "/Lb_Count"); }
+            Part<UI2_ButtonCounter>(tab, "Btn_Count"); Price(Part<UI2_Price>(tab, "Price"));
+            UI2_AllItemDetailInfo info = Part<UI2_AllItemDetailInfo>(tab, "Info/ItemInfo");
+            ItemDetail(info);
+            Transform relic = ((Component)Get(info, "m_relicItemInfo")).transform;
+            Part<UIPanel>(relic, "RELICS"); Part<UIDraggablePanel>(relic, "RELICS"); Part<BoxCollider>(relic, "RELICS/GRID");
+            Transform grid = ((Component)Get(relic.GetComponent<UI2_RelicItemDetailInfo>(), "m_grid")).transform;
+            for (int i = 0; i < 7; i++) { Part<UILabel>(grid, i + "/Name"); Part<UILabel>(grid, i + "/Number"); Part<UISprite>(grid, i + "/Grade"); }
+            Part<UILabel>(grid, "0/FishName"); Part<UILabel>(grid, "0/KillerRate");
+            for (int g = 1; g <= 7; g++) Part<UILabel>(relic.GetComponent<UI2_RelicItemDetailInfo>().ItemName.transform, "GRADE/GRADE_" + g + "/TEXT");
+        }
+    }
+
+    // The treasure map select (issue 11): a map cell a line, the items that the map drops (item cells), and its three
+    // helping items (each an item cell with the count kept and the price), bought through the shop's popup.
+    static void TreasureMapSelect(UI2_UIManager ui)
+    {
+        UI2_TMMapSelectView view = Part<UI2_TMMapSelectViewController>(ui.transform, UI2_ViewCode.TM_MapSelect.ToString()).m_view;
+        CellTemplate<UI2_TMMapCellViewController>(view.dragPanel, "mapLine");
+        ItemCells(view.getItemDragPanel);
+        view.useItemList = new UI2_ItemSlotCellView[3]; view.useItemKeepList = new UILabel[3]; view.useItemPriceList = new UILabel[3];
+        for (int i = 0; i < 3; i++)
+        {
+            view.useItemList[i] = Part<UI2_ItemSlotCellView>(view.transform, "useItem" + i);
+            ItemCellView(view.useItemList[i].transform);
+            view.useItemKeepList[i] = Part<UILabel>(view.transform, "useItem" + i + "/labelKeep");
+            view.useItemPriceList[i] = Part<UILabel>(view.transform, "useItem" + i + "/labelPrice");
+        }
     }
 
     // The lotto (issue 17): its screen, a product cell a line (an item cell as the inventory's), its two machines (each a
@@ -485,6 +532,45 @@ public static class Scenes
         Paths(cast.BtnAutoMode.transform, "ON", "OFF");
     }
 
+    // The treasure mode's scene (issue 11): its controller with its camera, the stage (the sea's pieces come as prefabs), the
+    // player (the character and the yacht) and the kraken; made whole before any of them wakes.
+    static void TreasureMode()
+    {
+        GameObject root = GameObject.Placeholder(typeof(TreasureModeSceneController).Name, false);
+        root.SetActive(false);
+        TreasureModeSceneController scene = root.AddComponent<TreasureModeSceneController>();
+        scene.cameraObject.AddComponent<Camera>(); scene.cameraObject.AddComponent<ThirdPersonCamera_Mode>();
+        scene.objStage.AddComponent<TM_Stage>();
+        Part<CharacterCostumScript>(scene.objPlayer.AddComponent<TM_Player>().transform, "Avata"); Part<YachtControlScript>(scene.objPlayer.transform, "Player_MoveYaot");
+        scene.objKraken.AddComponent<TM_kraken>();
+        root.SetActive(true);
+    }
+
+    // The treasure mode's screens: sailing (its gear's two anchors), salvage (its parts by name), the result (its parts by
+    // name, five score cells on a roll list) and the scene's mini map.
+    static void TreasureUI(UI2_UIManager ui)
+    {
+        UI2_TMBoatModeView boat = (UI2_TMBoatModeView)Get(Part<UI2_TMBoatModeViewController>(ui.transform, UI2_ViewCode.TM_BoatMode.ToString()), "m_view");
+        boat.gear._transLeft = Part<Transform>(boat.gear.transform.parent, "gearLeft"); boat.gear._transRight = Part<Transform>(boat.gear.transform.parent, "gearRight");
+        boat.gear.m_arrowSpriteList = new[] { Part<UISprite>(boat.gear.transform, "UP"), Part<UISprite>(boat.gear.transform, "DOWN"), Part<UISprite>(boat.gear.transform, "LEFT"), Part<UISprite>(boat.gear.transform, "RIGHT") };
+        Transform salvage = Collection(Part<UI2_TMSalvageModeViewController>(ui.transform, UI2_ViewCode.TM_Salvage.ToString())).transform;
+        Part<UI2_TopStateView_Battle>(salvage, "View/TopView"); Part<UI2_TMTopAddStateView>(salvage, "View/TM_TopView");
+        foreach (string part in new[] { "Resource_Repair", "Resource_Treasure", "Resource_Box" }) Paths(salvage, "View/" + part + "/Label");
+        Part<UILabel>(salvage, "View/Lb_Tip");
+        Paths(salvage, "View/Btn_Salvage", "View/Btn_Repair", "View/Btn_BoatMode", "View/Btn_Return", "View/RootMiniMap", "View/IndicateTarget", "View/Eff_Repair/PARTICLE_1", "View/Eff_Repair/PARTICLE_2", "View/Eff_DoSalvage/Crane");
+        foreach (string eff in new[] { "Eff_Repair", "Eff_DoSalvage" }) { Part<UILabel>(salvage, "View/" + eff + "/Guage/PREFAB_PROGRESS_BAR_1/NUMBER"); Part<UISlider>(salvage, "View/" + eff + "/Guage/PREFAB_PROGRESS_BAR_1/PROGRESS_BAR"); }
+        Part<UILabel>(salvage, "View/Eff_CompleteSalvage/number");
+        Transform result = Collection(Part<UI2_TMResultViewController>(ui.transform, UI2_ViewCode.TM_Result.ToString())).transform;
+        foreach (string label in new[] { "LB_BoxCount", "LB_TreasureObjCount", "LB_RepairObjCount", "LB_TotalScore" }) Part<UILabel>(result, "VIEW/" + label);
+        Paths(result, "VIEW/SkipCollider", "VIEW/ExitBtn");
+        RollList roll = Part<RollList>(result, "VIEW/ItemSlot");
+        GameObject cell = (GameObject)Get(roll, "cellObj");
+        Transform cellParts = Collection(cell.AddComponent<UI2_ItemScoreCellView>()).transform;
+        Part<UILabel>(cellParts, "LB_Score"); Reward(cellParts, "Icon"); Part<UI2_ItemNameView>(cellParts, "Name");
+        for (int g = 1; g <= 7; g++) Part<UILabel>(cellParts, "Name/GRADE/GRADE_" + g + "/TEXT");
+        Part<UI2_BattleMiniMapViewController>(ui.transform, UI2_ViewCode.MINIMAP.ToString());
+    }
+
     // The note mini-game's screen (the scene's ui_Note, the note manager's): the pool's parent, the hook with its judgement
     // clips and its perfect spot, and the notes.
     static void NoteUI(FishingSceneController scene)
@@ -523,6 +609,8 @@ public static class Scenes
         { "DA-_2", t => { Tagged(t, "UnderSea", "UnderSea"); Part<EnvironmentRenderSetting>(t, "UnderSea/EnvironmentRenderSetting"); } },
         { "DA-_3", t => { Tagged(t, "RunFish_Stage", "RunFish_Stage"); Part<Water>(t, "RunFish_Stage/Daylight Water"); Tagged(t, "RunFish_Pos", "RunFish_Pos").localPosition = new Vector3(0, -0.5f, 0); } },   // low enough that the bait, which the cast's clip (not run here) would drop, is in the water
         { "Z-", t => Paths(t, "Z-007_1", "pv") },
+        { "DA-_4", t => { Tagged(t, "UnderSea", "UnderSea"); Part<EnvironmentRenderSetting>(t, "UnderSea/EnvironmentRenderSetting"); } },   // a treasure sea's under sea (the treasure mode loads no second piece)
+        { "Kraken_", t => { Part<Camera>(t, "Dummy/Camera"); Part<MeshRenderer>(t, "Boat_009/Boat"); } },   // the kraken's clips (appear, move, boat attack): their camera, the boat that the attack sinks
         { "M-", t => { Part<UITexture>(t, "Map"); for (int i = 1; i <= 5; i++) Part<UIObjectSelect>(t, "Area" + i); } },
         { "AI-", t => {
             Part<MeshRenderer>(t, "BoatObj");
@@ -539,6 +627,7 @@ public static class Scenes
         Action<Transform> parts;
         if (dash > 0 && (s_prefabs.TryGetValue(name.Substring(0, dash + 1) + (piece > dash ? name.Substring(piece) : ""), out parts) || s_prefabs.TryGetValue(name.Substring(0, dash + 1), out parts)))
             parts(prefab.transform);
+        else if (dash < 0 && s_prefabs.TryGetValue(name.Substring(0, name.IndexOf('_') + 1), out parts)) parts(prefab.transform);   // a kind without a dash: up to the underscore
     }
 
     static void Paths(Transform root, params string[] paths)

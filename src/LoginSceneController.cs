@@ -124,7 +124,8 @@ public class LoginSceneController : MonoBehaviour, IF_SceneRelease
         gm.RequestWait(() => loaded = true, gm.Inventory.RequestEquipItemList(player.AccID), gm.Inventory.RequestUsingItemList(player.AccID),
             gm.Inventory.RequestPartsItemList(player.AccID, 1), gm.Inventory.RequestPartsItemList(player.AccID, 2),   // both characters' (1p, 2p): character select dresses both
             gm.Aquarium.RequestAquariumList(), gm.Aquarium.RequestFishListInAqarium(), gm.Mission.RequestQuestList(), gm.Mission.RequestAchieveList(), player.RequestUnlockInvenCount(),
-            gm.SysMarble.RequestMarbleList(player.AccID), gm.SysMarble.RequestSocketList(player.AccID), gm.SysMarble.RequestExpMarbleCount());   // the slots unlocked, the marbles and sockets
+            gm.SysMarble.RequestMarbleList(player.AccID), gm.SysMarble.RequestSocketList(player.AccID), gm.SysMarble.RequestExpMarbleCount(),   // the slots unlocked, the marbles and sockets
+            gm.SysTreasureMapPiece.RequestTreasureMapPiece(), gm.SysRelic.RequestRelicList(), gm.SysRelic.RequestRelicItemList());   // the treasure map pieces, relic pieces and relics
         while (!loaded)
         {
             yield return null;

@@ -8,7 +8,7 @@ public class FishingTests : SessionTest
 {
     const string CAST = "/UI2_UIManager/BattleCasting/view/";
 
-    static void WearStarterGear()
+    internal static void WearStarterGear()
     {
         SYSMgr_Inventory inven = GameMgr.Instance.Inventory;
         byte character = GameMgr.Instance.Player.SelectCharacter;

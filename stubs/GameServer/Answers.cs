@@ -71,6 +71,7 @@ namespace GameServer
             Vip.Register();   // the VIP level and points (Vip.cs, issue 17)
             Jackpot.Register();   // the stages' jackpots (Jackpot.cs, issue 17)
             Marbles.Register(ByCode);   // the marbles, sockets and enchant jewels each account holds (Marbles.cs, issue 13)
+            Treasure.Register();   // the treasure map pieces, relic pieces and relic items each account holds (Treasure.cs, issue 11)
         }
 
         static Account s_current;   // the account that logged in last (one client at a time)

@@ -26,6 +26,16 @@ public class UICamera : MonoBehaviour
 		target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
 
+	// A finger held down on the target (pressed true) or lifted from it (false), with no click: a hold, as the treasure
+	// mode's salvage and repair buttons are held.
+	public static void Press(GameObject target, bool pressed)
+	{
+		if (pressed && !CanHit(target)) return;
+		lastTouchPosition = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+		if (pressed) sSelected = target;
+		target.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
+	}
+
 	static bool CanHit(GameObject target)
 	{
 		if (!target || !target.activeInHierarchy) return false;
