@@ -143,7 +143,7 @@ public class FishingTests : SessionTest
         ToTheCastingScreen("돌아가는낚시꾼");
         GameSession.Tap(CAST + "topView/btnMenu");
         GameSession.Tap("/UI2_UIManager/BATTLE_MENU/view/btnMapOut");
-        Assert.True(GameSession.RunUntil(() => GameSession.Label("/GameMgr/PopupLayer80/POPUP_TWO/mainBodyLabel") == "낚시를 마치고 라운지로 돌아갈까요?"));
+        Assert.True(GameSession.RunUntil(() => GameSession.Label("/GameMgr/PopupLayer80/POPUP_TWO/mainBodyLabel") == "여기까지 하고 라운지로 돌아갈까요?"));
         GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO/mainBtn");
         Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == GameMgr.LOUNGE_SCENE && GameSession.Label("/UI2_UIManager/MainLoungeView/view/topView/labelNickname") == "돌아가는낚시꾼"));
         Assert.Equal(DefineEnum.eGameMode.NONE, GameMgr.Instance.GameMode);

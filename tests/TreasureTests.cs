@@ -96,7 +96,7 @@ public class TreasureTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameObject.Find(BOAT + "btnReturn") != null));
         PlayerLoop.Run(1f);
         GameSession.Tap(BOAT + "btnReturn");
-        Assert.Contains("\"탐험을 마치고 돌아갈까요?\"", Program.Show());
+        Assert.Contains("\"여기까지 하고 라운지로 돌아갈까요?\"", Program.Show());
         GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO/mainBtn");
         Assert.True(GameSession.RunUntil(() => GameObject.Find(RESULT + "ExitBtn") != null));
         Assert.Matches("^X[12]$", GameSession.Label(RESULT + "LB_BoxCount"));   // a box drops one or two items
