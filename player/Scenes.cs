@@ -55,6 +55,43 @@ public static class Scenes
         Shop(ui);
         Lotto(ui);
         Part<UI2_VIPViewController>(ui.transform, UI2_ViewCode.VIP.ToString());   // the top bar's VIP popup (issue 17)
+        Versus(ui);
+    }
+
+    // The 1vs1 VS mode (issue 9): its screen with the lounge's two-character stage (1p, 2p) and the ready button's ON/OFF,
+    // the list of friends to challenge (a friend cell a line) and the VS rank (tabs: friends, world; a rank cell a line).
+    static void Versus(UI2_UIManager ui)
+    {
+        UI2_1vs1ViewController vs = Part<UI2_1vs1ViewController>(ui.transform, UI2_ViewCode.VSMode.ToString());
+        VSModeController stage = (VSModeController)Get(vs, "m_vsModeLoungeController");
+        Field(stage, "m_CharacterList", new[] { Part<CharacterCostumScript>(stage.transform, "character1"), Part<CharacterCostumScript>(stage.transform, "character2") });
+        stage.m_camera.AddComponent<ThirdPersonCamera_Mode>();
+        UI2_1vs1View view = (UI2_1vs1View)Get(vs, "m_view");
+        Paths(view.BtnReady.transform, "ON", "OFF");
+        foreach (Battle1vs1PlayerInfo player in new[] { view.Player1, view.Player2 })   // each player's two labels under its own object
+        {
+            Transform p = Part<Transform>(view.transform, player == view.Player1 ? "player1" : "player2");
+            player.LabelID.transform.SetParent(p, false); player.LabelVictory.transform.SetParent(p, false);
+        }
+        Field(view, "m_usingStamina", new[] { Part<UILabel>(view.transform, "usingStamina0"), Part<UILabel>(view.transform, "usingStamina1") });
+        UI2_1vs1FriendListViewController friends = Part<UI2_1vs1FriendListViewController>(ui.transform, UI2_ViewCode.VSMODE_FRIENDLIST.ToString());
+        CellTemplate<UI2_Battle_1vs1_ListCellViewController>(((UI2_1vs1FriendListView)Get(friends, "m_view")).DragPanel, "friendLine");
+        UI2_RankVSViewController rank = Part<UI2_RankVSViewController>(ui.transform, UI2_ViewCode.RANK_VSMODE.ToString());
+        UI2_RankVSView rankView = (UI2_RankVSView)Get(rank, "m_view");
+        Transform reward = rank.m_rewardViewController.GetComponentsInChildren<UIViewCollection>(true)[0].transform;   // last week's reward list, as the racing rank's
+        Part<Transform>(reward, "View/BtnClose");
+        for (int i = 1; i <= 6; i++) Part<Transform>(reward, "View/RewardList/" + i);
+        Type[] tabs = { typeof(UI2_RankVS_FriendTabView), typeof(UI2_RankVS_WorldTabView) };
+        rankView.TabList = new GeneralTabView[tabs.Length];
+        for (int i = 0; i < tabs.Length; i++)
+        {
+            Transform root = Part<Transform>(rankView.transform, "tab" + i);
+            Part<Transform>(root, "Tab");
+            Component tab = Part<Transform>(root, "View").gameObject.AddComponent(tabs[i]);
+            rankView.TabList[i] = new GeneralTabView().Init(root.gameObject);
+            UIDraggablePanel2 panel = (UIDraggablePanel2)tab.GetType().GetProperty("DragPanel").GetValue(tab);
+            CellTemplate<UI2_RankListCellViewControlloer>(panel, "rankLine");
+        }
     }
 
     // The lotto (issue 17): its screen, a product cell a line (an item cell as the inventory's), its two machines (each a
@@ -483,6 +520,44 @@ public static class Scenes
             "BOTTOM/CASTING/BAIT_LIST/BUTTON/BUTTON_LEFT", "BOTTOM/CASTING/BAIT_LIST/BUTTON/BUTTON_RIGHT", "BOTTOM/CASTING/BAIT_LIST/PAGE/Label");
         for (int i = 1; i <= 8; i++) Paths(cast.transform, "BOTTOM/CASTING/BAIT_LIST/LIST/" + i + "/PREFAB_ITEM_ICON_1/SELECT");
         Paths(cast.BtnAutoMode.transform, "ON", "OFF");
+        VersusBattle(ui, boatView);
+    }
+
+    // The fishing scene's VS parts (issue 9): the boat's 1vs1 info (time left, both players' progress), the rule view (the rule,
+    // its three targets, both players' target slots: none, caught, a record, locked) and the result (win, lose or draw; both players).
+    static void VersusBattle(Transform ui, UI2_BattleBoatView boatView)
+    {
+        boatView.VSModeObject.SetActive(false);   // shown by the boat's screen in a VS game only
+        UI2_Battle_1vs1Info info = boatView.VSModeObject.AddComponent<UI2_Battle_1vs1Info>();
+        info.m_playerInfo = new UI2_VSModePlayInfo[2];
+        for (int i = 0; i < 2; i++)
+        {
+            Transform p = Part<Transform>(info.transform, "player" + i);
+            info.m_playerInfo[i] = new UI2_VSModePlayInfo { m_object = p.gameObject, m_labelRank = Part<UILabel>(p, "labelRank"), m_labelNicnName = Part<UILabel>(p, "labelNickName"), m_labelProgress = Part<UILabel>(p, "labelProgress") };
+        }
+        UI2_BattleRuleView rule = (UI2_BattleRuleView)Get(Part<UI2_BattleRuleViewController>(ui, UI2_ViewCode.VSMODE_RULE.ToString()), "m_view");
+        rule.LabelTarget = new UILabel[3];
+        for (int i = 0; i < 3; i++) rule.LabelTarget[i] = Part<UILabel>(rule.transform, "labelTarget" + i);
+        rule.Player = new BattleRulePlayer[2];
+        for (int i = 0; i < 2; i++)
+        {
+            Transform p = Part<Transform>(rule.transform, "player" + i);
+            GameObject[] targets = new GameObject[3];
+            for (int t = 0; t < 3; t++)
+            {
+                Transform slot = Part<Transform>(p, "target" + t);
+                targets[t] = slot.gameObject;
+                slot.gameObject.AddComponent<UIObjectSelect>().Init(Part<Transform>(slot, "none").gameObject, Part<Transform>(slot, "check").gameObject, Part<UILabel>(slot, "size").gameObject, Part<Transform>(slot, "lock").gameObject);
+            }
+            rule.Player[i] = new BattleRulePlayer { LabelNickname = Part<UILabel>(p, "labelNickname"), TargetList = targets };
+        }
+        UI2_1vs1ResultView result = (UI2_1vs1ResultView)Get(Part<UI2_1vs1ResultVewController>(ui, UI2_ViewCode.VSMODEResult.ToString()), "m_view");
+        result.Player = new Battle1vs1ResultPlayerInfo[2];
+        for (int i = 0; i < 2; i++)
+        {
+            Transform p = Part<Transform>(result.transform, "player" + i);
+            result.Player[i] = new Battle1vs1ResultPlayerInfo { LabelWin_Lose = Part<UILabel>(p, "labelWin_Lose"), LabelName = Part<UILabel>(p, "labelName"), LabelScore = Part<UILabel>(p, "labelScore"), LabelRankScore = Part<UILabel>(p, "labelRankScore") };
+        }
     }
 
     // The note mini-game's screen (the scene's ui_Note, the note manager's): the pool's parent, the hook with its judgement

@@ -37,12 +37,12 @@ namespace GameServer
             ByCode[278] = (q, a, s) => { string nick = q.ReadString(); a.Write(Join("guest:" + Guest(q.ReadCharString()), nick, null)); };
             // GS_INIT (user info): a new user's basic info (UserBasicInfo.Unpack), then the stamina time stamp.
             ByCode[0x500] = (q, a, s) => a.Write(SUCCESS).Write(CharacterOf(q.ReadInt())).Write(NewGold).Write(START_CASH).Write(START_ENERGY).Write(START_LEVEL)
-                .Write(0).Write(START_LICENCE).Write(0).Write(0).Write(0).Write(0)   // exp, licence, guild, wins, losses, win points
+                .Write(0).Write(START_LICENCE).Write(0).Write(Versus.Of(s_gameAccID).Wins).Write(Versus.Of(s_gameAccID).Losses).Write(Versus.Of(s_gameAccID).Points)   // exp, licence, guild, wins, losses, win points
                 .Write(0).Write((short)0).Write(0).Write(0)                     // the biggest fish: none
                 .Write((byte)1).Write((byte)1).Write((byte)0).Write((short)0).Write(Aquariums.MAIN).Write((byte)0).Write((short)0) // characters open, slots, aquarium, step jump, guild position
                 .Write((short)0).Write((short)0).Write((short)0).Write(0L);    // tournament places, stamina time
             // GS_USER_INFO_UPDATE: the user's basic info (UserBasicInfo.Pack), the character chosen first: it stays with the account.
-            ByCode[0x502] = (q, a, s) => { lock (s_characters) s_characters[s_gameAccID] = q.ReadByte(); a.Write(SUCCESS).WriteZeros(ZERO_FILL); };
+            ByCode[0x502] = (q, a, s) => { lock (s_characters) s_characters[s_gameAccID] = q.ReadByte(); q.ReadInt(); q.ReadInt(); q.ReadInt(); KeepLevel(s_gameAccID, q.ReadInt()); a.Write(SUCCESS).WriteZeros(ZERO_FILL); };
             // The championship info: none is held (a held one's answer carries its start date and stage).
             ByCode[4608] = (q, a, s) => a.Write((byte)0);
             // The user's equip, using and parts item lists (the account id echoed, the parts' character type too): empty.
@@ -71,6 +71,7 @@ namespace GameServer
             Vip.Register();   // the VIP level and points (Vip.cs, issue 17)
             Jackpot.Register();   // the stages' jackpots (Jackpot.cs, issue 17)
             Marbles.Register(ByCode);   // the marbles, sockets and enchant jewels each account holds (Marbles.cs, issue 13)
+            Versus.Register();   // the VS mode's matches, games and rank (Versus.cs, issue 9)
         }
 
         static Account s_current;   // the account that logged in last (one client at a time)
@@ -116,6 +117,11 @@ namespace GameServer
             lock (s_characters) { s_gameAccID = accID; if (!s_characters.TryGetValue(accID, out character)) s_characters[accID] = character = NewCharacter; }
             return character;
         }
+        public static byte Character(int accID) { byte character; lock (s_characters) return s_characters.TryGetValue(accID, out character) ? character : NewCharacter; }
+        // The level that each account's client last sent in its user info update (a new account: START_LEVEL).
+        static readonly Dictionary<int, int> s_levels = new Dictionary<int, int>();
+        public static int LevelOf(int accID) { int level; lock (s_levels) return s_levels.TryGetValue(accID, out level) ? level : START_LEVEL; }
+        public static void KeepLevel(int accID, int level) { lock (s_levels) s_levels[accID] = level; }
         public static int AccID(string key) { Account account; lock (s_accounts) return s_accounts.TryGetValue(key, out account) ? account.AccID : 0; }
         public static int CurrentAccID { get { Account c = s_current; return c == null ? 0 : c.AccID; } }
         public static List<KeyValuePair<int, string>> Users() { lock (s_accounts) { var users = new List<KeyValuePair<int, string>>(); foreach (Account a in s_accounts.Values) users.Add(new KeyValuePair<int, string>(a.AccID, a.Nick)); return users; } }

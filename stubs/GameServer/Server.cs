@@ -19,6 +19,10 @@ namespace GameServer
         readonly List<TcpClient> m_clients = new List<TcpClient>();
         volatile bool m_stopped;
 
+        // The connection whose request is being answered (on that connection's thread): a handler keeps it to send alerts.
+        [ThreadStatic] static Connection t_current;
+        public static Connection Current { get { return t_current; } }
+
         public Server(int port)
         {
             m_listener = new TcpListener(IPAddress.Loopback, port);
@@ -45,16 +49,18 @@ namespace GameServer
             {
                 client.NoDelay = true;
                 NetworkStream stream = client.GetStream();
+                t_current = new Connection(stream);
                 for (PacketReader request; (request = PacketWriter.Read(stream)) != null; )
                 {
                     byte[] answer = Answers.Answer(request, this);
-                    stream.Write(answer, 0, answer.Length);
+                    t_current.Answer(answer);
                     Log(string.Format("0x{0:X4} / {1} -> 0x{2:X4} ({3} bytes)", request.Code, request.SubCode, request.Code + 1, answer.Length - 12));
                 }
             }
             catch (Exception e) when (e is IOException || e is SocketException || e is ObjectDisposedException || e is InvalidDataException) { }
             finally
             {
+                if (t_current != null) t_current.Close();
                 lock (m_clients) m_clients.Remove(client);
                 client.Close();
             }

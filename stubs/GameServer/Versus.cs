@@ -1,0 +1,217 @@
+// The 1vs1 VS mode (issue 9): the battle server's rooms and the game server's VS rank.
+// A random match (0xC00) or an invite (0xC04) makes a room of two sides: the client's, and an opponent that the stand-in
+// makes from an account it holds (a random match: the account whose ranking points are nearest the player's, the one that
+// joined last among equals; an invite: the friend asked). That opponent plays no part of its own: it is ready and loaded at
+// once and sends no points, so its score stays 0. No other account held: the match waits until cancelled.
+// The client, the room's master, sends the rule (0xC20); both sides' ready (0xC12) and map loading (0xC16) start the game;
+// each side's points (0xC1A) go to the other. The game is over when its time is (GameSeconds after its start) or, under
+// a target rule, when a side has its three targets: each connected side is told its result (eVSMODEWINSTATE: 0 draw,
+// 1 win, 2 lose; the higher score wins), and a random match's sides win 10 or lose 5 ranking points (not below 0).
+// A side that leaves a game on (0xC1E) loses it. The games, wins, losses and ranking points are kept by account (the user
+// info answers them) and ranked for the VS rank (this week's, the accounts that played; last week's is empty).
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace GameServer
+{
+    public static class Versus
+    {
+        public const int TIMEOVERSEC = 180, TARGET_COUNT = 3, WIN_POINT = 10, LOSE_POINT = 5;
+        const byte DRAW = 0, WIN = 1, LOSE = 2;
+        const int FAST_TARGET = 1, FAST_TARGETGRADE = 2;
+        public static int GameSeconds = TIMEOVERSEC;   // a game's time (tests may shorten it)
+
+        public class Record { public int Games, Wins, Losses, Points; }
+        static readonly Dictionary<int, Record> s_records = new Dictionary<int, Record>();
+
+        public static Record Of(int accID)
+        {
+            lock (s_records)
+            {
+                Record record;
+                if (!s_records.TryGetValue(accID, out record)) s_records[accID] = record = new Record();
+                return record;
+            }
+        }
+
+        class Side { public int AccID; public Connection Link; public bool Ready, Loaded; public int Score; }
+        class Room { public Side[] Sides; public bool Random, Started, Over; public int Rule; public int[] RuleInfo = new int[0]; public DateTime Start; }
+        static readonly List<Room> s_rooms = new List<Room>();
+        static Timer s_clock;
+
+        // The room of the connection's side, and that side's index in it.
+        static Room RoomOf(Connection link, out int side)
+        {
+            foreach (Room room in s_rooms)
+                for (side = 0; side < 2; side++) if (room.Sides[side].Link == link) return room;
+            side = 0;
+            return null;
+        }
+
+        static void Alert(Side side, int code, PacketWriter body, bool later)
+        {
+            if (side.Link == null) return;
+            if (later) side.Link.Later(code, body); else side.Link.Send(code, body);
+        }
+
+        // The client's side against the account held: the opponent is made known (the client is the room's master).
+        static void Match(int opponent, bool random)
+        {
+            Room room = new Room { Random = random, Sides = new[] { new Side { AccID = Answers.CurrentAccID, Link = Server.Current }, new Side { AccID = opponent, Ready = true, Loaded = true } } };
+            s_rooms.Add(room);
+            string nick = Answers.Users().Find(u => u.Key == opponent).Value;
+            byte character = Answers.Character(opponent);
+            PacketWriter match = new PacketWriter().Write(opponent).Write(nick).Write(Of(opponent).Points).Write((int)Answers.START_LICENCE).Write(character).Write((short)8);
+            long[] parts = Items.Parts(opponent, character);
+            for (int i = 0; i < 8; i++)
+            {
+                Items.Equip worn = Items.Of(opponent).Find(e => e.ID == parts[i] && parts[i] != 0);
+                match.Write(worn == null ? 0 : worn.Code);
+            }
+            Alert(room.Sides[0], 0xC11, match.Write((byte)1), true);
+        }
+
+        static void Leave(Connection link)
+        {
+            int side;
+            Room room = RoomOf(link, out side);
+            if (room == null) return;
+            s_rooms.Remove(room);
+            if (room.Over) return;
+            if (room.Started) End(room, 1 - side);
+            Alert(room.Sides[1 - side], 0xC24, new PacketWriter(), false);
+        }
+
+        // The game is over: the winner's side (-1: by the scores), each side told its result; a random match's points.
+        static void End(Room room, int winner)
+        {
+            room.Over = true;
+            if (winner < 0 && room.Sides[0].Score != room.Sides[1].Score) winner = room.Sides[0].Score > room.Sides[1].Score ? 0 : 1;
+            for (int i = 0; i < 2; i++)
+            {
+                byte result = winner < 0 ? DRAW : winner == i ? WIN : LOSE;
+                if (room.Random)
+                {
+                    Record record = Of(room.Sides[i].AccID);
+                    lock (s_records)
+                    {
+                        record.Games++;
+                        if (result == WIN) { record.Wins++; record.Points += WIN_POINT; }
+                        if (result == LOSE) { record.Losses++; record.Points = Math.Max(0, record.Points - LOSE_POINT); }
+                    }
+                }
+                Alert(room.Sides[i], 0xC23, new PacketWriter().Write(result), false);
+            }
+        }
+
+        static void Tick(object state)
+        {
+            lock (s_rooms)
+                foreach (Room room in s_rooms)
+                    if (room.Started && !room.Over && (DateTime.UtcNow - room.Start).TotalSeconds >= GameSeconds) End(room, -1);
+        }
+
+        // The accounts that played a random match by their ranking points, best first.
+        static List<KeyValuePair<int, Record>> Ranking()
+        {
+            lock (s_records)
+            {
+                List<KeyValuePair<int, Record>> list = new List<KeyValuePair<int, Record>>(s_records);
+                list.RemoveAll(r => r.Value.Games == 0);
+                list.Sort((x, y) => y.Value.Points != x.Value.Points ? y.Value.Points.CompareTo(x.Value.Points) : x.Key.CompareTo(y.Key));
+                return list;
+            }
+        }
+
+        public static void Register()
+        {
+            s_clock = new Timer(Tick, null, 100, 100);
+            Dictionary<int, Action<PacketReader, PacketWriter, Server>> byCode = Answers.ByCode;
+            byCode[0xC00] = (q, a, s) =>   // BS_VSMODE_MATCHING_REGISTER (the licence): matched with the nearest account held
+            {
+                int me = Answers.CurrentAccID, points = Of(me).Points;
+                List<KeyValuePair<int, string>> others = Answers.Users().FindAll(u => u.Key != me);
+                others.Sort((x, y) => Math.Abs(Of(x.Key).Points - points) != Math.Abs(Of(y.Key).Points - points) ? Math.Abs(Of(x.Key).Points - points).CompareTo(Math.Abs(Of(y.Key).Points - points)) : y.Key.CompareTo(x.Key));
+                a.Write(Answers.SUCCESS);
+                lock (s_rooms) { Leave(Server.Current); if (others.Count > 0) Match(others[0].Key, true); }
+            };
+            byCode[0xC04] = (q, a, s) =>   // BS_VSMODE_MATCHING_FREINDINVITE (the friend's account): the friend is the opponent
+            {
+                int friend = q.ReadInt();
+                bool held = Answers.Users().Exists(u => u.Key == friend);
+                a.Write(held ? Answers.SUCCESS : (byte)0);
+                lock (s_rooms) { Leave(Server.Current); if (held) Match(friend, false); }
+            };
+            byCode[0xC02] = byCode[0xC08] = byCode[0xC1E] = (q, a, s) =>   // cancel the match, cancel the invite, leave the game
+            {
+                lock (s_rooms) Leave(Server.Current);
+                a.Write(Answers.SUCCESS);
+            };
+            byCode[0xC20] = (q, a, s) =>   // BS_VSMODE_RULESET (VSModeRuleInfo.Pack): both sides are told the rule
+            {
+                int[] rule = new int[2 + 2 * TARGET_COUNT];
+                for (int i = 0; i < rule.Length; i++) rule[i] = q.ReadInt();
+                a.Write(Answers.SUCCESS);
+                lock (s_rooms)
+                {
+                    int side;
+                    Room room = RoomOf(Server.Current, out side);
+                    if (room == null) return;
+                    room.Rule = rule[0];
+                    room.RuleInfo = rule;
+                    foreach (Side each in room.Sides)
+                    {
+                        PacketWriter body = new PacketWriter();
+                        foreach (int value in rule) body.Write(value);
+                        Alert(each, 0xC25, body, true);
+                    }
+                }
+            };
+            byCode[0xC12] = byCode[0xC16] = (q, a, s) =>   // ready, map loaded: when both sides are, the ready is complete, the game starts
+            {
+                bool ready = q.Code == 0xC12;
+                a.Write(Answers.SUCCESS);
+                lock (s_rooms)
+                {
+                    int side;
+                    Room room = RoomOf(Server.Current, out side);
+                    if (room == null) return;
+                    if (ready) room.Sides[side].Ready = true; else room.Sides[side].Loaded = true;
+                    if (!(ready ? room.Sides[0].Ready && room.Sides[1].Ready : room.Sides[0].Loaded && room.Sides[1].Loaded)) return;
+                    if (!ready) { room.Started = true; room.Start = DateTime.UtcNow; }
+                    foreach (Side each in room.Sides) Alert(each, ready ? 0xC15 : 0xC19, new PacketWriter(), true);
+                }
+            };
+            byCode[0xC1A] = (q, a, s) =>   // BS_VSMODE_GAME_POINTGET (the side's score): to the other side; a target rule's three targets end it
+            {
+                int score = q.ReadInt();
+                a.Write(Answers.SUCCESS);
+                lock (s_rooms)
+                {
+                    int side;
+                    Room room = RoomOf(Server.Current, out side);
+                    if (room == null || !room.Started || room.Over) return;
+                    room.Sides[side].Score = score;
+                    Alert(room.Sides[1 - side], 0xC22, new PacketWriter().Write(score), true);
+                    if ((room.Rule == FAST_TARGET || room.Rule == FAST_TARGETGRADE) && score >= TARGET_COUNT) End(room, side);
+                }
+            };
+            byCode[0xF0C] = (q, a, s) =>   // GS_RANK_VSMODE_RANK (an account): its rank and ranking points this week (last week: none)
+            {
+                int accID = q.ReadInt();
+                a.Write(Answers.SUCCESS).Write(accID).Write(Ranking().FindIndex(r => r.Key == accID) + 1).Write(Of(accID).Points).Write(0).Write(0);
+            };
+            byCode[0xF0E] = (q, a, s) =>   // GS_RANK_VSMODE_RANK_LIST (week, offset from 1, count): accID, rank, points, nickname, level
+            {
+                byte type = q.ReadByte();
+                int offset = Math.Max(1, q.ReadInt()), count = q.ReadInt();
+                List<KeyValuePair<int, Record>> list = type == 0 ? Ranking() : new List<KeyValuePair<int, Record>>();
+                List<KeyValuePair<int, string>> users = Answers.Users();
+                a.Write(Answers.SUCCESS).Write(type).Write((short)Math.Max(0, Math.Min(count, list.Count - offset + 1)));
+                for (int i = offset - 1; i < list.Count && i < offset - 1 + count; i++)
+                    a.Write(list[i].Key).Write(i + 1).Write(list[i].Value.Points).Write(users.Find(u => u.Key == list[i].Key).Value).Write(Answers.LevelOf(list[i].Key));
+            };
+        }
+    }
+}
