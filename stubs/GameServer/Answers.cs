@@ -36,7 +36,7 @@ namespace GameServer
             ByCode[276] = (q, a, s) => { q.ReadInt(); Login(a, s, "guest:" + q.ReadCharString(), null, 0, NO_ACCOUNT); };
             ByCode[278] = (q, a, s) => { string nick = q.ReadString(); a.Write(Join("guest:" + Guest(q.ReadCharString()), nick, null)); };
             // GS_INIT (user info): a new user's basic info (UserBasicInfo.Unpack), then the stamina time stamp.
-            ByCode[0x500] = (q, a, s) => UserInfo(a.Write(SUCCESS), CharacterOf(q.ReadInt())).Write(0L);    // stamina time
+            ByCode[0x500] = (q, a, s) => { int accID = q.ReadInt(); UserInfo(a.Write(SUCCESS), accID, CharacterOf(accID)).Write(0L); };    // stamina time
             // GS_USER_OTHERUSERINFO (a profile, a friend's info): that account's basic info as a new user's, its nickname and last access.
             ByCode[0x514] = (q, a, s) =>
             {
@@ -44,10 +44,10 @@ namespace GameServer
                 byte character;
                 lock (s_characters) s_characters.TryGetValue(accID, out character);
                 DateTime at = LastAccess(accID);
-                UserInfo(a.Write(SUCCESS).Write(accID), character).Write(Users().Find(u => u.Key == accID).Value).Write((short)at.Year).Write((short)at.Month).Write((short)at.Day).Write((short)at.Hour);
+                UserInfo(a.Write(SUCCESS).Write(accID), accID, character).Write(Users().Find(u => u.Key == accID).Value).Write((short)at.Year).Write((short)at.Month).Write((short)at.Day).Write((short)at.Hour);
             };
             // GS_USER_INFO_UPDATE: the user's basic info (UserBasicInfo.Pack), the character chosen first: it stays with the account.
-            ByCode[0x502] = (q, a, s) => { lock (s_characters) s_characters[s_gameAccID] = q.ReadByte(); a.Write(SUCCESS).WriteZeros(ZERO_FILL); };
+            ByCode[0x502] = (q, a, s) => { lock (s_characters) s_characters[s_gameAccID] = q.ReadByte(); q.ReadInt(); q.ReadInt(); q.ReadInt(); KeepLevel(s_gameAccID, q.ReadInt()); a.Write(SUCCESS).WriteZeros(ZERO_FILL); };
             ByCode[0x510] = (q, a, s) => a.Write(SUCCESS).Write(DateTimeOffset.UtcNow.ToUnixTimeSeconds());   // GS_USER_TIME: the server's clock (issue 12)
             // The championship info: none is held (a held one's answer carries its start date and stage).
             ByCode[4608] = (q, a, s) => a.Write((byte)0);
@@ -78,13 +78,14 @@ namespace GameServer
             Jackpot.Register();   // the stages' jackpots (Jackpot.cs, issue 17)
             Marbles.Register(ByCode);   // the marbles, sockets and enchant jewels each account holds (Marbles.cs, issue 13)
             Treasure.Register();   // the treasure map pieces, relic pieces and relic items each account holds (Treasure.cs, issue 11)
+            Versus.Register();   // the VS mode's matches, games and rank (Versus.cs, issue 9)
         }
 
-        // A user's basic info (UserBasicInfo.Unpack) as a new user's, with its character.
-        static PacketWriter UserInfo(PacketWriter a, byte character)
+        // A user's basic info (UserBasicInfo.Unpack) as a new user's, with its character and its VS record.
+        static PacketWriter UserInfo(PacketWriter a, int accID, byte character)
         {
             return a.Write(character).Write(NewGold).Write(START_CASH).Write(START_ENERGY).Write(START_LEVEL)
-                .Write(0).Write(START_LICENCE).Write(0).Write(0).Write(0).Write(0)   // exp, licence, guild, wins, losses, win points
+                .Write(0).Write(START_LICENCE).Write(0).Write(Versus.Of(accID).Wins).Write(Versus.Of(accID).Losses).Write(Versus.Of(accID).Points)   // exp, licence, guild, wins, losses, win points
                 .Write(0).Write((short)0).Write(0).Write(0)                     // the biggest fish: none
                 .Write((byte)1).Write((byte)1).Write((byte)0).Write((short)0).Write(Aquariums.MAIN).Write((byte)0).Write((short)0) // characters open, slots, aquarium, step jump, guild position
                 .Write((short)0).Write((short)0).Write((short)0);               // tournament places
@@ -137,6 +138,11 @@ namespace GameServer
             lock (s_characters) { s_gameAccID = accID; if (!s_characters.TryGetValue(accID, out character)) s_characters[accID] = character = NewCharacter; }
             return character;
         }
+        public static byte Character(int accID) { byte character; lock (s_characters) return s_characters.TryGetValue(accID, out character) ? character : NewCharacter; }
+        // The level that each account's client last sent in its user info update (a new account: START_LEVEL).
+        static readonly Dictionary<int, int> s_levels = new Dictionary<int, int>();
+        public static int LevelOf(int accID) { int level; lock (s_levels) return s_levels.TryGetValue(accID, out level) ? level : START_LEVEL; }
+        public static void KeepLevel(int accID, int level) { lock (s_levels) s_levels[accID] = level; }
         public static int AccID(string key) { Account account; lock (s_accounts) return s_accounts.TryGetValue(key, out account) ? account.AccID : 0; }
         public static int CurrentAccID { get { Account c = s_current; return c == null ? 0 : c.AccID; } }
         public static List<KeyValuePair<int, string>> Users() { lock (s_accounts) { var users = new List<KeyValuePair<int, string>>(); foreach (Account a in s_accounts.Values) users.Add(new KeyValuePair<int, string>(a.AccID, a.Nick)); return users; } }

@@ -1,6 +1,7 @@
 // The friend search and the friend requests (issue 15): a search answers the accounts whose nickname holds the text
 // (not the searcher's own); a request is kept from the logged-in account to the account it asked; an account lists the
-// requests it was sent, and one it allows makes the two friends (the friend list, for a visit to a friend's aquarium).
+// requests it was sent, and one it allows makes the two friends (the friend list: a visit to a friend's aquarium, issue 12;
+// the VS mode's friend duel and rank, issue 9).
 using System;
 using System.Collections.Generic;
 
@@ -16,9 +17,10 @@ namespace GameServer
 
         // The friends of each account, kept when a request is allowed (both ways).
         static readonly HashSet<KeyValuePair<int, int>> s_friends = new HashSet<KeyValuePair<int, int>>();
+        public static void Befriend(int a, int b) { lock (s_friends) { s_friends.Add(new KeyValuePair<int, int>(a, b)); s_friends.Add(new KeyValuePair<int, int>(b, a)); } }
 
-        // A user as UserSimpleData.UnPack reads it (accID, nickname, win points, level, licence).
-        static void User(PacketWriter a, KeyValuePair<int, string> u) { a.Write(u.Key).Write(u.Value).Write(0).Write(Answers.START_LEVEL).Write((short)1); }
+        // A user as UserSimpleData.UnPack reads it (accID, nickname, ranking points, level, licence).
+        static void User(PacketWriter a, KeyValuePair<int, string> u) { a.Write(u.Key).Write(u.Value).Write(Versus.Of(u.Key).Points).Write(Answers.LevelOf(u.Key)).Write((short)Answers.START_LICENCE); }
 
         public static void Register(Dictionary<int, Action<PacketReader, PacketWriter, Server>> byCode)
         {
@@ -44,10 +46,10 @@ namespace GameServer
             {
                 int me = Answers.CurrentAccID, other = q.ReadInt();
                 lock (s_requests) s_requests.Remove(new KeyValuePair<int, int>(other, me));
-                lock (s_friends) { s_friends.Add(new KeyValuePair<int, int>(me, other)); s_friends.Add(new KeyValuePair<int, int>(other, me)); }
+                Befriend(me, other);
                 a.Write(Answers.SUCCESS);
             };
-            byCode[0xB14] = (q, a, s) =>   // GS_FRIEND_LIST: ExFriendData.UnPack a friend (the user, offline, its last access, no rank)
+            byCode[0xB14] = (q, a, s) =>   // GS_FRIEND_LIST: ExFriendData.UnPack a friend (the user, connected: the stand-in plays any account it holds, Versus.cs; its last access, no rank)
             {
                 int me = Answers.CurrentAccID;
                 List<KeyValuePair<int, string>> friends;
@@ -57,7 +59,7 @@ namespace GameServer
                 {
                     DateTime at = Answers.LastAccess(u.Key);
                     User(a, u);
-                    a.Write((byte)0).Write((short)at.Year).Write((short)at.Month).Write((short)at.Day).Write((short)at.Hour).Write(0);
+                    a.Write((byte)1).Write((short)at.Year).Write((short)at.Month).Write((short)at.Day).Write((short)at.Hour).Write(0);
                 }
             };
         }
