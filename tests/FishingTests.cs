@@ -22,7 +22,6 @@ public class FishingTests : SessionTest
     {
         Assert.True(GameSession.JoinAsGuest(nickname));
         WearStarterGear();
-        GameMgr.Instance.Mission.SetQuest(11200010);   // the first story quest, as the quest list gives a new user
         PlayerLoop.Run(2f);
         GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnSingleMode");
         Assert.Equal("초록 호수", GameSession.Label("/UI2_UIManager/SingleMode/view/dragPanel/Grid/stageLine/cell/_lbStageName"));
@@ -134,6 +133,30 @@ public class FishingTests : SessionTest
         Assert.True(0 < damage[0] && damage[0] < damage[1] && damage[1] < damage[2]);
         Assert.Equal(0, damage[3]);
         Assert.True(farther[3] > 0);
+    }
+
+    // The first story quest (catch a fish) completes with the first catch: after the sale its success talk pages on, the
+    // complete view shows the quest, and its OK pays the reward: the quest's exp (to level 2, the level-up view) and its
+    // item by mail.
+    [Fact]
+    public void TheFirstCatchCompletesTheFirstQuest()
+    {
+        CastFromTheLounge("의뢰낚시꾼", Define.BAIT_LIST[0]);
+        Assert.True(GameSession.RunUntil(HookShows));
+        GameSession.Tap(HOOK);
+        Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/BattleResult") != null && GameObject.Find("/UI2_UIManager/BattleResult").GetComponent<UI2_BattleResultViewController>().IsActiveAble));
+        GameSession.Tap("/UI2_UIManager/BattleResult/view/btnSell");
+        const string TALK = "/GameMgr/Mission/questTalkController/view/", DONE = "/GameMgr/Mission/questCompleteController/view/";
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(TALK + "labelTalkText") == "잘했어! 첫 물고기를 잡았구나."));
+        GameSession.Tap(TALK + "btnTouch");
+        Assert.Equal("그 물고기는 팔거나 수족관에 넣을 수 있어.", GameSession.Label(TALK + "labelTalkText"));
+        GameSession.Tap(TALK + "btnTouch");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(DONE + "labelTitle") == "첫 번째 의뢰"));
+        Assert.Equal("물고기 잡기", GameSession.Label(DONE + "labelTarget"));
+        PlayerLoop.Run(1f);
+        GameSession.Tap(DONE + "btnOK");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label("/GameMgr/LevelUpViewController/effectView/labelLevel") == "2"));
+        Assert.True(GameSession.RunUntil(() => Program.Show().Contains("\"보상이 우편함으로 지급되었습니다.\"")));
     }
 
     // The battle menu (the top bar's menu button) leaves the map: asked and confirmed, the game goes back to the lounge.
