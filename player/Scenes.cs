@@ -308,19 +308,53 @@ public static class Scenes
         UI2_Almanac_FishTabView fish = Part<UI2_Almanac_FishTabView>(view.transform, "tab0/View");
         UI2_Almanac_BonusTabView bonus = Part<UI2_Almanac_BonusTabView>(view.transform, "tab1/View");
         CellTemplate<UI2_AlmanacMapListCellViewController>(fish.MapDragPanel, "mapLine");
-        CellTemplate<UI2_AlmanacCardlistCellViewControlloer>(fish.DragPanel, "cardLine");
+        GameObject cardLine = GameObject.Placeholder("cardLine", false);   // a row of ten cards (a stage's fish)
+        cardLine.transform.SetParent(fish.DragPanel.transform, false);
+        GameObject[] cards = new GameObject[10];
+        for (int i = 0; i < cards.Length; i++)
+        {
+            UI2_AlmanacCardlistCellViewControlloer card = Part<UI2_AlmanacCardlistCellViewControlloer>(cardLine.transform, "cell" + i);
+            card.gameObject.AddComponent<UIDragPanelContents>();
+            CardGrades(card.View);
+            cards[i] = card.gameObject;
+        }
+        cardLine.AddComponent<cUIScrollListBase>().lineCell = cards;
+        cardLine.SetActive(false);
+        fish.DragPanel.TemplatePrefab = cardLine;
         CellTemplate<UI2_AlmanacMapListCellViewController>(bonus.MapDragPanel, "mapLine");
         CellTemplate<UI2_AlmanacBonusListCellViewController>(bonus.BonusDragPanel, "bonusLine");
+        Reward(bonus.BonusDragPanel.TemplatePrefab.transform.Find("cell"), "_reward");
         view.TabList = new[] { new GeneralTabView().Init(view.transform.Find("tab0").gameObject), new GeneralTabView().Init(view.transform.Find("tab1").gameObject) };
-        Part<UI2_FishCardViewController>(ui.transform, UI2_ViewCode.FISHCARD.ToString());
-        Part<UI2_FishBookBonuseFishListViewController>(ui.transform, UI2_ViewCode.FISHBOOKBONUSE_FISHLIST.ToString());
+        UI2_AlmanacCardinfoView card0 = Part<UI2_FishCardViewController>(ui.transform, UI2_ViewCode.FISHCARD.ToString()).GetComponentsInChildren<UI2_AlmanacCardinfoView>(true)[0];
+        Transform turn = card0.BtnCard.transform;   // the card that turns over (its clip CARDFLIP): its front and its back, each on a side of its own
+        turn.gameObject.AddComponent<Animation>().clip = new AnimationClip { name = "CARDFLIP" };
+        card0.CardFront.transform.SetParent(Part<Transform>(turn, "front"), false);
+        CardGrades(card0.CardFront.AddComponent<UI2_FishCardFront>());
+        card0.CardBack.transform.SetParent(Part<Transform>(turn, "back"), false);
+        card0.CardBack.AddComponent<UI2_FishCardBack>();
+        UI2_AlmanacBonusCardListView list = Part<UI2_FishBookBonuseFishListViewController>(ui.transform, UI2_ViewCode.FISHBOOKBONUSE_FISHLIST.ToString()).GetComponentsInChildren<UI2_AlmanacBonusCardListView>(true)[0];
+        list.CardList = new UI2_FishCardFront[FishBookBonusData.MAXFISHCOUNT];   // the bonus's fish: a card each
+        for (int i = 0; i < list.CardList.Length; i++) CardGrades(list.CardList[i] = Part<UI2_FishCardFront>(list.Grid.transform, "card" + i + "/cardFront"));
+    }
+
+    // A fish card's front: a mark for each grade (0 none caught, 1 to 5).
+    static void CardGrades(UI2_FishCardFront card)
+    {
+        Field(card, "m_gradeList", Children(card.transform, "grade", 6));
     }
 
     // The rank popup, the rank list of a racing map (issues 10, 16: a rank cell a line) and the racing mode screen.
     static void RankAndRacing(UI2_UIManager ui)
     {
         Part<UI2_RankPopupViewController>(ui.transform, UI2_ViewCode.RankList.ToString());
-        UI2_RankViewController rank = Part<UI2_RankViewController>(ui.transform, UI2_ViewCode.RANK_RACING.ToString());
+        RankView(ui.transform, UI2_ViewCode.RANK_RACING);
+        Part<UI2_RacingMoveViewController>(ui.transform, UI2_ViewCode.RacingMode.ToString());
+    }
+
+    // A rank list (a rank cell a line) with its reward list.
+    static void RankView(Transform ui, UI2_ViewCode code)
+    {
+        UI2_RankViewController rank = Part<UI2_RankViewController>(ui, code.ToString());
         UIDraggablePanel2 panel = rank.GetComponentsInChildren<UI2_RankStageView>(true)[0].DragPanel;
         Transform reward = rank.m_rewardViewController.GetComponentsInChildren<UIViewCollection>(true)[0].transform;   // last week's reward list: six rank lines
         Part<Transform>(reward, "View"); Part<Transform>(reward, "View/BtnClose");
@@ -332,7 +366,26 @@ public static class Scenes
         cellLine.AddComponent<cUIScrollListBase>().lineCell = new[] { cell.gameObject };
         cellLine.SetActive(false);
         panel.TemplatePrefab = cellLine;
-        Part<UI2_RacingMoveViewController>(ui.transform, UI2_ViewCode.RacingMode.ToString());
+    }
+
+    // The fishing battle's ranks and menu (issues 8, 16): the result's medals, the stage's rank, the caught fish's best records (a tab
+    // for the friends', one for the world's, three records each) and the battle menu.
+    static void BattleRanks(Transform ui)
+    {
+        UI2_BattleResultView result = ui.Find(UI2_ViewCode.BattleResult.ToString()).GetComponentsInChildren<UI2_BattleResultView>(true)[0];   // the result's medal places (new fish, new record, boss)
+        Field(result, "m_medalPosition", new[] { Part<Transform>(result.transform, "medal0"), Part<Transform>(result.transform, "medal1"), Part<Transform>(result.transform, "medal2") });
+        RankView(ui, UI2_ViewCode.RANK_STAGE);
+        UI2_BattleFishRankView fish = Part<UI2_BattleFishRankViewController>(ui, UI2_ViewCode.RANK_FISH.ToString()).GetComponentsInChildren<UI2_BattleFishRankView>(true)[0];
+        Part<UISprite>(fish.transform, "tab0/Tab"); Part<UISprite>(fish.transform, "tab1/Tab");
+        Part<UI2_BattleFishRank_FriendTabView>(fish.transform, "tab0/View").RankList = Ranks(fish.transform.Find("tab0/View"));
+        Part<UI2_BattleFishRank_WorldTabView>(fish.transform, "tab1/View").RankList = Ranks(fish.transform.Find("tab1/View"));
+        fish.TabList = new[] { new GeneralTabView().Init(fish.transform.Find("tab0").gameObject), new GeneralTabView().Init(fish.transform.Find("tab1").gameObject) };
+        Part<UI2_BattleMenuViewController>(ui, UI2_ViewCode.BATTLE_MENU.ToString());
+    }
+
+    static UI2_BattleFishRankListRank[] Ranks(Transform tab)
+    {
+        return new[] { Part<UI2_BattleFishRankListRank>(tab, "rank1"), Part<UI2_BattleFishRankListRank>(tab, "rank2"), Part<UI2_BattleFishRankListRank>(tab, "rank3") };
     }
 
     // An item's detail (the info popup's): its icon, name, level, parts and the rows of its stats.
@@ -483,6 +536,7 @@ public static class Scenes
             "BOTTOM/CASTING/BAIT_LIST/BUTTON/BUTTON_LEFT", "BOTTOM/CASTING/BAIT_LIST/BUTTON/BUTTON_RIGHT", "BOTTOM/CASTING/BAIT_LIST/PAGE/Label");
         for (int i = 1; i <= 8; i++) Paths(cast.transform, "BOTTOM/CASTING/BAIT_LIST/LIST/" + i + "/PREFAB_ITEM_ICON_1/SELECT");
         Paths(cast.BtnAutoMode.transform, "ON", "OFF");
+        BattleRanks(ui);
     }
 
     // The note mini-game's screen (the scene's ui_Note, the note manager's): the pool's parent, the hook with its judgement

@@ -124,7 +124,8 @@ public class LoginSceneController : MonoBehaviour, IF_SceneRelease
         gm.RequestWait(() => loaded = true, gm.Inventory.RequestEquipItemList(player.AccID), gm.Inventory.RequestUsingItemList(player.AccID),
             gm.Inventory.RequestPartsItemList(player.AccID, 1), gm.Inventory.RequestPartsItemList(player.AccID, 2),   // both characters' (1p, 2p): character select dresses both
             gm.Aquarium.RequestAquariumList(), gm.Aquarium.RequestFishListInAqarium(), gm.Mission.RequestQuestList(), gm.Mission.RequestAchieveList(), player.RequestUnlockInvenCount(),
-            gm.SysMarble.RequestMarbleList(player.AccID), gm.SysMarble.RequestSocketList(player.AccID), gm.SysMarble.RequestExpMarbleCount());   // the slots unlocked, the marbles and sockets
+            gm.SysMarble.RequestMarbleList(player.AccID), gm.SysMarble.RequestSocketList(player.AccID), gm.SysMarble.RequestExpMarbleCount(),   // the slots unlocked, the marbles and sockets
+            gm.FishBook.RequestFishBookList(), gm.FishBook.RequestFishBookBonusList());   // the fish book's records and collection bonuses
         while (!loaded)
         {
             yield return null;
@@ -137,6 +138,17 @@ public class LoginSceneController : MonoBehaviour, IF_SceneRelease
             {
                 yield return NetworkManager.WaitRequest(reqAsync);
                 reqAsync.GetResult();
+            }
+        }
+        if (gm.FishBook.GetCountCardList() == 0)   // a new account: its fish book (every fish, none caught yet) and its bonuses go to the server first
+        {
+            yield return StartCoroutine(gm.FishBook.RegistFishbook());
+            yield return StartCoroutine(gm.FishBook.RegistFishbookBonuse());
+            loaded = false;
+            gm.RequestWait(() => loaded = true, gm.FishBook.RequestFishBookList(), gm.FishBook.RequestFishBookBonusList());
+            while (!loaded)
+            {
+                yield return null;
             }
         }
         yield return StartCoroutine(gm.SysOtherMission.RequestDailyMissionInfoRoutine());   // the day's and the week's missions

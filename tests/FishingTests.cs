@@ -8,7 +8,7 @@ public class FishingTests : SessionTest
 {
     const string CAST = "/UI2_UIManager/BattleCasting/view/";
 
-    static void WearStarterGear()
+    internal static void WearStarterGear()
     {
         SYSMgr_Inventory inven = GameMgr.Instance.Inventory;
         byte character = GameMgr.Instance.Player.SelectCharacter;
@@ -18,7 +18,7 @@ public class FishingTests : SessionTest
     }
 
     // From the lounge to a cast with five of the bait: the stage list, the fishing scene's boat, the casting screen, the cast.
-    static void CastFromTheLounge(string nickname, int bait)
+    internal static void CastFromTheLounge(string nickname, int bait)
     {
         Assert.True(GameSession.JoinAsGuest(nickname));
         WearStarterGear();
@@ -42,10 +42,10 @@ public class FishingTests : SessionTest
         Assert.True(GameSession.RunUntil(() => FishingSceneController.Instance.FishingState == eFishingState.Fight));   // the bait sinks and a fish bites
     }
 
-    const string HOOK = "/FishingSceneController/ui_Note/Clone/hook(Clone)";
+    internal const string HOOK = "/FishingSceneController/ui_Note/Clone/hook(Clone)";
 
     // The hook shows its "perfect" ring once the fish under the water is in the ring's place.
-    static bool HookShows()
+    internal static bool HookShows()
     {
         return GameObject.Find(HOOK) != null && GameObject.Find(HOOK + "/hook_jud").GetComponent<Animation>().IsPlaying("perfect");
     }

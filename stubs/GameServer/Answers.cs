@@ -71,10 +71,12 @@ namespace GameServer
             Vip.Register();   // the VIP level and points (Vip.cs, issue 17)
             Jackpot.Register();   // the stages' jackpots (Jackpot.cs, issue 17)
             Marbles.Register(ByCode);   // the marbles, sockets and enchant jewels each account holds (Marbles.cs, issue 13)
+            Ranks.Register();   // the stages' rank lists (Ranks.cs, issue 16)
+            FishBook.Register();   // the fish book's records and bonuses, the world records of each fish (FishBook.cs, issue 8)
         }
 
         static Account s_current;   // the account that logged in last (one client at a time)
-        const int STAGE = 1000000;   // the records' key of fishing stage 0 (below it: the racing maps')
+        public const int STAGE = 1000000;   // the records' key of fishing stage 0 (below it: the racing maps')
         static readonly Dictionary<int, Dictionary<Account, long>> s_records = new Dictionary<int, Dictionary<Account, long>>();
         static List<KeyValuePair<Account, long>> Records(int map)
         {
@@ -85,6 +87,8 @@ namespace GameServer
                 return list;
             }
         }
+        // A map's records by score, best first, as (account id, nickname, record), for the areas' own files (Ranks.cs).
+        public static List<Tuple<int, string, long>> RecordList(int map) { return Records(map).ConvertAll(r => Tuple.Create(r.Key.AccID, r.Key.Nick, r.Value)); }
         static long Score(int map) { foreach (var r in Records(map)) if (r.Key == s_current) return r.Value; return 0; }
         // Keeps a better record of the current account (record < 0: none); answers its rank (0: none).
         static int Record(int map, long record)

@@ -1,0 +1,102 @@
+using UnityEngine;
+using Xunit;
+
+// The fishing stage's ranks (issue 16): the stage rank from the boat (this week's list with the player's own rank, last week's,
+// the reward list), the caught fish's best records (friends' and world's), and the lounge's button that takes the stage's reward.
+public class StageRankTests : SessionTest
+{
+    const string RANK = "/UI2_UIManager/RANK_STAGE/view/";
+    const string POPUP = "/GameMgr/PopupLayer80/POPUP_ONE/";
+
+    // From the lounge (logged in) to the fishing scene's boat.
+    static void ToTheBoat()
+    {
+        FishingTests.WearStarterGear();
+        GameMgr.Instance.Mission.SetQuest(11200010);   // the first story quest, as the quest list gives a new user
+        PlayerLoop.Run(2f);
+        GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnSingleMode");
+        GameSession.Tap("/UI2_UIManager/SingleMode/view/dragPanel/Grid/stageLine/cell");
+        Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == MainLoungeSceneController.FISHING_SCENE && FishingSceneController.Instance.FishingState == eFishingState.DrivingMode));
+        PlayerLoop.Run(1f);
+    }
+
+    static void ClosePopup()
+    {
+        GameSession.Tap(POPUP + "mainBtn");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(POPUP + "mainBtn") == null));
+    }
+
+    static string Cell(string text) { return System.Array.Find(Program.Show().Split('\n'), l => l.StartsWith(RANK + "dragPanel") && l.EndsWith(text)); }
+
+    // The boat's rank button opens the stage's rank, this week's list; the player without a score has no rank of its own to
+    // show; with the best score that a catch sends, the list holds the player, and "my rank" lists from the player's own place.
+    [Fact]
+    public void TheStageRankListsTheWorldAndThePlayersOwn()
+    {
+        Assert.True(GameSession.JoinAsGuest("스테이지왕"));
+        ToTheBoat();
+        GameSession.Tap("/UI2_UIManager/BattleBoat/view/btnRank");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(RANK + "labelWeek") == "이번 주 순위" && RequestAsync.ReqCount == 0));
+        GameSession.Tap(RANK + "btnMyRank");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(POPUP + "mainBodyLabel") == "순위 정보가 없습니다."));
+
+        int stage = Myutility.GetSubCodeIndexByCode(GameMgr.Instance.StageCode);
+        GameMgr.Instance.RequestWait(null, GameMgr.Instance.Rank.RequestStageUpdateScore(stage, 987654));   // the best score that a catch sends
+        Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
+        GameSession.Tap(RANK + "btnIn100");
+        Assert.True(GameSession.RunUntil(() => Cell("_lbRank  \"1\"") != null));   // the world's first hundred
+        GameSession.Tap(RANK + "btnMyRank");
+        Assert.True(GameSession.RunUntil(() => Cell("_lbName  \"스테이지왕\"") != null));   // from the player's own place
+        Assert.NotNull(Cell("_lbScore  \"987,654점\""));
+        int mine = GameMgr.Instance.Rank.GetMyRankDataWithStageCode(GameMgr.Instance.StageCode).m_rank;
+        Assert.NotNull(Cell("_lbRank  \"" + mine + "\""));
+        Assert.Equal(mine, GameMgr.Instance.Rank.GetRank(0).m_rank);
+    }
+
+    // A catch that betters the player's record opens the fish's ranks: the friends' best (the player's own) and the world's.
+    [Fact]
+    public void ACaughtFishShowsItsBestRecordsInTheFishRank()
+    {
+        FishBookTests.CatchOne("물고기순위");
+        const string FISH = "/UI2_UIManager/RANK_FISH/view/";
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(FISH + "tab0/View/rank1/labelID") == "물고기순위"));
+        FishData caught = GameMgr.Instance.BattleResultData.fishData;
+        Assert.Equal(Define.GetFishLengthText(caught.length) + " ", GameSession.Label(FISH + "tab0/View/rank1/labelSize"));
+        Assert.Equal(System.DateTime.UtcNow.ToString("yyyy/MM/dd"), GameSession.Label(FISH + "tab0/View/rank1/labelDate"));
+        Assert.Equal(string.Empty, GameSession.Label(FISH + "tab0/View/rank2/labelID"));   // no other record
+        GameSession.Tap(FISH + "tab1/Tab");
+        Assert.False(string.IsNullOrEmpty(GameSession.Label(FISH + "tab1/View/rank1/labelID")));   // the world's best, whoever holds it
+        GameSession.Tap(FISH + "btnClose");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(FISH) == null));
+    }
+
+    // The lounge's stage reward button takes the stage's reward from the server; the rank's week button shows last week's
+    // (the stand-in keeps no week past: none), and its reward button the reward list of the week shown (none held).
+    [Fact]
+    public void TheRankRewardViewShowsLastWeeksRewardAndTheLoungeTakesIt()
+    {
+        Assert.True(GameSession.JoinAsGuest("보상받기"));
+        PlayerLoop.Run(2f);
+        GameSession.Tap("/UI2_UIManager/MainLoungeView/view/gridRankReward/btnRankReward1");
+        Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
+        Assert.Equal(0, GameMgr.Instance.Player.UserBasicInfo.m_isStageRankReward);
+        Assert.Null(GameObject.Find(POPUP + "mainBtn"));   // no error
+
+        ToTheBoat();
+        GameMgr.Instance.RequestWait(null, GameMgr.Instance.Rank.RequestStageUpdateScore(Myutility.GetSubCodeIndexByCode(GameMgr.Instance.StageCode), 500));   // a score this week
+        Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
+        GameSession.Tap("/UI2_UIManager/BattleBoat/view/btnRank");
+        Assert.True(GameSession.RunUntil(() => Cell("_lbRank  \"1\"") != null));   // this week's
+        GameSession.Tap(RANK + "btnLastRank");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(RANK + "labelWeek") == "지난 주 순위"));
+        Assert.Equal("순위 정보가 없습니다.", GameSession.Label(POPUP + "mainBodyLabel"));
+        ClosePopup();
+        GameSession.Tap(RANK + "btnReward");
+        const string REWARD = "/UI2_UIManager/RANK_STAGE/rewardViewController/uicollection/View/";
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(REWARD + "BtnClose") != null));
+        Assert.NotNull(GameObject.Find(REWARD + "RewardList"));
+        Assert.Null(GameObject.Find(REWARD + "RewardList/1"));   // no reward held for any rank
+        GameSession.Tap(REWARD + "BtnClose");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(REWARD) == null));
+    }
+}
