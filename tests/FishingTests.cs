@@ -41,7 +41,7 @@ public class FishingTests : SessionTest
     }
 
     // Then a cast with five of the bait, to the bite.
-    static void CastFromTheLounge(string nickname, int bait)
+    internal static void CastFromTheLounge(string nickname, int bait)
     {
         ToTheCastingScreen(nickname);
 
@@ -53,10 +53,10 @@ public class FishingTests : SessionTest
         Assert.True(GameSession.RunUntil(() => FishingSceneController.Instance.FishingState == eFishingState.Fight));   // the bait sinks and a fish bites
     }
 
-    const string HOOK = "/FishingSceneController/ui_Note/Clone/hook(Clone)";
+    internal const string HOOK = "/FishingSceneController/ui_Note/Clone/hook(Clone)";
 
     // The hook shows its "perfect" ring once the fish under the water is in the ring's place.
-    static bool HookShows()
+    internal static bool HookShows()
     {
         return GameObject.Find(HOOK) != null && GameObject.Find(HOOK + "/hook_jud").GetComponent<Animation>().IsPlaying("perfect");
     }

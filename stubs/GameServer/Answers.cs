@@ -79,6 +79,8 @@ namespace GameServer
             Marbles.Register(ByCode);   // the marbles, sockets and enchant jewels each account holds (Marbles.cs, issue 13)
             Treasure.Register();   // the treasure map pieces, relic pieces and relic items each account holds (Treasure.cs, issue 11)
             Versus.Register();   // the VS mode's matches, games and rank (Versus.cs, issue 9)
+            Ranks.Register();   // the stages' rank lists (Ranks.cs, issue 16)
+            FishBook.Register();   // the fish book's records and bonuses, the world records of each fish (FishBook.cs, issue 8)
         }
 
         // A user's basic info (UserBasicInfo.Unpack) as a new user's, with its character and its VS record.
@@ -96,7 +98,7 @@ namespace GameServer
         public static DateTime LastAccess(int accID) { DateTime at; lock (s_access) return s_access.TryGetValue(accID, out at) ? at : DateTime.UtcNow; }
 
         static Account s_current;   // the account that logged in last (one client at a time)
-        const int STAGE = 1000000;   // the records' key of fishing stage 0 (below it: the racing maps')
+        public const int STAGE = 1000000;   // the records' key of fishing stage 0 (below it: the racing maps')
         static readonly Dictionary<int, Dictionary<Account, long>> s_records = new Dictionary<int, Dictionary<Account, long>>();
         static List<KeyValuePair<Account, long>> Records(int map)
         {
@@ -107,6 +109,8 @@ namespace GameServer
                 return list;
             }
         }
+        // A map's records by score, best first, as (account id, nickname, record), for the areas' own files (Ranks.cs).
+        public static List<Tuple<int, string, long>> RecordList(int map) { return Records(map).ConvertAll(r => Tuple.Create(r.Key.AccID, r.Key.Nick, r.Value)); }
         static long Score(int map) { foreach (var r in Records(map)) if (r.Key == s_current) return r.Value; return 0; }
         // Keeps a better record of the current account (record < 0: none); answers its rank (0: none).
         static int Record(int map, long record)
