@@ -46,7 +46,7 @@ public class FishBookTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/BattleCasting").GetComponent<UI2_BattleCastingViewController>().IsActiveAble));
         GameSession.Tap("/UI2_UIManager/BattleCasting/view/topView/btnMenu");
         GameSession.Tap("/UI2_UIManager/BATTLE_MENU/view/btnMapOut");
-        Assert.Equal("낚시를 마치고 라운지로 돌아갈까요?", GameSession.Label("/GameMgr/PopupLayer80/POPUP_TWO/mainBodyLabel"));
+        Assert.Equal("여기까지 하고 라운지로 돌아갈까요?", GameSession.Label("/GameMgr/PopupLayer80/POPUP_TWO/mainBodyLabel"));
         GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO/mainBtn");
         Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == GameMgr.LOUNGE_SCENE && RequestAsync.ReqCount == 0));
 
