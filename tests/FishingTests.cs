@@ -172,7 +172,8 @@ public class FishingTests : SessionTest
         Assert.Equal(DefineEnum.eGameMode.NONE, GameMgr.Instance.GameMode);
     }
 
-    // The boat screen's mini map shows the stage's steps; a step chosen shows its name, and the fast move takes the boat there.
+    // The boat screen's mini map shows the stage's steps; a step chosen shows its name and its fish, and the fast move takes
+    // the boat there.
     [Fact]
     public void TheMiniMapMovesTheBoatToAStep()
     {
@@ -181,6 +182,9 @@ public class FishingTests : SessionTest
         const string MAP = "/UI2_UIManager/MINIMAP/view/";
         GameSession.Tap(MAP + "mapPosition/M-001-000/Area2");
         Assert.Equal("2구역", GameSession.Label(MAP + "labelZoneName"));
+        Assert.Equal("붕어", GameSession.Label(MAP + "fishList/fish0/labelFishName"));   // the step's fish
+        Assert.Equal("대왕 잉어", GameSession.Label(MAP + "fishList/fish1/labelFishName"));
+        Assert.Null(GameObject.Find(MAP + "fishList/fish2"));
         GameSession.Tap(MAP + "btnFastMove");
         Assert.True(GameSession.RunUntil(() => FishingSceneController.Instance.yacht.transform.position == FishingSceneController.Instance.GetStepPosition(1)));
     }
