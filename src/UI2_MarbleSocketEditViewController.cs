@@ -856,7 +856,7 @@ public class UI2_MarbleSocketEditViewController : MonoUI2 ,UI2_Move
         yield return StartCoroutine(GameMgr.Instance.SysOtherMission.UpdateMissionRoutine(SYSMgr_OtherMission.eCompleteCode.JewelCombine));
 
         UI2_ItemInfoViewController infoViewController = Uimgr.GetUIController<UI2_ItemInfoViewController>(UI2_ViewCode.ITEMINFO);
-        infoViewController.ShowView((int)GameMgr.Instance.SysMarble.GetLevel(resultMarbleData.exp), resultMarbleData.code);
+        infoViewController.ShowView((int)GameMgr.Instance.SysMarble.GetLevel(resultMarbleData.exp), resultMarbleData.code, 1);
     }
 
     private void SetDataComposition()

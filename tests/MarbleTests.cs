@@ -142,6 +142,8 @@ public class MarbleTests : SessionTest
         Marbles.Marble combined = Marbles.MarblesOf(AccID)[0];
         Assert.Equal(Myutility.ConvertCodeToInt(30, 1002), combined.Code);
         Assert.Equal(260, combined.Exp);
+        Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/ITEMINFO/view/ItemInfo/itemDetail/itemName/GRADE/GRADE_3/TEXT") == "빛나는 빨간 결정체"));   // the result's info
+        Assert.Equal("Lv 3", GameSession.Label("/UI2_UIManager/ITEMINFO/view/ItemInfo/itemDetail/labelLevel"));
     }
 
     // The rules these jobs rest on: a marble goes only into a free hole of its colour (a red one into a green hole is
