@@ -52,6 +52,7 @@ public static class Scenes
         FishBook(ui);
         RankAndRacing(ui);
         Friend(ui);
+        Guild(ui);
         CashCharge(GameMgr.Instance.CashCharageViewController);
         Shop(ui);
         Lotto(ui);
@@ -263,6 +264,36 @@ public static class Scenes
         foreach (GameObject button in new[] { invite.BtnInvite, invite.BtnEmail, invite.BtnMMS, invite.BtnLine }) Part<UILabel>(button.transform, "Label");
         view.TabList = tabs;
         Profile(ui);
+    }
+
+    // The guild screen (issue 15): three tabs (rank, my guild, management), each a "Tab" button and a "View"; the rank tab a list of
+    // guild cells, the other two a list of member cells; the mark list (six marks), the skill list (a skill a line) and the join list.
+    static void Guild(UI2_UIManager ui)
+    {
+        UI2_GuildView view = Part<UI2_GuildViewController>(ui.transform, UI2_ViewCode.Guild.ToString()).GetComponentsInChildren<UI2_GuildView>(true)[0];
+        Type[] views = { typeof(UI2_Guild_GuildRankView), typeof(UI2_Guild_MyGuildView), typeof(UI2_Guild_MangementView) };
+        GeneralTabView[] tabs = new GeneralTabView[views.Length];
+        for (int i = 0; i < tabs.Length; i++)
+        {
+            Transform root = Part<Transform>(view.transform, "tab" + i);
+            Part<Transform>(root, "Tab");
+            Component v = Part<Transform>(root, "View").gameObject.AddComponent(views[i]);
+            tabs[i] = new GeneralTabView().Init(root.gameObject);
+            UIDraggablePanel2 panel = (UIDraggablePanel2)v.GetType().GetProperty("DragPanel").GetValue(v);
+            if (i == 0) CellTemplate<UI2_GuildRankCellViewController>(panel, "guildLine");
+            else CellTemplate<UI2_GuildMemberCellViewController>(panel, "memberLine");
+        }
+        Price((UI2_Price)Get(tabs[1].View.GetComponent<UI2_Guild_MyGuildView>(), "m_createPrice"));
+        Transform my = tabs[1].View.transform, guildView = my.Find("guildView"), createView = my.Find("createView");   // my guild's parts under its two views
+        foreach (Transform part in my)
+            if (part != guildView && part != createView) part.SetParent(Array.IndexOf(new[] { "inputName", "iconMark", "createPrice", "btnCreateGuild", "btnChangeMark" }, part.name) >= 0 ? createView : guildView, false);
+        view.TabList = tabs;
+        UI2_Guild_GuildMarkViewController mark = Part<UI2_Guild_GuildMarkViewController>(ui.transform, UI2_ViewCode.GUILD_MARKLIST.ToString());
+        UIIcon[] marks = new UIIcon[6];
+        for (int i = 0; i < marks.Length; i++) marks[i] = Part<UIIcon>(((GameObject)Get(mark, "m_view")).transform, "mark" + i);
+        Field(mark, "m_markList", marks);
+        CellTemplate<UI2_Guild_SkillController>(((UI2_GuildSkillUPView)Get(Part<UI2_GuildSkillUPViewController>(ui.transform, UI2_ViewCode.GUILD_SKILLLIST.ToString()), "m_view")).DragPanel, "skillLine");
+        CellTemplate<UI2_FriendRequestCellViewController>((UIDraggablePanel2)Get(Part<UI2_GuildJoinListViewController>(ui.transform, UI2_ViewCode.GUILD_JOINLIST.ToString()), "m_dragPanel"), "userLine");
     }
 
     // A user's profile popup (the friend list's visit, the way to a friend's aquarium, issue 12): its close button among its parts, its two

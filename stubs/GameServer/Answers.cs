@@ -81,15 +81,16 @@ namespace GameServer
             Versus.Register();   // the VS mode's matches, games and rank (Versus.cs, issue 9)
             Ranks.Register();   // the stages' rank lists (Ranks.cs, issue 16)
             FishBook.Register();   // the fish book's records and bonuses, the world records of each fish (FishBook.cs, issue 8)
+            Guild.Register();   // the guilds, their members, the guild skills and contributions (Guild.cs, issue 15)
         }
 
         // A user's basic info (UserBasicInfo.Unpack) as a new user's, with its character and its VS record.
         static PacketWriter UserInfo(PacketWriter a, int accID, byte character)
         {
             return a.Write(character).Write(NewGold).Write(START_CASH).Write(START_ENERGY).Write(START_LEVEL)
-                .Write(0).Write(START_LICENCE).Write(0).Write(Versus.Of(accID).Wins).Write(Versus.Of(accID).Losses).Write(Versus.Of(accID).Points)   // exp, licence, guild, wins, losses, win points
+                .Write(0).Write(START_LICENCE).Write(Guild.IdOf(accID)).Write(Versus.Of(accID).Wins).Write(Versus.Of(accID).Losses).Write(Versus.Of(accID).Points)   // exp, licence, guild, wins, losses, win points
                 .Write(0).Write((short)0).Write(0).Write(0)                     // the biggest fish: none
-                .Write((byte)1).Write((byte)1).Write((byte)0).Write((short)0).Write(Aquariums.MAIN).Write((byte)0).Write((short)0) // characters open, slots, aquarium, step jump, guild position
+                .Write((byte)1).Write((byte)1).Write((byte)0).Write((short)0).Write(Aquariums.MAIN).Write((byte)0).Write(Guild.PositionOf(accID)) // characters open, slots, aquarium, step jump, guild position
                 .Write((short)0).Write((short)0).Write((short)0);               // tournament places
         }
 

@@ -20,7 +20,7 @@ namespace GameServer
         public static void Befriend(int a, int b) { lock (s_friends) { s_friends.Add(new KeyValuePair<int, int>(a, b)); s_friends.Add(new KeyValuePair<int, int>(b, a)); } }
 
         // A user as UserSimpleData.UnPack reads it (accID, nickname, ranking points, level, licence).
-        static void User(PacketWriter a, KeyValuePair<int, string> u) { a.Write(u.Key).Write(u.Value).Write(Versus.Of(u.Key).Points).Write(Answers.LevelOf(u.Key)).Write((short)Answers.START_LICENCE); }
+        internal static void User(PacketWriter a, KeyValuePair<int, string> u) { a.Write(u.Key).Write(u.Value).Write(Versus.Of(u.Key).Points).Write(Answers.LevelOf(u.Key)).Write((short)Answers.START_LICENCE); }
 
         public static void Register(Dictionary<int, Action<PacketReader, PacketWriter, Server>> byCode)
         {
