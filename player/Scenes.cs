@@ -16,7 +16,7 @@ public static class Scenes
         { GameMgr.LOGIN_SCENE, () => { Root<UI2_UIManager>(); Root<LoginSceneController>().PatchServer = "file://" + Application.dataPath + "/Resources/PatchIndex"; } },
         { GameMgr.LOUNGE_SCENE, () => { Lounge(Root<UI2_UIManager>()); CharacterSelect(Root<MainLoungeSceneController>()); } },
         { MainLoungeSceneController.RACING_SCENE, () => { Root<UI2_UIManager>(); YachtClips(Root<RacingSceneController>().c_PlayerYacht); } },   // the race (issue 10): yacht, camera, map, shark and play view wired
-        { MainLoungeSceneController.FISHING_SCENE, () => { Root<UI2_UIManager>(); Fishing(); } },   // the fishing battle (issues 6, 7)
+        { MainLoungeSceneController.FISHING_SCENE, () => { MailBox(Root<UI2_UIManager>()); Fishing(); } },   // the fishing battle (issues 6, 7)
         { MainLoungeSceneController.TREASURE_SCENE, () => { TreasureUI(Root<UI2_UIManager>()); TreasureMode(); } },   // the treasure map mode (issue 11)
     };
 
@@ -53,6 +53,7 @@ public static class Scenes
         RankAndRacing(ui);
         Friend(ui);
         Guild(ui);
+        MailBox(ui);
         CashCharge(GameMgr.Instance.CashCharageViewController);
         Shop(ui);
         Lotto(ui);
@@ -294,6 +295,14 @@ public static class Scenes
         Field(mark, "m_markList", marks);
         CellTemplate<UI2_Guild_SkillController>(((UI2_GuildSkillUPView)Get(Part<UI2_GuildSkillUPViewController>(ui.transform, UI2_ViewCode.GUILD_SKILLLIST.ToString()), "m_view")).DragPanel, "skillLine");
         CellTemplate<UI2_FriendRequestCellViewController>((UIDraggablePanel2)Get(Part<UI2_GuildJoinListViewController>(ui.transform, UI2_ViewCode.GUILD_JOINLIST.ToString()), "m_dragPanel"), "userLine");
+    }
+
+    // The mailbox (issue 15, the top bar's and the battle menu's): a mail cell a line, each with its reward.
+    static void MailBox(UI2_UIManager ui)
+    {
+        UIDraggablePanel2 panel = (UIDraggablePanel2)Get(Part<UI2_MailBoxViewController>(ui.transform, UI2_ViewCode.MailBox.ToString()), "m_dragPanel");
+        CellTemplate<UI2_MailCellViewController>(panel, "mailLine");
+        Reward(panel.TemplatePrefab.transform.Find("cell"), "_reward");
     }
 
     // A user's profile popup (the friend list's visit, the way to a friend's aquarium, issue 12): its close button among its parts, its two

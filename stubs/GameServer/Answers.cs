@@ -82,6 +82,7 @@ namespace GameServer
             Ranks.Register();   // the stages' rank lists (Ranks.cs, issue 16)
             FishBook.Register();   // the fish book's records and bonuses, the world records of each fish (FishBook.cs, issue 8)
             Guild.Register();   // the guilds, their members, the guild skills and contributions (Guild.cs, issue 15)
+            Mail.Register();   // the mailboxes (Mail.cs, issue 15)
         }
 
         // A user's basic info (UserBasicInfo.Unpack) as a new user's, with its character and its VS record.

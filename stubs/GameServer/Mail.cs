@@ -1,0 +1,51 @@
+// The mailboxes (issue 15), kept while this process runs: an item that the client registers (a reward of a quest, a level-up,
+// a mission, an invite...) becomes a mail of the logged-in account, with the type, code and count sent (its sender and texts empty,
+// its date the day it came); the server tells the client that mail came (the mail alert). The list answers the account's mail;
+// a mail is read, its attachment taken once, or deleted.
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    public static class Mail
+    {
+        public const byte READ = 1, RECEIVED = 2;
+
+        public class Item { public long ID; public int To, Type, Code, Count; public byte State; public DateTime At; }
+
+        static readonly List<Item> s_mail = new List<Item>();
+        static long s_lastID;
+
+        public static List<Item> Of(int accID) { lock (s_mail) return s_mail.FindAll(m => m.To == accID); }
+        static Item Find(long id) { lock (s_mail) return s_mail.Find(m => m.ID == id && m.To == Answers.CurrentAccID); }
+
+        public static void Register()
+        {
+            var byCode = Answers.ByCode;
+            byCode[0xE0C] = (q, a, s) =>   // an item mailed to the logged-in account: type, code, count
+            {
+                Item mail = new Item { To = Answers.CurrentAccID, Type = q.ReadInt(), Code = q.ReadInt(), Count = q.ReadInt(), At = DateTime.UtcNow };
+                lock (s_mail) { mail.ID = ++s_lastID; s_mail.Add(mail); }
+                a.Write(Answers.SUCCESS);
+                if (Server.Current != null) Server.Current.Later(0xE05, new PacketWriter().Write(Answers.SUCCESS));   // the mail alert
+            };
+            byCode[0xE02] = (q, a, s) =>   // MailData.UnPack a mail (id, sender, title, body, item code, count, read state, date): offset, count
+            {
+                int offset = Math.Max(0, q.ReadInt()), count = q.ReadInt();
+                List<Item> list = Of(Answers.CurrentAccID);
+                list = list.GetRange(Math.Min(offset, list.Count), Math.Max(0, Math.Min(count, list.Count - offset)));
+                a.Write(Answers.SUCCESS).Write((short)list.Count);
+                foreach (Item m in list)
+                    a.Write(m.ID).Write("").Write("").Write("").Write(m.Code).Write(m.Count).Write(m.State).Write((short)m.At.Year).Write((short)m.At.Month).Write((short)m.At.Day);
+            };
+            byCode[0xE06] = (q, a, s) => { Item m = Find(q.ReadLong()); if (m != null && m.State == 0) m.State = READ; a.Write(Answers.SUCCESS); };
+            byCode[0xE08] = (q, a, s) => { Item m = Find(q.ReadLong()); lock (s_mail) s_mail.Remove(m); a.Write(Answers.SUCCESS); };
+            byCode[0xE0A] = (q, a, s) =>   // the attachment taken: once (else ETC_FAIL)
+            {
+                Item m = Find(q.ReadLong());
+                lock (s_mail) { if (m == null || m.State == RECEIVED) { a.Write((byte)0); return; } m.State = RECEIVED; }
+                a.Write(Answers.SUCCESS);
+            };
+        }
+    }
+}
