@@ -54,6 +54,7 @@ public static class Scenes
         Friend(ui);
         Guild(ui);
         MailBox(ui);
+        Part<UI2_ChattingViewController>(ui.transform, UI2_ViewCode.CHATTING_2.ToString());   // the top bar's chat (issue 15)
         CashCharge(GameMgr.Instance.CashCharageViewController);
         Shop(ui);
         Lotto(ui);

@@ -83,6 +83,7 @@ namespace GameServer
             FishBook.Register();   // the fish book's records and bonuses, the world records of each fish (FishBook.cs, issue 8)
             Guild.Register();   // the guilds, their members, the guild skills and contributions (Guild.cs, issue 15)
             Mail.Register();   // the mailboxes (Mail.cs, issue 15)
+            Chat.Register();   // the chat channels (Chat.cs, issue 15)
         }
 
         // A user's basic info (UserBasicInfo.Unpack) as a new user's, with its character and its VS record.
