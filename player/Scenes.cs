@@ -55,6 +55,7 @@ public static class Scenes
         Guild(ui);
         MailBox(ui);
         Part<UI2_ChattingViewController>(ui.transform, UI2_ViewCode.CHATTING_2.ToString());   // the top bar's chat (issue 15)
+        Part<UI2_SharePopupViewController>(ui.transform, UI2_ViewCode.ShareList.ToString());   // the lounge's share popup (issue 15)
         CashCharge(GameMgr.Instance.CashCharageViewController);
         Shop(ui);
         Lotto(ui);

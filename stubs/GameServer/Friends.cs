@@ -1,4 +1,4 @@
-// The friend search and the friend requests (issue 15): a search answers the accounts whose nickname holds the text
+// The friend search and the friend requests, the invites and the cheers (issue 15): a search answers the accounts whose nickname holds the text
 // (not the searcher's own); a request is kept from the logged-in account to the account it asked; an account lists the
 // requests it was sent, and one it allows makes the two friends (the friend list: a visit to a friend's aquarium, issue 12;
 // the VS mode's friend duel and rank, issue 9).
@@ -22,8 +22,33 @@ namespace GameServer
         // A user as UserSimpleData.UnPack reads it (accID, nickname, ranking points, level, licence).
         internal static void User(PacketWriter a, KeyValuePair<int, string> u) { a.Write(u.Key).Write(u.Value).Write(Versus.Of(u.Key).Points).Write(Answers.LevelOf(u.Key)).Write((short)Answers.START_LICENCE); }
 
+        // Each account's invites (issue 15): the total and today's by kind (1 Facebook, 2 e-mail, 3 SMS, 4 Line), as the client counts them.
+        static readonly Dictionary<int, int[]> s_invites = new Dictionary<int, int[]>();
+        public static int[] Invites(int accID) { lock (s_invites) { int[] n; if (!s_invites.TryGetValue(accID, out n)) s_invites[accID] = n = new int[5]; return n; } }
+
+        // The friends that each account cheered today (the friend list's cheer, once a friend a day).
+        static readonly HashSet<KeyValuePair<int, int>> s_cheers = new HashSet<KeyValuePair<int, int>>();
+        public static bool Cheered(int from, int to) { lock (s_cheers) return s_cheers.Contains(new KeyValuePair<int, int>(from, to)); }
+
         public static void Register(Dictionary<int, Action<PacketReader, PacketWriter, Server>> byCode)
         {
+            byCode[0xB01] = (q, a, s) => { a.Write(Answers.SUCCESS); foreach (int n in Invites(Answers.CurrentAccID)) a.Write(n); };   // GS_FRIEND_INVITE_INFO: total, then today's by kind
+            byCode[0xB03] = (q, a, s) =>   // GS_FRIEND_INVITE_INVITECOUNT_INC: kind, count
+            {
+                int[] n = Invites(Answers.CurrentAccID);
+                int kind = q.ReadInt(), count = q.ReadInt();
+                lock (s_invites) { n[0] += count; if (kind >= 1 && kind < n.Length) n[kind] += count; }
+                a.Write(Answers.SUCCESS);
+            };
+            byCode[0xB1A] = (q, a, s) =>   // GS_FRIEND_CHEERLIST: today's cheers, then each friend (accID, cheered today)
+            {
+                int me = Answers.CurrentAccID;
+                List<int> friends = new List<int>();
+                lock (s_friends) foreach (var f in s_friends) if (f.Key == me) friends.Add(f.Value);
+                a.Write(Answers.SUCCESS).Write(friends.FindAll(f => Cheered(me, f)).Count).Write((short)friends.Count);
+                foreach (int f in friends) a.Write(f).Write(Cheered(me, f) ? (byte)1 : (byte)0);
+            };
+            byCode[0xB1C] = (q, a, s) => { bool added; lock (s_cheers) added = s_cheers.Add(new KeyValuePair<int, int>(Answers.CurrentAccID, q.ReadInt())); a.Write(added ? Answers.SUCCESS : (byte)0); };   // GS_FRIEND_CHEER: once a day
             byCode[0xB0C] = (q, a, s) =>   // GS_FRIEND_SEARCHFRIEND_INFO: UserSimpleData.UnPack a user (accID, nickname, win points, level, licence)
             {
                 string text = q.ReadString();
