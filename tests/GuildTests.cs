@@ -49,6 +49,7 @@ public class GuildTests : SessionTest
         Assert.Equal("길드가 만들어졌어요!", GameSession.Label(POPUP));
         GameSession.Tap(OK);
         Assert.Equal("1/10", GameSession.Label(MY + "guildView/_lbMemberCount"));
+        Assert.Equal(70000, GameMgr.Instance.Player.CurrentMoney(false));   // 30,000 gold spent, as the server read back
         Assert.Equal("길드마스터", GameSession.Label(MY + "guildView/labelPosition"));
         Assert.Equal("길드장", GameSession.Label(MY + "guildView/dragPanel/Grid/memberLine/cell/_lbName"));
 
@@ -105,12 +106,13 @@ public class GuildTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameSession.Label(MANAGE + "_lbMemberCount") == "2/10"));
 
         GameSession.Tap(GUILD + "tab1/Tab");   // my guild asks for the members anew, the management tab lists them
-        UIDraggablePanel2 members = GameObject.Find(GUILD + "tab1/View").GetComponent<UI2_Guild_MyGuildView>().DragPanel;
-        Assert.True(GameSession.RunUntil(() => members.GetCellViewController<UI2_GuildMemberCellViewController>(1) != null));
+        UIDraggablePanel2 members = GameObject.Find(GUILD + "tab1").transform.Find("View").GetComponent<UI2_Guild_MyGuildView>().DragPanel;
+        Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0 && members.GetCellViewController<UI2_GuildMemberCellViewController>(1) != null
+            && members.GetCellViewController<UI2_GuildMemberCellViewController>(1).View._lbName.text == "갑판원"));
         GameSession.Tap(GUILD + "tab2/Tab");
-        Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
-        members = GameObject.Find(GUILD + "tab2/View").GetComponent<UI2_Guild_MangementView>().DragPanel;
-        Assert.Equal("갑판원", members.GetCellViewController<UI2_GuildMemberCellViewController>(1).View._lbName.text);
+        members = GameObject.Find(GUILD + "tab2").transform.Find("View").GetComponent<UI2_Guild_MangementView>().DragPanel;
+        Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0 && members.GetCellViewController<UI2_GuildMemberCellViewController>(1) != null
+            && members.GetCellViewController<UI2_GuildMemberCellViewController>(1).View._lbName.text == "갑판원"));
         UICamera.Tap(members.GetCellViewController<UI2_GuildMemberCellViewController>(1).gameObject);
         Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/Guild/managementMemverViewController/profileInfo/labelNickname") == "갑판원"));
         GameSession.Tap("/UI2_UIManager/Guild/managementMemverViewController/btnPosition");
@@ -161,8 +163,8 @@ public class GuildTests : SessionTest
         GameSession.Tap(OK);
 
         GameServer.Guild.Info guild = OwnGuild("남은길드");
-        GameServer.Answers.Join(GameServer.Answers.MAIL + "sailor@sea.kr", "선원", "pw");
-        guild.Members[GameServer.Answers.AccID(GameServer.Answers.MAIL + "sailor@sea.kr")] = GameServer.Guild.NORMAL;
+        GameServer.Answers.Join(GameServer.Answers.MAIL + "guild.sailor@sea.kr", "선원", "pw");
+        guild.Members[GameServer.Answers.AccID(GameServer.Answers.MAIL + "guild.sailor@sea.kr")] = GameServer.Guild.NORMAL;
         GameMgr.Instance.RequestWait(null, GameMgr.Instance.Guild.RequestGuildOut(guild.ID));
         Assert.True(GameSession.RunUntil(() => GameSession.Label(POPUP) == "길드원이 남아 있으면 길드마스터는 탈퇴할 수 없어요."));
         Assert.Equal(GameServer.Guild.MASTER, guild.Members[GameMgr.Instance.Player.AccID]);

@@ -47,7 +47,7 @@ namespace GameServer
                 UserInfo(a.Write(SUCCESS).Write(accID), accID, character).Write(Users().Find(u => u.Key == accID).Value).Write((short)at.Year).Write((short)at.Month).Write((short)at.Day).Write((short)at.Hour);
             };
             // GS_USER_INFO_UPDATE: the user's basic info (UserBasicInfo.Pack), the character chosen first: it stays with the account.
-            ByCode[0x502] = (q, a, s) => { lock (s_characters) s_characters[s_gameAccID] = q.ReadByte(); q.ReadInt(); q.ReadInt(); q.ReadInt(); KeepLevel(s_gameAccID, q.ReadInt()); a.Write(SUCCESS).WriteZeros(ZERO_FILL); };
+            ByCode[0x502] = (q, a, s) => { lock (s_characters) s_characters[s_gameAccID] = q.ReadByte(); lock (s_gold) s_gold[s_gameAccID] = q.ReadInt(); q.ReadInt(); q.ReadInt(); KeepLevel(s_gameAccID, q.ReadInt()); a.Write(SUCCESS).WriteZeros(ZERO_FILL); };
             ByCode[0x510] = (q, a, s) => a.Write(SUCCESS).Write(DateTimeOffset.UtcNow.ToUnixTimeSeconds());   // GS_USER_TIME: the server's clock (issue 12)
             // The championship info: none is held (a held one's answer carries its start date and stage).
             ByCode[4608] = (q, a, s) => a.Write((byte)0);
@@ -89,7 +89,9 @@ namespace GameServer
         // A user's basic info (UserBasicInfo.Unpack) as a new user's, with its character and its VS record.
         static PacketWriter UserInfo(PacketWriter a, int accID, byte character)
         {
-            return a.Write(character).Write(NewGold).Write(START_CASH).Write(START_ENERGY).Write(START_LEVEL)
+            int gold;
+            lock (s_gold) if (!s_gold.TryGetValue(accID, out gold)) gold = NewGold;
+            return a.Write(character).Write(gold).Write(START_CASH).Write(START_ENERGY).Write(START_LEVEL)
                 .Write(0).Write(START_LICENCE).Write(Guild.IdOf(accID)).Write(Versus.Of(accID).Wins).Write(Versus.Of(accID).Losses).Write(Versus.Of(accID).Points)   // exp, licence, guild, wins, losses, win points
                 .Write(0).Write((short)0).Write(0).Write(0)                     // the biggest fish: none
                 .Write((byte)1).Write((byte)1).Write((byte)0).Write((short)0).Write(Aquariums.MAIN).Write((byte)0).Write(Guild.PositionOf(accID)) // characters open, slots, aquarium, step jump, guild position
@@ -150,6 +152,8 @@ namespace GameServer
         static readonly Dictionary<int, int> s_levels = new Dictionary<int, int>();
         public static int LevelOf(int accID) { int level; lock (s_levels) return s_levels.TryGetValue(accID, out level) ? level : START_LEVEL; }
         public static void KeepLevel(int accID, int level) { lock (s_levels) s_levels[accID] = level; }
+        // The gold that each account's client last sent in its user info update (the guild's costs stay spent; a new account: NewGold).
+        static readonly Dictionary<int, int> s_gold = new Dictionary<int, int>();
         public static int AccID(string key) { Account account; lock (s_accounts) return s_accounts.TryGetValue(key, out account) ? account.AccID : 0; }
         public static int CurrentAccID { get { Account c = s_current; return c == null ? 0 : c.AccID; } }
         public static List<KeyValuePair<int, string>> Users() { lock (s_accounts) { var users = new List<KeyValuePair<int, string>>(); foreach (Account a in s_accounts.Values) users.Add(new KeyValuePair<int, string>(a.AccID, a.Nick)); return users; } }
