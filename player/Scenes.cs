@@ -16,7 +16,7 @@ public static class Scenes
         { GameMgr.LOGIN_SCENE, () => { Root<UI2_UIManager>(); Root<LoginSceneController>().PatchServer = "file://" + Application.dataPath + "/Resources/PatchIndex"; } },
         { GameMgr.LOUNGE_SCENE, () => { Lounge(Root<UI2_UIManager>()); CharacterSelect(Root<MainLoungeSceneController>()); } },
         { MainLoungeSceneController.RACING_SCENE, () => { Root<UI2_UIManager>(); YachtClips(Root<RacingSceneController>().c_PlayerYacht); } },   // the race (issue 10): yacht, camera, map, shark and play view wired
-        { MainLoungeSceneController.FISHING_SCENE, () => { Root<UI2_UIManager>(); Fishing(); } },   // the fishing battle (issues 6, 7)
+        { MainLoungeSceneController.FISHING_SCENE, () => { MailBox(Root<UI2_UIManager>()); Fishing(); } },   // the fishing battle (issues 6, 7)
         { MainLoungeSceneController.TREASURE_SCENE, () => { TreasureUI(Root<UI2_UIManager>()); TreasureMode(); } },   // the treasure map mode (issue 11)
     };
 
@@ -52,6 +52,10 @@ public static class Scenes
         FishBook(ui);
         RankAndRacing(ui);
         Friend(ui);
+        Guild(ui);
+        MailBox(ui);
+        Part<UI2_ChattingViewController>(ui.transform, UI2_ViewCode.CHATTING_2.ToString());   // the top bar's chat (issue 15)
+        Part<UI2_SharePopupViewController>(ui.transform, UI2_ViewCode.ShareList.ToString());   // the lounge's share popup (issue 15)
         CashCharge(GameMgr.Instance.CashCharageViewController);
         Shop(ui);
         Lotto(ui);
@@ -263,6 +267,44 @@ public static class Scenes
         foreach (GameObject button in new[] { invite.BtnInvite, invite.BtnEmail, invite.BtnMMS, invite.BtnLine }) Part<UILabel>(button.transform, "Label");
         view.TabList = tabs;
         Profile(ui);
+    }
+
+    // The guild screen (issue 15): three tabs (rank, my guild, management), each a "Tab" button and a "View"; the rank tab a list of
+    // guild cells, the other two a list of member cells; the mark list (six marks), the skill list (a skill a line) and the join list.
+    static void Guild(UI2_UIManager ui)
+    {
+        UI2_GuildView view = Part<UI2_GuildViewController>(ui.transform, UI2_ViewCode.Guild.ToString()).GetComponentsInChildren<UI2_GuildView>(true)[0];
+        Type[] views = { typeof(UI2_Guild_GuildRankView), typeof(UI2_Guild_MyGuildView), typeof(UI2_Guild_MangementView) };
+        GeneralTabView[] tabs = new GeneralTabView[views.Length];
+        for (int i = 0; i < tabs.Length; i++)
+        {
+            Transform root = Part<Transform>(view.transform, "tab" + i);
+            Part<Transform>(root, "Tab");
+            Component v = Part<Transform>(root, "View").gameObject.AddComponent(views[i]);
+            tabs[i] = new GeneralTabView().Init(root.gameObject);
+            UIDraggablePanel2 panel = (UIDraggablePanel2)v.GetType().GetProperty("DragPanel").GetValue(v);
+            if (i == 0) CellTemplate<UI2_GuildRankCellViewController>(panel, "guildLine");
+            else CellTemplate<UI2_GuildMemberCellViewController>(panel, "memberLine");
+        }
+        Price((UI2_Price)Get(tabs[1].View.GetComponent<UI2_Guild_MyGuildView>(), "m_createPrice"));
+        Transform my = tabs[1].View.transform, guildView = my.Find("guildView"), createView = my.Find("createView");   // my guild's parts under its two views
+        foreach (Transform part in my)
+            if (part != guildView && part != createView) part.SetParent(Array.IndexOf(new[] { "inputName", "iconMark", "createPrice", "btnCreateGuild", "btnChangeMark" }, part.name) >= 0 ? createView : guildView, false);
+        view.TabList = tabs;
+        UI2_Guild_GuildMarkViewController mark = Part<UI2_Guild_GuildMarkViewController>(ui.transform, UI2_ViewCode.GUILD_MARKLIST.ToString());
+        UIIcon[] marks = new UIIcon[6];
+        for (int i = 0; i < marks.Length; i++) marks[i] = Part<UIIcon>(((GameObject)Get(mark, "m_view")).transform, "mark" + i);
+        Field(mark, "m_markList", marks);
+        CellTemplate<UI2_Guild_SkillController>(((UI2_GuildSkillUPView)Get(Part<UI2_GuildSkillUPViewController>(ui.transform, UI2_ViewCode.GUILD_SKILLLIST.ToString()), "m_view")).DragPanel, "skillLine");
+        CellTemplate<UI2_FriendRequestCellViewController>((UIDraggablePanel2)Get(Part<UI2_GuildJoinListViewController>(ui.transform, UI2_ViewCode.GUILD_JOINLIST.ToString()), "m_dragPanel"), "userLine");
+    }
+
+    // The mailbox (issue 15, the top bar's and the battle menu's): a mail cell a line, each with its reward.
+    static void MailBox(UI2_UIManager ui)
+    {
+        UIDraggablePanel2 panel = (UIDraggablePanel2)Get(Part<UI2_MailBoxViewController>(ui.transform, UI2_ViewCode.MailBox.ToString()), "m_dragPanel");
+        CellTemplate<UI2_MailCellViewController>(panel, "mailLine");
+        Reward(panel.TemplatePrefab.transform.Find("cell"), "_reward");
     }
 
     // A user's profile popup (the friend list's visit, the way to a friend's aquarium, issue 12): its close button among its parts, its two
