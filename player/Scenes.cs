@@ -790,7 +790,18 @@ public static class Scenes
             Tagged(t, "FishingPos", "FishingPos");
             Transform seats = Tagged(t, "SeatPoint", "SeatPoint");
             foreach (DefineEnum.eCharacterType c in Enum.GetValues(typeof(DefineEnum.eCharacterType))) Part<Transform>(seats, ((byte)c).ToString()); } },
+        { "CC-", t => { Part<Animation>(t, "Race shark"); foreach (string e in new[] { "SharkAttack", "Confuse_Shark", "Spark" }) Part<Transform>(t, "Effect/" + e).gameObject.SetActive(false); } },   // the race's shark (CC-001-000-001; -002 its end scene): its turning part with its clips, its effects
+        { "HK-", t => CourseTrigger(t) },   // the race's obstacle (HK-001-000)
+        { "HJ-", t => CourseTrigger(t) },   // the race's recovery item (HJ-001)
     };
+
+    // A race course object's trigger box: a lane wide (lanes are 3 apart), long enough that the yacht's run in a frame does not pass over it.
+    static void CourseTrigger(Transform t)
+    {
+        BoxCollider box = t.gameObject.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(2, 2, 4);
+    }
 
     // A prefab's parts by its name: the entry of its kind (the name's letters up to the dash), for a stage's piece with its number.
     static void Prefab(GameObject prefab)
@@ -824,6 +835,8 @@ public static class Scenes
         yacht.effects = new RacingYachtController.Effects { e_Collision = Part<Transform>(t, "e_Collision").gameObject, e_Smoke50 = Part<Transform>(t, "e_Smoke50").gameObject,
             e_Smoke25 = Part<Transform>(t, "e_Smoke25").gameObject, e_SpeedUp = Part<Transform>(t, "e_SpeedUp").gameObject, e_RecoveryHP = Part<Transform>(t, "e_RecoveryHP").gameObject,
             e_Wave_F = Part<Transform>(t, "e_Wave_F").gameObject, e_Wave_B = Part<Transform>(t, "e_Wave_B").gameObject, e_Wave_L = Part<Transform>(t, "e_Wave_L").gameObject, e_Wave_R = Part<Transform>(t, "e_Wave_R").gameObject };
+        t.gameObject.AddComponent<Rigidbody>().isKinematic = true;   // the body that takes its boat's trigger contacts (obstacles, recovery items)
+        UnityEngine.Object.DestroyImmediate(yacht.cur_yacht); yacht.cur_yacht = null; Part<Transform>(t, "Anim/boat_Player");   // the worn yacht's boat is made at run time, under its anchor
     }
 
     static T Part<T>(Transform root, string path) where T : Component

@@ -36,7 +36,7 @@ public class RacingTests : SessionTest
         GameSession.Tap(VIEW + "btnStart");
         Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == MainLoungeSceneController.RACING_SCENE));
         Assert.True(GameSession.RunUntil(() => RacingSceneController.Instance != null && RacingSceneController.Instance.r_State == RacingState.RACING));
-        PlayerLoop.Run(3f);
+        PlayerLoop.Run(2f);   // short of the course's first obstacles, 150 m out
         Assert.True(RacingSceneController.Instance.RunDistance > 0 && RacingSceneController.Instance.PlayerSpeed > 0);   // the yacht speeds along
         Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == GameMgr.LOUNGE_SCENE));
         Assert.True(GameMgr.Instance.Rank.GetMyRankDataWithStageCode(GameMgr.Instance.Stage.GetRacingStageCode(0)).m_score > 0);   // the server's record

@@ -184,6 +184,7 @@ namespace UnityEngine
                 if (r is IEnumerator && mb.gameObject.activeInHierarchy) mb.StartCoroutine((IEnumerator)r);
             }
             Each("FixedUpdate");
+            Physics.Triggers();
             StepCoroutines(Coroutine.Phase.FixedUpdate);
             Each("Update");
             StepCoroutines(Coroutine.Phase.Update);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics (colliders, rigidbodies, character controller, joint, layers, ray and sphere casts), written from the game's callers: nothing falls or collides; casts hit colliders' world bounds.
+// Stand-in for Unity's physics (colliders, rigidbodies, character controller, joint, layers, ray and sphere casts, trigger contacts), written from the game's callers: nothing falls or collides; casts hit colliders' world bounds; triggers meet by them.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -115,6 +115,49 @@ namespace UnityEngine
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
             return hits;
+        }
+
+        // Run after the frame's FixedUpdate, as the engine does: a trigger collider and a collider with a rigidbody (on its object or a
+        // parent) whose world bounds begin to overlap each get OnTriggerEnter(the other), on their own object and on their rigidbody's.
+        static HashSet<KeyValuePair<Collider, Collider>> s_touching = new HashSet<KeyValuePair<Collider, Collider>>();
+        internal static void Triggers()
+        {
+            List<Collider> colliders = new List<Collider>(), triggers = new List<Collider>();
+            foreach (GameObject go in PlayerLoop.AllObjects())
+                if (go.activeInHierarchy)
+                    foreach (Component c in go.m_components)
+                    {
+                        Collider col = c as Collider;
+                        if (col == null || !col.enabled || col.m_destroyed) continue;
+                        colliders.Add(col);
+                        if (col.isTrigger) triggers.Add(col);
+                    }
+            List<Collider> bodied = triggers.Count == 0 ? new List<Collider>() : colliders.FindAll(c => c.gameObject.GetComponentInParent<Rigidbody>() != null);
+            HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
+            foreach (Collider a in triggers)
+                foreach (Collider b in bodied)
+                {
+                    if (a == b || !Overlap(a.bounds, b.bounds)) continue;
+                    KeyValuePair<Collider, Collider> pair = a.GetInstanceID() < b.GetInstanceID() ? new KeyValuePair<Collider, Collider>(a, b) : new KeyValuePair<Collider, Collider>(b, a);
+                    if (!touching.Add(pair) || s_touching.Contains(pair)) continue;
+                    Enter(a, b);
+                    Enter(b, a);
+                }
+            s_touching = touching;
+        }
+
+        static bool Overlap(Bounds a, Bounds b)
+        {
+            return a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y && a.min.z <= b.max.z && b.min.z <= a.max.z;
+        }
+
+        static void Enter(Collider self, Collider other)
+        {
+            if (self.m_destroyed || !self.gameObject.activeInHierarchy) return;
+            other.name = other.gameObject.name;   // the engine's collider is named as its object, which the game may have renamed since
+            self.gameObject.SendMessage("OnTriggerEnter", other, SendMessageOptions.DontRequireReceiver);
+            Rigidbody body = self.gameObject.GetComponentInParent<Rigidbody>();
+            if (body != null && body.gameObject != self.gameObject) body.gameObject.SendMessage("OnTriggerEnter", other, SendMessageOptions.DontRequireReceiver);
         }
 
         static bool Enter(Ray ray, Vector3 min, Vector3 max, out float t)
