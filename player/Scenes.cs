@@ -59,6 +59,7 @@ public static class Scenes
         TreasureMapSelect(ui);
         RelicShop(ui);
         Versus(ui);
+        Raid(ui);
     }
 
     // The relic shop (issue 11, the shop menu's relics button): three tab buttons and three tabs (exchange, enchant, re-state),
@@ -139,6 +140,22 @@ public static class Scenes
             UIDraggablePanel2 panel = (UIDraggablePanel2)tab.GetType().GetProperty("DragPanel").GetValue(tab);
             CellTemplate<UI2_RankListCellViewControlloer>(panel, "rankLine");
         }
+    }
+
+    // The raid (issue 17): the raid list (tabs: running, over; a raid cell a line) and a raid's info with its ranks (a rank cell a line).
+    static void Raid(UI2_UIManager ui)
+    {
+        UI2_RaidListView view = Part<UI2_RaidListViewController>(ui.transform, UI2_ViewCode.RaidList.ToString()).m_view;
+        view.TabList = new GeneralTabView[2];
+        for (int i = 0; i < 2; i++)
+        {
+            Transform root = Part<Transform>(view.transform, "tab" + i);
+            Part<Transform>(root, "Tab");
+            UIDraggablePanel2 panel = Part<UI2_DraggablePanelTabView>(root, "View").DragPanel;
+            view.TabList[i] = new GeneralTabView().Init(root.gameObject);
+            if (i == 0) CellTemplate<UI2_RaidCellTypeCellViewController>(panel, "raidLine"); else CellTemplate<UI2_RaidResultCellViewController>(panel, "raidLine");
+        }
+        CellTemplate<UI2_RankListCellViewControlloer>(Part<UI2_RaidInfoViewController>(ui.transform, UI2_ViewCode.RaidInfo.ToString()).m_view.dragPanel, "rankLine");
     }
 
     // The lotto (issue 17): its screen, a product cell a line (an item cell as the inventory's), its two machines (each a
@@ -649,6 +666,25 @@ public static class Scenes
         Paths(cast.BtnAutoMode.transform, "ON", "OFF");
         VersusBattle(ui, boatView);
         BattleRanks(ui);
+        RaidBattle(scene, ui, cast);
+    }
+
+    // The fishing scene's raid parts (issue 17): the raid's under sea left unset (RaidStageLoad makes it from its prefab), the
+    // casting screen's raid item (the first of its using items: its states none, held, in use, each with its count) with the
+    // screen's buy popup, and the raid battle's result (a rank cell a line).
+    static void RaidBattle(FishingSceneController scene, Transform ui, UI2_BattleCastingView cast)
+    {
+        UnityEngine.Object.Destroy(scene.m_raidStage); scene.m_raidStage = null;
+        BattleUsingItemClass item = new BattleUsingItemClass { Btn = Part<Transform>(cast.transform, "usingItem0").gameObject };
+        foreach (string state in new[] { "NONE", "NORMAL", "USE" }) { Part<UILabel>(item.Btn.transform, state + "/panel/NUMBER"); Part<UIIcon>(item.Btn.transform, state + "/ICON"); }
+        Part<UILabel>(item.Btn.transform, "Label");
+        Field(item, "m_recommendIcon", Part<Transform>(item.Btn.transform, "recommend").gameObject);
+        cast.UsingItemList = new[] { item };
+        GameObject popup = GameObject.Placeholder("shopPopup", true);   // the screen's buy popup (of the raid item too): a prefab, copied under its root
+        UI2_ShopPopupView popupView = (UI2_ShopPopupView)Get(popup.AddComponent<UI2_ExShopPopupViewController>(), "m_view");
+        Detail(popupView.ItemDetailInfo); Price(popupView.Price);
+        ui.Find(UI2_ViewCode.BattleCasting.ToString()).GetComponent<UI2_BattleCastingViewController>()._shopPopup._prefab = popup;
+        CellTemplate<UI2_RankListCellViewControlloer>(Part<UI2_RaidResultViewController>(ui, UI2_ViewCode.RaidResult.ToString()).m_view.dragPanel, "rankLine");
     }
 
     // The fishing scene's VS parts (issue 9): the boat's 1vs1 info (time left, both players' progress), the rule view (the rule,
@@ -780,6 +816,7 @@ public static class Scenes
         { "DA-_2", t => { Tagged(t, "UnderSea", "UnderSea"); Part<EnvironmentRenderSetting>(t, "UnderSea/EnvironmentRenderSetting"); } },
         { "DA-_3", t => { Tagged(t, "RunFish_Stage", "RunFish_Stage"); Part<Water>(t, "RunFish_Stage/Daylight Water"); Tagged(t, "RunFish_Pos", "RunFish_Pos").localPosition = new Vector3(0, -0.5f, 0); } },   // low enough that the bait, which the cast's clip (not run here) would drop, is in the water
         { "Z-", t => Paths(t, "Z-007_1", "pv") },
+        { "DA-_0", t => Part<EnvironmentRenderSetting>(t, "EnvironmentRenderSetting") },   // a raid's under sea (RaidData's UnderSeaIndex)
         { "DA-_4", t => { Tagged(t, "UnderSea", "UnderSea"); Part<EnvironmentRenderSetting>(t, "UnderSea/EnvironmentRenderSetting"); } },   // a treasure sea's under sea (the treasure mode loads no second piece)
         { "Kraken_", t => { Part<Camera>(t, "Dummy/Camera"); Part<MeshRenderer>(t, "Boat_009/Boat"); } },   // the kraken's clips (appear, move, boat attack): their camera, the boat that the attack sinks
         { "M-", t => { Part<UITexture>(t, "Map"); for (int i = 1; i <= 5; i++) Part<UIObjectSelect>(t, "Area" + i); } },

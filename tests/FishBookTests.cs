@@ -149,7 +149,7 @@ public class FishBookTests : SessionTest
     {
         Assert.True(GameSession.JoinAsGuest("도감규칙"));
         SYSMgr_FishBook book = GameMgr.Instance.FishBook;
-        Assert.Equal(10, book.GetCountCardList());   // the server's book for a new account: every fish, none caught
+        Assert.Equal(11, book.GetCountCardList());   // the server's book for a new account: every fish (the raid's too), none caught
         Assert.Equal(0, book.FindAlmanacCardByFishCode(CA009).grade);
         Assert.Equal((int)eAlmanacRegister.New, book.ADDCard(new FishData(CA009, 2, 300, 100)));
         Assert.Equal(0, book.ADDCard(new FishData(CA009, 1, 900, 900)));

@@ -81,6 +81,7 @@ namespace GameServer
             Versus.Register();   // the VS mode's matches, games and rank (Versus.cs, issue 9)
             Ranks.Register();   // the stages' rank lists (Ranks.cs, issue 16)
             FishBook.Register();   // the fish book's records and bonuses, the world records of each fish (FishBook.cs, issue 8)
+            Raid.Register();   // the raids found, joined, their damage, ranks and rewards (Raid.cs, issue 17)
         }
 
         // A user's basic info (UserBasicInfo.Unpack) as a new user's, with its character and its VS record.
