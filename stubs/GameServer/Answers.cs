@@ -84,6 +84,7 @@ namespace GameServer
             Guild.Register();   // the guilds, their members, the guild skills and contributions (Guild.cs, issue 15)
             Mail.Register();   // the mailboxes (Mail.cs, issue 15)
             Chat.Register();   // the chat channels (Chat.cs, issue 15)
+            Raid.Register();   // the raids found, joined, their damage, ranks and rewards (Raid.cs, issue 17)
         }
 
         // A user's basic info (UserBasicInfo.Unpack) as a new user's, with its character and its VS record.
