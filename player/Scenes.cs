@@ -764,6 +764,23 @@ public static class Scenes
         foreach (string arrow in new[] { "Arrow_Left/Guide", "Arrow_Right/Guide" }) Part<Animation>(swing, arrow).clip = new AnimationClip { name = "Swing_guide" };
         Part<Animation>(swing, "time").clip = new AnimationClip { name = "Swing_time" };
         Part<UISprite>(Part<CsRunTarget>(n, "UI/Target").transform, "Sprite (093.psd)");
+        scene.cameras = new[] { scene.cameras[0], Part<Camera>(scene.transform, "UI Camera") };   // the second: the note screen's (combos, slides)
+        CsRunAutoFishing auto = n.Find("UI/AUTO").GetComponent<CsRunAutoFishing>();   // the auto button: off and on
+        auto.m_btnAuto.AddComponent<UIObjectSelect>().Init(Part<Transform>(auto.m_btnAuto.transform, "OFF").gameObject, Part<Transform>(auto.m_btnAuto.transform, "ON").gameObject);
+        Part<Transform>(n, "Note/fever_fish_note");   // the fever: its fish's notes; its fish jump in sets (four sets of six, a set a second,
+        CsRunFever fever = notes._feverController;   // each shown a second), seen by the scene's camera
+        fever._camera = scene.cameras[0];
+        fever._fishCountInSet = 6; fever._delayTime = new[] { 1f }; fever._showTime = 1f;
+        fever._feverSetList = new FeverSetObject[4];
+        for (int s = 0; s < fever._feverSetList.Length; s++)
+        {
+            Transform set = Part<Transform>(fever.transform, "FeverSet" + s);
+            for (int f = s * 6 + 1; f <= s * 6 + 6; f++) Part<Transform>(set, string.Format("Fever_Fish_Dummy{0:D3}/Fish{0:D2}", f));
+            fever._feverSetList[s] = new FeverSetObject { _feverSetMain = set.gameObject };
+        }
+        Transform jewel = Part<CsRunJewelActive>(n, "Note/JEWEL_ACTIVE").transform;   // the marbles whose active skill fired: their names and images
+        Part<Animation>(jewel, "JEWEL_ACTIVE").clip = new AnimationClip { name = "JEWEL_ACTIVE" };
+        for (int j = 1; j <= 7; j++) { Part<UILabel>(jewel, "JEWEL_ACTIVE/" + j + "/GameObject/Label"); Part<UISprite>(jewel, "JEWEL_ACTIVE/" + j + "/GameObject/Sprite (016.psd)"); }
     }
 
     // The parts of the prefabs (art, not here) that the game finds by name or tag, by the prefab's name: a fishing stage's five

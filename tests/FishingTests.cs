@@ -33,7 +33,7 @@ public class FishingTests : SessionTest
     }
 
     // Then the casting screen.
-    static void ToTheCastingScreen(string nickname)
+    internal static void ToTheCastingScreen(string nickname)
     {
         ToTheBoat(nickname);
         GameSession.Tap("/UI2_UIManager/BattleBoat/view/btnFishingMode");
@@ -44,7 +44,12 @@ public class FishingTests : SessionTest
     internal static void CastFromTheLounge(string nickname, int bait)
     {
         ToTheCastingScreen(nickname);
+        Cast(bait);
+    }
 
+    // From the casting screen: a cast with five of the bait, to the bite.
+    internal static void Cast(int bait)
+    {
         GameMgr.Instance.Inventory.AddUsingItemCount(bait, 5);
         GameMgr.Instance.Player._setBaitCode = bait;
         GameSession.Tap(CAST + "casting/btnCast");
