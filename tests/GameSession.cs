@@ -48,6 +48,7 @@ public abstract class SessionTest : IDisposable
         Environment.SetEnvironmentVariable(NetworkManager.LOGIN_SERVER_SETTING, "127.0.0.1:" + m_server.Port);
         typeof(SYSMgr_Audio).GetField("count", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);   // a new play: statics start afresh
         ((System.Collections.IDictionary)typeof(GameEventHandler).GetField("eventList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();   // no level-up of an earlier play waits
+        typeof(UnityEngine.Random).GetField("s_rng", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new System.Random(12345));   // the same draws as a new process
         Debug.Verbose = false;
         Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fishing-test-" + Guid.NewGuid().ToString("N"));
         RequestAsync.ReqCount = 0;   // a new play: no request of an earlier play is still counted as open
