@@ -46,6 +46,11 @@ public static class Program
                 UICamera.Press(held, parts[0] == "press");
                 PlayerLoop.Frame();
                 break;
+            case "drag":
+                if (parts.Length != 3) { Console.WriteLine("drag DX DY"); break; }
+                UICamera.Drag(new Vector2(float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture)));
+                PlayerLoop.Frame();
+                break;
             case "tap":
             case "type":
                 GameObject target = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
@@ -56,7 +61,7 @@ public static class Program
                 PlayerLoop.Frame();
                 break;
             default:
-                Console.WriteLine("commands: tap PATH, press PATH, release PATH, type PATH TEXT, wait SECONDS, show, quit");
+                Console.WriteLine("commands: tap PATH, press PATH, drag DX DY, release PATH, type PATH TEXT, wait SECONDS, show, quit");
                 break;
         }
     }

@@ -697,6 +697,7 @@ public static class Scenes
         boatView._eventList = Children(boatView._eventGrid.transform, "btnEvent", 8);   // its eight event buttons, as the lounge's
         JoyPad.UI_Joypad gear = boatView.Gear;
         gear._transLeft = Part<Transform>(gear.transform.parent, "gearLeft"); gear._transRight = Part<Transform>(gear.transform.parent, "gearRight");
+        gear.m_arrowSpriteList = new[] { Part<UISprite>(gear.transform, "UP"), Part<UISprite>(gear.transform, "DOWN"), Part<UISprite>(gear.transform, "LEFT"), Part<UISprite>(gear.transform, "RIGHT") };   // its four arrows
         Part<UI2_BattleMenuViewController>(ui, UI2_ViewCode.BATTLE_MENU.ToString());   // the top bar's menu, and its options screen
         Part<UI2_OptionViewController>(ui, UI2_ViewCode.OPTION.ToString());
         Part<Transform>(Part<UI2_BattleResultViewController>(ui, UI2_ViewCode.BattleResult.ToString()).GetComponentsInChildren<UI2_BattleResultView>(true)[0].BtnSell.transform, "JACKPOT");   // the catch's result

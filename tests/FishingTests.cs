@@ -32,6 +32,24 @@ public class FishingTests : SessionTest
         PlayerLoop.Run(2f);
     }
 
+    // The joypad drives the boat: the stick held forward speeds it up (its speed on the pad); to the right it turns and slows.
+    [Fact]
+    public void TheJoypadDrivesTheBoat()
+    {
+        const string PAD = "/UI2_UIManager/BattleBoat/view/gearLeft/gear/pad";
+        ToTheBoat("운전연습");
+        Transform yacht = Object.FindObjectOfType<YachtControlScript>().transform;
+        Program.Run("press " + PAD);
+        Program.Run("drag 0 50");
+        PlayerLoop.Run(3f);
+        Assert.True(yacht.position.z > 5f);
+        Assert.Equal("100", GameSession.Label("/UI2_UIManager/BattleBoat/view/gearLeft/gear/labelVelocityLeft"));
+        Program.Run("drag 50 -50");
+        PlayerLoop.Run(1f);
+        Assert.True(yacht.eulerAngles.y > 10f);
+        Assert.True(int.Parse(GameSession.Label("/UI2_UIManager/BattleBoat/view/gearLeft/gear/labelVelocityLeft")) < 100);   // no more forward gear
+    }
+
     // Then the casting screen.
     internal static void ToTheCastingScreen(string nickname)
     {

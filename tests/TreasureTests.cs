@@ -71,9 +71,14 @@ public class TreasureTests : SessionTest
         TreasureModeSceneController scene = EnterTheTreasureSea("보물선장");
         Transform yacht = scene.TmPlayer.yacht.transform;
         Vector3 start = yacht.position;
-        for (int i = 0; i < 30; i++) { scene.TmPlayer.yacht._joypad.vertical = 1f; PlayerLoop.Frame(); }   // the gear held forward
-        scene.TmPlayer.yacht._joypad.vertical = 0f;   // and let go
+        Program.Run("press /UI2_UIManager/TM_BoatMode/view/gearLeft/gear/pad");   // the gear's stick pushed forward, then to the right
+        Program.Run("drag 0 50");
+        PlayerLoop.Run(1f);
+        Program.Run("drag 50 -50");
+        PlayerLoop.Run(1f);
+        Program.Run("release /UI2_UIManager/TM_BoatMode/view/gearLeft/gear/pad");   // and let go
         Assert.True(Vector3.Distance(start, yacht.position) > 0.5f);
+        Assert.True(yacht.eulerAngles.y > 10f);
 
         GDTreasureMode info = scene.GameInfo;
         GameObject floating = GameObject.Find("/TreasureModeSceneController/objStage/FloatingObj_0");

@@ -27,13 +27,27 @@ public class UICamera : MonoBehaviour
 	}
 
 	// A finger held down on the target (pressed true) or lifted from it (false), with no click: a hold, as the treasure
-	// mode's salvage and repair buttons are held.
+	// mode's salvage and repair buttons are held. The finger stays on the screen (Input's touch) while it is held.
 	public static void Press(GameObject target, bool pressed)
 	{
 		if (pressed && !CanHit(target)) return;
-		lastTouchPosition = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
-		if (pressed) sSelected = target;
+		if (pressed)
+		{
+			lastTouchPosition = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+			Input.Touch(lastTouchPosition);
+			sSelected = target;
+		}
 		target.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
+		if (!pressed) Input.Lift();
+	}
+
+	// The held finger moves by delta (screen pixels): the pressed object gets OnDrag(delta), as the joypad's stick is pushed.
+	public static void Drag(Vector2 delta)
+	{
+		if (Input.touchCount == 0 || !sSelected) return;
+		lastTouchPosition += delta;
+		Input.Touch(lastTouchPosition);
+		sSelected.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
 	}
 
 	static bool CanHit(GameObject target)

@@ -192,6 +192,7 @@ namespace UnityEngine
             StepCoroutines(Coroutine.Phase.EndOfFrame);
             RunInvokes();
             RunDestroys();
+            Input.EndFrame();
             if (s_pendingLevel != null) LoadPending();
         }
         public static void Run(float seconds)
@@ -261,6 +262,7 @@ namespace UnityEngine
             s_destroyQueue.Clear();
             s_pendingLevel = null;
             QuitRequested = false;
+            Input.Lift();
             Time.Reset();
         }
     }
