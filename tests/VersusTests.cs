@@ -3,7 +3,8 @@ using Xunit;
 
 // The 1vs1 VS mode from the lounge (issue 9): from level 15 with fishing gear, the duel choice opens the 1vs1 view; a random
 // match (the server stand-in's opponent: an account it holds, whose score stays 0) is ready and moves to the fishing scene;
-// the game's end shows the result; the friend duel lists friends; the rank popup opens the VS rank's friend and world tabs.
+// a caught fish wins the game; the game's end shows the result; the friend duel lists friends; the rank popup opens the VS
+// rank's friend and world tabs.
 public class VersusTests : SessionTest
 {
     const string VS = "/UI2_UIManager/VSMode/view/";
@@ -93,6 +94,34 @@ public class VersusTests : SessionTest
         Assert.Equal("-", GameSession.Label(RESULT + "player1/labelRankScore"));
         GameSession.Tap(RESULT + "btnOK");
         Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == GameMgr.LOUNGE_SCENE));
+    }
+
+    // A fish caught under the rule drawn (here the target fish, the stage's first) scores 1 against the opponent's 0: time up,
+    // the player wins; after the catch's own result (its VS OK) the VS result shows the win and both players' ranking points.
+    [Fact]
+    public void ACaughtFishWinsTheGame()
+    {
+        RandomMatchToTheBattle("패배상대", "대결승자");
+        PlayerLoop.Run(2f);
+        GameSession.Tap("/UI2_UIManager/BattleBoat/view/btnFishingMode");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/BattleCasting/view/casting/btnCast") != null));
+        FishingTests.Cast(Define.BAIT_LIST[0]);
+        Assert.True(GameSession.RunUntil(FishingTests.HookShows));
+        GameSession.Tap(FishingTests.HOOK);
+        const string CATCH = "/UI2_UIManager/BattleResult/view/btnVSModeOK";   // the catch's result, its score sent
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(CATCH) != null && GameObject.Find("/UI2_UIManager/BattleResult").GetComponent<UI2_BattleResultViewController>().IsActiveAble));
+        Assert.Equal(1, GameMgr.Instance.Vsmode.GetVSDataByPlayer(0).Score);
+        GameServer.Versus.GameSeconds = 0;
+        Assert.True(GameSession.RunUntil(() => GameMgr.Instance.Vsmode.VSResult == DefineEnum.eVSMODEWINSTATE.WIN));
+        GameSession.Tap(CATCH);
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(RESULT + "btnOK") != null));
+        Assert.Equal("승리", GameSession.Label(RESULT + "player0/labelWin_Lose"));
+        Assert.Equal("10", GameSession.Label(RESULT + "player0/labelScore"));
+        Assert.Equal("+10", GameSession.Label(RESULT + "player0/labelRankScore"));
+        Assert.Equal("패배", GameSession.Label(RESULT + "player1/labelWin_Lose"));
+        Assert.Equal("패배상대", GameSession.Label(RESULT + "player1/labelName"));
+        Assert.Equal("0", GameSession.Label(RESULT + "player1/labelScore"));
+        Assert.Equal("-5", GameSession.Label(RESULT + "player1/labelRankScore"));
     }
 
     // A friend at level 15 (as the stand-in keeps the level its client sent) is listed to challenge; the invite makes it the opponent.
