@@ -11,7 +11,7 @@ public static class Scenes
 
     static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>
     {
-        { "Boot", () => { LevelUp(Root<GameMgr>()).Database.COMMONDATA = "commondata.assetbundle"; Root<CIViewController>(); Root<SYSMgr_Audio>(); } },
+        { "Boot", () => { AchievementDone(LevelUp(Root<GameMgr>())).Database.COMMONDATA = "commondata.assetbundle"; Root<CIViewController>(); Root<SYSMgr_Audio>(); } },
         { "Logo", () => Root<ShowLogo>() },
         { GameMgr.LOGIN_SCENE, () => { Root<UI2_UIManager>(); Root<LoginSceneController>().PatchServer = "file://" + Application.dataPath + "/Resources/PatchIndex"; } },
         { GameMgr.LOUNGE_SCENE, () => { Lounge(Root<UI2_UIManager>()); CharacterSelect(Root<MainLoungeSceneController>()); } },
@@ -585,6 +585,17 @@ public static class Scenes
     static void Price(UI2_Price price)
     {
         Field(price, "m_moneyType", Children(price.transform, "money", 5));
+    }
+
+    // A completed achievement's notice (issue 14, on GameMgr's mission manager, wired once): its reward cell.
+    static GameMgr AchievementDone(GameMgr gm)
+    {
+        UI2_QuestAchievementCompleteView view = gm.Mission.GetComponentsInChildren<UI2_QuestAchievementCompleteView>(true)[0];   // deeper than placeholders wire
+        typeof(UI_VersionPrefab).GetField("uicollection", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(view.Reward, Part<UIViewCollection>(view.Reward.transform, "uicollection"));
+        Reward(view.transform, "reward");
+        view.ProgressBar.LabelNumber = Part<UILabel>(view.ProgressBar.transform, "labelNumber");
+        view.ProgressBar.SliderProgressBar = Part<UISlider>(view.ProgressBar.transform, "sliderProgressBar");
+        return gm;
     }
 
     static object Get(object target, string name)

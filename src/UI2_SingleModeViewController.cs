@@ -49,6 +49,7 @@ public class UI2_SingleModeViewController : MonoUI2, UI2_Move
 		if (!IsActiveAble) return;
 
 		GameMgr.Instance.GameMode = DefineEnum.eGameMode.SINGLE;
+		GameMgr.Instance.state = DefineEnum.eUserState.FISHING;   // as the VS and raid set it when they leave for the fishing scene
 		GameMgr.Instance.StageCode = GameMgr.Instance.Stage.GetFishingStageCode(cellIndex);
 		Uimgr.HideUI(ViewCode, false);
 		MainLoungeSceneController.Instance.MoveScene();

@@ -151,6 +151,85 @@ public class MissionTests : SessionTest
         Assert.Equal(1, GameMgr.Instance.Mission.GetCountCompleteAchievement());
     }
 
+    // Past the tutorial (the second quest kept), a second aquarium bought meets the first achievement's condition: it counts
+    // to 1/1, its complete view shows and goes by itself, and its reward is mailed (the server keeps it taken).
+    [Fact]
+    public void ASecondAquariumCompletesItsAchievement()
+    {
+        const string DONE = "/GameMgr/Mission/achivementCompleteController/view/";
+        BuyTheSecondAquarium(11200020, "수족관업적");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(DONE + "labelTitle") == "두 번째 수족관"));
+        Assert.Equal("1/1", GameSession.Label(DONE + "progressBar/labelNumber"));
+        Assert.Equal("500", GameSession.Label(DONE + "reward/GOLD/TEXT"));
+        Assert.True(GameSession.RunUntil(() => Missions.Of(m_server).Achieves[0].State == 2 && GameObject.Find(DONE + "labelTitle") == null));
+        Assert.Equal(1, Missions.Of(m_server).Achieves[0].Count);
+        Assert.Contains("\"보상이 우편함으로 지급되었습니다.\"", Program.Show());
+    }
+
+    // No achievement counts in the tutorial (a new user's first quest), and one whose reward was taken counts no more.
+    [Theory]
+    [InlineData(11200010, 0, 0)]
+    [InlineData(11200020, 1, 2)]
+    public void AnAchievementCountsOnlyPastTheTutorialAndOnce(int quest, short count, short state)
+    {
+        if (state != 0) Missions.Of(m_server).Achieves.Add(new Missions.Mission { Code = 19200010, Count = count, State = state });
+        BuyTheSecondAquarium(quest, "업적규칙" + quest);
+        Assert.True(GameSession.RunUntil(() => GameMgr.Instance.Aquarium.FindMyAquariumInfoByID(2).State == 0 && RequestAsync.ReqCount == 0));
+        PlayerLoop.Run(1f);
+        Missions.Mission kept = Assert.Single(Missions.Of(m_server).Achieves);
+        Assert.Equal((count, state), (kept.Count, kept.State));
+    }
+
+    // After the first quest's reward (the first catch, its talk, its complete view, the level-up) the captain offers the next
+    // quest: his talk pages on, the quest's objective is asked, and accepted his answer shows; the server keeps the new quest.
+    [Fact]
+    public void TheNextQuestIsAcceptedThroughTheCaptainsTalk()
+    {
+        const string RESULT = "/UI2_UIManager/BattleResult", TALK = "/GameMgr/Mission/questTalkController/view/", LEVEL = "/GameMgr/LevelUpViewController/";
+        FishingTests.CastFromTheLounge("다음의뢰", Define.BAIT_LIST[0]);
+        Assert.True(GameSession.RunUntil(FishingTests.HookShows));
+        GameSession.Tap(FishingTests.HOOK);
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(RESULT) != null && GameObject.Find(RESULT).GetComponent<UI2_BattleResultViewController>().IsActiveAble));
+        GameSession.Tap(RESULT + "/view/btnSell");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(TALK + "labelTalkText") == "잘했어! 첫 물고기를 잡았구나."));
+        GameSession.Tap(TALK + "btnTouch");
+        GameSession.Tap(TALK + "btnTouch");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find("/GameMgr/Mission/questCompleteController/view/btnOK") != null));
+        PlayerLoop.Run(1f);
+        GameSession.Tap("/GameMgr/Mission/questCompleteController/view/btnOK");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(LEVEL + "levelUpView/btnOK") != null));
+        PlayerLoop.Run(1f);
+        GameSession.Tap(LEVEL + "levelUpView/btnOK");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(LEVEL + "shopView/btnClose") != null));
+        GameSession.Tap(LEVEL + "shopView/btnClose");
+
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(TALK + "labelTalkText") == "이번엔 붕어를 잡아 볼까?"));
+        GameSession.Tap(TALK + "btnTouch");
+        Assert.Equal("붕어는 첫 번째 구역에 살아.", GameSession.Label(TALK + "labelTalkText"));
+        GameSession.Tap(TALK + "btnTouch");
+        Transform ask = System.Linq.Enumerable.Last(System.Linq.Enumerable.Cast<Transform>(GameObject.Find("/GameMgr/PopupLayer80").transform));   // the newest popup
+        Assert.Equal("두 번째 의뢰\n\n붕어 잡기", ask.Find("mainBodyLabel").GetComponent<UILabel>().text);
+        UICamera.Tap(ask.Find("mainBtn").gameObject);
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(TALK + "labelTalkText") == "좋아! 붕어를 잡으면 알려 줘."));
+        GameSession.Tap(TALK + "btnTouch");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(TALK + "labelTalkText") == null));
+        Assert.Equal(SYSMgr_Mission.QuestState.DOING, GameMgr.Instance.Mission.currentQuestState);
+        Assert.Equal(11200020, Missions.Of(m_server).Quest.Code);
+    }
+
+    // A player whose server keeps the quest buys the locked second aquarium from the lounge.
+    void BuyTheSecondAquarium(int quest, string nickname)
+    {
+        Missions.Of(m_server).Quest = new Missions.Mission { Code = quest };
+        Join(nickname);
+        GameSession.Tap(LOUNGE + "btnAquarium");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/Aquarium/view/btnAquariumList") != null));
+        GameSession.Tap("/UI2_UIManager/Aquarium/view/btnAquariumList");
+        const string CELL = "/UI2_UIManager/AQUARIUMLIST/view/dragPanel/Grid/aquariumLine/cell/";
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(CELL + "_lockObj") != null));
+        GameSession.Tap(CELL + "_btnSelect");
+    }
+
     // A new guest in the lounge, its screen shown and taking taps.
     static void Join(string nickname)
     {
