@@ -512,6 +512,7 @@ public static class Scenes
     {
         Part<UI2_RankPopupViewController>(ui.transform, UI2_ViewCode.RankList.ToString());
         RankView(ui.transform, UI2_ViewCode.RANK_RACING);
+        RankView(ui.transform, UI2_ViewCode.Rank_Raid);   // the world raid rank, the same view
         Part<UI2_RacingMoveViewController>(ui.transform, UI2_ViewCode.RacingMode.ToString());
     }
 

@@ -60,6 +60,19 @@ namespace GameServer
             return Ranking(r).FindIndex(e => e.Key == accID) + 1;
         }
 
+        // Each account's damage to all the raids, summed, most first (the world raid rank's records: Ranks.cs).
+        public static List<KeyValuePair<int, long>> Damages()
+        {
+            Dictionary<int, long> sum = new Dictionary<int, long>();
+            lock (s_rooms)
+                foreach (Room r in s_rooms)
+                    foreach (KeyValuePair<int, Member> m in r.Members)
+                        if (m.Value.Damage > 0) { long d; sum.TryGetValue(m.Key, out d); sum[m.Key] = d + m.Value.Damage; }
+            List<KeyValuePair<int, long>> list = new List<KeyValuePair<int, long>>(sum);
+            list.Sort((x, y) => y.Value != x.Value ? y.Value.CompareTo(x.Value) : x.Key.CompareTo(y.Key));
+            return list;
+        }
+
         // A raid as RaidInfo.UnPack reads it, for the account.
         static void Write(PacketWriter a, Room r, int accID)
         {
