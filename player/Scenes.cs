@@ -208,6 +208,7 @@ public static class Scenes
         {
             UI2_ShopViewController shop = Part<UI2_ShopViewController>(ui.transform, code.ToString());
             UIDraggablePanel2 panel = (UIDraggablePanel2)Get(shop, "m_dragPanel");
+            panel.panel.clipRange = new Vector4(0f, 0f, 1000f, 400f);   // the list's clipped area (five cells wide): the panel makes its lines for it
             GameObject cellLine = GameObject.Placeholder("shopLine", false);
             cellLine.transform.SetParent(panel.transform, false);
             UI2_ShopSlotCellViewController cell = Part<UI2_ShopSlotCellViewController>(cellLine.transform, "cell");

@@ -47,4 +47,45 @@ public class ShopTests : SessionTest
         Assert.Equal("0", GameSession.Label("/UI2_UIManager/Shop_Cloth/topView/labelGold"));
         Assert.Contains(GameServer.Items.Of(GameMgr.Instance.Player.AccID), e => e.Code == Myutility.ConvertCodeToInt(1, 1001));
     }
+
+    // Taps the object at the path by the player's typed command, once it shows (and the screen has settled).
+    static void Tap(string path)
+    {
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(path) != null), path);
+        PlayerLoop.Run(1f);
+        Program.Run("tap " + path);
+    }
+
+    // A new guest's 1,000 gold buys the starter rod, reel and yacht in the gear shop (its list's lines cell_0..cell_2), the
+    // inventory wears them (a worn item leaves its tab's list) and the lounge's single mode then enters the fishing scene (issue 6).
+    [Fact]
+    public void ANewGuestBuysAndWearsTheStarterGearAndGoesFishing()
+    {
+        const string SHOP = "/UI2_UIManager/Shop_Gear/", INVEN = "/UI2_UIManager/Inventory/";
+        Assert.True(GameSession.JoinAsGuest("첫장비손님"));
+        Tap("/UI2_UIManager/MainLoungeView/view/btnShop");
+        Tap("/UI2_UIManager/Shop_Lounge/03_UI_SHOP_LOUNGE/RIGHT/BTNZ/A_GEAR/Button");
+        for (int i = 0; i < 3; i++)
+        {
+            Tap(SHOP + "dragPanel/Grid/cell_" + i + "/cell/cellView/btnBuy");
+            Tap(SHOP + "popupViewController/view/btnBuy");
+            Tap("/GameMgr/PopupLayer80/POPUP_ONE/mainBtn");
+        }
+        Assert.Equal("100", GameSession.Label(SHOP + "topView/labelGold"));
+        Tap(SHOP + "topView/btnBack");
+        Tap("/UI2_UIManager/Shop_Lounge/03_UI_SHOP_LOUNGE/TOP/PREFAB_TOP_BACK/btnBack");
+        Tap("/UI2_UIManager/MainLoungeView/view/btnInventory");
+        foreach (DefineEnum.eParts part in new[] { DefineEnum.eParts.ROD, DefineEnum.eParts.REEL, DefineEnum.eParts.YACHT })
+        {
+            string tab = part == DefineEnum.eParts.YACHT ? "3" : "2";   // the gear tab, the boat tab
+            Tap(INVEN + "view/btnTab" + tab);
+            Tap(INVEN + "view/tab" + tab + "/dragPanel/Grid/cell_0/cell");
+            Tap(INVEN + "infoPopupViewController/view/btnWear");
+            Assert.True(GameSession.RunUntil(() => GameMgr.Instance.Inventory.FindPartsItemByparsIndex((int)part).itemID != 0 && RequestAsync.ReqCount == 0));
+        }
+        Tap(INVEN + "topView/btnBack");
+        Tap("/UI2_UIManager/MainLoungeView/view/btnSingleMode");
+        Tap("/UI2_UIManager/SingleMode/view/dragPanel/Grid/stageLine/cell");
+        Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == MainLoungeSceneController.FISHING_SCENE));
+    }
 }
