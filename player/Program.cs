@@ -83,6 +83,6 @@ public static class Program
         if (!t.gameObject.activeInHierarchy) return;
         UILabel[] labels = t.GetComponents<UILabel>();
         text.Append(path).Append(labels.Length > 0 && !string.IsNullOrEmpty(labels[0].text) ? "  \"" + labels[0].text + "\"" : "").Append('\n');
-        foreach (Transform child in t) Show(child, path + "/" + child.name, text);
+        foreach (Transform child in t) Show(child, path + "/" + child.gameObject.name, text);
     }
 }

@@ -229,10 +229,10 @@ public static class Myutility
             SafeActive(obj.transform.parent.gameObject, active);
     }
 
-    // The same, and with isAllParent every parent up to the root.
+    // The same, and with isAllParent every parent up to the first that is already so (a reward's holders, not the screen it sits on).
     public static void SetActiveParent(GameObject obj, bool active, bool isAllParent)
     {
-        for (Transform parent = obj == null ? null : obj.transform.parent; parent != null; parent = isAllParent ? parent.parent : null)
+        for (Transform parent = obj == null ? null : obj.transform.parent; parent != null && parent.gameObject.activeSelf != active; parent = isAllParent ? parent.parent : null)
             SafeActive(parent.gameObject, active);
     }
 

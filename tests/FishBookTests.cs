@@ -101,10 +101,10 @@ public class FishBookTests : SessionTest
         OpenTheBook();
         GameSession.Tap(BOOK + "tab1/Tab");
         string[] lines = Program.Show().Split('\n');
-        string cells = BOOK + "tab1/View/bonusDragPanel/Grid/bonusLine/cell/";
-        Assert.Contains(cells + "_lbTitle  \"첫 붕어\"", lines);
-        Assert.Contains(cells + "_lbTitle  \"호수의 두 물고기\"", lines);
-        Assert.Contains(cells + "_reward/GOLD/TEXT  \"3,000\"", lines);
+        string cells = BOOK + "tab1/View/bonusDragPanel/Grid/cell_{0}/cell/";
+        Assert.Contains(string.Format(cells, 0) + "_lbTitle  \"첫 붕어\"", lines);
+        Assert.Contains(string.Format(cells, 1) + "_lbTitle  \"호수의 두 물고기\"", lines);
+        Assert.Contains(string.Format(cells, 1) + "_reward/GOLD/TEXT  \"3,000\"", lines);
         UI2_AlmanacBonusListCellViewController[] bonuses = GameObject.Find(BOOK + "tab1/View/bonusDragPanel/Grid").GetComponentsInChildren<UI2_AlmanacBonusListCellViewController>();
         UI2_AlmanacBonusListCellViewController first = System.Array.Find(bonuses, b => b.CellIndex == 0), second = System.Array.Find(bonuses, b => b.CellIndex == 1);
         Assert.True(first.View._complete.activeSelf);

@@ -28,6 +28,8 @@ public class LevelUpTests : SessionTest
         GameSession.Tap(VIEW + "shopView/btnClose");
         Assert.True(GameSession.RunUntil(() => !GameMgr.Instance.LevelUpViewController.IsActive && GameObject.Find(VIEW + "shopView") == null));
         Assert.False(GameEventHandler.IsExistEvent(GameEventHandler.eEvent.LEVELUP));
+        PlayerLoop.Run(3f);
+        Assert.Null(GameObject.Find(VIEW + "levelUpView"));   // closed, it does not come back
     }
 
     // Exp short of the level's need is only added (no view); from level 60 on, exp adds nothing.
