@@ -50,6 +50,19 @@ public class FishingTests : SessionTest
         Assert.True(int.Parse(GameSession.Label("/UI2_UIManager/BattleBoat/view/gearLeft/gear/labelVelocityLeft")) < 100);   // no more forward gear
     }
 
+    // The casting screen's bait list sells a bait: the first (the auto bait) chosen, its buy button, the popup's buy.
+    [Fact]
+    public void TheCastingScreenSellsTheBait()
+    {
+        ToTheCastingScreen("미끼손님");
+        GameSession.Tap(CAST + "BOTTOM/CASTING/BAIT_LIST/LIST/1");
+        GameSession.Tap(CAST + "LEFT/BAIT/BUTTON_BUY/Button");
+        Assert.Equal("자동 낚시", GameSession.Label("/UI2_UIManager/BattleCasting/_root/shopPopup(Clone)/view/itemDetailInfoView/DETAIL/INFO/grid/state3/TITLE"));
+        GameSession.Tap("/UI2_UIManager/BattleCasting/_root/shopPopup(Clone)/view/btnBuy");
+        Assert.True(GameSession.RunUntil(() => GameMgr.Instance.Inventory.GetCountUseItemByCode(Define.BAIT_LIST[0]) == 1));
+        Assert.Equal(Define.BAIT_LIST[0], GameMgr.Instance.Player._setBaitCode);
+    }
+
     // Then the casting screen.
     internal static void ToTheCastingScreen(string nickname)
     {
