@@ -52,4 +52,16 @@ public class LevelUpTests : SessionTest
         Assert.Equal(60, player.Level);
         Assert.Equal(99, (int)player.UserBasicInfo.m_currlevelExp);
     }
+
+    // Exp over two levels (a new user's tenth catch or so) reaches level 3: its exp and reward rows are in the data.
+    [Fact]
+    public void ExpOverTwoLevelsReachesLevelThree()
+    {
+        Assert.True(GameSession.JoinAsGuest("레벨셋"));
+        PlayerMgrScript player = GameMgr.Instance.Player;
+        player.StartCoroutine(player.AddExp(360));
+        Assert.True(GameSession.RunUntil(() => player.Level == 3 && RequestAsync.ReqCount == 0));
+        Assert.Equal(10f / 600f, player.ExpProgress);
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(VIEW + "effectView/labelLevel") == "3"));
+    }
 }
