@@ -169,6 +169,7 @@ public static class Scenes
         UI2_LottoViewController lotto = Part<UI2_LottoViewController>(ui.transform, UI2_ViewCode.Lotto.ToString());
         GameObject cellLine = GameObject.Placeholder("productLine", false);
         UIDraggablePanel2 panel = lotto.GetComponentsInChildren<UI2_LottoView>(true)[0].DragPanel;
+        panel.panel.clipRange = new Vector4(0f, 0f, 1000f, 400f);   // the list's clipped area (five cells wide), as the shop's: the panel makes its lines for it
         cellLine.transform.SetParent(panel.transform, false);
         UI2_ItemSlotCellViewController cell = Part<UI2_ItemSlotCellViewController>(cellLine.transform, "cell");
         cell.gameObject.AddComponent<UIDragPanelContents>();
@@ -268,8 +269,10 @@ public static class Scenes
         {
             Transform root = Part<Transform>(view.transform, "tab" + i);
             Part<Transform>(root, "Tab");
-            GameObject tabView = Part<Transform>(root, "View").gameObject;
+            GameObject tabView = i == 2 ? new GameObject("View") : Part<Transform>(root, "View").gameObject;   // the requests' view plain: the game asks it for the add tab's view, which it does not hold
+            tabView.transform.SetParent(root, false);
             Component v = tabView.AddComponent(views[i]);
+            if (i == 2) { Field(v, "m_objectNone", Part<Transform>(tabView.transform, "objectNone").gameObject); Field(v, "m_dragPanel", Part<UIDraggablePanel2>(tabView.transform, "dragPanel")); }
             tabs[i] = new GeneralTabView().Init(root.gameObject);
             if (cells[i] == null) continue;
             UIDraggablePanel2 panel = (UIDraggablePanel2)v.GetType().GetProperty("DragPanel").GetValue(v);
@@ -903,6 +906,7 @@ public static class Scenes
         { "CC-", t => { Part<Animation>(t, "Race shark"); foreach (string e in new[] { "SharkAttack", "Confuse_Shark", "Spark" }) Part<Transform>(t, "Effect/" + e).gameObject.SetActive(false); } },   // the race's shark (CC-001-000-001; -002 its end scene): its turning part with its clips, its effects
         { "HK-", t => CourseTrigger(t) },   // the race's obstacle (HK-001-000)
         { "HJ-", t => CourseTrigger(t) },   // the race's recovery item (HJ-001)
+        { "POPUP_", t => { if (t.name == "POPUP_TWO_PRICE") Price((UI2_Price)Get(t.gameObject.AddComponent<UI2_TwoButtonPricePopupView>(), "m_price")); } },   // the price popup's price (Popup/POPUP_TWO_PRICE)
     };
 
     // A race course object's trigger box: a lane wide (lanes are 3 apart), long enough that the yacht's run in a frame does not pass over it.

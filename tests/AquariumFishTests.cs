@@ -140,6 +140,7 @@ public class AquariumFishTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameObject.Find(FRIEND + "tab2/Tab") != null && RequestAsync.ReqCount == 0));
         GameSession.Tap(FRIEND + "tab2/Tab");
         Assert.True(GameSession.RunUntil(() => GameSession.Label(FRIEND + "tab2/View/dragPanel/Grid/friendLine/cell/_lbName") == "수족관주인"));
+        Assert.Null(GameObject.Find(FRIEND + "tab2/View/inputName"));   // the requests' tab holds no search
         GameSession.Tap(FRIEND + "tab2/View/dragPanel/Grid/friendLine/cell/_btnOk");
         Assert.True(GameSession.RunUntil(() => !GameServer.Friends.Asked(host, GameMgr.Instance.Player.AccID) && RequestAsync.ReqCount == 0));
         GameSession.Tap(FRIEND + "tab3/Tab");

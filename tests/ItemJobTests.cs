@@ -30,6 +30,8 @@ public class ItemJobTests : SessionTest
     {
         InventoryTests.OpenInventory();
         GameSession.Tap(INVEN + "btnUnlock");
+        Assert.Equal("인벤토리 슬롯을 늘릴까요?", GameSession.Label("/GameMgr/PopupLayer80/POPUP_TWO_PRICE/mainBodyLabel"));
+        Assert.Equal("10", GameSession.Label("/GameMgr/PopupLayer80/POPUP_TWO_PRICE/price/money1/lebelPrice"));   // its cash price
         UICamera.Tap(GameObject.Find("/GameMgr/PopupLayer80").transform.GetChild(0).Find("mainBtn").gameObject);
         Assert.True(GameSession.RunUntil(() => GameSession.Label(INVEN + "labelSlotCount") == "1/15" && RequestAsync.ReqCount == 0));
         Assert.Equal("0", GameSession.Label(INVEN + "topView/labelCash"));

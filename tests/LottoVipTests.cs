@@ -59,6 +59,7 @@ public class LottoVipTests : SessionTest
         Assert.Equal(GameServer.Lotto.PRODUCTS, System.Array.FindAll(Held().Remain[0], b => b == 1).Length);
         GameSession.Tap(LOTTO + "btnLeft");
         Assert.Equal("낡은 셔츠", GameSession.Label(PRODUCT + "NAME/PREFAB_ITEM_NAME_1/GRADE/GRADE_2/TEXT"));
+        Assert.Equal("낡은 셔츠", GameSession.Label(LOTTO + "dragPanel/Grid/cell_6/cell/cellView/NAME/PREFAB_ITEM_NAME_1/GRADE/GRADE_2/TEXT"));   // a line for each product in the clipped area
         Assert.Equal("골드 5,000으로 일반 복권을 뽑아요.", GameSession.Label(LOTTO + "normal/labelText"));
 
         GameSession.Tap(LOTTO + "normal/btnSelect2");

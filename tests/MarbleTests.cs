@@ -58,6 +58,7 @@ public class MarbleTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameObject.Find(INFO + "btnBuy") != null));
         Assert.Equal("2,400", GameSession.Label(INFO + "priceView/money0/lebelPrice"));
         GameSession.Tap(INFO + "btnBuy");
+        Assert.Equal("소켓 구멍을 새로 뚫을까요?", GameSession.Label("/GameMgr/PopupLayer80/POPUP_TWO_PRICE/mainBodyLabel"));
         ConfirmPopup();
         Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/Shop_MarbleEdit/ENCHANT_EFFECT_POPUP") != null));
         Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/Shop_MarbleEdit/ENCHANT_EFFECT_POPUP") == null && RequestAsync.ReqCount == 0));
