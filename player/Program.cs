@@ -31,7 +31,7 @@ public static class Program
         switch (parts[0])
         {
             case "wait":
-                PlayerLoop.Run(parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : 1f);
+                Frames(parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : 1f);
                 break;
             case "show":
                 Console.Write(Show());
@@ -44,12 +44,12 @@ public static class Program
                 GameObject held = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
                 if (held == null) { Console.WriteLine("no active object at " + (parts.Length > 1 ? parts[1] : "")); break; }
                 UICamera.Press(held, parts[0] == "press");
-                PlayerLoop.Frame();
+                Frames(0f);
                 break;
             case "drag":
                 if (parts.Length != 3) { Console.WriteLine("drag DX DY"); break; }
                 UICamera.Drag(new Vector2(float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture)));
-                PlayerLoop.Frame();
+                Frames(0f);
                 break;
             case "tap":
             case "type":
@@ -58,7 +58,7 @@ public static class Program
                 if (parts[0] == "tap") UICamera.Tap(target);
                 else if (target.GetComponents<UIInput>().Length == 0) Console.WriteLine("no input at " + parts[1]);
                 else target.GetComponents<UIInput>()[0].Submit(parts.Length > 2 ? parts[2] : "");
-                PlayerLoop.Frame();
+                Frames(0f);
                 break;
             default:
                 Console.WriteLine("commands: tap PATH, press PATH, drag DX DY, release PATH, type PATH TEXT, wait SECONDS, show, quit");
@@ -67,6 +67,19 @@ public static class Program
     }
 
     // Each active object's path, with its label's text where it has one.
+    // Runs the frames of that many seconds (one at least) as fast as it can, but a frame that the network waits on takes its
+    // real time, so the servers' answers come in the frames that they would on a device.
+    static void Frames(float seconds)
+    {
+        int frames = Math.Max(1, Mathf.CeilToInt(seconds / PlayerLoop.FrameStep));
+        for (int i = 0; i < frames && !PlayerLoop.QuitRequested; i++)
+        {
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+            PlayerLoop.Frame();
+            while (NetworkManager.Busy && clock.ElapsedMilliseconds < PlayerLoop.FrameStep * 1000) Thread.Sleep(1);
+        }
+    }
+
     public static string Show()
     {
         StringBuilder text = new StringBuilder();

@@ -35,6 +35,17 @@ public class NetworkManager : MonoBehaviour
     }
 
     static readonly Dictionary<SeverType, Link> s_links = new Dictionary<SeverType, Link>();
+
+    // A request sent and not answered yet, or waiting to go out: the start lets real time pass for it, as a device's frames do.
+    public static bool Busy
+    {
+        get
+        {
+            if (s_waiting.Count > 0) return true;
+            foreach (Link link in s_links.Values) if (link.initOut.Count > 0 || link.outbox.Count > 0) return true;
+            return false;
+        }
+    }
     static readonly List<WaitRequest> s_waiting = new List<WaitRequest>();
     static readonly Dictionary<int, Func<int>> s_alerts = new Dictionary<int, Func<int>>();
     static NetworkManager s_instance;
