@@ -903,7 +903,15 @@ public static class Scenes
         { "CC-", t => { Part<Animation>(t, "Race shark"); foreach (string e in new[] { "SharkAttack", "Confuse_Shark", "Spark" }) Part<Transform>(t, "Effect/" + e).gameObject.SetActive(false); } },   // the race's shark (CC-001-000-001; -002 its end scene): its turning part with its clips, its effects
         { "HK-", t => CourseTrigger(t) },   // the race's obstacle (HK-001-000)
         { "HJ-", t => CourseTrigger(t) },   // the race's recovery item (HJ-001)
+        { "female_", Addinfo }, { "male_", Addinfo }, { "overmale_", Addinfo },   // a character's add info (Character_Addinfo/<kind>_Addinfo)
     };
+
+    // A character's add info: its camera points (zoom in, zoom out, bag, lounge, shop, fishing), where the profile's camera stands.
+    static void Addinfo(Transform t)
+    {
+        CharacterAddInfoController info = t.gameObject.AddComponent<CharacterAddInfoController>();
+        for (int i = 0; i < info.m_cameraTrans.Length; i++) info.m_cameraTrans[i] = Part<Transform>(t, ((CharacterAddInfoController.eCAMERATRANS)i).ToString());
+    }
 
     // A race course object's trigger box: a lane wide (lanes are 3 apart), long enough that the yacht's run in a frame does not pass over it.
     static void CourseTrigger(Transform t)

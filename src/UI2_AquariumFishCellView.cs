@@ -14,8 +14,8 @@ public class UI2_AquariumFishCellView
 	{
 		_lbName.text = name;
 		_spIcon.spriteName = iconCode.ToString();
-		_lbLength.text = string.Format("{0}cm", length);
-		_lbWeight.text = string.Format("{0}g", weight);
+		_lbLength.text = Define.GetFishLengthText(length);   // length in mm, as the result shows it
+		_lbWeight.text = Define.GetFishWeightText(weight);
 		if (_nameView != null)
 			_nameView.SetNameWithGrade(name, grade);
 	}

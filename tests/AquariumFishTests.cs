@@ -87,7 +87,7 @@ public class AquariumFishTests : SessionTest
         GameSession.Tap(VIEW + "btnFishList");
         const string FISH = "/UI2_UIManager/FISHLIST/view/dragPanel/Grid/fishLine/cell";
         Assert.True(GameSession.RunUntil(() => GameSession.Label(FISH + "/_lbName") == "붕어"));
-        Assert.Equal("30cm", GameSession.Label(FISH + "/_lbLength"));
+        Assert.Equal("3.0cm", GameSession.Label(FISH + "/_lbLength"));   // 30 mm, as the result shows it
         GameSession.Tap(FISH);
         Assert.True(GameSession.RunUntil(() => GameSession.Label(VIEW + "labelCount") == "0 [000000]/ 5[-]"));
         Assert.Empty(GameServer.Aquariums.FishOf(GameMgr.Instance.Player.AccID));
@@ -131,6 +131,7 @@ public class AquariumFishTests : SessionTest
     {
         Assert.Equal(GameServer.Answers.SUCCESS, GameServer.Answers.Join("guest:aquarium-host", "수족관주인", null));
         int host = GameServer.Answers.AccID("guest:aquarium-host");
+        GameServer.Answers.CharacterOf(host);   // the host has its character (the first)
         GameServer.Aquariums.FishOf(host).Add(new GameServer.Aquariums.Fish { ID = 1, AquID = GameServer.Aquariums.MAIN, Code = Myutility.ConvertCodeToInt(Define.MC_DATA_FISH, 2), Grade = 2, Length = 80, Weight = 500 });
         Assert.True(GameSession.JoinAsGuest("수족관손님"));
         GameServer.Friends.Ask(host, GameMgr.Instance.Player.AccID);
@@ -144,8 +145,12 @@ public class AquariumFishTests : SessionTest
         Assert.True(GameSession.RunUntil(() => !GameServer.Friends.Asked(host, GameMgr.Instance.Player.AccID) && RequestAsync.ReqCount == 0));
         GameSession.Tap(FRIEND + "tab3/Tab");
         Assert.True(GameSession.RunUntil(() => GameSession.Label(FRIEND + "tab3/View/labelName") == "수족관주인"));
+        int errors = Debug.ErrorCount;
         GameSession.Tap(FRIEND + "tab3/View/btnVisit");
         Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/PROFILE_POPUP/view/btnInviteAquarium") != null));
+        Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/PROFILE_POPUP/avata/female_Addinfo(Clone)") != null));   // the friend's character
+        PlayerLoop.Run(1f);
+        Assert.Equal(errors, Debug.ErrorCount);   // made, and the profile's camera put at its zoom-in point
         GameSession.Tap("/UI2_UIManager/PROFILE_POPUP/view/btnInviteAquarium");
         Assert.True(GameSession.RunUntil(() => GameSession.Label(VIEW + "labelCount") == "1 [000000]/ 5[-]"));
         Assert.True(GameMgr.Instance.IsOtherVisit);
