@@ -907,7 +907,15 @@ public static class Scenes
         { "HK-", t => CourseTrigger(t) },   // the race's obstacle (HK-001-000)
         { "HJ-", t => CourseTrigger(t) },   // the race's recovery item (HJ-001)
         { "POPUP_", t => { if (t.name == "POPUP_TWO_PRICE") Price((UI2_Price)Get(t.gameObject.AddComponent<UI2_TwoButtonPricePopupView>(), "m_price")); } },   // the price popup's price (Popup/POPUP_TWO_PRICE)
+        { "female_", Addinfo }, { "male_", Addinfo }, { "overmale_", Addinfo },   // a character's add info (Character_Addinfo/<kind>_Addinfo)
     };
+
+    // A character's add info: its camera points (zoom in, zoom out, bag, lounge, shop, fishing), where the profile's camera stands.
+    static void Addinfo(Transform t)
+    {
+        CharacterAddInfoController info = t.gameObject.AddComponent<CharacterAddInfoController>();
+        for (int i = 0; i < info.m_cameraTrans.Length; i++) info.m_cameraTrans[i] = Part<Transform>(t, ((CharacterAddInfoController.eCAMERATRANS)i).ToString());
+    }
 
     // A race course object's trigger box: a lane wide (lanes are 3 apart), long enough that the yacht's run in a frame does not pass over it.
     static void CourseTrigger(Transform t)
