@@ -41,10 +41,13 @@ public class LoginSceneController : MonoBehaviour, IF_SceneRelease
         GameMgr gm = GameMgr.Instance;
         gm.state = DefineEnum.eUserState.LOGIN;
         gm.ILogin.Init();
-        InitSystems(gm);
+        if (s_started != gm) InitSystems(gm);   // once for the game manager: a logout resets its systems (GameMgr.Reset)
+        s_started = gm;
         UI2_UIManager.Instance.GetUIController<UI2_LoginViewController>(UI2_ViewCode.LoginView);
         UI2_UIManager.Instance.ShowUI(UI2_ViewCode.LoginView);
     }
+
+    static GameMgr s_started;
 
     // The game manager's systems start afresh for the user who logs in (the data is loaded by now).
     static void InitSystems(GameMgr gm)

@@ -31,4 +31,20 @@ public class LoungeTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameObject.Find(MENU) == null));
         Assert.NotNull(GameObject.Find(TOP + "btnMenue"));
     }
+
+    // The menu's logout asks, then goes back to the login screen, where the guest logs in again to the lounge.
+    [Fact]
+    public void LogOutGoesBackToTheLoginWhereTheGuestLogsInAgain()
+    {
+        Assert.True(GameSession.JoinAsGuest("나가기"));
+        PlayerLoop.Run(2f);   // the lounge's opening
+        GameSession.Tap(TOP + "btnMenue");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(MENU + "/btnLogOut") != null));
+        GameSession.Tap(MENU + "/btnLogOut");
+        Assert.True(GameSession.RunUntil(() => Program.Show().Contains("\"로그아웃 할까요?\"")));
+        GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO/mainBtn");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/LoginView/view/btnGuestLogin") != null));
+        GameSession.Tap("/UI2_UIManager/LoginView/view/btnGuestLogin");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(TOP + "labelNickname") == "나가기"));
+    }
 }
