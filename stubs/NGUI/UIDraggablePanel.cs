@@ -71,6 +71,15 @@ public class UIDraggablePanel : MonoBehaviour
 		return false;
 	}
 
+	// A finger on the content: the content follows its drags; let go, it springs back into the clipped area.
+	public void Press(bool pressed)
+	{
+		if (pressed) DisableSpring();
+		else RestrictWithinBounds(false);
+	}
+
+	public void Drag(Vector2 delta) { MoveRelative(new Vector3(delta.x, delta.y, 0f)); }
+
 	// The panel has no scroll bars here: this only asks for the bounds to be measured again.
 	public void UpdateScrollbars(bool recalculateBounds)
 	{
