@@ -32,11 +32,13 @@ public class LoungeTests : SessionTest
         Assert.NotNull(GameObject.Find(TOP + "btnMenue"));
     }
 
-    // The menu's logout asks, then goes back to the login screen, where the guest logs in again to the lounge.
+    // The menu's logout asks, then goes back to the login screen, where the guest logs in again to the lounge, at the level
+    // that its play reached.
     [Fact]
     public void LogOutGoesBackToTheLoginWhereTheGuestLogsInAgain()
     {
         Assert.True(GameSession.JoinAsGuest("나가기"));
+        GameMgr.Instance.Player.StartCoroutine(GameMgr.Instance.Player.AddExp(120));   // as a catch adds it: level 2
         PlayerLoop.Run(2f);   // the lounge's opening
         GameSession.Tap(TOP + "btnMenue");
         Assert.True(GameSession.RunUntil(() => GameObject.Find(MENU + "/btnLogOut") != null));
@@ -46,5 +48,6 @@ public class LoungeTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/LoginView/view/btnGuestLogin") != null));
         GameSession.Tap("/UI2_UIManager/LoginView/view/btnGuestLogin");
         Assert.True(GameSession.RunUntil(() => GameSession.Label(TOP + "labelNickname") == "나가기"));
+        Assert.Equal("Lv.2", GameSession.Label(TOP + "labelLevel"));
     }
 }

@@ -47,7 +47,13 @@ namespace GameServer
                 UserInfo(a.Write(SUCCESS).Write(accID), accID, character).Write(Users().Find(u => u.Key == accID).Value).Write((short)at.Year).Write((short)at.Month).Write((short)at.Day).Write((short)at.Hour);
             };
             // GS_USER_INFO_UPDATE: the user's basic info (UserBasicInfo.Pack), the character chosen first: it stays with the account.
-            ByCode[0x502] = (q, a, s) => { lock (s_characters) s_characters[s_gameAccID] = q.ReadByte(); lock (s_gold) s_gold[s_gameAccID] = q.ReadInt(); q.ReadInt(); q.ReadInt(); KeepLevel(s_gameAccID, q.ReadInt()); a.Write(SUCCESS).WriteZeros(ZERO_FILL); };
+            ByCode[0x502] = (q, a, s) =>
+            {
+                lock (s_characters) s_characters[s_gameAccID] = q.ReadByte(); lock (s_gold) s_gold[s_gameAccID] = q.ReadInt(); q.ReadInt(); q.ReadInt(); KeepLevel(s_gameAccID, q.ReadInt());
+                Progress kept = new Progress { Exp = q.ReadInt(), Licence = q.ReadShort(), FishCode = q.ReadInt(), FishGrade = q.ReadShort(), FishLength = q.ReadInt(), FishWeight = q.ReadInt() };   // exp, licence, the biggest fish
+                lock (s_progress) s_progress[s_gameAccID] = kept;
+                a.Write(SUCCESS).WriteZeros(ZERO_FILL);
+            };
             ByCode[0x510] = (q, a, s) => a.Write(SUCCESS).Write(DateTimeOffset.UtcNow.ToUnixTimeSeconds());   // GS_USER_TIME: the server's clock (issue 12)
             // The championship info: none is held (a held one's answer carries its start date and stage).
             ByCode[4608] = (q, a, s) => a.Write((byte)0);
@@ -92,9 +98,11 @@ namespace GameServer
         {
             int gold;
             lock (s_gold) if (!s_gold.TryGetValue(accID, out gold)) gold = NewGold;
-            return a.Write(character).Write(gold).Write(START_CASH).Write(START_ENERGY).Write(START_LEVEL)
-                .Write(0).Write(START_LICENCE).Write(Guild.IdOf(accID)).Write(Versus.Of(accID).Wins).Write(Versus.Of(accID).Losses).Write(Versus.Of(accID).Points)   // exp, licence, guild, wins, losses, win points
-                .Write(0).Write((short)0).Write(0).Write(0)                     // the biggest fish: none
+            Progress kept;
+            lock (s_progress) if (!s_progress.TryGetValue(accID, out kept)) kept = new Progress { Licence = START_LICENCE };
+            return a.Write(character).Write(gold).Write(START_CASH).Write(START_ENERGY).Write(LevelOf(accID))
+                .Write(kept.Exp).Write(kept.Licence).Write(Guild.IdOf(accID)).Write(Versus.Of(accID).Wins).Write(Versus.Of(accID).Losses).Write(Versus.Of(accID).Points)   // exp, licence, guild, wins, losses, win points
+                .Write(kept.FishCode).Write(kept.FishGrade).Write(kept.FishLength).Write(kept.FishWeight)   // the biggest fish
                 .Write((byte)1).Write((byte)1).Write((byte)0).Write((short)0).Write(Aquariums.MAIN).Write((byte)0).Write(Guild.PositionOf(accID)) // characters open, slots, aquarium, step jump, guild position
                 .Write((short)0).Write((short)0).Write((short)0);               // tournament places
         }
@@ -149,6 +157,9 @@ namespace GameServer
             return character;
         }
         public static byte Character(int accID) { byte character; lock (s_characters) return s_characters.TryGetValue(accID, out character) ? character : NewCharacter; }
+        // The exp, licence and biggest fish that each account's client last sent in its user info update (a new account: none).
+        class Progress { public int Exp, FishCode, FishLength, FishWeight; public short Licence, FishGrade; }
+        static readonly Dictionary<int, Progress> s_progress = new Dictionary<int, Progress>();
         // The level that each account's client last sent in its user info update (a new account: START_LEVEL).
         static readonly Dictionary<int, int> s_levels = new Dictionary<int, int>();
         public static int LevelOf(int accID) { int level; lock (s_levels) return s_levels.TryGetValue(accID, out level) ? level : START_LEVEL; }
