@@ -37,7 +37,7 @@ namespace GameServer
             ByCode[278] = (q, a, s) => { string nick = q.ReadString(); a.Write(Join("guest:" + Guest(q.ReadCharString()), nick, null)); };
             // GS_INIT (user info): a new user's basic info (UserBasicInfo.Unpack), then the stamina time stamp.
             ByCode[0x500] = (q, a, s) => { int accID = q.ReadInt(); UserInfo(a.Write(SUCCESS), accID, CharacterOf(accID)).Write(0L); };    // stamina time
-            // GS_USER_OTHERUSERINFO (a profile, a friend's info): that account's basic info as a new user's, its nickname and last access.
+            // GS_USER_OTHERUSERINFO (a profile, a friend's info): that account's basic info as its client last sent it, its nickname and last access.
             ByCode[0x514] = (q, a, s) =>
             {
                 int accID = q.ReadInt();
@@ -93,7 +93,7 @@ namespace GameServer
             Raid.Register();   // the raids found, joined, their damage, ranks and rewards (Raid.cs, issue 17)
         }
 
-        // A user's basic info (UserBasicInfo.Unpack) as a new user's, with its character and its VS record.
+        // A user's basic info (UserBasicInfo.Unpack): what its client last sent (a new user's at first), with its character and VS record.
         static PacketWriter UserInfo(PacketWriter a, int accID, byte character)
         {
             int gold;
