@@ -66,7 +66,6 @@ public static class Program
         }
     }
 
-    // Each active object's path, with its label's text where it has one.
     // Runs the frames of that many seconds (one at least) as fast as it can, but a frame that the network waits on takes its
     // real time, so the servers' answers come in the frames that they would on a device.
     static void Frames(float seconds)
@@ -80,6 +79,7 @@ public static class Program
         }
     }
 
+    // Each active object's path, with its label's text where it has one.
     public static string Show()
     {
         StringBuilder text = new StringBuilder();

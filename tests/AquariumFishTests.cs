@@ -17,11 +17,7 @@ public class AquariumFishTests : SessionTest
     static void CatchAFish(string nickname)
     {
         Assert.True(GameSession.JoinAsGuest(nickname));
-        SYSMgr_Inventory inven = GameMgr.Instance.Inventory;
-        byte character = GameMgr.Instance.Player.SelectCharacter;
-        inven.SetEquipPartsItem(inven.AddEquipItem(Myutility.ConvertCodeToInt(Define.MC_DATA_ROD, 1)), (int)DefineEnum.eParts.ROD, character);
-        inven.SetEquipPartsItem(inven.AddEquipItem(Myutility.ConvertCodeToInt(Define.MC_DATA_REEL, 1)), (int)DefineEnum.eParts.REEL, character);
-        inven.SetEquipPartsItem(inven.AddEquipItem(Myutility.ConvertCodeToInt(Define.MC_DATA_YACHT, 1)), (int)DefineEnum.eParts.YACHT, character);
+        FishingTests.WearStarterGear();
         GameMgr.Instance.Mission.SetQuest(11200010);
         PlayerLoop.Run(2f);
         GameSession.Tap(LOUNGE + "btnSingleMode");

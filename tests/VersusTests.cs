@@ -12,21 +12,12 @@ public class VersusTests : SessionTest
 
     public override void Dispose() { GameServer.Versus.GameSeconds = GameServer.Versus.TIMEOVERSEC; base.Dispose(); }
 
-    static void WearGear()
-    {
-        SYSMgr_Inventory inven = GameMgr.Instance.Inventory;
-        byte character = GameMgr.Instance.Player.SelectCharacter;
-        inven.SetEquipPartsItem(inven.AddEquipItem(Myutility.ConvertCodeToInt(Define.MC_DATA_ROD, 1)), (int)DefineEnum.eParts.ROD, character);
-        inven.SetEquipPartsItem(inven.AddEquipItem(Myutility.ConvertCodeToInt(Define.MC_DATA_REEL, 1)), (int)DefineEnum.eParts.REEL, character);
-        inven.SetEquipPartsItem(inven.AddEquipItem(Myutility.ConvertCodeToInt(Define.MC_DATA_YACHT, 1)), (int)DefineEnum.eParts.YACHT, character);
-    }
-
     // A level-15 player with a rod, a reel and a yacht worn, in the lounge.
     static void Level15WithGear(string nickname)
     {
         Assert.True(GameSession.JoinAsGuest(nickname));
         GameMgr.Instance.Player.UserBasicInfo.m_level = (DInt)15;
-        WearGear();
+        FishingTests.WearStarterGear();
         PlayerLoop.Run(2f);
     }
 
@@ -185,7 +176,7 @@ public class VersusTests : SessionTest
         Assert.False(UI2_UIManager.Instance.IsActiveSelf(UI2_ViewCode.DUAL_SELECT));
 
         UI_PopupMgr.ClearPopup();
-        WearGear();
+        FishingTests.WearStarterGear();
         OpenVersus();
         GameSession.Tap(VS + "btnDuelFriend");
         Assert.True(GameSession.RunUntil(() => Program.Show().Contains("\"대결할 수 있는 친구가 없어요. (접속 중, 레벨 15 이상)\"")));
