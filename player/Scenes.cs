@@ -64,6 +64,24 @@ public static class Scenes
         RelicShop(ui);
         Versus(ui);
         Raid(ui);
+        Championship(ui);
+    }
+
+    // The championship (issue 27, the duel choice's championship button): its screen (a match game cell a line) and the results of
+    // its match games (a rank cell a line) with their rewards by rank (the rank reward view: six lines, each its rank, two rewards).
+    static void Championship(UI2_UIManager ui)
+    {
+        CellTemplate<UI2_ChampionShipMatchCellViewController>(((UI2_ChampionShipInfoView)Get(Part<UI2_ChampionShipInfoViewController>(ui.transform, UI2_ViewCode.CHAMP_INFO.ToString()), "m_view")).dragPanel, "matchLine");
+        UI2_ChampionShipResultViewController result = Part<UI2_ChampionShipResultViewController>(ui.transform, UI2_ViewCode.CHAMP_RESULT.ToString());
+        CellTemplate<UI2_RankListCellViewControlloer>(((UI2_ChampionShipResultView)Get(result, "m_view")).dragPanel, "rankLine");
+        Transform reward = Collection(result.m_rewardViewController).transform;
+        Part<Transform>(reward, "View/BtnClose");
+        for (int i = 1; i <= 6; i++)
+        {
+            Transform line = Part<Transform>(reward, "View/RewardList/" + i);
+            Part<UISprite>(line, "A_RANK/1"); Part<UILabel>(line, "A_RANK/NUMBER"); Paths(line, "Y_Plus", "D_NONE");
+            Reward(line, "B_PREFAB_REWARD_2"); Reward(line, "C_PREFAB_REWARD_2");
+        }
     }
 
     // The relic shop (issue 11, the shop menu's relics button): three tab buttons and three tabs (exchange, enchant, re-state),
@@ -724,6 +742,7 @@ public static class Scenes
         for (int i = 1; i <= 8; i++) Paths(cast.transform, "BOTTOM/CASTING/BAIT_LIST/LIST/" + i + "/PREFAB_ITEM_ICON_1/SELECT");
         Paths(cast.BtnAutoMode.transform, "ON", "OFF");
         VersusBattle(ui, boatView);
+        foreach (GameObject info in new[] { boatView.ChampionShipObject, cast.ChampionShipObject }) info.AddComponent<UI2_Battle_ChampionShipInfo>();   // the championship's part (issue 27)
         BattleRanks(ui);
         RaidBattle(scene, ui, cast);
     }

@@ -116,6 +116,8 @@ public class ChampionShipMatchGame
 	public DateTime EndTime { get { return m_startTime.AddMilliseconds(m_gameTime); } }
 	public int GameTime { get { return m_gameTime;} }
 	public int RestTime { get { return m_restTime;} }
+	// How its records read: a fish's length, or (the most caught) a count.
+	public DefineEnum.eRecordType RecordType { get { return m_rule == (int)DefineEnum.ChamsShipRuleType.MANYCATCH ? DefineEnum.eRecordType.POINT : DefineEnum.eRecordType.LENGTH; } }
 	
 	public ChampionShipMatchGame()
 	{

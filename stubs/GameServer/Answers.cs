@@ -55,8 +55,6 @@ namespace GameServer
                 a.Write(SUCCESS).WriteZeros(ZERO_FILL);
             };
             ByCode[0x510] = (q, a, s) => a.Write(SUCCESS).Write(DateTimeOffset.UtcNow.ToUnixTimeSeconds());   // GS_USER_TIME: the server's clock (issue 12)
-            // The championship info: none is held (a held one's answer carries its start date and stage).
-            ByCode[4608] = (q, a, s) => a.Write((byte)0);
             // The user's equip, using and parts item lists (the account id echoed, the parts' character type too): empty.
             ByCode[0x600] = ByCode[0x608] = (q, a, s) => a.Write(SUCCESS).Write(q.ReadInt()).WriteZeros(ZERO_FILL);
             ByCode[0x610] = (q, a, s) => a.Write(SUCCESS).Write(q.ReadInt()).Write(q.ReadByte()).WriteZeros(ZERO_FILL);
@@ -91,6 +89,7 @@ namespace GameServer
             Mail.Register();   // the mailboxes (Mail.cs, issue 15)
             Chat.Register();   // the chat channels (Chat.cs, issue 15)
             Raid.Register();   // the raids found, joined, their damage, ranks and rewards (Raid.cs, issue 17)
+            Championship.Register();   // the championship, its match games, the records and results (Championship.cs, issue 27)
         }
 
         // A user's basic info (UserBasicInfo.Unpack): what its client last sent (a new user's at first), with its character and VS record.
