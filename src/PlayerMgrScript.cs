@@ -530,6 +530,7 @@ public class PlayerMgrScript : MonoBehaviour, ISkillSystem
 			_levelUpActionIEList.Clear();
 			
 			// 레벨업이 되었기 때문에 EventHandler에 최신 레벨을 올려준다.
+			while( GameEventHandler.IsExistEvent( GameEventHandler.eEvent.LEVELUP ) ) yield return null;   // a level-up's view still open: its close takes its event away
 			GameEventHandler.AddEvent( GameEventHandler.eEvent.LEVELUP, level );
 			
 			if( GameEventHandler.IsExistEvent( GameEventHandler.eEvent.LEVELUP ) )

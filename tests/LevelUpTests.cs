@@ -64,4 +64,26 @@ public class LevelUpTests : SessionTest
         Assert.Equal(10f / 600f, player.ExpProgress);
         Assert.True(GameSession.RunUntil(() => GameSession.Label(VIEW + "effectView/labelLevel") == "3"));
     }
+
+    // A second level-up while the first one's view is open (a catch's exp, then a quest's) shows when that view is closed.
+    [Fact]
+    public void ASecondLevelUpShowsWhenTheFirstIsClosed()
+    {
+        Assert.True(GameSession.JoinAsGuest("연속레벨"));
+        PlayerMgrScript player = GameMgr.Instance.Player;
+        player.StartCoroutine(player.AddExp(120));
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(VIEW + "effectView/labelLevel") == "2"));
+        player.StartCoroutine(player.AddExp(250));
+        Assert.True(GameSession.RunUntil(() => player.Level == 3 && RequestAsync.ReqCount == 0));
+        for (int level = 2; level <= 3; level++)
+        {
+            Assert.Equal(level.ToString(), GameSession.Label(VIEW + "effectView/labelLevel"));
+            Assert.True(GameSession.RunUntil(() => GameObject.Find(VIEW + "levelUpView/btnOK") != null));
+            GameSession.Tap(VIEW + "levelUpView/btnOK");
+            Assert.True(GameSession.RunUntil(() => GameObject.Find(VIEW + "shopView/btnClose") != null));
+            GameSession.Tap(VIEW + "shopView/btnClose");
+            Assert.True(GameSession.RunUntil(() => GameSession.Label(VIEW + "effectView/labelLevel") != level.ToString()));
+        }
+        Assert.False(GameEventHandler.IsExistEvent(GameEventHandler.eEvent.LEVELUP));
+    }
 }
