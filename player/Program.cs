@@ -79,23 +79,28 @@ public static class Program
         }
     }
 
-    // Each active object's path, with its label's text where it has one.
+    // Each active object's path, with its label's text where it has one; an object of a scene's world (not of the screens under
+    // the UI manager and the game manager) that holds a script, off the world's origin, also with its world place and heading, as
+    // the screen shows them: the boat, and the items and boxes that the game puts in the treasure sea.
     public static string Show()
     {
         StringBuilder text = new StringBuilder();
         foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
         {
             if (go.transform.parent != null) continue;
-            Show(go.transform, "/" + go.name, text);
+            Show(go.transform, "/" + go.name, go.GetComponents<UI2_UIManager>().Length + go.GetComponents<GameMgr>().Length == 0, text);
         }
         return text.ToString();
     }
 
-    static void Show(Transform t, string path, StringBuilder text)
+    static void Show(Transform t, string path, bool world, StringBuilder text)
     {
         if (!t.gameObject.activeInHierarchy) return;
         UILabel[] labels = t.GetComponents<UILabel>();
-        text.Append(path).Append(labels.Length > 0 && !string.IsNullOrEmpty(labels[0].text) ? "  \"" + labels[0].text + "\"" : "").Append('\n');
-        foreach (Transform child in t) Show(child, path + "/" + child.gameObject.name, text);
+        text.Append(path).Append(labels.Length > 0 && !string.IsNullOrEmpty(labels[0].text) ? "  \"" + labels[0].text + "\"" : "");
+        if (world && t.position != Vector3.zero && t.GetComponents<MonoBehaviour>().Length > 0)
+            text.Append("  at ").Append(t.position).Append(Mathf.RoundToInt(t.eulerAngles.y) % 360 == 0 ? "" : " heading " + Mathf.RoundToInt(t.eulerAngles.y));
+        text.Append('\n');
+        foreach (Transform child in t) Show(child, path + "/" + child.gameObject.name, world, text);
     }
 }

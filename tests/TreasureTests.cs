@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -10,6 +13,7 @@ public class TreasureTests : SessionTest
     const string BOAT = "/UI2_UIManager/TM_BoatMode/view/";
     const string SALVAGE = "/UI2_UIManager/TM_Salvage/uicollection/View/";
     const string RESULT = "/UI2_UIManager/TM_Result/uicollection/VIEW/";
+    const string PAD = BOAT + "gearLeft/gear/pad", BOAT_SEEN = "objPlayer/Player_MoveYaot";
     const int PIECE = 3600010;   // CE001, the first map's piece
 
     static void OpenMapSelect(string nickname, int pieces)
@@ -50,17 +54,53 @@ public class TreasureTests : SessionTest
         return scene;
     }
 
-    // Over the first treasure box, stopped: the salvage screen's button held until the box comes up.
-    static void SalvageTheFirstBox(TreasureModeSceneController scene)
+    // What show prints of the sea's objects whose path (under the scene) matches: each path with its place, the heading in its
+    // y (none printed: 0), as the user reads them; the nearest to the boat first.
+    static List<KeyValuePair<string, Vector3>> Seen(string path)
     {
-        scene.TmPlayer.yacht.transform.position = GameObject.Find("/TreasureModeSceneController/objStage/TreasureBoxObj_0").transform.position;
+        List<KeyValuePair<string, Vector3>> seen = new List<KeyValuePair<string, Vector3>>();
+        foreach (Match m in Regex.Matches(Program.Show(), "^(/TreasureModeSceneController/" + path + ")  at \\((\\S+), \\S+, (\\S+)\\)(?: heading (\\d+))?$", RegexOptions.Multiline))
+            seen.Add(new KeyValuePair<string, Vector3>(m.Groups[1].Value, new Vector3(float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture),
+                m.Groups[4].Success ? float.Parse(m.Groups[4].Value) : 0f, float.Parse(m.Groups[3].Value, CultureInfo.InvariantCulture))));
+        Vector3 boat = path == BOAT_SEEN ? Vector3.zero : Seen(BOAT_SEEN)[0].Value;
+        seen.Sort((p, q) => Distance(p.Value, boat).CompareTo(Distance(q.Value, boat)));
+        return seen;
+    }
+
+    static float Distance(Vector3 p, Vector3 q) { return new Vector2(p.x - q.x, p.z - q.z).magnitude; }
+
+    // The user's way over a place: the gear's stick held, turned toward it and pushed a fifth forward (slow enough to stop on it)
+    // by typed drags until show prints the boat that near, then drawn back to the middle and let go; the boat comes to a stop.
+    static void SailTo(TreasureModeSceneController scene, Vector3 place, float near)
+    {
+        int x = 0, y = 0;
+        Program.Run("press " + PAD);
+        for (int i = 0; i < 1000 && Distance(Seen(BOAT_SEEN)[0].Value, place) > near; i++)
+        {
+            Vector3 boat = Seen(BOAT_SEEN)[0].Value;
+            double bearing = System.Math.Atan2(place.x - boat.x, place.z - boat.z) * 180 / System.Math.PI - boat.y;
+            int turn = (int)System.Math.Clamp(((bearing % 360) + 540) % 360 - 180, -50, 50);
+            Program.Run("drag " + (turn - x) + " " + (10 - y));
+            x = turn; y = 10;
+            Program.Run("wait 0.2");
+        }
+        Program.Run("drag " + -x + " " + -y);
+        Program.Run("release " + PAD);
         Assert.True(GameSession.RunUntil(() => scene.TmPlayer.yacht.VeloCity == 0));
+    }
+
+    // Over the nearest treasure box, stopped: the salvage screen's button held until the box comes up.
+    static void SalvageTheNearestBox(TreasureModeSceneController scene)
+    {
+        KeyValuePair<string, Vector3> box = Seen("objStage/TreasureBoxObj_\\d+")[0];
+        SailTo(scene, box.Value, 1f);
         GameSession.Tap(BOAT + "btnChangeSalvageModeLeft");
         Assert.True(GameSession.RunUntil(() => GameObject.Find(SALVAGE + "Btn_Salvage") != null));
-        UICamera.Press(GameObject.Find(SALVAGE + "Btn_Salvage"), true);
+        Program.Run("press " + SALVAGE + "Btn_Salvage");
         Assert.True(GameSession.RunUntil(() => scene.GameInfo.treasureBoxCount.Data == 1));
-        UICamera.Press(GameObject.Find(SALVAGE + "Btn_Salvage"), false);
-        Assert.Equal(100f, scene.GameInfo.treasureProgress[0].Data);
+        Program.Run("release " + SALVAGE + "Btn_Salvage");
+        Assert.Equal(100f, scene.GameInfo.treasureProgress[scene.GameInfo.salvageBoxIndex].Data);
+        Assert.Null(GameObject.Find(box.Key));   // the box is up: hidden
     }
 
     // The gear drives the boat; a floating item that it reaches is picked up (an ancient item or repair parts) and another
@@ -69,24 +109,10 @@ public class TreasureTests : SessionTest
     public void TheBoatSailsPicksUpFloatingItemsAndSalvagesABox()
     {
         TreasureModeSceneController scene = EnterTheTreasureSea("보물선장");
-        Transform yacht = scene.TmPlayer.yacht.transform;
-        Vector3 start = yacht.position;
-        Program.Run("press /UI2_UIManager/TM_BoatMode/view/gearLeft/gear/pad");   // the gear's stick pushed forward, then to the right
-        Program.Run("drag 0 50");
-        PlayerLoop.Run(1f);
-        Program.Run("drag 50 -50");
-        PlayerLoop.Run(1f);
-        Program.Run("release /UI2_UIManager/TM_BoatMode/view/gearLeft/gear/pad");   // and let go
-        Assert.True(Vector3.Distance(start, yacht.position) > 0.5f);
-        Assert.True(yacht.eulerAngles.y > 10f);
-
         GDTreasureMode info = scene.GameInfo;
-        GameObject floating = GameObject.Find("/TreasureModeSceneController/objStage/FloatingObj_0");
-        yacht.position = floating.transform.position;
-        Assert.True(GameSession.RunUntil(() => info.acientItemCount.Data + info.repairItemCount.Data > 0));
-
-        SalvageTheFirstBox(scene);
-        Assert.Null(GameObject.Find("/TreasureModeSceneController/objStage/TreasureBoxObj_0"));   // the box is up: hidden
+        SailTo(scene, Seen("objStage/FloatingObj_\\d+")[0].Value, 1.5f);
+        Assert.True(info.acientItemCount.Data + info.repairItemCount.Data > 0);
+        SalvageTheNearestBox(scene);
     }
 
     // Returning from the sea ends the play: the boxes' drops (relic pieces) go to the mailbox, the score to the gold, and the
@@ -96,7 +122,7 @@ public class TreasureTests : SessionTest
     public void ReturningShowsTheResultOfTheItemsGained()
     {
         TreasureModeSceneController scene = EnterTheTreasureSea("인양왕");
-        SalvageTheFirstBox(scene);
+        SalvageTheNearestBox(scene);
         GameSession.Tap(SALVAGE + "Btn_BoatMode");
         Assert.True(GameSession.RunUntil(() => GameObject.Find(BOAT + "btnReturn") != null));
         PlayerLoop.Run(1f);
