@@ -41,7 +41,7 @@ public static class Scenes
         view.transform.SetParent(ui.transform, false);
         UI2_MainLoungeView lounge = view.AddComponent<UI2_MainLoungeViewController>().GetComponentsInChildren<UI2_MainLoungeView>(true)[0];
         lounge.BtnRankRewardList = Children(lounge.GridRankReward.transform, "btnRankReward", 4);
-        lounge._eventList = Children(lounge._eventGrid.transform, "btnEvent", 8);
+        lounge._eventList = EventButtons(lounge._eventGrid);
         GameObject.Placeholder(UI2_ViewCode.LOUNGE_MENU.ToString(), false).AddComponent<UI2_LoungeMenuViewController>().transform.SetParent(ui.transform, false);   // the top bar's menu
         Part<UI2_OptionViewController>(ui.transform, UI2_ViewCode.OPTION.ToString());   // the menu's options screen
         Inventory(ui);
@@ -64,6 +64,7 @@ public static class Scenes
         RelicShop(ui);
         Versus(ui);
         Raid(ui);
+        Events(ui.transform);
     }
 
     // The relic shop (issue 11, the shop menu's relics button): three tab buttons and three tabs (exchange, enchant, re-state),
@@ -205,34 +206,29 @@ public static class Scenes
         Transform menu = Part<UI2_ShopMainViewController>(ui.transform, UI2_ViewCode.Shop_Lounge.ToString()).transform;
         Part<UI2_TopStateView_AddBack>(menu, "03_UI_SHOP_LOUNGE/TOP/PREFAB_TOP_BACK"); Part<UITexture>(menu, "03_UI_SHOP_LOUNGE/BOTTOM/AD/Texture"); Part<Transform>(menu, "03_UI_SHOP_LOUNGE/BOTTOM/AD/BUTTON_BUY");
         foreach (string btn in new[] { "A_GEAR", "B_CLOTH", "C_SOCKET", "D_RELICS" }) Part<Transform>(menu, "03_UI_SHOP_LOUNGE/RIGHT/BTNZ/" + btn + "/Button");
-        foreach (UI2_ViewCode code in new[] { UI2_ViewCode.Shop_Gear, UI2_ViewCode.Shop_Cloth })
-        {
-            UI2_ShopViewController shop = Part<UI2_ShopViewController>(ui.transform, code.ToString());
-            UIDraggablePanel2 panel = (UIDraggablePanel2)Get(shop, "m_dragPanel");
-            panel.panel.clipRange = new Vector4(0f, 0f, 1000f, 400f);   // the list's clipped area (five cells wide): the panel makes its lines for it
-            GameObject cellLine = GameObject.Placeholder("shopLine", false);
-            cellLine.transform.SetParent(panel.transform, false);
-            UI2_ShopSlotCellViewController cell = Part<UI2_ShopSlotCellViewController>(cellLine.transform, "cell");
-            cell.gameObject.AddComponent<UIDragPanelContents>();
-            Transform v = cell.View.transform;
-            Part<UILabel>(v, "itemSlotView/ENCHANT/Label");
-            for (int g = 1; g <= 7; g++) Part<UILabel>(v, "itemNameView/GRADE/GRADE_" + g + "/TEXT");
-            GameObject[] money = Children(Part<UI2_Price>(v, "price").transform, "money", 5);
-            for (int m = 0; m < money.Length; m++) Part<UILabel>(money[m].transform, "TEXT");
-            Field(Get(cell.View, "m_price"), "m_moneyType", money);
-            cellLine.AddComponent<cUIScrollListBase>().lineCell = new[] { cell.gameObject };
-            cellLine.SetActive(false);
-            panel.TemplatePrefab = cellLine;
-            UI2_ItemDetailInfo detail = ((UI2_ShopPopupView)Get(Get(shop, "m_popupViewController"), "m_view")).ItemDetailInfo;   // the buy popup's item detail, as ItemDetail wires one
-            Transform d = detail.transform, grid = Part<UIGrid>(d, "DETAIL/INFO/grid").transform;
-            GameObject[] rows = Children(grid, "state", 5);
-            foreach (GameObject row in rows) { Part<UILabel>(row.transform, "Label"); Part<UILabel>(row.transform, "TEXT"); Part<UILabel>(row.transform, "TITLE"); }
-            Field(detail, "m_statuseInfoList", rows);
-            Field(detail, "m_grid", grid.GetComponent<UIGrid>());
-            Part<UIDraggablePanel>(d, "DETAIL"); Part<UIPanel>(d, "DETAIL"); Part<BoxCollider>(d, "DETAIL/INFO");
-            Part<UILabel>(((UI2_ItemSlotView)Get(detail, "m_itemSlot")).transform, "ENCHANT/Label");
-            for (int g = 1; g <= 7; g++) Part<UILabel>(((UI2_ItemNameView)Get(detail, "m_itemName")).transform, "GRADE/GRADE_" + g + "/TEXT");
-        }
+        foreach (UI2_ViewCode code in new[] { UI2_ViewCode.Shop_Gear, UI2_ViewCode.Shop_Cloth }) ShopList(ui.transform, code);
+    }
+
+    // A shop of items (the gear, cloth, event and clean shops): a shop slot cell a line, each price (the cell's, the buy popup's)
+    // a widget a money kind up to the clean points, the buy popup's item detail.
+    static void ShopList(Transform ui, UI2_ViewCode code)
+    {
+        UI2_ShopViewController shop = Part<UI2_ShopViewController>(ui, code.ToString());
+        UIDraggablePanel2 panel = (UIDraggablePanel2)Get(shop, "m_dragPanel");
+        panel.panel.clipRange = new Vector4(0f, 0f, 1000f, 400f);   // the list's clipped area (five cells wide): the panel makes its lines for it
+        GameObject[] money = ShopCells(panel, "shopLine", (int)DefineEnum.eCashType.CLEANPOINT + 1);
+        for (int m = 0; m < money.Length; m++) Part<UILabel>(money[m].transform, "TEXT");
+        UI2_ShopPopupView popup = (UI2_ShopPopupView)Get(Get(shop, "m_popupViewController"), "m_view");
+        Field(popup.Price, "m_moneyType", Children(popup.Price.transform, "money", money.Length));
+        UI2_ItemDetailInfo detail = popup.ItemDetailInfo;   // the buy popup's item detail, as ItemDetail wires one
+        Transform d = detail.transform, grid = Part<UIGrid>(d, "DETAIL/INFO/grid").transform;
+        GameObject[] rows = Children(grid, "state", 5);
+        foreach (GameObject row in rows) { Part<UILabel>(row.transform, "Label"); Part<UILabel>(row.transform, "TEXT"); Part<UILabel>(row.transform, "TITLE"); }
+        Field(detail, "m_statuseInfoList", rows);
+        Field(detail, "m_grid", grid.GetComponent<UIGrid>());
+        Part<UIDraggablePanel>(d, "DETAIL"); Part<UIPanel>(d, "DETAIL"); Part<BoxCollider>(d, "DETAIL/INFO");
+        Part<UILabel>(((UI2_ItemSlotView)Get(detail, "m_itemSlot")).transform, "ENCHANT/Label");
+        for (int g = 1; g <= 7; g++) Part<UILabel>(((UI2_ItemNameView)Get(detail, "m_itemName")).transform, "GRADE/GRADE_" + g + "/TEXT");
     }
 
     // The cash charge screen (issue 17, on GameMgr, wired once): a shop slot cell a line, its price in real money (the price's fifth money widget).
@@ -240,19 +236,26 @@ public static class Scenes
     {
         UIDraggablePanel2 panel = charge.GetComponentsInChildren<UI2_CashChargeView>(true)[0].dragPanel;
         if (panel.TemplatePrefab != null && panel.TemplatePrefab.name == "cashLine") return;
-        GameObject cellLine = GameObject.Placeholder("cashLine", false);
+        ShopCells(panel, "cashLine", 5)[4].AddComponent<Widget2_SalePrice>();
+    }
+
+    // A list's line of one shop slot cell, the template that its panel copies: the item's slot, its name in each grade, its price
+    // (a widget a money kind, count of them, which it answers).
+    static GameObject[] ShopCells(UIDraggablePanel2 panel, string name, int count)
+    {
+        GameObject cellLine = GameObject.Placeholder(name, false);
         cellLine.transform.SetParent(panel.transform, false);
         UI2_ShopSlotCellViewController cell = Part<UI2_ShopSlotCellViewController>(cellLine.transform, "cell");
         cell.gameObject.AddComponent<UIDragPanelContents>();
         Transform v = cell.View.transform;
         Part<UILabel>(v, "itemSlotView/ENCHANT/Label");
         for (int g = 1; g <= 7; g++) Part<UILabel>(v, "itemNameView/GRADE/GRADE_" + g + "/TEXT");
-        GameObject[] money = Children(Part<UI2_Price>(v, "price").transform, "money", 5);
-        Widget2_SalePrice real = money[4].AddComponent<Widget2_SalePrice>();
+        GameObject[] money = Children(Part<UI2_Price>(v, "price").transform, "money", count);
         Field(Get(cell.View, "m_price"), "m_moneyType", money);
         cellLine.AddComponent<cUIScrollListBase>().lineCell = new[] { cell.gameObject };
         cellLine.SetActive(false);
         panel.TemplatePrefab = cellLine;
+        return money;
     }
 
     // The friend screen (issue 15): four tabs (invite, add, requests, list), each a "Tab" button and a "View"; the add,
@@ -710,7 +713,7 @@ public static class Scenes
         UI2_BattleMiniMapView minimapView = minimap.GetComponentsInChildren<UI2_BattleMiniMapView>(true)[0];   // its list of a step's fish
         minimapView.FlshList = Array.ConvertAll(Children(Part<Transform>(minimapView.transform, "fishList"), "fish", StepData.MAXFISH), f => f.AddComponent<UI2_BattleMiniMapFishList>());
         UI2_BattleBoatView boatView = boat.GetComponentsInChildren<UI2_BattleBoatView>(true)[0];
-        boatView._eventList = Children(boatView._eventGrid.transform, "btnEvent", 8);   // its eight event buttons, as the lounge's
+        boatView._eventList = EventButtons(boatView._eventGrid);   // its eight event buttons, as the lounge's
         JoyPad.UI_Joypad gear = boatView.Gear;
         gear._transLeft = Part<Transform>(gear.transform.parent, "gearLeft"); gear._transRight = Part<Transform>(gear.transform.parent, "gearRight");
         gear.m_arrowSpriteList = new[] { Part<UISprite>(gear.transform, "UP"), Part<UISprite>(gear.transform, "DOWN"), Part<UISprite>(gear.transform, "LEFT"), Part<UISprite>(gear.transform, "RIGHT") };   // its four arrows
@@ -726,6 +729,45 @@ public static class Scenes
         VersusBattle(ui, boatView);
         BattleRanks(ui);
         RaidBattle(scene, ui, cast);
+        Events(ui);
+        CleanPoints(scene, ui, boatView.transform);
+    }
+
+    // The lounge's and the boat's eight event buttons (catch, gold, clean, sale, exp, cash, cash2, shop), each in a holder of its own
+    // that its running event shows (issue 26).
+    static GameObject[] EventButtons(UIGrid grid)
+    {
+        return Array.ConvertAll(new[] { "CATCH", "GOLD", "CLEAN", "SALE", "EXP", "CASH", "CASH2", "SHOP" }, kind => Part<Transform>(grid.transform, kind + "/btnEvent").gameObject);
+    }
+
+    // The event screens (issue 26): the catch event's mission (six fish, each its name, count and done mark) and the event shop.
+    static void Events(Transform ui)
+    {
+        UI2_EventMissionViewController mission = Part<UI2_EventMissionViewController>(ui, UI2_ViewCode.EventMission.ToString());
+        Transform view = ((GameObject)Get(mission, "m_view")).transform;
+        ((GameObject)Get(mission, "m_btnClose")).transform.SetParent(view, false);   // its parts on its view, shown with it
+        foreach (string label in new[] { "m_labelTitle", "m_labelEndTime" }) ((Component)Get(mission, label)).transform.SetParent(view, false);
+        GameObject[] fish = Children(view, "fish", 6);
+        foreach (GameObject f in fish) { Part<UILabel>(f.transform, "labelName"); Part<UILabel>(f.transform, "labelCount"); Part<Transform>(f.transform, "complete"); }
+        Field(mission, "m_fishList", fish);
+        ShopList(ui, UI2_ViewCode.EVENT_SHOP);
+    }
+
+    // The fishing scene's clean points (issue 26): the scores that fly up when the boat gathers one (three of each kind: a score, a
+    // jackpot's big score), the clean shop that the stage's NPC opens, and the yacht on the player's layer, which the clean objects take.
+    static void CleanPoints(FishingSceneController scene, Transform ui, Transform boatView)
+    {
+        foreach (ScoreFlying.eType type in new[] { ScoreFlying.eType.SCORE, ScoreFlying.eType.BIGSCORE })
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject score = GameObject.Placeholder(type.ToString() + i, false);
+                score.SetActive(false);   // its kind is set before its Awake registers it
+                score.transform.SetParent(boatView, false);
+                score.AddComponent<ScoreFlying>().m_type = type;
+                score.SetActive(true);
+            }
+        ShopList(ui, UI2_ViewCode.CLEANSHOP);
+        scene.yacht.layer = LayerMask.NameToLayer("YachtPlayer");
     }
 
     // The fishing scene's raid parts (issue 17): the raid's under sea left unset (RaidStageLoad makes it from its prefab), the
@@ -887,6 +929,7 @@ public static class Scenes
             Tagged(t, "Stage", "Stage"); Part<EnvironmentRenderSetting>(t, "Stage/EnvironmentRenderSetting"); Part<Water>(t, "Stage/Daylight Water"); Part<Transform>(t, "Stage/Coordinate/Plane");
             Tagged(t, "CameraAni_T", "CameraAni_T").gameObject.AddComponent<Animation>().clip = new AnimationClip { name = "intro" };
             Tagged(t, "StartPoint", "StartPoint");
+            Part<Transform>(t, "Stage/SHOP NPC").localPosition = new Vector3(0, 0, 30);   // the clean shop's NPC (issue 26)
             Transform steps = Tagged(t, "StepInfo", "StepInfo");
             for (int i = 0; i < 5; i++) Part<Transform>(steps, i.ToString()).localPosition = new Vector3(100 * i, 0, 0); } },
         { "DA-_2", t => { Tagged(t, "UnderSea", "UnderSea"); Part<EnvironmentRenderSetting>(t, "UnderSea/EnvironmentRenderSetting"); } },

@@ -136,6 +136,7 @@ public class LoginSceneController : MonoBehaviour, IF_SceneRelease
         }
         gm.SysMarble.Setup();   // the marbles in sockets count as worn
         gm.RequestWait(null, player.RequestTime());   // the server's time, by which the aquariums' fish earn reward points
+        gm.RequestWait(null, player.RequestCleanPoint());   // the clean points gathered in the sea (the battle's top bar, the clean shop)
         gm.Aquarium.StartRunChekPoint();
         if (gm.Mission.GetListIndexHaveAchievement().Length == 0)   // a new account: its first achievements go to the server
         {

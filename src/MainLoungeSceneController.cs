@@ -51,6 +51,13 @@ public class MainLoungeSceneController : MonoBehaviour, IF_SceneRelease
         SetLoungeRenderSetting();
         yield return null;
 
+        bool loaded = false;   // the running events (the lounge shows their buttons), their progress and the event shop's items
+        gm.RequestWait(() => loaded = true, gm.GameEvent.RequestEventList(), gm.GameEvent.RequestEventProgress(), gm.GameEvent.RequestEventShopItemList());
+        while (!loaded)
+        {
+            yield return null;
+        }
+
         if (gm.Player.SelectCharacter == (byte)DefineEnum.eCharacterType.N)
         {
             uiMgr.ShowUI(UI2_ViewCode.CharacterSelectView);

@@ -46,15 +46,17 @@ public class SYSMgr_Shop : MonoBehaviour
         return charType == 0 || charType == m_characterType;
     }
 
-    // The shop list's items that the cloth shop (cloth) or the gear shop (all the others) sells.
-    public int[] GetListShop(bool cloth)
+    // The shop list's items that a shop sells: the clean shop those sold for clean points; of the others the cloth shop the
+    // cloth, the gear shop the rest.
+    public int[] GetListShop(UI2_ViewCode shop)
     {
         LoadAllDataScript database = GameMgr.Instance.Database;
         List<int> result = new List<int>();
         for (int i = 0, count = m_shopItem.Count; i < count; ++i)
         {
             int itemCode = database.FindData<ShopItemData>(m_shopItem[i]).GetAttribute(ShopItemData.eInt.ItemCode);
-            if ((Define.ConvertToInvenCategoryFromCode(itemCode) == eInvenCategory.CLOTH) == cloth)
+            bool clean = database.FindData<ItemData>(itemCode).GetAttribute(ItemData.eShort.MoneyType) == (short)DefineEnum.eCashType.CLEANPOINT;
+            if (shop == UI2_ViewCode.CLEANSHOP ? clean : !clean && (Define.ConvertToInvenCategoryFromCode(itemCode) == eInvenCategory.CLOTH) == (shop == UI2_ViewCode.Shop_Cloth))
                 result.Add(m_shopItem[i]);
         }
         return result.ToArray();
@@ -91,6 +93,8 @@ public class SYSMgr_Shop : MonoBehaviour
         NetworkManager.Request(PlayerMgrScript.RequestCommonLog_Item(PlayerMgrScript.ItemType.GET, PlayerMgrScript.ItemAction.BUY, itemCode, count,
             PlayerMgrScript.ConvertToGoodsSort(type), price), null);
         NetworkManager.Request(player.RequestUpdateUserInfo(), null);
+        if (type == DefineEnum.eCashType.CLEANPOINT)
+            NetworkManager.Request(player.RequestUpdateCleanPoint(), null);   // the clean points are not in the user info
 
         if (onEnd != null) onEnd(result == (int)DefineEnum.eNetRequest.Success);
     }

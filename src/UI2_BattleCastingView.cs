@@ -103,6 +103,10 @@ public class UI2_BattleCastingView : MonoBehaviour
     [SerializeField]
     public UIGrid _eventGrid;
 
+    // The catch event's button (its mission)
+    [SerializeField]
+    public GameObject _btnEventMission;
+
     [SerializeField]
     public GameObject[] _buffList;
 

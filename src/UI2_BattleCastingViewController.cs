@@ -50,6 +50,7 @@ public class UI2_BattleCastingViewController : MonoUI2, UI2_Move
 		UIEventListener.Get(m_view._baitSlotListView._btnLeftPage).onClick = Act;
 		UIEventListener.Get(m_view._baitSlotListView._btnRightPage).onClick = Act;
 		UIEventListener.Get(m_view._baitInfoSlotView._btnBuy).onClick = Act;
+		UIEventListener.Get(m_view._btnEventMission).onClick = Act_EventMission;
 		for(int i=0, size = m_view._baitSlotListView._baitSlotList.Length; i<size; ++i)
 		{
 			UIEventListener.Get(m_view._baitSlotListView._baitSlotList[i].gameObject).onClick = Act_BaitList;

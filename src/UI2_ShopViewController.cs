@@ -1,8 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// The gear shop (Shop_Gear) and the cloth shop (Shop_Cloth): the items of the shop's list that the screen sells, each cell
-// trying the item on the character (where one is set) and opening the buy popup.
+// The gear shop (Shop_Gear), the cloth shop (Shop_Cloth) and the clean shop (CLEANSHOP): the items of the shop's list that the
+// screen sells; the event shop (EVENT_SHOP): the running event's items, each in its own money. Each cell tries the item on the
+// character (where one is set) and opens the buy popup.
 public class UI2_ShopViewController : MonoUI2, UI2_Move
 {
 	[SerializeField] GameObject m_view;
@@ -14,6 +15,7 @@ public class UI2_ShopViewController : MonoUI2, UI2_Move
 	CharacterCostumScript m_avata;
 	bool m_isTryOn;
 	List<int> m_shopCodes = new List<int>();
+	EventShopItem[] m_eventItems = new EventShopItem[0];
 
 	public override bool ViewActiveSelf
 	{
@@ -80,13 +82,31 @@ public class UI2_ShopViewController : MonoUI2, UI2_Move
 	void SetData()
 	{
 		m_shopCodes.Clear();
-		m_shopCodes.AddRange(GameMgr.Instance.Shop.GetListShop(ViewCode == UI2_ViewCode.Shop_Cloth));
-		m_dragPanel.Init2(m_shopCodes.Count, SetCellData, Act_Cell);
+		if (ViewCode == UI2_ViewCode.EVENT_SHOP)
+			m_eventItems = GameMgr.Instance.GameEvent.GetEventShopItemList();
+		else
+			m_shopCodes.AddRange(GameMgr.Instance.Shop.GetListShop(ViewCode));
+		m_dragPanel.Init2(Count, SetCellData, Act_Cell);
 	}
 
-	// The item's price in the shop: its price for the count sold, after the shop's sale.
-	void GetPrice(ShopItemData shopData, out int itemCode, out int count, out DefineEnum.eCashType type, out int price, out int saleRate, out int salePrice)
+	int Count
 	{
+		get { return ViewCode == UI2_ViewCode.EVENT_SHOP ? m_eventItems.Length : m_shopCodes.Count; }
+	}
+
+	// The item's price in the shop: its price for the count sold, after the shop's sale; an event shop's item, one for its amount.
+	void GetPrice(int index, out int itemCode, out int count, out DefineEnum.eCashType type, out int price, out int saleRate, out int salePrice)
+	{
+		if (ViewCode == UI2_ViewCode.EVENT_SHOP)
+		{
+			itemCode = m_eventItems[index].code;
+			count = 1;
+			type = m_eventItems[index].moenyType;
+			price = salePrice = (int)m_eventItems[index].amount;
+			saleRate = 0;
+			return;
+		}
+		ShopItemData shopData = GameMgr.Instance.Database.FindData<ShopItemData>(m_shopCodes[index]);
 		itemCode = shopData.GetAttribute(ShopItemData.eInt.ItemCode);
 		ItemData itemData = GameMgr.Instance.Database.FindData<ItemData>(itemCode);
 		count = shopData.GetAttribute(ShopItemData.eInt.Count);
@@ -102,7 +122,7 @@ public class UI2_ShopViewController : MonoUI2, UI2_Move
 		LoadAllDataScript database = GameMgr.Instance.Database;
 		int itemCode, count, price, saleRate, salePrice;
 		DefineEnum.eCashType type;
-		GetPrice(database.FindData<ShopItemData>(m_shopCodes[index]), out itemCode, out count, out type, out price, out saleRate, out salePrice);
+		GetPrice(index, out itemCode, out count, out type, out price, out saleRate, out salePrice);
 
 		ItemData itemData = database.FindData<ItemData>(itemCode);
 		int grade = itemData.GetAttribute(ItemData.eShort.Grade);
@@ -117,12 +137,12 @@ public class UI2_ShopViewController : MonoUI2, UI2_Move
 
 	void Act_Cell(int cellIndex, int actCode)
 	{
-		if (!IsActiveAble || cellIndex < 0 || cellIndex >= m_shopCodes.Count)
+		if (!IsActiveAble || cellIndex < 0 || cellIndex >= Count)
 			return;
 
 		int itemCode, count, price, saleRate, salePrice;
 		DefineEnum.eCashType type;
-		GetPrice(GameMgr.Instance.Database.FindData<ShopItemData>(m_shopCodes[cellIndex]), out itemCode, out count, out type, out price, out saleRate, out salePrice);
+		GetPrice(cellIndex, out itemCode, out count, out type, out price, out saleRate, out salePrice);
 
 		if (m_avata != null)
 		{

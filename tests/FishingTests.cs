@@ -18,7 +18,7 @@ public class FishingTests : SessionTest
     }
 
     // From the lounge to the boat: the stage list, the fishing scene's intro, the boat.
-    static void ToTheBoat(string nickname)
+    internal static void ToTheBoat(string nickname)
     {
         Assert.True(GameSession.JoinAsGuest(nickname));
         WearStarterGear();

@@ -60,13 +60,13 @@ public class LottoVipTests : SessionTest
         GameSession.Tap(LOTTO + "btnLeft");
         Assert.Equal("낡은 셔츠", GameSession.Label(PRODUCT + "NAME/PREFAB_ITEM_NAME_1/GRADE/GRADE_2/TEXT"));
         Assert.Equal("낡은 셔츠", GameSession.Label(LOTTO + "dragPanel/Grid/cell_6/cell/cellView/NAME/PREFAB_ITEM_NAME_1/GRADE/GRADE_2/TEXT"));   // a line for each product in the clipped area
-        Assert.Equal("골드 5,000으로 일반 복권을 뽑아요.", GameSession.Label(LOTTO + "normal/labelText"));
+        Assert.Equal("골드 4,500으로 일반 복권을 뽑아요.", GameSession.Label(LOTTO + "normal/labelText"));   // 5,000 less the running lotto event's 10%
 
         GameSession.Tap(LOTTO + "normal/btnSelect2");
         const string PRIZE = "/UI2_UIManager/ITEMINFO/view/ItemInfo/itemDetail/itemName/GRADE/GRADE_2/TEXT";
         Assert.True(GameSession.RunUntil(() => GameSession.Label(PRIZE) == "낡은 셔츠" && GameObject.Find(PRIZE) != null));
         Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
-        Assert.Equal("5,000", GameSession.Label(LOTTO + "topView/labelGold"));
+        Assert.Equal("5,500", GameSession.Label(LOTTO + "topView/labelGold"));
         Assert.Equal(GameServer.Lotto.PRODUCTS - 1, System.Array.FindAll(Held().Remain[0], b => b == 1).Length);
         Assert.Contains(GameServer.Items.Of(GameMgr.Instance.Player.AccID), e => e.Code == Myutility.ConvertCodeToInt(1, 1001));
     }

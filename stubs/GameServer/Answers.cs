@@ -91,6 +91,8 @@ namespace GameServer
             Mail.Register();   // the mailboxes (Mail.cs, issue 15)
             Chat.Register();   // the chat channels (Chat.cs, issue 15)
             Raid.Register();   // the raids found, joined, their damage, ranks and rewards (Raid.cs, issue 17)
+            Events.Register();   // the running events, each account's progress in them, the event shop's items (Events.cs, issue 26)
+            CleanPoints.Register();   // the clean points each account gathered (CleanPoints.cs, issue 26)
         }
 
         // A user's basic info (UserBasicInfo.Unpack): what its client last sent (a new user's at first), with its character and VS record.

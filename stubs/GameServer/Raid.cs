@@ -225,7 +225,7 @@ namespace GameServer
         }
 
         // A cell as a number: a code in letters is main * 100000 + sub * 10 (main from its two letters, base 16 from 'A').
-        static int Code(string cell)
+        public static int Code(string cell)
         {
             int n;
             if (int.TryParse(cell, out n)) return n;

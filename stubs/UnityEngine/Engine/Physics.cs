@@ -37,6 +37,8 @@ namespace UnityEngine
     // Moves as told: nothing stands in its way.
     public sealed class CharacterController : Collider
     {
+        // The engine's default capsule (radius 0.5, height 2): it meets triggers as a body does.
+        public override Bounds bounds { get { return new Bounds(transform.position, new Vector3(1f, 2f, 1f)); } }
         public CollisionFlags Move(Vector3 motion)
         {
             transform.position = transform.position + motion;
@@ -118,7 +120,8 @@ namespace UnityEngine
         }
 
         // Run after the frame's FixedUpdate, as the engine does: a trigger collider and a collider with a rigidbody (on its object or a
-        // parent) whose world bounds begin to overlap each get OnTriggerEnter(the other), on their own object and on their rigidbody's.
+        // parent) or a character controller whose world bounds begin to overlap each get OnTriggerEnter(the other), on their own object
+        // and on their rigidbody's.
         static HashSet<KeyValuePair<Collider, Collider>> s_touching = new HashSet<KeyValuePair<Collider, Collider>>();
         internal static void Triggers()
         {
@@ -132,7 +135,7 @@ namespace UnityEngine
                         colliders.Add(col);
                         if (col.isTrigger) triggers.Add(col);
                     }
-            List<Collider> bodied = triggers.Count == 0 ? new List<Collider>() : colliders.FindAll(c => c.gameObject.GetComponentInParent<Rigidbody>() != null);
+            List<Collider> bodied = triggers.Count == 0 ? new List<Collider>() : colliders.FindAll(c => c is CharacterController || c.gameObject.GetComponentInParent<Rigidbody>() != null);
             HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
             foreach (Collider a in triggers)
                 foreach (Collider b in bodied)
