@@ -11,12 +11,12 @@ public static class Scenes
 
     static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>
     {
-        { "Boot", () => { AchievementDone(LevelUp(Root<GameMgr>())).Database.COMMONDATA = "commondata.assetbundle"; Root<CIViewController>(); Root<SYSMgr_Audio>(); } },
+        { "Boot", () => { Notice(AchievementDone(LevelUp(Root<GameMgr>()))).Database.COMMONDATA = "commondata.assetbundle"; Root<CIViewController>(); Root<SYSMgr_Audio>(); } },
         { "Logo", () => Root<ShowLogo>() },
         { GameMgr.LOGIN_SCENE, () => { Root<UI2_UIManager>(); Root<LoginSceneController>().PatchServer = "file://" + Application.dataPath + "/Resources/PatchIndex"; } },
         { GameMgr.LOUNGE_SCENE, () => { Lounge(Root<UI2_UIManager>()); CharacterSelect(Root<MainLoungeSceneController>()); } },
         { MainLoungeSceneController.RACING_SCENE, () => { Root<UI2_UIManager>(); YachtClips(Root<RacingSceneController>().c_PlayerYacht); } },   // the race (issue 10): yacht, camera, map, shark and play view wired
-        { MainLoungeSceneController.FISHING_SCENE, () => { MailBox(Root<UI2_UIManager>()); Fishing(); } },   // the fishing battle (issues 6, 7)
+        { MainLoungeSceneController.FISHING_SCENE, () => { UI2_UIManager ui = Root<UI2_UIManager>(); MailBox(ui); Quest(ui); Fishing(); } },   // the fishing battle (issues 6, 7), its quest screen
         { MainLoungeSceneController.TREASURE_SCENE, () => { TreasureUI(Root<UI2_UIManager>()); TreasureMode(); } },   // the treasure map mode (issue 11)
     };
 
@@ -603,6 +603,15 @@ public static class Scenes
         return gm;
     }
 
+    // The notice banners' view (issue 25, on GameMgr, wired once): its close and next buttons and its banner stand in the view.
+    static GameMgr Notice(GameMgr gm)
+    {
+        Transform view = ((GameObject)Get(gm._noticeViewController, "m_view")).transform;
+        foreach (string name in new[] { "m_btnClose", "m_btnNext" }) ((GameObject)Get(gm._noticeViewController, name)).transform.SetParent(view, false);
+        ((UITexture)Get(gm._noticeViewController, "m_texBanner")).transform.SetParent(view, false);
+        return gm;
+    }
+
     static object Get(object target, string name)
     {
         return target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
@@ -618,6 +627,7 @@ public static class Scenes
         for (int i = 0; i < tabs.Length; i++) { Part<Transform>(view.transform, "tab" + i + "/Tab"); tabs[i] = new GeneralTabView().Init(Part<Transform>(view.transform, "tab" + i + "/View").parent.gameObject); }
         UI2_Quest_QuestTabView story = tabs[0].View.AddComponent<UI2_Quest_QuestTabView>();
         Field(story, "m_reward", new[] { Reward(story.transform, "reward0"), Reward(story.transform, "reward1") });
+        Part<UILabel>(story.BtnGoQuestPosition.transform, "Label");   // the teleport's free count
         view.TabList = tabs;
     }
 

@@ -337,11 +337,25 @@ public class GameMgr : MonoBehaviour
         UI_PopupMgr.ClearPopup();
     }
 
-    // The user signs out: the player's data goes, and the game is back where a sign-in starts.
+    // The user signs out: the player's data goes (every system that keeps the account's state), and the game is back where a
+    // sign-in starts.
     public void LogOut()
     {
         Player.Reset();
         Inventory.Reset();
+        Tutorial.Reset();
+        Mission.Reset();
+        SysOtherMission.Reset();
+        Aquarium.Reset();
+        FishBook.Reset();
+        Friend.Reset();
+        Guild.Reset();
+        Rank.Reset();
+        Mail.Reset();
+        Championship.Reset();
+        Jackpot.Reset();
+        Lotto.Reset();
+        SysRelic.Reset();
         GameMode = DefineEnum.eGameMode.NONE;
         state = DefineEnum.eUserState.LOGIN;
         StageCode = 0;

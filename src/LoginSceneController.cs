@@ -129,11 +129,13 @@ public class LoginSceneController : MonoBehaviour, IF_SceneRelease
             gm.Aquarium.RequestAquariumList(), gm.Aquarium.RequestFishListInAqarium(), gm.Mission.RequestQuestList(), gm.Mission.RequestAchieveList(), player.RequestUnlockInvenCount(),
             gm.SysMarble.RequestMarbleList(player.AccID), gm.SysMarble.RequestSocketList(player.AccID), gm.SysMarble.RequestExpMarbleCount(),   // the slots unlocked, the marbles and sockets
             gm.SysTreasureMapPiece.RequestTreasureMapPiece(), gm.SysRelic.RequestRelicList(), gm.SysRelic.RequestRelicItemList(),   // the treasure map pieces, relic pieces and relics
-            gm.FishBook.RequestFishBookList(), gm.FishBook.RequestFishBookBonusList());   // the fish book's records and collection bonuses
+            gm.FishBook.RequestFishBookList(), gm.FishBook.RequestFishBookBonusList(),   // the fish book's records and collection bonuses
+            player.RequestTeleportCount(), player.RequestCouponCount(), player.RequestVIPData());   // the teleports used, the lotto coupons, the VIP level
         while (!loaded)
         {
             yield return null;
         }
+        gm.Inventory.AllItemCheck();   // the items in the parts lists count as worn
         gm.SysMarble.Setup();   // the marbles in sockets count as worn
         gm.RequestWait(null, player.RequestTime());   // the server's time, by which the aquariums' fish earn reward points
         gm.Aquarium.StartRunChekPoint();

@@ -28,7 +28,8 @@ namespace Table
 
     public static class GDEFINE
     {
-        // The tutorial step that waits for the tackle box (casting mode) to open.
-        public const int GUIDE_OPEN_TACKLE_BOX = (int)SYSMgr_Tutorial.eCondition.UIView;
+        // The tutorial step that waits for the tackle box (casting mode) to open: tutorial 2's success condition, 2 (tutorial 1's,
+        // the lounge's fishing button, is 1: UIView).
+        public const int GUIDE_OPEN_TACKLE_BOX = 2;
     }
 }

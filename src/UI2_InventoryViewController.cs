@@ -233,6 +233,7 @@ public class UI2_InventoryViewController : MonoUI2, UI2_Move
 			yield return NetworkManager.WaitRequest(reqAsync);
 			reqAsync.GetResult();
 		}
+		player.UpdateUserInfo();   // the cash spent, with the user info
 		SetSlotCount();
 	}
 }

@@ -161,7 +161,7 @@ public class UI2_LottoViewController : MonoUI2, UI2_Move
 		IsActiveAble = true;
 	}
 
-	// The lottos and the money to the server, and the screen anew.
+	// The lottos, the money and the coupons to the server, and the screen anew.
 	private IEnumerator UpdateRoutine()
 	{
 		using (RequestAsync reqAsync = GameMgr.Instance.Lotto.RequestLottoInfoUpdate())
@@ -170,6 +170,7 @@ public class UI2_LottoViewController : MonoUI2, UI2_Move
 			reqAsync.GetResult();
 		}
 		NetworkManager.Request(GameMgr.Instance.Player.RequestUpdateUserInfo(), null);
+		NetworkManager.Request(GameMgr.Instance.Player.RequestUpdateCouponeCount(), null);   // the coupons too: they are not in the user info
 		SetData();
 	}
 

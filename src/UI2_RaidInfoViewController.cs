@@ -124,7 +124,7 @@ public class UI2_RaidInfoViewController : MonoUI2, UI2_Move
 
 		DefineEnum.eRecordType type = DefineEnum.eRecordType.POINT;
 
-		cell.View.SetViewData(rank, name, 0, damage, (int)type);
+		cell.View.SetViewData(rank, name, data.m_level, damage, (int)type);
 	}
 
 	private void Act_Cell(int cellindex, int code)

@@ -127,7 +127,7 @@ public class AquariumFishTests : SessionTest
     {
         Assert.Equal(GameServer.Answers.SUCCESS, GameServer.Answers.Join("guest:aquarium-host", "수족관주인", null));
         int host = GameServer.Answers.AccID("guest:aquarium-host");
-        GameServer.Answers.CharacterOf(host);   // the host has its character (the first)
+        GameServer.Answers.KeepCharacter(host, 1);   // the host has its character (the first)
         GameServer.Aquariums.FishOf(host).Add(new GameServer.Aquariums.Fish { ID = 1, AquID = GameServer.Aquariums.MAIN, Code = Myutility.ConvertCodeToInt(Define.MC_DATA_FISH, 2), Grade = 2, Length = 80, Weight = 500 });
         Assert.True(GameSession.JoinAsGuest("수족관손님"));
         GameServer.Friends.Ask(host, GameMgr.Instance.Player.AccID);

@@ -5,15 +5,12 @@ using Xunit;
 // second and picks it; the server keeps the choice and the main lounge opens.
 public class CharacterSelectTests : SessionTest
 {
-    const string VIEW = "/UI2_UIManager/CharacterSelectView/view/";
-
-    public CharacterSelectTests() { GameServer.Answers.NewCharacter = 0; }
-    public override void Dispose() { GameServer.Answers.NewCharacter = GameServer.Answers.START_CHARACTER; base.Dispose(); }
+    const string VIEW = GameSession.SELECT_VIEW;
 
     [Fact]
     public void NewPlayerWithoutCharacterPicksTheSecondAndTheServerKeepsIt()
     {
-        Assert.True(GameSession.JoinAsGuest("선장"));
+        Assert.True(GameSession.NewGuest("선장"));
         Assert.True(GameSession.RunUntil(() => GameObject.Find(VIEW + "btnNext") != null));
         Assert.Null(GameObject.Find(VIEW + "btnPreviouse"));   // the first character is shown
         Assert.Null(GameObject.Find("/UI2_UIManager/MainLoungeView/view"));

@@ -8,13 +8,24 @@ public class FishingTests : SessionTest
 {
     const string CAST = "/UI2_UIManager/BattleCasting/view/";
 
+    // A rod, a reel and a yacht worn, as fishing needs: a new account wears them from the start (the server stand-in gives them, as
+    // the game's server does); a part left empty (the gear taken off) gets the starter item.
     internal static void WearStarterGear()
     {
         SYSMgr_Inventory inven = GameMgr.Instance.Inventory;
         byte character = GameMgr.Instance.Player.SelectCharacter;
-        inven.SetEquipPartsItem(inven.AddEquipItem(Myutility.ConvertCodeToInt(Define.MC_DATA_ROD, 1)), (int)DefineEnum.eParts.ROD, character);
-        inven.SetEquipPartsItem(inven.AddEquipItem(Myutility.ConvertCodeToInt(Define.MC_DATA_REEL, 1)), (int)DefineEnum.eParts.REEL, character);
-        inven.SetEquipPartsItem(inven.AddEquipItem(Myutility.ConvertCodeToInt(Define.MC_DATA_YACHT, 1)), (int)DefineEnum.eParts.YACHT, character);
+        int[] codes = { Define.MC_DATA_ROD, Define.MC_DATA_REEL, Define.MC_DATA_YACHT };
+        DefineEnum.eParts[] parts = { DefineEnum.eParts.ROD, DefineEnum.eParts.REEL, DefineEnum.eParts.YACHT };
+        for (int i = 0; i < parts.Length; i++)
+            if (inven.FindPartsItemByparsIndex((int)parts[i]).itemID == 0)
+                inven.SetEquipPartsItem(inven.AddEquipItem(Myutility.ConvertCodeToInt(codes[i], 1)), (int)parts[i], character);
+    }
+
+    // The worn rod taken off: no gear for fishing.
+    internal static void TakeOffTheRod()
+    {
+        SYSMgr_Inventory inven = GameMgr.Instance.Inventory;
+        inven.ReleaseEquipPartsItem(inven.FindPartsItemByparsIndex((int)DefineEnum.eParts.ROD).itemID, (int)DefineEnum.eParts.ROD, GameMgr.Instance.Player.SelectCharacter);
     }
 
     // From the lounge to the boat: the stage list, the fishing scene's intro, the boat.
@@ -59,7 +70,7 @@ public class FishingTests : SessionTest
         GameSession.Tap(CAST + "LEFT/BAIT/BUTTON_BUY/Button");
         Assert.Equal("자동 낚시", GameSession.Label("/UI2_UIManager/BattleCasting/_root/shopPopup(Clone)/view/itemDetailInfoView/DETAIL/INFO/grid/state3/TITLE"));
         GameSession.Tap("/UI2_UIManager/BattleCasting/_root/shopPopup(Clone)/view/btnBuy");
-        Assert.True(GameSession.RunUntil(() => GameMgr.Instance.Inventory.GetCountUseItemByCode(Define.BAIT_LIST[0]) == 1));
+        Assert.True(GameSession.RunUntil(() => GameMgr.Instance.Inventory.GetCountUseItemByCode(Define.BAIT_LIST[0]) == GameServer.Items.START_BAITS + 1));   // one more than a new account's
         Assert.Equal(Define.BAIT_LIST[0], GameMgr.Instance.Player._setBaitCode);
     }
 
@@ -78,14 +89,15 @@ public class FishingTests : SessionTest
         Cast(bait);
     }
 
-    // From the casting screen: a cast with five of the bait, to the bite.
+    // From the casting screen: a cast with five more of the bait, to the bite.
     internal static void Cast(int bait)
     {
         GameMgr.Instance.Inventory.AddUsingItemCount(bait, 5);
+        int held = GameMgr.Instance.Inventory.GetCountUseItemByCode(bait);
         GameMgr.Instance.Player._setBaitCode = bait;
         GameSession.Tap(CAST + "casting/btnCast");
         Assert.True(GameSession.RunUntil(() => FishingSceneController.Instance.FishingState == eFishingState.Casting));
-        Assert.Equal(4, GameMgr.Instance.Inventory.GetCountUseItemByCode(bait));
+        Assert.Equal(held - 1, GameMgr.Instance.Inventory.GetCountUseItemByCode(bait));
         Assert.True(GameSession.RunUntil(() => FishingSceneController.Instance.FishingState == eFishingState.Fight));   // the bait sinks and a fish bites
     }
 
@@ -225,11 +237,12 @@ public class FishingTests : SessionTest
         Assert.True(GameSession.RunUntil(() => FishingSceneController.Instance.yacht.transform.position == FishingSceneController.Instance.GetStepPosition(1)));
     }
 
-    // Fishing needs a rod, a reel and a yacht worn: a new user without them is told so and stays in the lounge.
+    // Fishing needs a rod, a reel and a yacht worn: a user who took the rod off is told so and stays in the lounge.
     [Fact]
     public void WithoutGearTheSingleModeStaysShut()
     {
         Assert.True(GameSession.JoinAsGuest("맨손"));
+        TakeOffTheRod();
         PlayerLoop.Run(2f);
         GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnSingleMode");
         PlayerLoop.Run(1f);

@@ -27,13 +27,30 @@ public static class GameSession
         return label == null ? null : label.GetComponent<UILabel>().text;
     }
 
-    // From the login screen: a new guest joins with the nickname and the game reaches the lounge.
+    // From the login screen: a new guest joins with the nickname, picks the first character and the game reaches the lounge.
     public static bool JoinAsGuest(string nickname)
+    {
+        return NewGuest(nickname) && ToTheLounge();
+    }
+
+    // From the login screen: a new guest is asked for its nickname and joins with it (the game logs it in).
+    public static bool NewGuest(string nickname)
     {
         Tap(LOGIN_VIEW + "btnGuestLogin");
         if (!RunUntil(() => GameObject.Find(LOGIN_VIEW + "inputNickName").GetComponent<UIInput>().selected)) return false;
         Type(LOGIN_VIEW + "inputNickName", nickname);
-        return RunUntil(() => Application.loadedLevelName == GameMgr.LOUNGE_SCENE && RequestAsync.ReqCount == 0);
+        return true;
+    }
+
+    public const string SELECT_VIEW = "/UI2_UIManager/CharacterSelectView/view/";
+
+    // After a login: an account without a character (a new one) meets the character select and picks the first; then the lounge.
+    public static bool ToTheLounge()
+    {
+        Func<bool> lounge = () => Application.loadedLevelName == GameMgr.LOUNGE_SCENE && UI2_UIManager.Instance.GetUIController(UI2_ViewCode.MainLoungeView).IsActiveAble && RequestAsync.ReqCount == 0;
+        if (!RunUntil(() => lounge() || (GameObject.Find(SELECT_VIEW + "btnSelectCharacter") != null && RequestAsync.ReqCount == 0))) return false;
+        if (!lounge()) Tap(SELECT_VIEW + "btnSelectCharacter");
+        return RunUntil(lounge);
     }
 }
 

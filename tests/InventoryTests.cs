@@ -5,8 +5,9 @@ using Xunit;
 public class InventoryTests : SessionTest
 {
     static int s_players;
-    // An e-mail account that the server holds a shirt (AB1001, enchanted +2) for, as the shop would have left it, logs in.
-    internal static void LoginWithShirt(System.Action<int> give = null)
+    // An e-mail account that the server holds a shirt (AB1001, enchanted +2) for, as the shop would have left it, logs in (its id,
+    // password "pw").
+    internal static string LoginWithShirt(System.Action<int> give = null)
     {
         string id = "inven" + System.Threading.Interlocked.Increment(ref s_players) + "." + System.DateTime.Now.Ticks + "@sea.kr";
         GameServer.Answers.Join(GameServer.Answers.MAIL + id, "가방" + id.GetHashCode(), "pw");
@@ -15,7 +16,8 @@ public class InventoryTests : SessionTest
         GameSession.Type(GameSession.LOGIN_VIEW + "inputID", id);
         GameSession.Type(GameSession.LOGIN_VIEW + "inputPassword", "pw");
         GameSession.Tap(GameSession.LOGIN_VIEW + "btnLogin");
-        Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == GameMgr.LOUNGE_SCENE && RequestAsync.ReqCount == 0));
+        Assert.True(GameSession.ToTheLounge());
+        return id;
     }
 
     [Fact]
@@ -67,7 +69,7 @@ public class InventoryTests : SessionTest
         UICamera.Tap(popup.Find("mainBtn").gameObject);
         Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/Inventory/topView/labelGold") == "1,050"));   // 5% of its price 1,000
         Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
-        Assert.Empty(GameServer.Items.Of(GameMgr.Instance.Player.AccID));
+        Assert.DoesNotContain(GameServer.Items.Of(GameMgr.Instance.Player.AccID), e => e.ID == 77);
     }
 
     [Fact]

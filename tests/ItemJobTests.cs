@@ -75,11 +75,11 @@ public class ItemJobTests : SessionTest
         Enchant(63);
         Assert.Equal("+2", GameSession.Label(ENCHANT + "view/itemDetailInfo/itemSlot/ENCHANT/Label"));
         Assert.Equal("701", GameSession.Label(INVEN + "topView/labelGold"));
-        Assert.Equal(2, GameServer.Items.Of(GameMgr.Instance.Player.AccID)[0].Enchant);
+        Assert.Equal(2, GameServer.Items.Of(GameMgr.Instance.Player.AccID).Find(e => e.ID == 77).Enchant);
         Enchant(62);
         Assert.Equal("+3", GameSession.Label(ENCHANT + "view/itemDetailInfo/itemSlot/ENCHANT/Label"));
         Assert.Equal("402", GameSession.Label(INVEN + "topView/labelGold"));
-        Assert.Equal(3, GameServer.Items.Of(GameMgr.Instance.Player.AccID)[0].Enchant);
+        Assert.Equal(3, GameServer.Items.Of(GameMgr.Instance.Player.AccID).Find(e => e.ID == 77).Enchant);
     }
 
     // The rules these jobs rest on: an item at its most enchant (10 of 10) opens no enchant screen but the game's notice;
@@ -87,7 +87,7 @@ public class ItemJobTests : SessionTest
     [Fact]
     public void MaxEnchantIsRefusedAndUnlockedSlotsComeFromTheServer()
     {
-        InventoryTests.LoginWithShirt(acc => { GameServer.Items.Of(acc)[0].Enchant = 10; GameServer.Items.Unlocks(acc)[0] = 2; });
+        InventoryTests.LoginWithShirt(acc => { GameServer.Items.Of(acc).Find(e => e.ID == 77).Enchant = 10; GameServer.Items.Unlocks(acc)[0] = 2; });
         PlayerLoop.Run(1f);
         GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnInventory");
         Assert.True(GameSession.RunUntil(() => GameSession.Label(INVEN + "labelSlotCount") == "1/18"));

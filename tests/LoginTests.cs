@@ -16,6 +16,7 @@ public class LoginTests : SessionTest
         GameSession.Tap(VIEW + "btnGuestLogin");
         Assert.True(GameSession.RunUntil(() => GameObject.Find(VIEW + "inputNickName").GetComponent<UIInput>().selected));   // no account yet: the nickname is asked
         GameSession.Type(VIEW + "inputNickName", "낚시왕");
+        Assert.True(GameSession.ToTheLounge());   // a new account picks its character first
 
         const string TOP = "/UI2_UIManager/MainLoungeView/view/topView/";
         Assert.True(GameSession.RunUntil(() => GameSession.Label(TOP + "labelNickname") == "낚시왕"));

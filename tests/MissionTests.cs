@@ -24,23 +24,35 @@ public class MissionTests : SessionTest
         Assert.Equal("항구의 선장이 낚시를 가르쳐 주겠다고 한다.", GameSession.Label(STORY + "labelStory"));
     }
 
-    // A new user's lounge starts tutorial 1: the captain's two pages, then the fishing button leads on to tutorial 2's talk.
+    // A new user's lounge starts tutorial 1: the captain's two pages, then the fishing button (the new account wears a rod, a
+    // reel and a yacht) leads on to tutorial 2's talk, which the opened tackle box (the casting screen) ends; the bait that the
+    // new account holds is chosen and cast (it is spent), and the first fish is caught.
     [Fact]
-    public void TutorialStepsThroughItsTalkForANewUser()
+    public void TheTutorialRunsFromTheLoungesTalkToTheFirstCatch()
     {
         Join("초보");
         Assert.True(GameSession.RunUntil(() => GameSession.Label(TALK + "labelTalkText") == "어서 와! 여기는 라운지야."));
         GameSession.Tap(TALK + "btnTouch");
         Assert.Equal("가운데 버튼을 눌러 낚시를 시작해 봐.", GameSession.Label(TALK + "labelTalkText"));
         GameSession.Tap(TALK + "btnTouch");
-        Assert.True(GameSession.RunUntil(() => GameObject.Find(TALK) == null));
-        Assert.Equal(SYSMgr_Tutorial.eTutorialState.DOING, GameMgr.Instance.Tutorial.State);
-
-        SYSMgr_Inventory inventory = GameMgr.Instance.Inventory;   // a rod, a reel and a yacht worn, as fishing needs
-        int[,] worn = { { 500010, (int)DefineEnum.eParts.ROD }, { 600010, (int)DefineEnum.eParts.REEL }, { 800010, (int)DefineEnum.eParts.YACHT } };
-        for (int i = 0; i < 3; i++) inventory.SetEquipPartsItem(inventory.AddEquipItem(worn[i, 0]), worn[i, 1], GameMgr.Instance.Player.SelectCharacter);
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(TALK + "labelTalkText") == null));
         GameSession.Tap(LOUNGE + "btnSingleMode");
         Assert.True(GameSession.RunUntil(() => GameSession.Label(TALK + "labelTalkText") == "잘했어! 이제 낚시할 곳을 골라 봐."));
+        GameSession.Tap(TALK + "btnTouch");
+        GameSession.Tap("/UI2_UIManager/SingleMode/view/dragPanel/Grid/stageLine/cell");
+        Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == MainLoungeSceneController.FISHING_SCENE && FishingSceneController.Instance.FishingState == eFishingState.DrivingMode));
+        Assert.Equal(SYSMgr_Tutorial.eTutorialState.DOING, GameMgr.Instance.Tutorial.State);
+        PlayerLoop.Run(2f);
+        GameSession.Tap("/UI2_UIManager/BattleBoat/view/btnFishingMode");
+        const string CAST = "/UI2_UIManager/BattleCasting/view/";
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(CAST + "casting/btnCast") != null));
+        Assert.Equal(SYSMgr_Tutorial.eTutorialState.NONE, GameMgr.Instance.Tutorial.State);   // the tutorial is over: the cast checks the bait
+        GameSession.Tap(CAST + "BOTTOM/CASTING/BAIT_LIST/LIST/1");
+        GameSession.Tap(CAST + "casting/btnCast");
+        Assert.True(GameSession.RunUntil(FishingTests.HookShows));
+        Assert.Equal(GameServer.Items.START_BAITS - 1, GameMgr.Instance.Inventory.GetCountUseItemByCode(GameServer.Items.START_BAIT));
+        GameSession.Tap(FishingTests.HOOK);
+        Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/BattleResult/view/labelName") == "붕어"));
     }
 
     [Fact]

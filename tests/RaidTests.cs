@@ -92,7 +92,7 @@ public class RaidTests : SessionTest
         GameSession.Tap(RESULT + "btnRetry");
         Assert.True(GameSession.RunUntil(() => FishingSceneController.Instance.FishingState == eFishingState.FightRaid));
         Assert.Equal(stamina - 2, GameMgr.Instance.Player.CurrentStamina);   // RaidData's stamina
-        Assert.Equal(1, GameMgr.Instance.Raid.CurrentRaid.MyBattleCount);
+        Assert.Equal(2, GameMgr.Instance.Raid.CurrentRaid.MyBattleCount);   // the find's battle and this one
         Assert.Equal(600 - damage, FishingSceneController.Instance.fish.GetComponent<FishScript>().currentHP);
     }
 
@@ -108,7 +108,7 @@ public class RaidTests : SessionTest
         Assert.Equal("레이드참가", GameSession.Label(RUNNING + "labelFinderNickname"));
         Assert.Equal("Lv1", GameSession.Label(RUNNING + "labelLevel"));
         Assert.Equal("600/600", GameSession.Label(RUNNING + "labelCurrentHP"));
-        Assert.Equal("[fffd7e]0[-]", GameSession.Label(RUNNING + "labelBattleCount"));
+        Assert.Equal("[fffd7e]1[-]", GameSession.Label(RUNNING + "labelBattleCount"));   // the finder fought it
         Assert.Equal("2", GameSession.Label(RUNNING + "labelUsingStamina"));
 
         int stamina = GameMgr.Instance.Player.CurrentStamina;
@@ -116,7 +116,7 @@ public class RaidTests : SessionTest
         Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == MainLoungeSceneController.FISHING_SCENE && FishingSceneController.Instance.FishingState == eFishingState.FightRaid));
         Assert.Equal(DefineEnum.eGameMode.RAID, GameMgr.Instance.GameMode);
         Assert.Equal(stamina - 2, GameMgr.Instance.Player.CurrentStamina);
-        Assert.Equal(1, GameMgr.Instance.Raid.CurrentRaid.MyBattleCount);
+        Assert.Equal(2, GameMgr.Instance.Raid.CurrentRaid.MyBattleCount);   // the find's battle and this one
         Assert.Equal(600, FishingSceneController.Instance.fish.GetComponent<FishScript>().currentHP);
         Assert.True(GameSession.RunUntil(ResultShown));
         GameSession.Tap(RESULT + "btnExit");
@@ -124,7 +124,8 @@ public class RaidTests : SessionTest
     }
 
     // A raid won (the auto bait fights its fish to HP 0) is over: the list of raids over shows it while its ranks are counted
-    // (its reward not yet: the game says so), then won; its reward is taken once, and its info shows the ranks.
+    // (its reward not yet: the game says so), then won; its reward is taken once (the server mails it), and its info shows the
+    // finder's battle and the ranks with the members' levels.
     [Fact]
     public void AWonRaidsRewardIsTakenFromTheRaidsOver()
     {
@@ -151,6 +152,9 @@ public class RaidTests : SessionTest
         Assert.Equal("1위", GameSession.Label(INFO + "labelRank"));
         Assert.Equal(damage.ToString(), GameSession.Label(INFO + "labelTotalDmg"));
         Assert.Equal("0/600", GameSession.Label(INFO + "labelRemainHP"));
+        Assert.Equal("1", GameSession.Label(INFO + "labelBattleCount"));   // the finder's battle
+        Assert.Equal("Lv.1", GameSession.Label(INFO + "dragPanel/Grid/cell_0/cell/_lbLevel"));   // the member's level
+        Assert.Contains(GameServer.Mail.Of(GameMgr.Instance.Player.AccID), m => m.Code == Myutility.ConvertStrCodeToIntCode("MM001") && m.Count == 3000);   // the first rank's reward, mailed
     }
 
     // How many times the screen shows the text (the popups' labels among them).
@@ -162,11 +166,12 @@ public class RaidTests : SessionTest
         return count;
     }
 
-    // The raid button needs fishing gear, as fishing does: without it the list stays shut and the lounge stays.
+    // The raid button needs fishing gear, as fishing does: without it (the rod taken off) the list stays shut and the lounge stays.
     [Fact]
     public void TheRaidListNeedsFishingGear()
     {
         Assert.True(GameSession.JoinAsGuest("맨손레이드"));
+        FishingTests.TakeOffTheRod();
         PlayerLoop.Run(2f);
         GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnRaid");
         PlayerLoop.Run(1f);

@@ -173,7 +173,7 @@ public class TreasureTests : SessionTest
         GameSession.Type(GameSession.LOGIN_VIEW + "inputID", id);
         GameSession.Type(GameSession.LOGIN_VIEW + "inputPassword", "pw");
         GameSession.Tap(GameSession.LOGIN_VIEW + "btnLogin");
-        Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == GameMgr.LOUNGE_SCENE && RequestAsync.ReqCount == 0));
+        Assert.True(GameSession.ToTheLounge());
         PlayerLoop.Run(1f);
         GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnShop");
         Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/Shop_Lounge/03_UI_SHOP_LOUNGE/RIGHT/BTNZ/D_RELICS/Button") != null));

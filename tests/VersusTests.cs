@@ -171,6 +171,7 @@ public class VersusTests : SessionTest
         Assert.True(GameSession.RunUntil(() => Program.Show().Contains("\"레벨 15부터 플레이 가능해요!\"")));
         UI_PopupMgr.ClearPopup();
         GameMgr.Instance.Player.UserBasicInfo.m_level = (DInt)15;
+        FishingTests.TakeOffTheRod();
         GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnVSMode");   // no gear worn
         PlayerLoop.Run(1f);
         Assert.False(UI2_UIManager.Instance.IsActiveSelf(UI2_ViewCode.DUAL_SELECT));

@@ -22,7 +22,6 @@ namespace GameServer
         static readonly Dictionary<string, Account> s_accounts = new Dictionary<string, Account>();
         static int s_lastAccID = 1000;
         public const byte WRONG_PASSWORD = 2, NO_ACCOUNT_ID = 3, NO_ACCOUNT = 5, DUPLICATED = 5;
-        public const byte START_CHARACTER = 1;
         public const int START_LEVEL = 1, START_GOLD = 1000, START_CASH = 10, START_ENERGY = 10;
         public const short START_LICENCE = 1;   // the first licence ("Natural"), as the lotto's patterns begin with it
         public static int NewGold = START_GOLD;   // a new user's gold (tests may give more)
@@ -49,7 +48,7 @@ namespace GameServer
             // GS_USER_INFO_UPDATE: the user's basic info (UserBasicInfo.Pack), the character chosen first: it stays with the account.
             ByCode[0x502] = (q, a, s) =>
             {
-                lock (s_characters) s_characters[s_gameAccID] = q.ReadByte(); lock (s_gold) s_gold[s_gameAccID] = q.ReadInt(); q.ReadInt(); q.ReadInt(); KeepLevel(s_gameAccID, q.ReadInt());
+                KeepCharacter(s_gameAccID, q.ReadByte()); lock (s_gold) { s_gold[s_gameAccID] = q.ReadInt(); s_cash[s_gameAccID] = q.ReadInt(); } q.ReadInt(); KeepLevel(s_gameAccID, q.ReadInt());
                 Progress kept = new Progress { Exp = q.ReadInt(), Licence = q.ReadShort(), FishCode = q.ReadInt(), FishGrade = q.ReadShort(), FishLength = q.ReadInt(), FishWeight = q.ReadInt() };   // exp, licence, the biggest fish
                 lock (s_progress) s_progress[s_gameAccID] = kept;
                 a.Write(SUCCESS).WriteZeros(ZERO_FILL);
@@ -57,9 +56,6 @@ namespace GameServer
             ByCode[0x510] = (q, a, s) => a.Write(SUCCESS).Write(DateTimeOffset.UtcNow.ToUnixTimeSeconds());   // GS_USER_TIME: the server's clock (issue 12)
             // The championship info: none is held (a held one's answer carries its start date and stage).
             ByCode[4608] = (q, a, s) => a.Write((byte)0);
-            // The user's equip, using and parts item lists (the account id echoed, the parts' character type too): empty.
-            ByCode[0x600] = ByCode[0x608] = (q, a, s) => a.Write(SUCCESS).Write(q.ReadInt()).WriteZeros(ZERO_FILL);
-            ByCode[0x610] = (q, a, s) => a.Write(SUCCESS).Write(q.ReadInt()).Write(q.ReadByte()).WriteZeros(ZERO_FILL);
             // The yacht (racing) records, kept by racing map index (issue 10): the logged-in account's record update answers
             // its rank; the list is the map's records by score (accID, rank, score, nickname, level); the rank is the account's own.
             ByCode[0xF04] = (q, a, s) => { int map = q.ReadInt(); long rec = q.ReadLong(); a.Write(SUCCESS).Write(map).Write(Record(map, rec)).Write(rec); };
@@ -68,7 +64,7 @@ namespace GameServer
                 byte type = q.ReadByte(); int map = q.ReadInt(), offset = Math.Max(1, q.ReadInt()), count = q.ReadInt();
                 List<KeyValuePair<Account, long>> list = Records(map);
                 a.Write(SUCCESS).Write(type).Write(map).Write((short)Math.Max(0, Math.Min(count, list.Count - offset + 1)));
-                for (int i = offset - 1; i < list.Count && i < offset - 1 + count; i++) a.Write(list[i].Key.AccID).Write(i + 1).Write(list[i].Value).Write(list[i].Key.Nick).Write(START_LEVEL);
+                for (int i = offset - 1; i < list.Count && i < offset - 1 + count; i++) a.Write(list[i].Key.AccID).Write(i + 1).Write(list[i].Value).Write(list[i].Key.Nick).Write(LevelOf(list[i].Key.AccID));
             };
             ByCode[0xF0A] = (q, a, s) => { int map = q.ReadInt(); a.Write(SUCCESS).Write(map).Write(Record(map, -1)).Write(Score(map)).Write(0).Write(0L); };
             // A fishing stage's best scores, kept as the racing maps' records are (key STAGE + the stage's index): the update
@@ -91,16 +87,18 @@ namespace GameServer
             Mail.Register();   // the mailboxes (Mail.cs, issue 15)
             Chat.Register();   // the chat channels (Chat.cs, issue 15)
             Raid.Register();   // the raids found, joined, their damage, ranks and rewards (Raid.cs, issue 17)
+            Counts.Register();   // the lotto coupons and the teleports (Counts.cs)
+            Operators.Register();   // the notices, from the operators' file (Operators.cs)
         }
 
         // A user's basic info (UserBasicInfo.Unpack): what its client last sent (a new user's at first), with its character and VS record.
         static PacketWriter UserInfo(PacketWriter a, int accID, byte character)
         {
-            int gold;
-            lock (s_gold) if (!s_gold.TryGetValue(accID, out gold)) gold = NewGold;
+            int gold, cash;
+            lock (s_gold) { if (!s_gold.TryGetValue(accID, out gold)) gold = NewGold; if (!s_cash.TryGetValue(accID, out cash)) cash = START_CASH; }
             Progress kept;
             lock (s_progress) if (!s_progress.TryGetValue(accID, out kept)) kept = new Progress { Licence = START_LICENCE };
-            return a.Write(character).Write(gold).Write(START_CASH).Write(START_ENERGY).Write(LevelOf(accID))
+            return a.Write(character).Write(gold).Write(cash).Write(START_ENERGY).Write(LevelOf(accID))
                 .Write(kept.Exp).Write(kept.Licence).Write(Guild.IdOf(accID)).Write(Versus.Of(accID).Wins).Write(Versus.Of(accID).Losses).Write(Versus.Of(accID).Points)   // exp, licence, guild, wins, losses, win points
                 .Write(kept.FishCode).Write(kept.FishGrade).Write(kept.FishLength).Write(kept.FishWeight)   // the biggest fish
                 .Write((byte)1).Write((byte)1).Write((byte)0).Write((short)0).Write(Aquariums.MAIN).Write((byte)0).Write(Guild.PositionOf(accID)) // characters open, slots, aquarium, step jump, guild position
@@ -145,18 +143,17 @@ namespace GameServer
 
         public const string MAIL = "mail:";
 
-        // The character that each account chose, by account id (a new account: NewCharacter; 0 is none yet, and the game
-        // opens character select); the game server's user is the account that last asked for its user info.
-        public static byte NewCharacter = START_CHARACTER;
+        // The character that each account chose, by account id (a new account has none, 0, and the game opens character select);
+        // the game server's user is the account that last asked for its user info.
         static readonly Dictionary<int, byte> s_characters = new Dictionary<int, byte>();
         static int s_gameAccID;
         public static byte CharacterOf(int accID)
         {
-            byte character;
-            lock (s_characters) { s_gameAccID = accID; if (!s_characters.TryGetValue(accID, out character)) s_characters[accID] = character = NewCharacter; }
-            return character;
+            lock (s_characters) s_gameAccID = accID;
+            return Character(accID);
         }
-        public static byte Character(int accID) { byte character; lock (s_characters) return s_characters.TryGetValue(accID, out character) ? character : NewCharacter; }
+        public static byte Character(int accID) { byte character; lock (s_characters) return s_characters.TryGetValue(accID, out character) ? character : (byte)0; }
+        public static void KeepCharacter(int accID, byte character) { lock (s_characters) s_characters[accID] = character; }
         // The exp, licence and biggest fish that each account's client last sent in its user info update (a new account: none).
         class Progress { public int Exp, FishCode, FishLength, FishWeight; public short Licence, FishGrade; }
         static readonly Dictionary<int, Progress> s_progress = new Dictionary<int, Progress>();
@@ -164,8 +161,9 @@ namespace GameServer
         static readonly Dictionary<int, int> s_levels = new Dictionary<int, int>();
         public static int LevelOf(int accID) { int level; lock (s_levels) return s_levels.TryGetValue(accID, out level) ? level : START_LEVEL; }
         public static void KeepLevel(int accID, int level) { lock (s_levels) s_levels[accID] = level; }
-        // The gold that each account's client last sent in its user info update (the guild's costs stay spent; a new account: NewGold).
-        static readonly Dictionary<int, int> s_gold = new Dictionary<int, int>();
+        // The gold and cash that each account's client last sent in its user info update (the guild's costs, the slots unlocked stay
+        // paid; a new account: NewGold, START_CASH).
+        static readonly Dictionary<int, int> s_gold = new Dictionary<int, int>(), s_cash = new Dictionary<int, int>();
         public static int AccID(string key) { Account account; lock (s_accounts) return s_accounts.TryGetValue(key, out account) ? account.AccID : 0; }
         public static int CurrentAccID { get { Account c = s_current; return c == null ? 0 : c.AccID; } }
         public static List<KeyValuePair<int, string>> Users() { lock (s_accounts) { var users = new List<KeyValuePair<int, string>>(); foreach (Account a in s_accounts.Values) users.Add(new KeyValuePair<int, string>(a.AccID, a.Nick)); return users; } }
@@ -177,6 +175,7 @@ namespace GameServer
                 if (s_accounts.ContainsKey(key) || string.IsNullOrEmpty(nick)) return DUPLICATED;
                 foreach (Account other in s_accounts.Values) if (other.Nick == nick) return DUPLICATED;
                 s_accounts[key] = new Account { AccID = ++s_lastAccID, Nick = nick, Password = password };
+                Items.Start(s_lastAccID);
                 lock (s_access) s_access[s_lastAccID] = DateTime.UtcNow;
                 return SUCCESS;
             }

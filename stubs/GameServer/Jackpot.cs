@@ -1,5 +1,5 @@
 // The stages' jackpots (one set a server, shared by its players): a fish sold in a stage saves part of its price into the
-// stage's pot (0x1004), the pot is asked by stage (0x1000); a jackpot (0x1006) pays the share of the pot that the client
+// stage's pot (0x1004; the saving-total alert tells the new pot), the pot is asked by stage (0x1000); a jackpot (0x1006) pays the share of the pot that the client
 // drew (percent) to the account that logged in last, takes it from the pot and lists the winner first (0x1002: five at most).
 using System;
 using System.Collections.Generic;
@@ -9,7 +9,7 @@ namespace GameServer
 {
     public static class Jackpot
     {
-        public const int WINNERS = 5;
+        public const int WINNERS = 5, SAVING_ALERT = 0x100B;
         public class Winner { public int AccID, Money; public string Nick; public DateTime Time; }
         public class Stage { public int Pot; public List<Winner> Winners = new List<Winner>(); }
         static readonly ConditionalWeakTable<Server, Dictionary<int, Stage>> s_stages = new ConditionalWeakTable<Server, Dictionary<int, Stage>>();
@@ -30,7 +30,17 @@ namespace GameServer
         public static void Register()
         {
             Answers.ByCode[0x1000] = (q, a, s) => { int index = q.ReadInt(); Stage stage = Of(s, index); lock (stage) a.Write(Answers.SUCCESS).Write(index).Write(stage.Pot); };
-            Answers.ByCode[0x1004] = (q, a, s) => { Stage stage = Of(s, q.ReadInt()); int money = q.ReadInt(); lock (stage) stage.Pot += money; a.Write(Answers.SUCCESS); };
+            Answers.ByCode[0x1004] = (q, a, s) =>
+            {
+                int index = q.ReadInt();
+                Stage stage = Of(s, index);
+                lock (stage)
+                {
+                    stage.Pot += q.ReadInt();
+                    a.Write(Answers.SUCCESS);
+                    Server.Current.Later(SAVING_ALERT, new PacketWriter().Write(Answers.SUCCESS).Write(index).Write(stage.Pot));   // the pot that the players see
+                }
+            };
             Answers.ByCode[0x1006] = (q, a, s) =>
             {
                 int index = q.ReadInt(), rate = q.ReadInt();

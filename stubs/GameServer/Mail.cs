@@ -19,15 +19,21 @@ namespace GameServer
         public static List<Item> Of(int accID) { lock (s_mail) return s_mail.FindAll(m => m.To == accID); }
         static Item Find(long id) { lock (s_mail) return s_mail.Find(m => m.ID == id && m.To == Answers.CurrentAccID); }
 
+        // A mail to the account (what the server itself pays too, e.g. a raid's reward), and the mail alert.
+        public static void Send(int to, int type, int code, int count)
+        {
+            Item mail = new Item { To = to, Type = type, Code = code, Count = count, At = DateTime.UtcNow };
+            lock (s_mail) { mail.ID = ++s_lastID; s_mail.Add(mail); }
+            if (Server.Current != null) Server.Current.Later(0xE05, new PacketWriter().Write(Answers.SUCCESS));   // the mail alert
+        }
+
         public static void Register()
         {
             var byCode = Answers.ByCode;
             byCode[0xE0C] = (q, a, s) =>   // an item mailed to the logged-in account: type, code, count
             {
-                Item mail = new Item { To = Answers.CurrentAccID, Type = q.ReadInt(), Code = q.ReadInt(), Count = q.ReadInt(), At = DateTime.UtcNow };
-                lock (s_mail) { mail.ID = ++s_lastID; s_mail.Add(mail); }
+                Send(Answers.CurrentAccID, q.ReadInt(), q.ReadInt(), q.ReadInt());
                 a.Write(Answers.SUCCESS);
-                if (Server.Current != null) Server.Current.Later(0xE05, new PacketWriter().Write(Answers.SUCCESS));   // the mail alert
             };
             byCode[0xE02] = (q, a, s) =>   // MailData.UnPack a mail (id, sender, title, body, item code, count, read state, date): offset, count
             {

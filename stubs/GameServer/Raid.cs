@@ -1,11 +1,12 @@
 // The raids (issue 17): the battle server's raid rooms, kept while this process runs.
 // A find (0x1408, the raid type) makes a raid from a row of the game's RaidData table (data/source, read as the client's
 // data): its fish (the friend's or the guild's, by the type) with that fish's HP (FishBaseData), level 1, found by the
-// logged-in account at once; the client is told by the find alert (0x1413) and the account's last find time (0x536) is kept.
+// logged-in account at once (its first battle); the client is told by the find alert (0x1413) and the account's last find time (0x536) is kept.
 // An account is a raid's member when it found or joined it (0x140A; a raid over or unknown answers NOT_EXIST_RAID); its
 // battles are counted as the client asks (0x140C) and the damage that it sends (0x1410) goes to the raid that it is in until
 // it goes out (0x140E). A raid runs BATTLE_SECONDS or until its HP is 0 (won); then its ranks are counted for RankSeconds,
-// then its result stands: a member that did damage to a won raid has its rank by damage and may take its reward once (0x1406).
+// then its result stands: a member that did damage to a won raid has its rank by damage and may take its reward once (0x1406),
+// which the server mails it (the rewards by rank that the operators set: RaidRewards.tsv).
 // The lists (0x1400 running, 0x1402 over) hold the raids that the account is a member of; the rank list (0x1404) the members.
 using System;
 using System.Collections.Generic;
@@ -19,7 +20,7 @@ namespace GameServer
         public static int RankSeconds = RANK_SECONDS;   // the time that the ranks are counted (tests may shorten it)
         const int BATTLE = 1, RANKING = 2, RESULT = 3;   // a raid's state as the client's lists read it
         const byte NOT_EXIST_RAID = 10, NOT_OVER_RAID = 14, NOT_WIN_RAID = 15, ALREADY_GET_REWARD_RAID = 16;   // the client's NetErr
-        const int FIND_ALERT = 0x1413;
+        const int FIND_ALERT = 0x1413, MAIL_RAID = 11;   // the client's eRegistItemType.RAID
 
         class Member { public int Battles, Damage; public bool Rewarded; }
         class Room
@@ -105,7 +106,7 @@ namespace GameServer
                     r = new Room { ID = ++s_lastID, Type = type, Code = row[0], Finder = me, FinderNick = nick, Start = Now };
                     r.MaxHP = r.HP = fishRow == null ? 0 : fishRow[3];
                     r.End = r.Start + BATTLE_SECONDS;
-                    r.Members[me] = new Member();
+                    r.Members[me] = new Member { Battles = 1 };   // the finder fights it at once
                     s_rooms.Add(r);
                     s_in[me] = r.ID;
                     s_found[me] = r.Start;
@@ -199,7 +200,13 @@ namespace GameServer
                     else if (State(r) != RESULT) a.Write(NOT_OVER_RAID);
                     else if (Result(r, me) == 0) a.Write(NOT_WIN_RAID);
                     else if (m.Rewarded) a.Write(ALREADY_GET_REWARD_RAID);
-                    else { m.Rewarded = true; a.Write(Answers.SUCCESS); }
+                    else
+                    {
+                        m.Rewarded = true;
+                        string[] reward = Operators.Read("RaidRewards.tsv").Find(row => Result(r, me) <= int.Parse(row[0]));
+                        if (reward != null) Mail.Send(me, MAIL_RAID, Code(reward[1]), int.Parse(reward[2]));
+                        a.Write(Answers.SUCCESS);
+                    }
                 }
             };
         }
