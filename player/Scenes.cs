@@ -11,12 +11,12 @@ public static class Scenes
 
     static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>
     {
-        { "Boot", () => { AchievementDone(LevelUp(Root<GameMgr>())).Database.COMMONDATA = "commondata.assetbundle"; Root<CIViewController>(); Root<SYSMgr_Audio>(); } },
+        { "Boot", () => { AchievementDone(LevelUp(NetworkWindow(Root<GameMgr>()))).Database.COMMONDATA = "commondata.assetbundle"; Root<CIViewController>(); Root<SYSMgr_Audio>(); } },
         { "Logo", () => Root<ShowLogo>() },
         { GameMgr.LOGIN_SCENE, () => { Root<UI2_UIManager>(); Root<LoginSceneController>().PatchServer = "file://" + Application.dataPath + "/Resources/PatchIndex"; } },
         { GameMgr.LOUNGE_SCENE, () => { Lounge(Root<UI2_UIManager>()); CharacterSelect(Root<MainLoungeSceneController>()); } },
         { MainLoungeSceneController.RACING_SCENE, () => { Root<UI2_UIManager>(); YachtClips(Root<RacingSceneController>().c_PlayerYacht); } },   // the race (issue 10): yacht, camera, map, shark and play view wired
-        { MainLoungeSceneController.FISHING_SCENE, () => { MailBox(Root<UI2_UIManager>()); Fishing(); } },   // the fishing battle (issues 6, 7)
+        { MainLoungeSceneController.FISHING_SCENE, () => { BattleScreens(Root<UI2_UIManager>()); Fishing(); } },   // the fishing battle (issues 6, 7)
         { MainLoungeSceneController.TREASURE_SCENE, () => { TreasureUI(Root<UI2_UIManager>()); TreasureMode(); } },   // the treasure map mode (issue 11)
     };
 
@@ -30,6 +30,13 @@ public static class Scenes
     {
         UI2_LevelUpView view = gm.LevelUpViewController.GetComponentsInChildren<UI2_LevelUpView>(true)[0];
         Field(view, "m_rewardList", new[] { Reward(view.transform, "reward0"), Reward(view.transform, "reward1"), Reward(view.transform, "reward2") });
+        return gm;
+    }
+
+    // The network wait window (issue 23, on GameMgr, wired once): shown while a request waits for its answer.
+    static GameMgr NetworkWindow(GameMgr gm)
+    {
+        Part<UINetworkWindow>(gm.transform, "NetworkWindow");
         return gm;
     }
 
@@ -47,7 +54,8 @@ public static class Scenes
         Inventory(ui);
         CellTemplate<UI2_StageImageCellViewController>(Part<UI2_SingleModeViewController>(ui.transform, UI2_ViewCode.SingleMode.ToString()).GetComponentsInChildren<UI2_SingleModeView>(true)[0].DragPanel, "stageLine");   // the fishing stages
         Quest(ui);
-        Missions(ui, lounge);
+        Missions(ui);
+        LoungeAlerts(lounge);
         Aquarium(ui);
         FishBook(ui);
         RankAndRacing(ui);
@@ -64,6 +72,36 @@ public static class Scenes
         RelicShop(ui);
         Versus(ui);
         Raid(ui);
+        Profile(ui, UI2_ViewCode.Profile);   // the lounge menu's own profile (issue 23)
+        InView(Part<UI2_AccountBindViewController>(ui.transform, UI2_ViewCode.ACCOUNT_BIND.ToString()), "m_btnFacebook", "m_btnGoogle", "m_btnClose");   // the menu's connect (issue 23)
+    }
+
+    // A screen's parts that show with its view: under the view.
+    static void InView(MonoUI2 screen, params string[] fields)
+    {
+        Transform view = ((GameObject)Get(screen, "m_view")).transform;
+        foreach (string field in fields)
+        {
+            object part = Get(screen, field);
+            (part is GameObject ? ((GameObject)part).transform : ((Component)part).transform).SetParent(view, false);
+        }
+    }
+
+    // The fishing scene's screens that the battle opens as the lounge does (issue 23): the mailbox, the battle menu's fish book,
+    // bag and shop (gear, cloth, sockets, relics) and achievements, the boat's and casting screen's quest and missions, a rank
+    // line's profile and the item info; a sale's jackpot.
+    static void BattleScreens(UI2_UIManager ui)
+    {
+        MailBox(ui);
+        FishBook(ui);
+        Inventory(ui);
+        Shop(ui);
+        RelicShop(ui);
+        Quest(ui);
+        Missions(ui);
+        Profile(ui, UI2_ViewCode.PROFILE_POPUP);
+        ItemInfo(Part<UI2_ItemInfoViewController>(ui.transform, UI2_ViewCode.ITEMINFO.ToString()));
+        InView(Part<UI2_JackpotViewController>(ui.transform, UI2_ViewCode.JACKPOT.ToString()), "m_labelStage", "m_labelRate", "m_labelMoney", "m_btnOK");
     }
 
     // The relic shop (issue 11, the shop menu's relics button): three tab buttons and three tabs (exchange, enchant, re-state),
@@ -191,12 +229,16 @@ public static class Scenes
             foreach (string ball in new[] { "Blue", "Blue_1", "Green", "White", "Yellow", "Yellow_1" }) Part<Transform>(machine.m_machine[i]._machine.transform, "Ball/1_Result/" + ball);
         }
 
-        UI2_ItemInfoViewController info = Part<UI2_ItemInfoViewController>(ui.transform, UI2_ViewCode.ITEMINFO.ToString());
+        ItemInfo(Part<UI2_ItemInfoViewController>(ui.transform, UI2_ViewCode.ITEMINFO.ToString()));
+    }
+
+    // An item's info (the lotto's prize, a profile's worn item): the item's detail and the mark of a dropped item among its named parts.
+    static void ItemInfo(UI2_ItemInfoViewController info)
+    {
         Transform infoView = ((UI2_LottoItemInfoView)Get(info, "m_view")).transform;
         UI2_AllItemDetailInfo detail = Part<UI2_AllItemDetailInfo>(infoView, "ItemInfo");
         ItemDetail(detail);
-        Field(typeof(MonoUI2).GetField("uicollection", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(info), "uiList",
-            new[] { detail.gameObject, Part<Transform>(infoView, "IsDrop").gameObject });
+        Field(Collection(info), "uiList", new[] { detail.gameObject, Part<Transform>(infoView, "IsDrop").gameObject });
     }
 
     // The shop (issue 17): the lounge's shop menu (its parts found by path) and the gear and cloth shops, a shop slot cell a line.
@@ -287,7 +329,7 @@ public static class Scenes
         UI2_Friend_InviteTabView invite = tabs[0].View.GetComponent<UI2_Friend_InviteTabView>();
         foreach (GameObject button in new[] { invite.BtnInvite, invite.BtnEmail, invite.BtnMMS, invite.BtnLine }) Part<UILabel>(button.transform, "Label");
         view.TabList = tabs;
-        Profile(ui);
+        Profile(ui, UI2_ViewCode.PROFILE_POPUP);
     }
 
     // The guild screen (issue 15): three tabs (rank, my guild, management), each a "Tab" button and a "View"; the rank tab a list of
@@ -328,14 +370,15 @@ public static class Scenes
         Reward(panel.TemplatePrefab.transform.Find("cell"), "_reward");
     }
 
-    // A user's profile popup (the friend list's visit, the way to a friend's aquarium, issue 12): its close button among its parts, its two
-    // kinds of profile (the player's own, another user's).
-    static void Profile(UI2_UIManager ui)
+    // A user's profile popup (the friend list's visit, the way to a friend's aquarium, issue 12; the player's own, issue 23): its close
+    // button among its parts, its two kinds of profile (the player's own, another user's), its item info.
+    static void Profile(UI2_UIManager ui, UI2_ViewCode code)
     {
-        UI2_ProfilePopupViewController profile = Part<UI2_ProfilePopupViewController>(ui.transform, UI2_ViewCode.PROFILE_POPUP.ToString());
+        UI2_ProfilePopupViewController profile = Part<UI2_ProfilePopupViewController>(ui.transform, code.ToString());
         Field(Collection(profile), "uiList", new[] { Part<Transform>(profile.transform, "Btn_Close").gameObject });
         UI2_ProfileView view = profile.GetComponentsInChildren<UI2_ProfileView>(true)[0];   // the player's own profile, another user's
         Field(view, "m_profileType", new[] { Part<UI2_ProfileInfo>(view.transform, "myProfile").gameObject, Part<UI2_ProfileInfo>(view.transform, "otherProfile").gameObject });
+        ItemInfo((UI2_ItemInfoViewController)Get(profile, "m_infoPopupViewController"));
     }
 
     // The inventory (issue 13): five tabs (cloth, marble, gear, boat, using), each a list of item cells.
@@ -623,8 +666,8 @@ public static class Scenes
 
     // The day's and the week's missions and the achievement list (issue 14): the mission screen's parts named in its own collection
     // ("View", "BtnClose", the tabs "TabDailyMission" and "TabWeeklyMission", each "Tab" and "View" with its list of mission
-    // cells); the achievement list's close button and count on its view; the lounge's buttons with their new-alert marks.
-    static void Missions(UI2_UIManager ui, UI2_MainLoungeView lounge)
+    // cells); the achievement list's close button and count on its view.
+    static void Missions(UI2_UIManager ui)
     {
         UI2_OtherMissionViewController other = Part<UI2_OtherMissionViewController>(ui.transform, UI2_ViewCode.OTHER_MISSION.ToString());
         OwnCollection(other);
@@ -645,16 +688,30 @@ public static class Scenes
         UIDraggablePanel2 list = view.GetComponent<UI2_Quest_AchievementTabView>().DragPanel;
         CellTemplate<UI2_OtherMissionCellViewController>(list, "achieveLine");
         Reward(list.TemplatePrefab.transform.Find("cell"), "_reward");
+    }
+
+    // The lounge's buttons with their new-alert marks; the four rank reward buttons (VS, stage, racing, world raid) and the VS invite
+    // alert are themselves shown by their alert's count (issue 23): a reward waits, an invite came.
+    static void LoungeAlerts(UI2_MainLoungeView lounge)
+    {
         var marks = new Dictionary<GameObject, NewAlertHandler.eAlert> { { lounge._otherMission, NewAlertHandler.eAlert.OTHER_MISSION }, { lounge.BtnSingleMode, NewAlertHandler.eAlert.FISHING },
             { lounge.BtnVSMode, NewAlertHandler.eAlert.VSMODE }, { lounge.BtnRacingMode, NewAlertHandler.eAlert.RACE }, { lounge.BtnRaid, NewAlertHandler.eAlert.RAID }, { lounge.BtnAquarium, NewAlertHandler.eAlert.AQUARIUM } };
         foreach (KeyValuePair<GameObject, NewAlertHandler.eAlert> mark in marks)
         {
             GameObject alert = GameObject.Placeholder("newAlert", false);
-            alert.SetActive(false);   // its kind is set before its Awake registers it
             alert.transform.SetParent(mark.Key.transform, false);
-            alert.AddComponent<UI2_NewAlert>().alertType = mark.Value;
-            alert.SetActive(true);
+            Alert(alert, mark.Value);
         }
+        NewAlertHandler.eAlert[] rewards = { NewAlertHandler.eAlert.DUELREWARD, NewAlertHandler.eAlert.STAGEREWARD, NewAlertHandler.eAlert.RACEREWARD, NewAlertHandler.eAlert.WORLDRAIDREWARD };
+        for (int i = 0; i < rewards.Length; i++) Alert(lounge.BtnRankRewardList[i], rewards[i]);
+        Alert(lounge.BtnVSAlert, NewAlertHandler.eAlert.FRMATCHINVEITE);
+    }
+
+    static void Alert(GameObject alert, NewAlertHandler.eAlert type)
+    {
+        alert.SetActive(false);   // its kind is set before its Awake registers it
+        alert.AddComponent<UI2_NewAlert>().alertType = type;
+        alert.SetActive(true);
     }
 
     // A screen's named parts looked for under its own object.

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-// The GF platform's sign-in bridge: a guest plays under this device's key; a GF account signs in through the platform's
+// The GF platform's sign-in bridge: a guest plays under this device's key, the platform's login module signing its guest in; a GF account signs in through the platform's
 // login module (GFModule), whose answer (G_SID) the login server checks. Each request calls back with its result.
 public class FGPlatform_Login_GF : IFG.IFG_Login
 {
@@ -13,6 +13,7 @@ public class FGPlatform_Login_GF : IFG.IFG_Login
     public void Init()
     {
         GFModule.Instance.G_SID = GFModule.LOGINREADY;
+        GFModule.Instance.CallLogout();   // no one is signed in to the platform until a login
     }
 
     // This device's key, made once and kept across runs.
@@ -35,6 +36,7 @@ public class FGPlatform_Login_GF : IFG.IFG_Login
 
     public void RequestGuestLogin(Action<int> requestCallback)
     {
+        GFModule.Instance.CallLogin();   // the platform's login module signs its guest in
         Request(Account.RequestGuestLogin(GetGuestID()), requestCallback);
     }
 

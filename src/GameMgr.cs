@@ -169,6 +169,7 @@ public class GameMgr : MonoBehaviour
         instance = this;
         DontDestroyOnLoad(gameObject);
         LevelUpViewController.Init();
+        UI_PopupMgr.SetPlayableManual(true);   // the alert line plays the texts queued on it
         if (CashCharageViewController != null) CashCharageViewController.Init();
         if (PopupType == null || PopupType.Length == 0)
         {

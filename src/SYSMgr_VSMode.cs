@@ -299,6 +299,7 @@ public class SYSMgr_VSMode : MonoBehaviour
         m_inviteData.roomID = CMsg.ReadLong();
         m_inviteData.accID = CMsg.ReadInt();
         m_inviteData.nickName = CMsg.ReadString();
+        NewAlertHandler.AddAlertCount(NewAlertHandler.eAlert.FRMATCHINVEITE, 1);   // the lounge's invite alert shows
         return RequestAsync.RES_OK;
     }
 
@@ -306,6 +307,7 @@ public class SYSMgr_VSMode : MonoBehaviour
     private int AlertInviteClosed()
     {
         ResetInviteData();
+        NewAlertHandler.ResetAlertCount(NewAlertHandler.eAlert.FRMATCHINVEITE);
         GameMgr.Instance.GameMode = DefineEnum.eGameMode.NONE;
         return RequestAsync.RES_OK;
     }

@@ -78,13 +78,19 @@ public class UI2_LoginViewController : MonoUI2, UI2_Move
     }
 
     // The Facebook stand-in's user: this device's id, made once and kept across runs.
-    private static string FacebookID()
+    public static string FacebookID()
     {
-        string id = PlayerPrefs.GetString(KEY_FACEBOOK_ID, string.Empty);
+        return DeviceUserID(KEY_FACEBOOK_ID);
+    }
+
+    // A sign-in service's user on this device (the Facebook and Google stand-ins'), by its key: its id, made once and kept across runs.
+    public static string DeviceUserID(string key)
+    {
+        string id = PlayerPrefs.GetString(key, string.Empty);
         if (string.IsNullOrEmpty(id))
         {
             id = Guid.NewGuid().ToString("N").Substring(0, 15);
-            PlayerPrefs.SetString(KEY_FACEBOOK_ID, id);
+            PlayerPrefs.SetString(key, id);
             PlayerPrefs.Save();
         }
         return id;

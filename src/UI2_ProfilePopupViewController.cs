@@ -43,6 +43,8 @@ public class UI2_ProfilePopupViewController : MonoUI2, UI2_Move
 		UIEventListener.Get(m_view.BtnCharaterChange).onClick = Act;
 		UIEventListener.Get(m_view.BtnInviteAquarium).onClick = Act;
 		m_infoPopupViewController = Uimgr.GetUIController<UI2_ItemInfoViewController>(UI2_ViewCode.ITEMINFO);
+		m_topViewController = new UI2_TopBackAddViewController(m_view.TopView, ViewCode);
+		m_topViewController.onBackCallback = ActBack;
 		_btnClose = GetUI("Btn_Close");
 		UIEventListener.Get(_btnClose).onClick = Act;
 		Myutility.SafeActive(m_view.gameObject, active: false);

@@ -35,6 +35,16 @@ public static class GameSession
         Type(LOGIN_VIEW + "inputNickName", nickname);
         return RunUntil(() => Application.loadedLevelName == GameMgr.LOUNGE_SCENE && RequestAsync.ReqCount == 0);
     }
+
+    // From the login screen: an e-mail account (not a guest), joined at the server, logs in and the game reaches the lounge.
+    public static bool LogInWithMail(string nickname)
+    {
+        GameServer.Answers.Join(GameServer.Answers.MAIL + nickname + "@sea.kr", nickname, "pw");
+        Type(LOGIN_VIEW + "inputID", nickname + "@sea.kr");
+        Type(LOGIN_VIEW + "inputPassword", "pw");
+        Tap(LOGIN_VIEW + "btnLogin");
+        return RunUntil(() => Application.loadedLevelName == GameMgr.LOUNGE_SCENE && RequestAsync.ReqCount == 0);
+    }
 }
 
 // A test that plays the game from its start against the server stand-in (in-process on a free 127.0.0.1 port):

@@ -56,7 +56,7 @@ public class InviteTests : SessionTest
     [Fact]
     public void TheSharePopupSharesOnFacebookAndInvitesBySms()
     {
-        Assert.True(GameSession.JoinAsGuest("공유왕"));
+        Assert.True(GameSession.LogInWithMail("공유왕"));   // not a guest: a guest has no Facebook to share on
         PlayerLoop.Run(1f);
         GameSession.Tap("/UI2_UIManager/MainLoungeView/view/_btnShare");
         Assert.Equal("지금까지 0명을 초대했어요.", GameSession.Label(SHARE + "_labelInviteCount"));

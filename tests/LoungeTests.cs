@@ -51,3 +51,35 @@ public class LoungeTests : SessionTest
         Assert.Equal("Lv.2", GameSession.Label(TOP + "labelLevel"));
     }
 }
+
+// The lounge's alert line and the network wait window (issue 23), both held by the game manager.
+public class LoungeAlertTests : SessionTest
+{
+    const string LOUNGE = "/UI2_UIManager/MainLoungeView/view/";
+
+    // The fishing button without a rod, a reel and a yacht worn queues its alert: the line plays its texts one after another.
+    [Fact]
+    public void TheAlertLinePlaysTheQueuedTexts()
+    {
+        Assert.True(GameSession.JoinAsGuest("장비없음"));
+        PlayerLoop.Run(1f);
+        GameSession.Tap(LOUNGE + "btnSingleMode");
+        Assert.Equal("알림", GameSession.Label("/GameMgr/LabelAlert"));
+        Assert.True(GameSession.RunUntil(() => GameSession.Label("/GameMgr/LabelAlert") == SYSMgr_Localize.GetText(1118)));
+        Assert.StartsWith("낚시를 하려면", SYSMgr_Localize.GetText(1118));
+    }
+
+    // The window shows while a request waits for its answer (the mailbox's list) and goes once it has come.
+    [Fact]
+    public void TheNetworkWindowShowsWhileARequestWaits()
+    {
+        const string WINDOW = "/GameMgr/NetworkWindow/window";
+        Assert.True(GameSession.JoinAsGuest("기다림"));
+        PlayerLoop.Run(1f);
+        Assert.Null(GameObject.Find(WINDOW));
+        GameSession.Tap(LOUNGE + "topView/btnMail");
+        PlayerLoop.Frame();
+        Assert.NotNull(GameObject.Find(WINDOW));
+        Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0 && GameObject.Find(WINDOW) == null));
+    }
+}

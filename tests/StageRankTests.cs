@@ -51,6 +51,13 @@ public class StageRankTests : SessionTest
         int mine = GameMgr.Instance.Rank.GetMyRankDataWithStageCode(GameMgr.Instance.StageCode).m_rank;
         Assert.NotNull(Cell("_lbRank  \"" + mine + "\""));
         Assert.Equal(mine, GameMgr.Instance.Rank.GetRank(0).m_rank);
+
+        string line = Cell("_lbName  \"스테이지왕\"");   // a line's profile (issue 23), over the rank; its close leaves the rank
+        GameSession.Tap(line.Substring(0, line.IndexOf("/_lbName")) + "/_btnProfile");
+        const string PROFILE = "/UI2_UIManager/PROFILE_POPUP/";
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(PROFILE + "view/myProfile/labelNickname") == "스테이지왕"));
+        GameSession.Tap(PROFILE + "Btn_Close");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(PROFILE + "view") == null && GameObject.Find(RANK + "btnMyRank") != null));
     }
 
     // A catch that betters the player's record opens the fish's ranks: the friends' best (the player's own) and the world's.
@@ -70,15 +77,21 @@ public class StageRankTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameObject.Find(FISH) == null));
     }
 
-    // The lounge's stage reward button takes the stage's reward from the server; the rank's week button shows last week's
-    // (the stand-in keeps no week past: none), and its reward button the reward list of the week shown (none held).
+    // The lounge's stage reward button shows only while a reward waits (none for a new player; then as the server's rank reward
+    // check says one does) and takes it from the server, hiding again; the rank's week button shows last week's (the stand-in keeps
+    // no week past: none), and its reward button the reward list of the week shown (none held).
     [Fact]
     public void TheRankRewardViewShowsLastWeeksRewardAndTheLoungeTakesIt()
     {
+        const string REWARD1 = "/UI2_UIManager/MainLoungeView/view/gridRankReward/btnRankReward1";
         Assert.True(GameSession.JoinAsGuest("보상받기"));
         PlayerLoop.Run(2f);
-        GameSession.Tap("/UI2_UIManager/MainLoungeView/view/gridRankReward/btnRankReward1");
-        Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
+        Assert.Null(GameObject.Find(REWARD1));
+        Assert.Null(GameObject.Find("/UI2_UIManager/MainLoungeView/view/btnVSAlert"));   // no invite either
+        GameMgr.Instance.Player.UserBasicInfo.m_isStageRankReward = 1;   // as the check's answer sets it
+        NewAlertHandler.AddAlertCount(NewAlertHandler.eAlert.STAGEREWARD, 1);
+        GameSession.Tap(REWARD1);
+        Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0 && GameObject.Find(REWARD1) == null));
         Assert.Equal(0, GameMgr.Instance.Player.UserBasicInfo.m_isStageRankReward);
         Assert.Null(GameObject.Find(POPUP + "mainBtn"));   // no error
 

@@ -35,6 +35,8 @@ namespace GameServer
             ByCode[266] = (q, a, s) => { string id = q.ReadCharString(); a.Write(Join("fb:" + id, q.ReadString(), null)).Write((short)0); };
             ByCode[276] = (q, a, s) => { q.ReadInt(); Login(a, s, "guest:" + q.ReadCharString(), null, 0, NO_ACCOUNT); };
             ByCode[278] = (q, a, s) => { string nick = q.ReadString(); a.Write(Join("guest:" + Guest(q.ReadCharString()), nick, null)); };
+            ByCode[268] = (q, a, s) => { int accID = q.ReadInt(); a.Write(Connect(accID, "fb:" + q.ReadCharString())).Write((short)0); };   // no gift for it
+            ByCode[274] = (q, a, s) => { int accID = q.ReadInt(); a.Write(Connect(accID, "google:" + q.ReadCharString())); };
             // GS_INIT (user info): a new user's basic info (UserBasicInfo.Unpack), then the stamina time stamp.
             ByCode[0x500] = (q, a, s) => { int accID = q.ReadInt(); UserInfo(a.Write(SUCCESS), accID, CharacterOf(accID)).Write(0L); };    // stamina time
             // GS_USER_OTHERUSERINFO (a profile, a friend's info): that account's basic info as its client last sent it, its nickname and last access.
@@ -166,7 +168,7 @@ namespace GameServer
         public static void KeepLevel(int accID, int level) { lock (s_levels) s_levels[accID] = level; }
         // The gold that each account's client last sent in its user info update (the guild's costs stay spent; a new account: NewGold).
         static readonly Dictionary<int, int> s_gold = new Dictionary<int, int>();
-        public static int AccID(string key) { Account account; lock (s_accounts) return s_accounts.TryGetValue(key, out account) ? account.AccID : 0; }
+        public static int AccID(string key) { Account account = Find(key); return account != null ? account.AccID : 0; }
         public static int CurrentAccID { get { Account c = s_current; return c == null ? 0 : c.AccID; } }
         public static List<KeyValuePair<int, string>> Users() { lock (s_accounts) { var users = new List<KeyValuePair<int, string>>(); foreach (Account a in s_accounts.Values) users.Add(new KeyValuePair<int, string>(a.AccID, a.Nick)); return users; } }
 
@@ -185,14 +187,33 @@ namespace GameServer
         // A login's answer: the account id, nickname and the game, chat and battle servers' addresses (this server's own).
         static void Login(PacketWriter answer, Server server, string key, string password, byte wrongPassword, byte noAccount)
         {
-            Account account;
-            lock (s_accounts) s_accounts.TryGetValue(key, out account);
+            Account account = Find(key);
             if (account == null) { answer.Write(noAccount); return; }
             if (password != null && password != account.Password) { answer.Write(wrongPassword); return; }
             s_current = account;
             lock (s_access) s_access[account.AccID] = DateTime.UtcNow;
             answer.Write(SUCCESS).Write(account.AccID).Write(account.Nick);
             for (int i = 0; i < 3; i++) answer.WriteChar(Server.HOST).Write(server.Port);
+        }
+
+        // The Facebook and Google users connected to an account (the lounge menu's connect, issue 23): either logs in to it. A user
+        // with an account of its own, or connected to another account, is refused.
+        static readonly Dictionary<string, Account> s_connected = new Dictionary<string, Account>();
+        static Account Find(string key)
+        {
+            Account account;
+            lock (s_accounts) return s_accounts.TryGetValue(key, out account) || s_connected.TryGetValue(key, out account) ? account : null;
+        }
+        static byte Connect(int accID, string key)
+        {
+            lock (s_accounts)
+            {
+                Account account = null, other = Find(key);
+                foreach (Account a in s_accounts.Values) if (a.AccID == accID) account = a;
+                if (account == null || (other != null && other != account)) return DUPLICATED;
+                s_connected[key] = account;
+                return SUCCESS;
+            }
         }
 
         public static byte[] Answer(PacketReader request, Server server)
