@@ -62,6 +62,7 @@ public class LoungeAlertTests : SessionTest
     public void TheAlertLinePlaysTheQueuedTexts()
     {
         Assert.True(GameSession.JoinAsGuest("장비없음"));
+        FishingTests.TakeOffTheRod();
         PlayerLoop.Run(1f);
         GameSession.Tap(LOUNGE + "btnSingleMode");
         Assert.Equal("알림", GameSession.Label("/GameMgr/LabelAlert"));
