@@ -72,4 +72,5 @@ def bundle(name):
     open(os.path.join(dst, 'DataIndex'), 'wb').write(struct.pack('<i', 1) + string('TableIndex.bytes'))
 
 for b in sorted(os.listdir(os.path.join(HERE, 'source'))):
-    bundle(b)
+    if os.path.isdir(os.path.join(HERE, 'source', b)):   # a bundle is a folder (README.md is the tables' notes)
+        bundle(b)

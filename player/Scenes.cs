@@ -16,7 +16,7 @@ public static class Scenes
         { GameMgr.LOGIN_SCENE, () => { Root<UI2_UIManager>(); Root<LoginSceneController>().PatchServer = "file://" + Application.dataPath + "/Resources/PatchIndex"; } },
         { GameMgr.LOUNGE_SCENE, () => { Lounge(Root<UI2_UIManager>()); CharacterSelect(Root<MainLoungeSceneController>()); } },
         { MainLoungeSceneController.RACING_SCENE, () => { Root<UI2_UIManager>(); YachtClips(Root<RacingSceneController>().c_PlayerYacht); } },   // the race (issue 10): yacht, camera, map, shark and play view wired
-        { MainLoungeSceneController.FISHING_SCENE, () => { MailBox(Root<UI2_UIManager>()); Fishing(); } },   // the fishing battle (issues 6, 7)
+        { MainLoungeSceneController.FISHING_SCENE, () => { UI2_UIManager ui = Root<UI2_UIManager>(); MailBox(ui); ItemInfo(ui); Fishing(); } },   // the fishing battle (issues 6, 7)
         { MainLoungeSceneController.TREASURE_SCENE, () => { TreasureUI(Root<UI2_UIManager>()); TreasureMode(); } },   // the treasure map mode (issue 11)
     };
 
@@ -97,7 +97,10 @@ public static class Scenes
     // helping items (each an item cell with the count kept and the price), bought through the shop's popup.
     static void TreasureMapSelect(UI2_UIManager ui)
     {
-        UI2_TMMapSelectView view = Part<UI2_TMMapSelectViewController>(ui.transform, UI2_ViewCode.TM_MapSelect.ToString()).m_view;
+        UI2_TMMapSelectViewController select = Part<UI2_TMMapSelectViewController>(ui.transform, UI2_ViewCode.TM_MapSelect.ToString());
+        UI2_TMMapSelectView view = select.m_view;
+        UI2_ShopPopupView popup = (UI2_ShopPopupView)Get(Get(select, "m_popupViewController"), "m_view");   // a helping item's buy popup
+        Detail(popup.ItemDetailInfo); Price(popup.Price);
         CellTemplate<UI2_TMMapCellViewController>(view.dragPanel, "mapLine");
         ItemCells(view.getItemDragPanel);
         view.useItemList = new UI2_ItemSlotCellView[3]; view.useItemKeepList = new UILabel[3]; view.useItemPriceList = new UILabel[3];
@@ -163,7 +166,7 @@ public static class Scenes
     }
 
     // The lotto (issue 17): its screen, a product cell a line (an item cell as the inventory's), its two machines (each a
-    // "Ball" animation holding a result ball a grade) with their camera, and the prize's item info (ITEMINFO).
+    // "Ball" animation holding a result ball a grade) with their camera, and the prize's item info.
     static void Lotto(UI2_UIManager ui)
     {
         UI2_LottoViewController lotto = Part<UI2_LottoViewController>(ui.transform, UI2_ViewCode.Lotto.ToString());
@@ -190,7 +193,12 @@ public static class Scenes
             Part<Animation>(machine.m_machine[i]._machine.transform, "Ball");
             foreach (string ball in new[] { "Blue", "Blue_1", "Green", "White", "Yellow", "Yellow_1" }) Part<Transform>(machine.m_machine[i]._machine.transform, "Ball/1_Result/" + ball);
         }
+        ItemInfo(ui);
+    }
 
+    // The item info (ITEMINFO): the lotto's prize, a catch's dropped items; its item's detail and the drop mark.
+    static void ItemInfo(UI2_UIManager ui)
+    {
         UI2_ItemInfoViewController info = Part<UI2_ItemInfoViewController>(ui.transform, UI2_ViewCode.ITEMINFO.ToString());
         Transform infoView = ((UI2_LottoItemInfoView)Get(info, "m_view")).transform;
         UI2_AllItemDetailInfo detail = Part<UI2_AllItemDetailInfo>(infoView, "ItemInfo");

@@ -49,9 +49,10 @@ public class SYSMgr_Localize
         get { return GameMgr.Instance != null && GameMgr.Instance.Database != null && GameMgr.Instance.Database.IsLoad; }
     }
 
+    // Code 0 is no text (a label or popup title that has none), as the loader finds no row for code 0.
     public static string GetText(int code)
     {
-        if (!IsLoadComplete)
+        if (!IsLoadComplete || code == 0)
         {
             return string.Empty;
         }

@@ -5,7 +5,7 @@ using Xunit;
 public class NoteGameTests : SessionTest
 {
     const string UI = "/FishingSceneController/ui_Note/";
-    static readonly int FLAME = Myutility.ConvertCodeToInt(Define.MC_DATA_MARBLE, 1003), WIND = Myutility.ConvertCodeToInt(Define.MC_DATA_MARBLE, 2001);
+    static readonly int FLAME = Myutility.ConvertCodeToInt(Define.MC_DATA_MARBLE, 1003), WIND = Myutility.ConvertCodeToInt(Define.MC_DATA_MARBLE, 2001), LUCK = Myutility.ConvertCodeToInt(Define.MC_DATA_MARBLE, 3001);
 
     static CsNoteManager Notes { get { return FishingSceneController.Instance.Cs_NoteMgr; } }
     static FishScript Fish { get { return FishingSceneController.Instance.fish.GetComponent<FishScript>(); } }
@@ -18,7 +18,7 @@ public class NoteGameTests : SessionTest
         Assert.True(GameSession.RunUntil(() => Fish.currentHP < Fish.MaxHP));
     }
 
-    // To the casting screen with a marble in a red or green socket of the worn rod (or, not worn, of a rod in the bag), then a
+    // To the casting screen with a marble in a red, green or blue socket of the worn rod (or, not worn, of a rod in the bag), then a
     // cast with the bait and the hook.
     static void HookWithAMarble(string nickname, int marble, bool worn, int bait)
     {
@@ -26,7 +26,7 @@ public class NoteGameTests : SessionTest
         int acc = GameMgr.Instance.Player.AccID;
         long item = worn ? GameMgr.Instance.Inventory.GetPatsIDs(GameMgr.Instance.Player.SelectCharacter)[(int)DefineEnum.eParts.ROD] : GameMgr.Instance.Inventory.AddEquipItem(Myutility.ConvertCodeToInt(Define.MC_DATA_ROD, 1));
         GameServer.Marbles.Give(acc, 9, marble, 0);
-        GameServer.Marbles.GiveSocket(acc, new GameServer.Marbles.Socket { ID = 1, EquipID = item, Count = 1, Color = new[] { SYSMgr_MarbleSocket.COLOR_RED, SYSMgr_MarbleSocket.COLOR_GREEN, 0 }, MarbleID = new long[] { marble == FLAME ? 9 : 0, marble == WIND ? 9 : 0, 0 } });
+        GameServer.Marbles.GiveSocket(acc, new GameServer.Marbles.Socket { ID = 1, EquipID = item, Count = 1, Color = new[] { SYSMgr_MarbleSocket.COLOR_RED, SYSMgr_MarbleSocket.COLOR_GREEN, SYSMgr_MarbleSocket.COLOR_BLUE }, MarbleID = new long[] { marble == FLAME ? 9 : 0, marble == WIND ? 9 : 0, marble == LUCK ? 9 : 0 } });
         bool loaded = false;   // the marbles and sockets, as the login asks them
         GameMgr.Instance.RequestWait(() => loaded = true, GameMgr.Instance.SysMarble.RequestMarbleList(acc), GameMgr.Instance.SysMarble.RequestSocketList(acc));
         Assert.True(GameSession.RunUntil(() => loaded));
@@ -132,5 +132,39 @@ public class NoteGameTests : SessionTest
         Assert.Equal(81, Fish.MaxHP - Fish.currentHP);
         PlayerLoop.Run(1f);
         Assert.Null(GameSession.Label(JEWEL));
+    }
+
+    // The luck marble (its passive skill: the item chance, every catch) in the worn rod of a player past the tutorial: each caught fish
+    // drops its items (exp jewels or the stage's treasure map pieces), shown one by one; catches go on until pieces come, which the
+    // server keeps for the treasure mode to spend.
+    [Fact]
+    public void AWornLuckMarbleMakesCatchesDropTreasureMapPieces()
+    {
+        const string INFO = "/UI2_UIManager/ITEMINFO/view/", RESULT = "/UI2_UIManager/BattleResult/view/", CAST = "/UI2_UIManager/BattleCasting/view/casting/btnCast";
+        GameServer.Missions.Of(m_server).Quest = new GameServer.Missions.Mission { Code = 11200020 };
+        HookWithAMarble("행운낚시꾼", LUCK, true, Define.BAIT_LIST[0]);
+        int acc = GameMgr.Instance.Player.AccID, catches = 1;
+        while (true)
+        {
+            bool shown = false;
+            Assert.True(GameSession.RunUntil(() =>
+            {
+                if (GameObject.Find(INFO + "btnOK") != null) { shown = true; GameSession.Tap(INFO + "btnOK"); }
+                return shown && GameObject.Find(INFO) == null && GameObject.Find(RESULT + "btnSell") != null;
+            }));
+            if (GameMgr.Instance.SysTreasureMapPiece.GetTreasureMapPieceCount(0) > 0 || catches == 4) break;
+            Assert.True(GameSession.RunUntil(() =>   // a new record's ranks closed, the fish sold
+            {
+                if (GameObject.Find("/UI2_UIManager/RANK_FISH/view/btnClose") != null) GameSession.Tap("/UI2_UIManager/RANK_FISH/view/btnClose");
+                else if (GameObject.Find(RESULT + "btnSell") != null) GameSession.Tap(RESULT + "btnSell");
+                return GameObject.Find(CAST) != null;
+            }));
+            GameSession.Tap(CAST);
+            Hook();
+            catches++;
+        }
+        int pieces = GameMgr.Instance.SysTreasureMapPiece.GetTreasureMapPieceCount(0);
+        Assert.True(pieces > 0);
+        Assert.True(GameSession.RunUntil(() => GameServer.Treasure.MapPiecesOf(acc)[0] == pieces));
     }
 }

@@ -6,25 +6,50 @@ public class ShopTests : SessionTest
 {
     const string CHARGE = "/GameMgr/CashCharageViewController/view/";
 
+    // A new guest in the lounge opens the top bar's charge list (its button; the list's title).
+    static void OpenCharge(string nickname, string button, string title)
+    {
+        Assert.True(GameSession.JoinAsGuest(nickname));
+        Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/MainLoungeView/view/topView/labelNickname") == nickname));
+        GameSession.Tap("/UI2_UIManager/MainLoungeView/view/topView/" + button);
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(CHARGE + "title") == title));
+    }
+
+    // A charge line's buy button asks the question, whose OK buys.
+    static void Buy(string cell, string question)
+    {
+        GameSession.Tap(cell + "btnBuy");
+        Assert.Equal(question, GameSession.Label("/GameMgr/PopupLayer80/POPUP_TWO/mainBodyLabel"));
+        GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO/mainBtn");
+    }
+
     [Fact]
     public void CashChargeListsTheChargesAndAnUnpaidPurchaseShowsTheFailureAndKeepsTheCash()
     {
         StoreBilling.SetPaidForTest(false);
-        Assert.True(GameSession.JoinAsGuest("상점손님"));
-        Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/MainLoungeView/view/topView/labelNickname") == "상점손님"));
-        GameSession.Tap("/UI2_UIManager/MainLoungeView/view/topView/btnCashCharge");
         const string CELL = CHARGE + "dragPanel/Grid/cashLine/cell/cellView/";
-        Assert.True(GameSession.RunUntil(() => GameSession.Label(CHARGE + "title") == "캐시"));
+        OpenCharge("상점손님", "btnCashCharge", "캐시");
         Assert.Equal("캐시 100", GameSession.Label(CELL + "itemNameView/GRADE/GRADE_4/TEXT"));
         Assert.Equal("₩1,100", GameSession.Label(CELL + "price/money4/labelSaleAfterPrice"));
-
-        GameSession.Tap(CELL + "btnBuy");
-        Assert.Equal("캐시 100을(를) 충전하시겠습니까?", GameSession.Label("/GameMgr/PopupLayer80/POPUP_TWO/mainBodyLabel"));
-        GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO/mainBtn");
+        Buy(CELL, "캐시 100을(를) 충전하시겠습니까?");
         Assert.True(GameSession.RunUntil(() => GameSession.Label("/GameMgr/PopupLayer80/POPUP_ONE/mainBodyLabel") == "fail:BILLING_UNAVAILABLE"));
         Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
         Assert.Equal("10", GameSession.Label("/UI2_UIManager/MainLoungeView/view/topView/labelCash"));
         Assert.Equal(10, (int)GameMgr.Instance.Player.UserBasicInfo.m_cash);
+    }
+
+    // The top bar's gold charge lists the gold exchange table's charges (main 226) with their cash prices; one bought pays its cash
+    // for its gold.
+    [Fact]
+    public void GoldChargeBuysGoldForCash()
+    {
+        const string CELL = CHARGE + "dragPanel/Grid/cell_0/cell/cellView/";
+        OpenCharge("골드손님", "btnGoldCharge", "골드");
+        Assert.Equal("골드 5,000", GameSession.Label(CELL + "itemNameView/GRADE/GRADE_4/TEXT"));
+        Assert.Equal("10", GameSession.Label(CELL + "price/money1/labelSaleAfterPrice"));
+        Buy(CELL, "골드 5,000을(를) 충전하시겠습니까?");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/MainLoungeView/view/topView/labelGold") == "6,000" && RequestAsync.ReqCount == 0));
+        Assert.Equal("0", GameSession.Label("/UI2_UIManager/MainLoungeView/view/topView/labelCash"));
     }
 
     [Fact]

@@ -49,7 +49,7 @@ namespace GameServer
             // GS_USER_INFO_UPDATE: the user's basic info (UserBasicInfo.Pack), the character chosen first: it stays with the account.
             ByCode[0x502] = (q, a, s) =>
             {
-                lock (s_characters) s_characters[s_gameAccID] = q.ReadByte(); lock (s_gold) s_gold[s_gameAccID] = q.ReadInt(); q.ReadInt(); q.ReadInt(); KeepLevel(s_gameAccID, q.ReadInt());
+                lock (s_characters) s_characters[s_gameAccID] = q.ReadByte(); lock (s_gold) { s_gold[s_gameAccID] = q.ReadInt(); s_cash[s_gameAccID] = q.ReadInt(); } q.ReadInt(); KeepLevel(s_gameAccID, q.ReadInt());
                 Progress kept = new Progress { Exp = q.ReadInt(), Licence = q.ReadShort(), FishCode = q.ReadInt(), FishGrade = q.ReadShort(), FishLength = q.ReadInt(), FishWeight = q.ReadInt() };   // exp, licence, the biggest fish
                 lock (s_progress) s_progress[s_gameAccID] = kept;
                 a.Write(SUCCESS).WriteZeros(ZERO_FILL);
@@ -96,11 +96,11 @@ namespace GameServer
         // A user's basic info (UserBasicInfo.Unpack): what its client last sent (a new user's at first), with its character and VS record.
         static PacketWriter UserInfo(PacketWriter a, int accID, byte character)
         {
-            int gold;
-            lock (s_gold) if (!s_gold.TryGetValue(accID, out gold)) gold = NewGold;
+            int gold, cash;
+            lock (s_gold) { if (!s_gold.TryGetValue(accID, out gold)) gold = NewGold; if (!s_cash.TryGetValue(accID, out cash)) cash = START_CASH; }
             Progress kept;
             lock (s_progress) if (!s_progress.TryGetValue(accID, out kept)) kept = new Progress { Licence = START_LICENCE };
-            return a.Write(character).Write(gold).Write(START_CASH).Write(START_ENERGY).Write(LevelOf(accID))
+            return a.Write(character).Write(gold).Write(cash).Write(START_ENERGY).Write(LevelOf(accID))
                 .Write(kept.Exp).Write(kept.Licence).Write(Guild.IdOf(accID)).Write(Versus.Of(accID).Wins).Write(Versus.Of(accID).Losses).Write(Versus.Of(accID).Points)   // exp, licence, guild, wins, losses, win points
                 .Write(kept.FishCode).Write(kept.FishGrade).Write(kept.FishLength).Write(kept.FishWeight)   // the biggest fish
                 .Write((byte)1).Write((byte)1).Write((byte)0).Write((short)0).Write(Aquariums.MAIN).Write((byte)0).Write(Guild.PositionOf(accID)) // characters open, slots, aquarium, step jump, guild position
@@ -164,8 +164,9 @@ namespace GameServer
         static readonly Dictionary<int, int> s_levels = new Dictionary<int, int>();
         public static int LevelOf(int accID) { int level; lock (s_levels) return s_levels.TryGetValue(accID, out level) ? level : START_LEVEL; }
         public static void KeepLevel(int accID, int level) { lock (s_levels) s_levels[accID] = level; }
-        // The gold that each account's client last sent in its user info update (the guild's costs stay spent; a new account: NewGold).
-        static readonly Dictionary<int, int> s_gold = new Dictionary<int, int>();
+        // The gold and cash that each account's client last sent in its user info update (the guild's costs and the gold charge's cash
+        // stay spent; a new account: NewGold, START_CASH).
+        static readonly Dictionary<int, int> s_gold = new Dictionary<int, int>(), s_cash = new Dictionary<int, int>();
         public static int AccID(string key) { Account account; lock (s_accounts) return s_accounts.TryGetValue(key, out account) ? account.AccID : 0; }
         public static int CurrentAccID { get { Account c = s_current; return c == null ? 0 : c.AccID; } }
         public static List<KeyValuePair<int, string>> Users() { lock (s_accounts) { var users = new List<KeyValuePair<int, string>>(); foreach (Account a in s_accounts.Values) users.Add(new KeyValuePair<int, string>(a.AccID, a.Nick)); return users; } }
