@@ -25,6 +25,7 @@ namespace GameServer
         public const int START_LEVEL = 1, START_GOLD = 1000, START_CASH = 10, START_ENERGY = 10;
         public const short START_LICENCE = 1;   // the first licence ("Natural"), as the lotto's patterns begin with it
         public static int NewGold = START_GOLD;   // a new user's gold (tests may give more)
+        public static int NewLevel = START_LEVEL;   // a new user's level (the operators' grant that the start's second argument sets)
 
         static Answers()
         {
@@ -160,9 +161,9 @@ namespace GameServer
         // The exp, licence and biggest fish that each account's client last sent in its user info update (a new account: none).
         class Progress { public int Exp, FishCode, FishLength, FishWeight; public short Licence, FishGrade; }
         static readonly Dictionary<int, Progress> s_progress = new Dictionary<int, Progress>();
-        // The level that each account's client last sent in its user info update (a new account: START_LEVEL).
+        // The level that each account's client last sent in its user info update (a new account: NewLevel).
         static readonly Dictionary<int, int> s_levels = new Dictionary<int, int>();
-        public static int LevelOf(int accID) { int level; lock (s_levels) return s_levels.TryGetValue(accID, out level) ? level : START_LEVEL; }
+        public static int LevelOf(int accID) { int level; lock (s_levels) return s_levels.TryGetValue(accID, out level) ? level : NewLevel; }
         public static void KeepLevel(int accID, int level) { lock (s_levels) s_levels[accID] = level; }
         // The gold and cash that each account's client last sent in its user info update (the guild's costs, the slots unlocked stay
         // paid; a new account: NewGold, START_CASH).

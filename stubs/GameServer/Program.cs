@@ -1,6 +1,7 @@
 // Stand-in for the game's servers (login, game, chat and battle in one process): listens on 127.0.0.1
-// and answers each request in the client's framing (see Packet.cs). `dotnet run --project stubs/GameServer [-- PORT]`;
-// the default port is the client's default login port; PORT 0 takes a free one. The first output line names the address.
+// and answers each request in the client's framing (see Packet.cs). `dotnet run --project stubs/GameServer [-- PORT [LEVEL]]`;
+// the default port is the client's default login port; PORT 0 takes a free one; LEVEL is the level a new account starts at (1; the
+// operators' grant, for trying the modes that open at a level). The first output line names the address.
 using System;
 using System.Threading;
 
@@ -13,7 +14,8 @@ namespace GameServer
         public static int Main(string[] args)
         {
             int port = DEFAULT_PORT;
-            if (args.Length > 0 && !int.TryParse(args[0], out port)) { Console.Error.WriteLine("usage: GameServer [PORT]"); return 2; }
+            if (args.Length > 0 && !int.TryParse(args[0], out port) || args.Length > 1 && !int.TryParse(args[1], out Answers.NewLevel))
+            { Console.Error.WriteLine("usage: GameServer [PORT [LEVEL]]"); return 2; }
             using (Server server = new Server(port))
             {
                 Console.WriteLine("GameServer (stand-in for the login, game, chat and battle servers) listening on 127.0.0.1:" + server.Port);
