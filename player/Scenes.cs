@@ -75,7 +75,17 @@ public static class Scenes
         Championship(ui);
         Events(ui.transform);
         Profile(ui, UI2_ViewCode.Profile);   // the lounge menu's own profile (issue 23)
+        ui.transform.Find("Profile/Btn_Close").gameObject.SetActive(false);   // it goes back by its top bar: the popup's close would leave no screen
         InView(Part<UI2_AccountBindViewController>(ui.transform, UI2_ViewCode.ACCOUNT_BIND.ToString()), "m_btnFacebook", "m_btnGoogle", "m_btnClose");   // the menu's connect (issue 23)
+        CharacterSelectLock(ui);
+    }
+
+    // Character select's screen (issue 25): the lock's button, level and price lie in its lock object, shown for a locked character only.
+    static void CharacterSelectLock(UI2_UIManager ui)
+    {
+        UI2_CharacterSelectView view = Part<UI2_CharacterSelectViewController>(ui.transform, UI2_ViewCode.CharacterSelectView.ToString()).GetComponentsInChildren<UI2_CharacterSelectView>(true)[0];
+        foreach (Component part in new Component[] { view.BtnLock.transform, view.LabelUnLockLevel, view.Price }) part.transform.SetParent(view.LockObject.transform, false);
+        view.gameObject.SetActive(false);   // until the lounge shows it
     }
 
     // The championship (issue 27, the duel choice's championship button): its screen (a match game cell a line) and the results of

@@ -13,6 +13,7 @@ public class CharacterSelectTests : SessionTest
         Assert.True(GameSession.NewGuest("선장"));
         Assert.True(GameSession.RunUntil(() => GameObject.Find(VIEW + "btnNext") != null));
         Assert.Null(GameObject.Find(VIEW + "btnPreviouse"));   // the first character is shown
+        Assert.False(GameObject.Find(VIEW + "btnNext").transform.parent.GetComponent<UI2_CharacterSelectView>().BtnLock.activeInHierarchy);   // it is open: no lock to buy
         Assert.Null(GameObject.Find("/UI2_UIManager/MainLoungeView/view"));
 
         GameSession.Tap(VIEW + "btnNext");
