@@ -56,7 +56,7 @@ public class CSNPCShop : MonoBehaviour
 			{
 				m_enter = true;
 				
-				m_target.SendMessage("ForceChangeVelocity", 0.0f);
+				m_target.SendMessage("ForceChangeVelocity", (object)0.0f);   // the value, not the options that a constant zero binds to
 				UI2_UIManager.Instance.ShowUI(UI2_ViewCode.CLEANSHOP, null);
 			}
 		}

@@ -55,6 +55,7 @@ public class EventTests : SessionTest
         Program.Run("drag 0 50");
         PlayerMgrScript player = GameMgr.Instance.Player;
         Assert.True(GameSession.RunUntil(() => GameObject.Find(SHOP + "view") != null));
+        Assert.True(FishingSceneController.Instance.yacht.GetComponent<YachtControlScript>().VeloCity < 10f);   // the NPC cut the full 20 to a fifth
         Program.Run("release /UI2_UIManager/BattleBoat/view/gearLeft/gear/pad");
         Assert.True(player.CleanPoint >= 60);
         Assert.Equal(player.CleanPoint.ToString("#,0"), GameSession.Label("/UI2_UIManager/BattleBoat/view/topView/labelCleanPoint"));
