@@ -377,6 +377,9 @@ public static class Scenes
         foreach (Transform part in my)
             if (part != guildView && part != createView) part.SetParent(Array.IndexOf(new[] { "inputName", "iconMark", "createPrice", "btnCreateGuild", "btnChangeMark" }, part.name) >= 0 ? createView : guildView, false);
         view.TabList = tabs;
+        foreach (UI2_GuildMemberViewController member in view.transform.parent.GetComponentsInChildren<UI2_GuildMemberViewController>(true))
+            foreach (Transform part in member.transform)   // a member's window (my guild's, the management's): its parts on its view, shown with it
+                if (part.name != "view") part.SetParent(member.transform.Find("view"), false);
         UI2_Guild_GuildMarkViewController mark = Part<UI2_Guild_GuildMarkViewController>(ui.transform, UI2_ViewCode.GUILD_MARKLIST.ToString());
         UIIcon[] marks = new UIIcon[6];
         for (int i = 0; i < marks.Length; i++) marks[i] = Part<UIIcon>(((GameObject)Get(mark, "m_view")).transform, "mark" + i);

@@ -114,8 +114,8 @@ public class GuildTests : SessionTest
         Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0 && members.GetCellViewController<UI2_GuildMemberCellViewController>(1) != null
             && members.GetCellViewController<UI2_GuildMemberCellViewController>(1).View._lbName.text == "갑판원"));
         UICamera.Tap(members.GetCellViewController<UI2_GuildMemberCellViewController>(1).gameObject);
-        Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/Guild/managementMemverViewController/profileInfo/labelNickname") == "갑판원"));
-        GameSession.Tap("/UI2_UIManager/Guild/managementMemverViewController/btnPosition");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/Guild/managementMemverViewController/view/profileInfo/labelNickname") == "갑판원"));
+        GameSession.Tap("/UI2_UIManager/Guild/managementMemverViewController/view/btnPosition");
         Assert.True(GameSession.RunUntil(() => guild.Members[pal] == GameServer.Guild.SUBMASTER));
     }
 
