@@ -24,7 +24,7 @@ namespace GameServer
         public const byte WRONG_PASSWORD = 2, NO_ACCOUNT_ID = 3, NO_ACCOUNT = 5, DUPLICATED = 5;
         public const int START_LEVEL = 1, START_GOLD = 1000, START_CASH = 10, START_ENERGY = 10;
         public const short START_LICENCE = 1;   // the first licence ("Natural"), as the lotto's patterns begin with it
-        public static int NewGold = START_GOLD;   // a new user's gold (tests may give more)
+        public static int NewGold = START_GOLD;   // a new user's gold (the start's third argument or a test may give more)
         public static int NewLevel = START_LEVEL;   // a new user's level (the operators' grant that the start's second argument sets)
 
         static Answers()
