@@ -23,6 +23,7 @@ public class MailTests : SessionTest
 
         GameSession.Tap("/UI2_UIManager/MainLoungeView/view/topView/btnMail");
         Assert.True(GameSession.RunUntil(() => GameSession.Label(MAIL + "_reward/GOLD/TEXT") == "500"));
+        Assert.Equal("레벨업 보상", GameSession.Label(MAIL + "_lbTitle"));
         int gold = player.CurrentMoney(false);
         GameSession.Tap(MAIL + "_btnReceive");
         UIDraggablePanel2 list = GameObject.Find("/UI2_UIManager/MailBox/dragPanel").GetComponent<UIDraggablePanel2>();

@@ -1,7 +1,7 @@
 // The mailboxes (issue 15), kept while this process runs: an item that the client registers (a reward of a quest, a level-up,
-// a mission, an invite...) becomes a mail of the logged-in account, with the type, code and count sent (its sender and texts empty,
-// its date the day it came); the server tells the client that mail came (the mail alert). The list answers the account's mail;
-// a mail is read, its attachment taken once, or deleted.
+// a mission, an invite...) becomes a mail of the logged-in account, with the type, code and count sent (from the game's operators,
+// its title by its type, its body empty, its date the day it came); the server tells the client that mail came (the mail alert).
+// The list answers the account's mail; a mail is read, its attachment taken once, or deleted.
 using System;
 using System.Collections.Generic;
 
@@ -15,6 +15,10 @@ namespace GameServer
 
         static readonly List<Item> s_mail = new List<Item>();
         static long s_lastID;
+
+        // A mail's title by its type (the client's DefineEnum.eRegistItemType), as the server writes it.
+        static readonly Dictionary<int, string> s_titles = new Dictionary<int, string> { { 2, "레벨업 보상" }, { 4, "의뢰 보상" }, { 5, "업적 보상" },
+            { 6, "도감 보너스 보상" }, { 9, "친구 초대 보상" }, { 11, "레이드 보상" }, { 18, "낚시 보상" }, { 23, "보물찾기 보상" }, { 28, "일일 미션 보상" }, { 29, "주간 미션 보상" } };
 
         public static List<Item> Of(int accID) { lock (s_mail) return s_mail.FindAll(m => m.To == accID); }
         static Item Find(long id) { lock (s_mail) return s_mail.Find(m => m.ID == id && m.To == Answers.CurrentAccID); }
@@ -42,7 +46,7 @@ namespace GameServer
                 list = list.GetRange(Math.Min(offset, list.Count), Math.Max(0, Math.Min(count, list.Count - offset)));
                 a.Write(Answers.SUCCESS).Write((short)list.Count);
                 foreach (Item m in list)
-                    a.Write(m.ID).Write("").Write("").Write("").Write(m.Code).Write(m.Count).Write(m.State).Write((short)m.At.Year).Write((short)m.At.Month).Write((short)m.At.Day);
+                    a.Write(m.ID).Write("운영자").Write(s_titles.ContainsKey(m.Type) ? s_titles[m.Type] : "선물").Write("").Write(m.Code).Write(m.Count).Write(m.State).Write((short)m.At.Year).Write((short)m.At.Month).Write((short)m.At.Day);
             };
             byCode[0xE06] = (q, a, s) => { Item m = Find(q.ReadLong()); if (m != null && m.State == 0) m.State = READ; a.Write(Answers.SUCCESS); };
             byCode[0xE08] = (q, a, s) => { Item m = Find(q.ReadLong()); lock (s_mail) s_mail.Remove(m); a.Write(Answers.SUCCESS); };
