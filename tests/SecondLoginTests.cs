@@ -38,8 +38,8 @@ public class SecondLoginTests : SessionTest
         Assert.Equal(1, missions.FindWeeklyMyMission(SYSMgr_OtherMission.MISSION_CODE_WEEKLY_COMPLETE).MaxCount);
     }
 
-    // A player makes the shirt's socket holes (2,400 gold), unlocks the cloth slots (10 cash) and wears the shirt, logs out and in
-    // again: the gold and cash stay spent and the shirt worn (it is on the character, not in the list).
+    // A player makes the shirt's socket holes (2,400 gold), unlocks the cloth slots (10 cash), wears the shirt and spends stamina as a
+    // cast does, logs out and in again: the gold, cash and stamina stay spent and the shirt worn (it is on the character, not in the list).
     [Fact]
     public void WhatThePlayerSpentAndWoreComesBackAtTheNextLogin()
     {
@@ -72,7 +72,9 @@ public class SecondLoginTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameObject.Find(InventoryTests.CELL) == null && RequestAsync.ReqCount == 0));
         GameSession.Tap("/UI2_UIManager/Inventory/topView/btnBack");
 
-        Assert.True(GameSession.RunUntil(() => GameObject.Find(LOUNGE + "topView/btnMenue") != null));
+        GameMgr.Instance.Player.ProcessStaminaWithAddValue(-3);
+        GameMgr.Instance.Player.UpdateUserInfo();
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(LOUNGE + "topView/btnMenue") != null && RequestAsync.ReqCount == 0));
         LogOut();
         GameSession.Type(GameSession.LOGIN_VIEW + "inputID", id);
         GameSession.Type(GameSession.LOGIN_VIEW + "inputPassword", "pw");
@@ -80,6 +82,7 @@ public class SecondLoginTests : SessionTest
         Assert.True(GameSession.ToTheLounge());
         Assert.True(GameSession.RunUntil(() => GameSession.Label(LOUNGE + "topView/labelGold") == "2,600"));
         Assert.Equal("0", GameSession.Label(LOUNGE + "topView/labelCash"));
+        Assert.Equal("7/10", GameSession.Label(LOUNGE + "topView/widgetStamina/labelStamina"));
         GameSession.Tap(LOUNGE + "btnInventory");
         Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/Inventory/labelSlotCount") == "0/15"));
         Assert.Null(GameObject.Find(InventoryTests.CELL));

@@ -38,7 +38,7 @@ namespace GameServer
             ByCode[268] = (q, a, s) => { int accID = q.ReadInt(); a.Write(Connect(accID, "fb:" + q.ReadCharString())).Write((short)0); };   // no gift for it
             ByCode[274] = (q, a, s) => { int accID = q.ReadInt(); a.Write(Connect(accID, "google:" + q.ReadCharString())); };
             // GS_INIT (user info): a new user's basic info (UserBasicInfo.Unpack), then the stamina time stamp.
-            ByCode[0x500] = (q, a, s) => { int accID = q.ReadInt(); UserInfo(a.Write(SUCCESS), accID, CharacterOf(accID)).Write(0L); };    // stamina time
+            ByCode[0x500] = (q, a, s) => { int accID = q.ReadInt(); UserInfo(a.Write(SUCCESS), accID, CharacterOf(accID)).Write(Kept(accID).StaminaTime); };    // stamina time
             // GS_USER_OTHERUSERINFO (a profile, a friend's info): that account's basic info as its client last sent it, its nickname and last access.
             ByCode[0x514] = (q, a, s) =>
             {
@@ -51,8 +51,11 @@ namespace GameServer
             // GS_USER_INFO_UPDATE: the user's basic info (UserBasicInfo.Pack), the character chosen first: it stays with the account.
             ByCode[0x502] = (q, a, s) =>
             {
-                KeepCharacter(s_gameAccID, q.ReadByte()); lock (s_gold) { s_gold[s_gameAccID] = q.ReadInt(); s_cash[s_gameAccID] = q.ReadInt(); } q.ReadInt(); KeepLevel(s_gameAccID, q.ReadInt());
-                Progress kept = new Progress { Exp = q.ReadInt(), Licence = q.ReadShort(), FishCode = q.ReadInt(), FishGrade = q.ReadShort(), FishLength = q.ReadInt(), FishWeight = q.ReadInt() };   // exp, licence, the biggest fish
+                KeepCharacter(s_gameAccID, q.ReadByte()); lock (s_gold) { s_gold[s_gameAccID] = q.ReadInt(); s_cash[s_gameAccID] = q.ReadInt(); }
+                int energy = q.ReadInt(); KeepLevel(s_gameAccID, q.ReadInt());
+                Progress kept = new Progress { Energy = energy, Exp = q.ReadInt(), Licence = q.ReadShort(), FishCode = q.ReadInt(), FishGrade = q.ReadShort(), FishLength = q.ReadInt(), FishWeight = q.ReadInt() };   // exp, licence, the biggest fish
+                q.ReadByte(); q.ReadByte(); q.ReadByte(); q.ReadShort(); q.ReadInt(); q.ReadByte();   // characters open, slots, aquarium, step jump
+                kept.StaminaTime = q.ReadLong();   // the stamina's last recovery
                 lock (s_progress) s_progress[s_gameAccID] = kept;
                 a.Write(SUCCESS).WriteZeros(ZERO_FILL);
             };
@@ -100,9 +103,8 @@ namespace GameServer
         {
             int gold, cash;
             lock (s_gold) { if (!s_gold.TryGetValue(accID, out gold)) gold = NewGold; if (!s_cash.TryGetValue(accID, out cash)) cash = START_CASH; }
-            Progress kept;
-            lock (s_progress) if (!s_progress.TryGetValue(accID, out kept)) kept = new Progress { Licence = START_LICENCE };
-            return a.Write(character).Write(gold).Write(cash).Write(START_ENERGY).Write(LevelOf(accID))
+            Progress kept = Kept(accID);
+            return a.Write(character).Write(gold).Write(cash).Write(kept.Energy).Write(LevelOf(accID))
                 .Write(kept.Exp).Write(kept.Licence).Write(Guild.IdOf(accID)).Write(Versus.Of(accID).Wins).Write(Versus.Of(accID).Losses).Write(Versus.Of(accID).Points)   // exp, licence, guild, wins, losses, win points
                 .Write(kept.FishCode).Write(kept.FishGrade).Write(kept.FishLength).Write(kept.FishWeight)   // the biggest fish
                 .Write((byte)1).Write((byte)1).Write((byte)0).Write((short)0).Write(Aquariums.MAIN).Write((byte)0).Write(Guild.PositionOf(accID)) // characters open, slots, aquarium, step jump, guild position
@@ -158,9 +160,11 @@ namespace GameServer
         }
         public static byte Character(int accID) { byte character; lock (s_characters) return s_characters.TryGetValue(accID, out character) ? character : (byte)0; }
         public static void KeepCharacter(int accID, byte character) { lock (s_characters) s_characters[accID] = character; }
-        // The exp, licence and biggest fish that each account's client last sent in its user info update (a new account: none).
-        class Progress { public int Exp, FishCode, FishLength, FishWeight; public short Licence, FishGrade; }
+        // The stamina, exp, licence and biggest fish that each account's client last sent in its user info update, with the stamina's
+        // last recovery (a new account: START_ENERGY, none recovered, so its client fills it).
+        class Progress { public int Energy = START_ENERGY, Exp, FishCode, FishLength, FishWeight; public short Licence, FishGrade; public long StaminaTime; }
         static readonly Dictionary<int, Progress> s_progress = new Dictionary<int, Progress>();
+        static Progress Kept(int accID) { Progress kept; lock (s_progress) return s_progress.TryGetValue(accID, out kept) ? kept : new Progress { Licence = START_LICENCE }; }
         // The level that each account's client last sent in its user info update (a new account: NewLevel).
         static readonly Dictionary<int, int> s_levels = new Dictionary<int, int>();
         public static int LevelOf(int accID) { int level; lock (s_levels) return s_levels.TryGetValue(accID, out level) ? level : NewLevel; }
