@@ -75,7 +75,7 @@ public static class Scenes
         Championship(ui);
         Events(ui.transform);
         Profile(ui, UI2_ViewCode.Profile);   // the lounge menu's own profile (issue 23)
-        ui.transform.Find("Profile/Btn_Close").gameObject.SetActive(false);   // it goes back by its top bar: the popup's close would leave no screen
+        ui.transform.Find("Profile/view/Btn_Close").gameObject.SetActive(false);   // it goes back by its top bar: the popup's close would leave no screen
         InView(Part<UI2_AccountBindViewController>(ui.transform, UI2_ViewCode.ACCOUNT_BIND.ToString()), "m_btnFacebook", "m_btnGoogle", "m_btnClose");   // the menu's connect (issue 23)
         CharacterSelectLock(ui);
     }
@@ -286,6 +286,7 @@ public static class Scenes
     static void ShopList(Transform ui, UI2_ViewCode code)
     {
         UI2_ShopViewController shop = Part<UI2_ShopViewController>(ui, code.ToString());
+        InView(shop, "m_topView", "m_dragPanel");   // its top bar and list on its view, shown with it
         UIDraggablePanel2 panel = (UIDraggablePanel2)Get(shop, "m_dragPanel");
         panel.panel.clipRange = new Vector4(0f, 0f, 1000f, 400f);   // the list's clipped area (five cells wide): the panel makes its lines for it
         GameObject[] money = ShopCells(panel, "shopLine", (int)DefineEnum.eCashType.CLEANPOINT + 1);
@@ -411,7 +412,7 @@ public static class Scenes
     static void Profile(UI2_UIManager ui, UI2_ViewCode code)
     {
         UI2_ProfilePopupViewController profile = Part<UI2_ProfilePopupViewController>(ui.transform, code.ToString());
-        Field(Collection(profile), "uiList", new[] { Part<Transform>(profile.transform, "Btn_Close").gameObject });
+        Field(Collection(profile), "uiList", new[] { Part<Transform>(profile.transform, "view/Btn_Close").gameObject });
         UI2_ProfileView view = profile.GetComponentsInChildren<UI2_ProfileView>(true)[0];   // the player's own profile, another user's
         Field(view, "m_profileType", new[] { Part<UI2_ProfileInfo>(view.transform, "myProfile").gameObject, Part<UI2_ProfileInfo>(view.transform, "otherProfile").gameObject });
         ItemInfo((UI2_ItemInfoViewController)Get(profile, "m_infoPopupViewController"));

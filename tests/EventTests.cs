@@ -33,14 +33,14 @@ public class EventTests : SessionTest
         Assert.True(GameSession.JoinAsGuest("이벤트상점"));
         Assert.True(GameSession.RunUntil(() => UI2_UIManager.Instance.GetUIController(UI2_ViewCode.MainLoungeView).IsActiveAble));
         GameSession.Tap(LOUNGE + "_eventGrid/SHOP/btnEvent");
-        Assert.True(GameSession.RunUntil(() => GameSession.Label(SHOP + "dragPanel/Grid/cell_0/cell/cellView/price/money0/labelSaleAfterPrice") == "200"));
-        Assert.Equal("5", GameSession.Label(SHOP + "dragPanel/Grid/cell_1/cell/cellView/price/money1/labelSaleAfterPrice"));   // cash
-        Assert.Equal("30", GameSession.Label(SHOP + "dragPanel/Grid/cell_2/cell/cellView/price/money5/labelSaleAfterPrice"));   // clean points
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(SHOP + "view/dragPanel/Grid/cell_0/cell/cellView/price/money0/labelSaleAfterPrice") == "200"));
+        Assert.Equal("5", GameSession.Label(SHOP + "view/dragPanel/Grid/cell_1/cell/cellView/price/money1/labelSaleAfterPrice"));   // cash
+        Assert.Equal("30", GameSession.Label(SHOP + "view/dragPanel/Grid/cell_2/cell/cellView/price/money5/labelSaleAfterPrice"));   // clean points
 
-        GameSession.Tap(SHOP + "dragPanel/Grid/cell_0/cell/cellView/btnBuy");
+        GameSession.Tap(SHOP + "view/dragPanel/Grid/cell_0/cell/cellView/btnBuy");
         GameSession.Tap(SHOP + "popupViewController/view/btnBuy");
         Assert.True(GameSession.RunUntil(() => GameSession.Label("/GameMgr/PopupLayer80/POPUP_ONE/mainBodyLabel") == "구매가 완료되었습니다."));
-        Assert.Equal("800", GameSession.Label(SHOP + "topView/labelGold"));
+        Assert.Equal("800", GameSession.Label(SHOP + "view/topView/labelGold"));
         Assert.Equal(1, GameMgr.Instance.Inventory.GetCountUseItemByCode(Myutility.ConvertCodeToInt(Define.MC_DATA_BAIT, 2)));
     }
 
@@ -59,10 +59,10 @@ public class EventTests : SessionTest
         Program.Run("release /UI2_UIManager/BattleBoat/view/gearLeft/gear/pad");
         Assert.True(player.CleanPoint >= 60);
         Assert.Equal(player.CleanPoint.ToString("#,0"), GameSession.Label("/UI2_UIManager/BattleBoat/view/topView/labelCleanPoint"));
-        Assert.Equal("이벤트 미끼", GameSession.Label(SHOP + "dragPanel/Grid/cell_0/cell/cellView/itemNameView/GRADE/GRADE_2/TEXT"));
+        Assert.Equal("이벤트 미끼", GameSession.Label(SHOP + "view/dragPanel/Grid/cell_0/cell/cellView/itemNameView/GRADE/GRADE_2/TEXT"));
 
         int points = player.CleanPoint;
-        GameSession.Tap(SHOP + "dragPanel/Grid/cell_0/cell/cellView/btnBuy");
+        GameSession.Tap(SHOP + "view/dragPanel/Grid/cell_0/cell/cellView/btnBuy");
         Assert.Equal("50", GameSession.Label(SHOP + "popupViewController/view/priceView/money5/lebelPrice"));
         GameSession.Tap(SHOP + "popupViewController/view/btnBuy");
         Assert.True(GameSession.RunUntil(() => GameSession.Label("/GameMgr/PopupLayer80/POPUP_ONE/mainBodyLabel") == "구매가 완료되었습니다." && RequestAsync.ReqCount == 0));

@@ -26,7 +26,7 @@ public class LoungeMenuTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameSession.Label(PROFILE + "myProfile/labelNickname") == "내프로필"));
         Assert.Equal("Lv.1", GameSession.Label(PROFILE + "myProfile/labelLevel"));
         Assert.Null(GameObject.Find(LOUNGE));
-        Assert.Null(GameObject.Find("/UI2_UIManager/Profile/Btn_Close"));   // the top bar's back is its one way back
+        Assert.Null(GameObject.Find("/UI2_UIManager/Profile/view/Btn_Close"));   // the top bar's back is its one way back
         GameSession.Tap(PROFILE + "topView/btnBack");
         Assert.True(GameSession.RunUntil(() => GameObject.Find(PROFILE) == null && GameObject.Find(LOUNGE + "btnSingleMode") != null));
     }

@@ -60,7 +60,7 @@ public class ShopTests : SessionTest
         GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnShop");
         Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/Shop_Lounge/03_UI_SHOP_LOUNGE/RIGHT/BTNZ/B_CLOTH/Button") != null));
         GameSession.Tap("/UI2_UIManager/Shop_Lounge/03_UI_SHOP_LOUNGE/RIGHT/BTNZ/B_CLOTH/Button");
-        const string CELL = "/UI2_UIManager/Shop_Cloth/dragPanel/Grid/shopLine/cell/cellView/";
+        const string CELL = "/UI2_UIManager/Shop_Cloth/view/dragPanel/Grid/shopLine/cell/cellView/";
         Assert.True(GameSession.RunUntil(() => GameSession.Label(CELL + "itemNameView/GRADE/GRADE_2/TEXT") == "낡은 셔츠"));
         Assert.Equal("1,000", GameSession.Label(CELL + "price/money0/labelSaleAfterPrice"));
 
@@ -69,7 +69,7 @@ public class ShopTests : SessionTest
         GameSession.Tap("/UI2_UIManager/Shop_Cloth/popupViewController/view/btnBuy");
         Assert.True(GameSession.RunUntil(() => GameSession.Label("/GameMgr/PopupLayer80/POPUP_ONE/mainBodyLabel") == "구매가 완료되었습니다."));
         Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
-        Assert.Equal("0", GameSession.Label("/UI2_UIManager/Shop_Cloth/topView/labelGold"));
+        Assert.Equal("0", GameSession.Label("/UI2_UIManager/Shop_Cloth/view/topView/labelGold"));
         Assert.Contains(GameServer.Items.Of(GameMgr.Instance.Player.AccID), e => e.Code == Myutility.ConvertCodeToInt(1, 1001));
     }
 
@@ -92,12 +92,12 @@ public class ShopTests : SessionTest
         Tap("/UI2_UIManager/Shop_Lounge/03_UI_SHOP_LOUNGE/RIGHT/BTNZ/A_GEAR/Button");
         for (int i = 0; i < 3; i++)
         {
-            Tap(SHOP + "dragPanel/Grid/cell_" + i + "/cell/cellView/btnBuy");
+            Tap(SHOP + "view/dragPanel/Grid/cell_" + i + "/cell/cellView/btnBuy");
             Tap(SHOP + "popupViewController/view/btnBuy");
             Tap("/GameMgr/PopupLayer80/POPUP_ONE/mainBtn");
         }
-        Assert.Equal("100", GameSession.Label(SHOP + "topView/labelGold"));
-        Tap(SHOP + "topView/btnBack");
+        Assert.Equal("100", GameSession.Label(SHOP + "view/topView/labelGold"));
+        Tap(SHOP + "view/topView/btnBack");
         Tap("/UI2_UIManager/Shop_Lounge/03_UI_SHOP_LOUNGE/TOP/PREFAB_TOP_BACK/btnBack");
         Tap("/UI2_UIManager/MainLoungeView/view/btnInventory");
         foreach (DefineEnum.eParts part in new[] { DefineEnum.eParts.ROD, DefineEnum.eParts.REEL, DefineEnum.eParts.YACHT })

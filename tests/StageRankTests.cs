@@ -56,7 +56,7 @@ public class StageRankTests : SessionTest
         GameSession.Tap(line.Substring(0, line.IndexOf("/_lbName")) + "/_btnProfile");
         const string PROFILE = "/UI2_UIManager/PROFILE_POPUP/";
         Assert.True(GameSession.RunUntil(() => GameSession.Label(PROFILE + "view/myProfile/labelNickname") == "스테이지왕"));
-        GameSession.Tap(PROFILE + "Btn_Close");
+        GameSession.Tap(PROFILE + "view/Btn_Close");
         Assert.True(GameSession.RunUntil(() => GameObject.Find(PROFILE + "view") == null && GameObject.Find(RANK + "btnMyRank") != null));
     }
 
