@@ -34,6 +34,7 @@ public class StageRankTests : SessionTest
     public void TheStageRankListsTheWorldAndThePlayersOwn()
     {
         Assert.True(GameSession.JoinAsGuest("스테이지왕"));
+        GameMgr.Instance.Player.UserBasicInfo.m_level = (DInt)7;   // the level that its client sends
         ToTheBoat();
         GameSession.Tap("/UI2_UIManager/BattleBoat/view/btnRank");
         Assert.True(GameSession.RunUntil(() => GameSession.Label(RANK + "labelWeek") == "이번 주 순위" && RequestAsync.ReqCount == 0));
@@ -48,6 +49,7 @@ public class StageRankTests : SessionTest
         GameSession.Tap(RANK + "btnMyRank");
         Assert.True(GameSession.RunUntil(() => Cell("_lbName  \"스테이지왕\"") != null));   // from the player's own place
         Assert.NotNull(Cell("_lbScore  \"987,654점\""));
+        Assert.NotNull(Cell("_lbLevel  \"Lv.7\""));   // the player's level, not a new account's
         int mine = GameMgr.Instance.Rank.GetMyRankDataWithStageCode(GameMgr.Instance.StageCode).m_rank;
         Assert.NotNull(Cell("_lbRank  \"" + mine + "\""));
         Assert.Equal(mine, GameMgr.Instance.Rank.GetRank(0).m_rank);

@@ -19,7 +19,7 @@ namespace GameServer
                 List<Tuple<int, string, long>> list = type == THIS_WEEK ? Answers.RecordList(Answers.STAGE + stage) : new List<Tuple<int, string, long>>();
                 int from = offset - 1, to = Math.Min(list.Count, from + Math.Max(0, count));
                 a.Write(Answers.SUCCESS).Write(type).Write(stage).Write((short)Math.Max(0, to - from));
-                for (int i = from; i < to; i++) a.Write(list[i].Item1).Write(i + 1).Write(list[i].Item3).Write(list[i].Item2).Write(Answers.START_LEVEL);
+                for (int i = from; i < to; i++) a.Write(list[i].Item1).Write(i + 1).Write(list[i].Item3).Write(list[i].Item2).Write(Answers.LevelOf(list[i].Item1));
             };
             Answers.ByCode[0xF1C] = (q, a, s) =>   // GS_RANK_RAID_RANKLIST (week, offset from 1, count): accID, rank, damage, nickname, level
             {
