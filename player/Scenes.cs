@@ -62,7 +62,8 @@ public static class Scenes
         Friend(ui);
         Guild(ui);
         MailBox(ui);
-        Part<UI2_ChattingViewController>(ui.transform, UI2_ViewCode.CHATTING_2.ToString());   // the top bar's chat (issue 15)
+        InView(Part<UI2_ChattingViewController>(ui.transform, UI2_ViewCode.CHATTING_2.ToString()), "m_btnClose", "m_input", "m_labelChat");   // the top bar's chat (issue 15)
+        InView(Part<UI2_DuelChoiceViewController>(ui.transform, UI2_ViewCode.DUAL_SELECT.ToString()), "m_btnClose", "m_btnVSMode", "m_btnChampionShip");   // the lounge's duel choice
         Part<UI2_SharePopupViewController>(ui.transform, UI2_ViewCode.ShareList.ToString());   // the lounge's share popup (issue 15)
         CashCharge(GameMgr.Instance.CashCharageViewController);
         Shop(ui);
@@ -138,6 +139,7 @@ public static class Scenes
     static void RelicShop(UI2_UIManager ui)
     {
         UI2_TMShopRelicViewController shop = Part<UI2_TMShopRelicViewController>(ui.transform, UI2_ViewCode.Shop_Relics.ToString());
+        InView(shop, "m_topView");
         Transform view = ((GameObject)Get(shop, "m_view")).transform;
         Field(shop, "m_tabButtons", new[] { Part<Transform>(view, "btnTab0").gameObject, Part<Transform>(view, "btnTab1").gameObject, Part<Transform>(view, "btnTab2").gameObject });
         foreach (string name in new[] { "m_relicTab", "m_enchantTab", "m_reStateTab" })
@@ -396,13 +398,17 @@ public static class Scenes
         for (int i = 0; i < marks.Length; i++) marks[i] = Part<UIIcon>(((GameObject)Get(mark, "m_view")).transform, "mark" + i);
         Field(mark, "m_markList", marks);
         CellTemplate<UI2_Guild_SkillController>(((UI2_GuildSkillUPView)Get(Part<UI2_GuildSkillUPViewController>(ui.transform, UI2_ViewCode.GUILD_SKILLLIST.ToString()), "m_view")).DragPanel, "skillLine");
-        CellTemplate<UI2_FriendRequestCellViewController>((UIDraggablePanel2)Get(Part<UI2_GuildJoinListViewController>(ui.transform, UI2_ViewCode.GUILD_JOINLIST.ToString()), "m_dragPanel"), "userLine");
+        UI2_GuildJoinListViewController joinList = Part<UI2_GuildJoinListViewController>(ui.transform, UI2_ViewCode.GUILD_JOINLIST.ToString());
+        InView(joinList, "m_btnClose", "m_objectNone", "m_dragPanel");
+        CellTemplate<UI2_FriendRequestCellViewController>((UIDraggablePanel2)Get(joinList, "m_dragPanel"), "userLine");
     }
 
     // The mailbox (issue 15, the top bar's and the battle menu's): a mail cell a line, each with its reward.
     static void MailBox(UI2_UIManager ui)
     {
-        UIDraggablePanel2 panel = (UIDraggablePanel2)Get(Part<UI2_MailBoxViewController>(ui.transform, UI2_ViewCode.MailBox.ToString()), "m_dragPanel");
+        UI2_MailBoxViewController mailBox = Part<UI2_MailBoxViewController>(ui.transform, UI2_ViewCode.MailBox.ToString());
+        InView(mailBox, "m_btnClose", "m_dragPanel");
+        UIDraggablePanel2 panel = (UIDraggablePanel2)Get(mailBox, "m_dragPanel");
         CellTemplate<UI2_MailCellViewController>(panel, "mailLine");
         Reward(panel.TemplatePrefab.transform.Find("cell"), "_reward");
     }
@@ -424,6 +430,7 @@ public static class Scenes
         GameObject obj = GameObject.Placeholder(UI2_ViewCode.Inventory.ToString(), false);
         obj.transform.SetParent(ui.transform, false);
         UI2_InventoryViewController inven = obj.AddComponent<UI2_InventoryViewController>();
+        InView(inven, "m_topView", "m_labelSlotCount", "m_btnUnlock");
         UI2_InventoryTabView[] tabs = new UI2_InventoryTabView[5];
         for (int i = 0; i < tabs.Length; i++)
         {

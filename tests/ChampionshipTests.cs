@@ -18,7 +18,7 @@ public class ChampionshipTests : SessionTest
     {
         GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnVSMode");
         Assert.True(GameSession.RunUntil(() => UI2_UIManager.Instance.IsActiveSelf(UI2_ViewCode.DUAL_SELECT)));
-        GameSession.Tap("/UI2_UIManager/DUAL_SELECT/btnChampionShip");
+        GameSession.Tap("/UI2_UIManager/DUAL_SELECT/view/btnChampionShip");
         Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/CHAMP_INFO").GetComponent<UI2_ChampionShipInfoViewController>().IsActiveAble));
     }
 

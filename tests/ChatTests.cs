@@ -13,9 +13,9 @@ public class ChatTests : SessionTest
         Assert.True(GameSession.JoinAsGuest("수다쟁이"));
         PlayerLoop.Run(1f);
         GameSession.Tap("/UI2_UIManager/MainLoungeView/view/topView/btnChating");
-        Assert.True(GameSession.RunUntil(() => GameObject.Find(CHAT + "view") != null && GameSession.Label(CHAT + "labelChat").Contains("1번 채널에 들어왔어요.")));
-        GameSession.Type(CHAT + "input", "너 바보 같아");
-        Assert.True(GameSession.RunUntil(() => GameSession.Label(CHAT + "labelChat").EndsWith("[6A8FDE]수다쟁이 :[-] 너 ** 같아")));
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(CHAT + "view") != null && GameSession.Label(CHAT + "view/labelChat").Contains("1번 채널에 들어왔어요.")));
+        GameSession.Type(CHAT + "view/input", "너 바보 같아");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(CHAT + "view/labelChat").EndsWith("[6A8FDE]수다쟁이 :[-] 너 ** 같아")));
     }
 
     // A banned word is masked where it stands as a word of its own (any case), not inside a longer word; a name holding

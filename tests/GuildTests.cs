@@ -98,11 +98,11 @@ public class GuildTests : SessionTest
         GameSession.Tap(GUILD + "tab2/Tab");
         Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0 && GameSession.Label(MANAGE + "_lbName") == "고래잡이"));
         GameSession.Tap(MANAGE + "btnJoinList");
-        const string JOIN = "/UI2_UIManager/GUILD_JOINLIST/dragPanel/Grid/userLine/cell/";
+        const string JOIN = "/UI2_UIManager/GUILD_JOINLIST/view/dragPanel/Grid/userLine/cell/";
         Assert.True(GameSession.RunUntil(() => GameSession.Label(JOIN + "_lbName") == "갑판원"));
         GameSession.Tap(JOIN + "_btnOk");
         Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0 && guild.Members.ContainsKey(pal)));
-        GameSession.Tap("/UI2_UIManager/GUILD_JOINLIST/btnClose");
+        GameSession.Tap("/UI2_UIManager/GUILD_JOINLIST/view/btnClose");
         Assert.True(GameSession.RunUntil(() => GameSession.Label(MANAGE + "_lbMemberCount") == "2/10"));
 
         GameSession.Tap(GUILD + "tab1/Tab");   // my guild asks for the members anew, the management tab lists them

@@ -26,10 +26,10 @@ public class InventoryTests : SessionTest
         LoginWithShirt();
         PlayerLoop.Run(1f);
         GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnInventory");
-        Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/Inventory/labelSlotCount") != null));
+        Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/Inventory/view/labelSlotCount") != null));
         string screen = Program.Show();
         Assert.Contains("\"낡은 셔츠", screen);
-        Assert.Equal("1/12", GameSession.Label("/UI2_UIManager/Inventory/labelSlotCount"));
+        Assert.Equal("1/12", GameSession.Label("/UI2_UIManager/Inventory/view/labelSlotCount"));
     }
 
     internal const string CELL = "/UI2_UIManager/Inventory/view/tab0/dragPanel/Grid/itemLine/cell";
@@ -67,7 +67,7 @@ public class InventoryTests : SessionTest
         GameSession.Tap(POPUP + "btnSell");
         Transform popup = GameObject.Find("/GameMgr/PopupLayer80").transform.GetChild(0);
         UICamera.Tap(popup.Find("mainBtn").gameObject);
-        Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/Inventory/topView/labelGold") == "1,050"));   // 5% of its price 1,000
+        Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/Inventory/view/topView/labelGold") == "1,050"));   // 5% of its price 1,000
         Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
         Assert.DoesNotContain(GameServer.Items.Of(GameMgr.Instance.Player.AccID), e => e.ID == 77);
     }

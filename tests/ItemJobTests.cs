@@ -29,12 +29,12 @@ public class ItemJobTests : SessionTest
     public void UnlockingSlotsCostsCashAndTheServerKeepsIt()
     {
         InventoryTests.OpenInventory();
-        GameSession.Tap(INVEN + "btnUnlock");
+        GameSession.Tap(INVEN + "view/btnUnlock");
         Assert.Equal("인벤토리 슬롯을 늘릴까요?", GameSession.Label("/GameMgr/PopupLayer80/POPUP_TWO_PRICE/mainBodyLabel"));
         Assert.Equal("10", GameSession.Label("/GameMgr/PopupLayer80/POPUP_TWO_PRICE/price/money1/lebelPrice"));   // its cash price
         UICamera.Tap(GameObject.Find("/GameMgr/PopupLayer80").transform.GetChild(0).Find("mainBtn").gameObject);
-        Assert.True(GameSession.RunUntil(() => GameSession.Label(INVEN + "labelSlotCount") == "1/15" && RequestAsync.ReqCount == 0));
-        Assert.Equal("0", GameSession.Label(INVEN + "topView/labelCash"));
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(INVEN + "view/labelSlotCount") == "1/15" && RequestAsync.ReqCount == 0));
+        Assert.Equal("0", GameSession.Label(INVEN + "view/topView/labelCash"));
         Assert.Equal(new short[] { 1, 0, 0, 0 }, GameServer.Items.Unlocks(GameMgr.Instance.Player.AccID));
     }
 
@@ -74,11 +74,11 @@ public class ItemJobTests : SessionTest
         Assert.Equal("299", GameSession.Label(ENCHANT + "view/btnNormalEnchant/PRICE/PREFAB_PRICE_1/money0/lebelPrice"));
         Enchant(63);
         Assert.Equal("+2", GameSession.Label(ENCHANT + "view/itemDetailInfo/itemSlot/ENCHANT/Label"));
-        Assert.Equal("701", GameSession.Label(INVEN + "topView/labelGold"));
+        Assert.Equal("701", GameSession.Label(INVEN + "view/topView/labelGold"));
         Assert.Equal(2, GameServer.Items.Of(GameMgr.Instance.Player.AccID).Find(e => e.ID == 77).Enchant);
         Enchant(62);
         Assert.Equal("+3", GameSession.Label(ENCHANT + "view/itemDetailInfo/itemSlot/ENCHANT/Label"));
-        Assert.Equal("402", GameSession.Label(INVEN + "topView/labelGold"));
+        Assert.Equal("402", GameSession.Label(INVEN + "view/topView/labelGold"));
         Assert.Equal(3, GameServer.Items.Of(GameMgr.Instance.Player.AccID).Find(e => e.ID == 77).Enchant);
     }
 
@@ -90,7 +90,7 @@ public class ItemJobTests : SessionTest
         InventoryTests.LoginWithShirt(acc => { GameServer.Items.Of(acc).Find(e => e.ID == 77).Enchant = 10; GameServer.Items.Unlocks(acc)[0] = 2; });
         PlayerLoop.Run(1f);
         GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnInventory");
-        Assert.True(GameSession.RunUntil(() => GameSession.Label(INVEN + "labelSlotCount") == "1/18"));
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(INVEN + "view/labelSlotCount") == "1/18"));
         GameSession.Tap(InventoryTests.CELL);
         Assert.True(GameSession.RunUntil(() => GameObject.Find(InventoryTests.POPUP + "btnEnchant") != null));
         GameSession.Tap(InventoryTests.POPUP + "btnEnchant");
@@ -98,10 +98,10 @@ public class ItemJobTests : SessionTest
         Assert.Null(GameObject.Find(ENCHANT + "view"));
         GameSession.Tap("/GameMgr/PopupLayer80/POPUP_ONE/mainBtn");
         GameMgr.Instance.Player.UserBasicInfo.m_cash = 0;
-        GameSession.Tap(INVEN + "btnUnlock");
+        GameSession.Tap(INVEN + "view/btnUnlock");
         GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO_PRICE/mainBtn");
         Assert.True(GameSession.RunUntil(() => GameSession.Label("/GameMgr/PopupLayer80/POPUP_TWO/mainBodyLabel") == "캐시가 부족합니다. 충전할까요?"));
-        Assert.Equal("1/18", GameSession.Label(INVEN + "labelSlotCount"));
+        Assert.Equal("1/18", GameSession.Label(INVEN + "view/labelSlotCount"));
         Assert.Equal(2, GameServer.Items.Unlocks(GameMgr.Instance.Player.AccID)[0]);
     }
 }

@@ -5,7 +5,7 @@ using Xunit;
 // attachments taken once.
 public class MailTests : SessionTest
 {
-    const string MAIL = "/UI2_UIManager/MailBox/dragPanel/Grid/mailLine/cell/", LEVELUP = "/GameMgr/LevelUpViewController/";
+    const string MAIL = "/UI2_UIManager/MailBox/view/dragPanel/Grid/mailLine/cell/", LEVELUP = "/GameMgr/LevelUpViewController/";
 
     [Fact]
     public void ALevelUpsRewardsComeToTheMailboxAndTheGoldIsTaken()
@@ -26,7 +26,7 @@ public class MailTests : SessionTest
         Assert.Equal("레벨업 보상", GameSession.Label(MAIL + "_lbTitle"));
         int gold = player.CurrentMoney(false);
         GameSession.Tap(MAIL + "_btnReceive");
-        UIDraggablePanel2 list = GameObject.Find("/UI2_UIManager/MailBox/dragPanel").GetComponent<UIDraggablePanel2>();
+        UIDraggablePanel2 list = GameObject.Find("/UI2_UIManager/MailBox/view/dragPanel").GetComponent<UIDraggablePanel2>();
         Assert.True(GameSession.RunUntil(() => !list.GetCellViewController<UI2_MailCellViewController>(0).View._btnReceive.activeSelf));   // taken: its button goes
         Assert.Equal(gold + 500, player.CurrentMoney(false));
         Assert.Equal(GameServer.Mail.RECEIVED, GameServer.Mail.Of(player.AccID)[0].State);

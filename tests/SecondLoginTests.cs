@@ -63,14 +63,14 @@ public class SecondLoginTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameObject.Find(LOUNGE + "btnInventory") != null));
         GameSession.Tap(LOUNGE + "btnInventory");
         Assert.True(GameSession.RunUntil(() => GameObject.Find(InventoryTests.CELL) != null));
-        GameSession.Tap("/UI2_UIManager/Inventory/btnUnlock");
+        GameSession.Tap("/UI2_UIManager/Inventory/view/btnUnlock");
         GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO_PRICE/mainBtn");
-        Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/Inventory/labelSlotCount") == "1/15" && RequestAsync.ReqCount == 0));
+        Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/Inventory/view/labelSlotCount") == "1/15" && RequestAsync.ReqCount == 0));
         GameSession.Tap(InventoryTests.CELL);
         Assert.True(GameSession.RunUntil(() => GameObject.Find(InventoryTests.POPUP + "btnWear") != null));
         GameSession.Tap(InventoryTests.POPUP + "btnWear");
         Assert.True(GameSession.RunUntil(() => GameObject.Find(InventoryTests.CELL) == null && RequestAsync.ReqCount == 0));
-        GameSession.Tap("/UI2_UIManager/Inventory/topView/btnBack");
+        GameSession.Tap("/UI2_UIManager/Inventory/view/topView/btnBack");
 
         GameMgr.Instance.Player.ProcessStaminaWithAddValue(-3);
         GameMgr.Instance.Player.UpdateUserInfo();
@@ -84,7 +84,7 @@ public class SecondLoginTests : SessionTest
         Assert.Equal("0", GameSession.Label(LOUNGE + "topView/labelCash"));
         Assert.Equal("7/10", GameSession.Label(LOUNGE + "topView/widgetStamina/labelStamina"));
         GameSession.Tap(LOUNGE + "btnInventory");
-        Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/Inventory/labelSlotCount") == "0/15"));
+        Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/Inventory/view/labelSlotCount") == "0/15"));
         Assert.Null(GameObject.Find(InventoryTests.CELL));
         Assert.Equal(77L, GameMgr.Instance.Inventory.FindPartsItemByparsIndex((int)DefineEnum.eParts.TOP).itemID);
     }

@@ -108,7 +108,7 @@ public class ShopTests : SessionTest
             Tap(INVEN + "infoPopupViewController/view/btnWear");
             Assert.True(GameSession.RunUntil(() => GameMgr.Instance.Inventory.FindPartsItemByparsIndex((int)part).itemID != 0 && RequestAsync.ReqCount == 0));
         }
-        Tap(INVEN + "topView/btnBack");
+        Tap(INVEN + "view/topView/btnBack");
         Tap("/UI2_UIManager/MainLoungeView/view/btnSingleMode");
         Tap("/UI2_UIManager/SingleMode/view/dragPanel/Grid/stageLine/cell");
         Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == MainLoungeSceneController.FISHING_SCENE));

@@ -25,7 +25,7 @@ public class VersusTests : SessionTest
     {
         GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnVSMode");
         Assert.True(GameSession.RunUntil(() => UI2_UIManager.Instance.IsActiveSelf(UI2_ViewCode.DUAL_SELECT)));
-        GameSession.Tap("/UI2_UIManager/DUAL_SELECT/btnVSMode");
+        GameSession.Tap("/UI2_UIManager/DUAL_SELECT/view/btnVSMode");
         Assert.True(GameSession.RunUntil(() => GameObject.Find(VS + "btnDuelRandom") != null));
     }
 
