@@ -5,7 +5,6 @@
 // taken; the event shop's list (0x30A) answers its ten places.
 using System;
 using System.Collections.Generic;
-using System.IO;
 
 namespace GameServer
 {
@@ -24,14 +23,6 @@ namespace GameServer
 
         static DateTime Minute(DateTime t) { return new DateTime(t.Year, t.Month, t.Day, t.Hour, t.Minute, 0, DateTimeKind.Utc); }
 
-        static List<string[]> Rows(string file)
-        {
-            List<string[]> rows = new List<string[]>();
-            foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, file)))
-                if (line.Trim().Length > 0 && !line.StartsWith("#")) rows.Add(line.Split('\t'));
-            return rows;
-        }
-
         // "a,b,c;d,e,f" as count lists of numbers (codes in letters as the data writes them), the missing ones zeros.
         static int[][] Numbers(string[] row, int column, int count, int width)
         {
@@ -44,10 +35,10 @@ namespace GameServer
 
         static Events()
         {
-            foreach (string[] r in Rows("Events.tsv"))
+            foreach (string[] r in Operators.Read("Events.tsv"))
                 List.Add(new Event { ID = long.Parse(r[0]), Code = int.Parse(r[1]), Title = r[2], Start = START, End = START.AddDays(int.Parse(r[3])),
                     Actions = Numbers(r, 4, ACTIONS, 3), Effects = Numbers(r, 5, EFFECTS, 2) });
-            foreach (string[] r in Rows("EventShop.tsv")) ShopItems.Add(Array.ConvertAll(r, Raid.Code));
+            foreach (string[] r in Operators.Read("EventShop.tsv")) ShopItems.Add(Array.ConvertAll(r, Raid.Code));
         }
 
         public static Event Running(int code)
