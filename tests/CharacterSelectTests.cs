@@ -23,6 +23,6 @@ public class CharacterSelectTests : SessionTest
 
         Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/MainLoungeView/view/topView") != null && RequestAsync.ReqCount == 0));
         Assert.Equal(2, GameMgr.Instance.Player.SelectCharacter);
-        Assert.Equal(2, GameServer.Answers.CharacterOf(GameMgr.Instance.Player.AccID));
+        Assert.Equal(2, GameServer.Answers.Character(GameMgr.Instance.Player.AccID));
     }
 }

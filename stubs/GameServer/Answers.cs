@@ -38,7 +38,7 @@ namespace GameServer
             ByCode[268] = (q, a, s) => { int accID = q.ReadInt(); a.Write(Connect(accID, "fb:" + q.ReadCharString())).Write((short)0); };   // no gift for it
             ByCode[274] = (q, a, s) => { int accID = q.ReadInt(); a.Write(Connect(accID, "google:" + q.ReadCharString())); };
             // GS_INIT (user info): a new user's basic info (UserBasicInfo.Unpack), then the stamina time stamp.
-            ByCode[0x500] = (q, a, s) => { int accID = q.ReadInt(); UserInfo(a.Write(SUCCESS), accID, CharacterOf(accID)).Write(Kept(accID).StaminaTime); };    // stamina time
+            ByCode[0x500] = (q, a, s) => { int accID = Identify(q.ReadInt()); UserInfo(a.Write(SUCCESS), accID, Character(accID)).Write(Kept(accID).StaminaTime); };    // stamina time
             // GS_USER_OTHERUSERINFO (a profile, a friend's info): that account's basic info as its client last sent it, its nickname and last access.
             ByCode[0x514] = (q, a, s) =>
             {
@@ -51,14 +51,15 @@ namespace GameServer
             // GS_USER_INFO_UPDATE: the user's basic info (UserBasicInfo.Pack), the character chosen first: it stays with the account.
             ByCode[0x502] = (q, a, s) =>
             {
-                KeepCharacter(s_gameAccID, q.ReadByte()); lock (s_gold) { s_gold[s_gameAccID] = q.ReadInt(); s_cash[s_gameAccID] = q.ReadInt(); }
-                int energy = q.ReadInt(); KeepLevel(s_gameAccID, q.ReadInt());
+                KeepCharacter(CurrentAccID, q.ReadByte()); lock (s_gold) { s_gold[CurrentAccID] = q.ReadInt(); s_cash[CurrentAccID] = q.ReadInt(); }
+                int energy = q.ReadInt(); KeepLevel(CurrentAccID, q.ReadInt());
                 Progress kept = new Progress { Energy = energy, Exp = q.ReadInt(), Licence = q.ReadShort(), FishCode = q.ReadInt(), FishGrade = q.ReadShort(), FishLength = q.ReadInt(), FishWeight = q.ReadInt() };   // exp, licence, the biggest fish
                 q.ReadByte(); q.ReadByte(); q.ReadByte(); q.ReadShort(); q.ReadInt(); q.ReadByte();   // characters open, slots, aquarium, step jump
                 kept.StaminaTime = q.ReadLong();   // the stamina's last recovery
-                lock (s_progress) s_progress[s_gameAccID] = kept;
+                lock (s_progress) s_progress[CurrentAccID] = kept;
                 a.Write(SUCCESS).WriteZeros(ZERO_FILL);
             };
+            ByCode[1330] = ByCode[1332] = (q, a, s) => { Identify(q.ReadInt()); a.Write(SUCCESS).WriteZeros(ZERO_FILL); };   // the chat and battle servers' inits
             ByCode[0x510] = (q, a, s) => a.Write(SUCCESS).Write(DateTimeOffset.UtcNow.ToUnixTimeSeconds());   // GS_USER_TIME: the server's clock (issue 12)
             // The yacht (racing) records, kept by racing map index (issue 10): the logged-in account's record update answers
             // its rank; the list is the map's records by score (accID, rank, score, nickname, level); the rank is the account's own.
@@ -115,7 +116,10 @@ namespace GameServer
         static readonly Dictionary<int, DateTime> s_access = new Dictionary<int, DateTime>();
         public static DateTime LastAccess(int accID) { DateTime at; lock (s_access) return s_access.TryGetValue(accID, out at) ? at : DateTime.UtcNow; }
 
-        static Account s_current;   // the account that logged in last (one client at a time)
+        static Account s_current;   // the account that logged in last: the account of a call made on no connection (a test's)
+        // The account of the connection being answered, as its client said (each connection its own); on no connection, s_current.
+        static Account Current { get { int me = CurrentAccID; lock (s_accounts) foreach (Account a in s_accounts.Values) if (a.AccID == me) return a; return null; } }
+        static int Identify(int accID) { if (Server.Current != null) Server.Current.AccID = accID; return accID; }
         public const int STAGE = 1000000;   // the records' key of fishing stage 0 (below it: the racing maps')
         static readonly Dictionary<int, Dictionary<Account, long>> s_records = new Dictionary<int, Dictionary<Account, long>>();
         static List<KeyValuePair<Account, long>> Records(int map)
@@ -129,19 +133,20 @@ namespace GameServer
         }
         // A map's records by score, best first, as (account id, nickname, record), for the areas' own files (Ranks.cs).
         public static List<Tuple<int, string, long>> RecordList(int map) { return Records(map).ConvertAll(r => Tuple.Create(r.Key.AccID, r.Key.Nick, r.Value)); }
-        static long Score(int map) { foreach (var r in Records(map)) if (r.Key == s_current) return r.Value; return 0; }
+        static long Score(int map) { Account me = Current; foreach (var r in Records(map)) if (r.Key == me) return r.Value; return 0; }
         // Keeps a better record of the current account (record < 0: none); answers its rank (0: none).
         static int Record(int map, long record)
         {
-            if (s_current == null) return 0;
+            Account me = Current;
+            if (me == null) return 0;
             lock (s_records)
             {
                 if (!s_records.ContainsKey(map)) s_records[map] = new Dictionary<Account, long>();
                 long old;
-                if (record >= 0 && (!s_records[map].TryGetValue(s_current, out old) || record > old)) s_records[map][s_current] = record;
+                if (record >= 0 && (!s_records[map].TryGetValue(me, out old) || record > old)) s_records[map][me] = record;
             }
             List<KeyValuePair<Account, long>> list = Records(map);
-            return list.FindIndex(r => r.Key == s_current) + 1;
+            return list.FindIndex(r => r.Key == me) + 1;
         }
 
         // The client cuts a guest key to 15 characters when it logs in; the join sends it whole.
@@ -149,15 +154,8 @@ namespace GameServer
 
         public const string MAIL = "mail:";
 
-        // The character that each account chose, by account id (a new account has none, 0, and the game opens character select);
-        // the game server's user is the account that last asked for its user info.
+        // The character that each account chose, by account id (a new account has none, 0, and the game opens character select).
         static readonly Dictionary<int, byte> s_characters = new Dictionary<int, byte>();
-        static int s_gameAccID;
-        public static byte CharacterOf(int accID)
-        {
-            lock (s_characters) s_gameAccID = accID;
-            return Character(accID);
-        }
         public static byte Character(int accID) { byte character; lock (s_characters) return s_characters.TryGetValue(accID, out character) ? character : (byte)0; }
         public static void KeepCharacter(int accID, byte character) { lock (s_characters) s_characters[accID] = character; }
         // The stamina, exp, licence and biggest fish that each account's client last sent in its user info update, with the stamina's
@@ -173,7 +171,7 @@ namespace GameServer
         // paid; a new account: NewGold, START_CASH).
         static readonly Dictionary<int, int> s_gold = new Dictionary<int, int>(), s_cash = new Dictionary<int, int>();
         public static int AccID(string key) { Account account = Find(key); return account != null ? account.AccID : 0; }
-        public static int CurrentAccID { get { Account c = s_current; return c == null ? 0 : c.AccID; } }
+        public static int CurrentAccID { get { Connection link = Server.Current; if (link != null && link.AccID != 0) return link.AccID; Account c = s_current; return c == null ? 0 : c.AccID; } }
         public static List<KeyValuePair<int, string>> Users() { lock (s_accounts) { var users = new List<KeyValuePair<int, string>>(); foreach (Account a in s_accounts.Values) users.Add(new KeyValuePair<int, string>(a.AccID, a.Nick)); return users; } }
 
         public static byte Join(string key, string nick, string password)
@@ -196,6 +194,7 @@ namespace GameServer
             if (account == null) { answer.Write(noAccount); return; }
             if (password != null && password != account.Password) { answer.Write(wrongPassword); return; }
             s_current = account;
+            Identify(account.AccID);
             lock (s_access) s_access[account.AccID] = DateTime.UtcNow;
             answer.Write(SUCCESS).Write(account.AccID).Write(account.Nick);
             for (int i = 0; i < 3; i++) answer.WriteChar(Server.HOST).Write(server.Port);

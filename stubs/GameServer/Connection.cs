@@ -11,6 +11,7 @@ namespace GameServer
         readonly Stream m_stream;
         readonly List<byte[]> m_later = new List<byte[]>();
         bool m_closed;
+        public int AccID;   // the account that this connection said it is (its login, or the first value of its server's init)
 
         public Connection(Stream stream) { m_stream = stream; }
 

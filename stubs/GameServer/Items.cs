@@ -12,7 +12,6 @@ namespace GameServer
     {
         public class Equip { public long ID; public int Code; public short Enchant; }
         static readonly Dictionary<int, List<Equip>> s_equips = new Dictionary<int, List<Equip>>();
-        static int s_owner;
         static readonly Dictionary<int, long[]> s_parts = new Dictionary<int, long[]>();   // by account and character type: the 9 parts' item ids
         public static long[] Parts(int accID, byte character)
         {
@@ -89,8 +88,7 @@ namespace GameServer
                 a.Write(Answers.SUCCESS).Write(accID);
                 lock (s_equips)
                 {
-                    s_owner = accID;
-                    List<Equip> list = Of(accID);
+                                        List<Equip> list = Of(accID);
                     a.Write((short)list.Count);
                     foreach (Equip e in list) a.Write(e.ID).Write(e.Code).Write(e.Enchant);
                 }
@@ -98,7 +96,7 @@ namespace GameServer
             Answers.ByCode[0x604] = Answers.ByCode[0x602] = (q, a, s) =>
             {
                 Equip e = Read(q);
-                lock (s_equips) { List<Equip> list = Of(s_owner); list.RemoveAll(x => x.ID == e.ID); list.Add(e); }
+                lock (s_equips) { List<Equip> list = Of(Answers.CurrentAccID); list.RemoveAll(x => x.ID == e.ID); list.Add(e); }
                 a.Write(Answers.SUCCESS);
             };
             Answers.ByCode[0x608] = (q, a, s) =>
@@ -115,13 +113,13 @@ namespace GameServer
             Answers.ByCode[0x60A] = Answers.ByCode[0x60C] = (q, a, s) =>
             {
                 Using u = new Using { ID = q.ReadLong(), Code = q.ReadInt(), Count = q.ReadInt() };
-                lock (s_using) { List<Using> list = UsingOf(s_owner); list.RemoveAll(x => x.ID == u.ID); list.Add(u); }
+                lock (s_using) { List<Using> list = UsingOf(Answers.CurrentAccID); list.RemoveAll(x => x.ID == u.ID); list.Add(u); }
                 a.Write(Answers.SUCCESS);
             };
             Answers.ByCode[0x60E] = (q, a, s) =>
             {
                 long id = q.ReadLong();
-                lock (s_using) UsingOf(s_owner).RemoveAll(x => x.ID == id);
+                lock (s_using) UsingOf(Answers.CurrentAccID).RemoveAll(x => x.ID == id);
                 a.Write(Answers.SUCCESS);
             };
             Answers.ByCode[0x610] = (q, a, s) =>
@@ -132,22 +130,22 @@ namespace GameServer
             };
             Answers.ByCode[0x612] = (q, a, s) =>
             {
-                long[] parts = Parts(s_owner, q.ReadByte());
+                long[] parts = Parts(Answers.CurrentAccID, q.ReadByte());
                 for (int i = 0; i < parts.Length; i++) parts[i] = q.ReadLong();
                 a.Write(Answers.SUCCESS);
             };
             // The inventory slots unlocked, a count a category (cloth, marble, gear, boat): the client's update (0x552) keeps them.
-            Answers.ByCode[0x550] = (q, a, s) => { a.Write(Answers.SUCCESS); foreach (short n in Unlocks(s_owner)) a.Write(n); };
+            Answers.ByCode[0x550] = (q, a, s) => { a.Write(Answers.SUCCESS); foreach (short n in Unlocks(Answers.CurrentAccID)) a.Write(n); };
             Answers.ByCode[0x552] = (q, a, s) =>
             {
-                short[] unlocks = Unlocks(s_owner);
+                short[] unlocks = Unlocks(Answers.CurrentAccID);
                 for (int i = 0; i < unlocks.Length; i++) unlocks[i] = q.ReadShort();
                 a.Write(Answers.SUCCESS);
             };
             Answers.ByCode[0x606] = (q, a, s) =>
             {
                 long id = q.ReadLong();
-                lock (s_equips) Of(s_owner).RemoveAll(x => x.ID == id);
+                lock (s_equips) Of(Answers.CurrentAccID).RemoveAll(x => x.ID == id);
                 a.Write(Answers.SUCCESS);
             };
         }
