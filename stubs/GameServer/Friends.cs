@@ -18,6 +18,7 @@ namespace GameServer
         // The friends of each account, kept when a request is allowed (both ways).
         static readonly HashSet<KeyValuePair<int, int>> s_friends = new HashSet<KeyValuePair<int, int>>();
         public static void Befriend(int a, int b) { lock (s_friends) { s_friends.Add(new KeyValuePair<int, int>(a, b)); s_friends.Add(new KeyValuePair<int, int>(b, a)); } }
+        public static bool Are(int a, int b) { lock (s_friends) return s_friends.Contains(new KeyValuePair<int, int>(a, b)); }
 
         // A user as UserSimpleData.UnPack reads it (accID, nickname, ranking points, level, licence).
         internal static void User(PacketWriter a, KeyValuePair<int, string> u) { a.Write(u.Key).Write(u.Value).Write(Versus.Of(u.Key).Points).Write(Answers.LevelOf(u.Key)).Write((short)Answers.START_LICENCE); }

@@ -7,10 +7,14 @@
 // it goes out (0x140E). A raid runs BATTLE_SECONDS or until its HP is 0 (won); then its ranks are counted for RankSeconds,
 // then its result stands: a member that did damage to a won raid has its rank by damage and may take its reward once (0x1406),
 // which the server mails it (the rewards by rank that the operators set: RaidRewards.tsv).
-// The lists (0x1400 running, 0x1402 over) hold the raids that the account is a member of; the rank list (0x1404) the members.
+// The lists (0x1400 running, 0x1402 over) hold the raids that the account is a member of, the running list also the friend raids
+// (type 0) that its friends found (Friends.cs), which it may join; the rank list (0x1404) the members. Each member's damage goes to
+// the raid's one HP, which each answer holds; the raid's end (won, or its time over: a timer, on no connection) is told to every member
+// on the connection that it last sent a raid request on (0x1412).
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 
 namespace GameServer
 {
@@ -20,15 +24,17 @@ namespace GameServer
         public static int RankSeconds = RANK_SECONDS;   // the time that the ranks are counted (tests may shorten it)
         const int BATTLE = 1, RANKING = 2, RESULT = 3;   // a raid's state as the client's lists read it
         const byte NOT_EXIST_RAID = 10, NOT_OVER_RAID = 14, NOT_WIN_RAID = 15, ALREADY_GET_REWARD_RAID = 16;   // the client's NetErr
-        const int FIND_ALERT = 0x1413, MAIL_RAID = 11;   // the client's eRegistItemType.RAID
+        const int FIND_ALERT = 0x1413, END_ALERT = 0x1412, MAIL_RAID = 11;   // the client's eRegistItemType.RAID
+        const int FRIEND = 0;   // the client's eRaidType.FRIEND
 
-        class Member { public int Battles, Damage; public bool Rewarded; }
+        class Member { public int Battles, Damage; public bool Rewarded; public Connection Link; }
         class Room
         {
             public long ID, Start, End;
             public int Type, Code, MaxHP, HP, Finder;
             public string FinderNick;
             public readonly Dictionary<int, Member> Members = new Dictionary<int, Member>();
+            public Timer Clock;   // ends the raid when its battle time is over
         }
         static readonly List<Room> s_rooms = new List<Room>();
         static long s_lastID;
@@ -44,6 +50,17 @@ namespace GameServer
         }
 
         static Room Find(long id) { return s_rooms.Find(r => r.ID == id); }
+
+        // The raid's end told to each member on its connection (the current one after its answer), once.
+        static void End(Room r)
+        {
+            if (r.Clock == null) return;
+            r.Clock.Dispose();
+            r.Clock = null;
+            foreach (Member m in r.Members.Values)
+                if (m.Link != null && m.Link == Server.Current) m.Link.Later(END_ALERT, new PacketWriter().Write(Answers.SUCCESS));
+                else if (m.Link != null) m.Link.Send(END_ALERT, new PacketWriter().Write(Answers.SUCCESS));
+        }
 
         // The members by their damage, most first.
         static List<KeyValuePair<int, Member>> Ranking(Room r)
@@ -77,7 +94,8 @@ namespace GameServer
         // A raid as RaidInfo.UnPack reads it, for the account.
         static void Write(PacketWriter a, Room r, int accID)
         {
-            Member m = r.Members[accID];
+            Member m;
+            if (!r.Members.TryGetValue(accID, out m)) m = new Member();   // a friend's raid not joined yet
             a.Write(r.ID).Write(r.Type).Write(State(r)).Write(Result(r, accID)).Write(r.Code).Write(1).Write(r.Start).Write(r.End)
                 .Write(r.MaxHP).Write(r.HP).Write(r.Finder).Write(r.FinderNick).Write(m.Battles).Write(m.Damage);
         }
@@ -106,7 +124,8 @@ namespace GameServer
                     r = new Room { ID = ++s_lastID, Type = type, Code = row[0], Finder = me, FinderNick = nick, Start = Now };
                     r.MaxHP = r.HP = fishRow == null ? 0 : fishRow[3];
                     r.End = r.Start + BATTLE_SECONDS;
-                    r.Members[me] = new Member { Battles = 1 };   // the finder fights it at once
+                    r.Members[me] = new Member { Battles = 1, Link = Server.Current };   // the finder fights it at once
+                    r.Clock = new Timer(_ => { lock (s_rooms) End(r); }, null, BATTLE_SECONDS * 1000, Timeout.Infinite);
                     s_rooms.Add(r);
                     s_in[me] = r.ID;
                     s_found[me] = r.Start;
@@ -123,6 +142,7 @@ namespace GameServer
                     Room r = Find(id);
                     if (r == null || State(r) != BATTLE) { a.Write(NOT_EXIST_RAID); return; }
                     if (!r.Members.ContainsKey(me)) r.Members[me] = new Member();
+                    r.Members[me].Link = Server.Current;
                     s_in[me] = id;
                     a.Write(Answers.SUCCESS).Write(r.HP);
                 }
@@ -149,8 +169,9 @@ namespace GameServer
                     if (State(r) == BATTLE && damage > 0)
                     {
                         r.Members[me].Damage += damage;
+                        r.Members[me].Link = Server.Current;
                         r.HP = Math.Max(0, r.HP - damage);
-                        if (r.HP == 0) r.End = Now;
+                        if (r.HP == 0) { r.End = Now; End(r); }
                     }
                     a.Write(Answers.SUCCESS).Write(r.HP);
                 }
@@ -160,13 +181,13 @@ namespace GameServer
                 lock (s_rooms) s_in.Remove(Answers.CurrentAccID);
                 a.Write(Answers.SUCCESS);
             };
-            byCode[0x1400] = byCode[0x1402] = (q, a, s) =>   // BS_RAID_BATTLELIST, BS_RAID_ENDLIST: the account's raids running, over
+            byCode[0x1400] = byCode[0x1402] = (q, a, s) =>   // BS_RAID_BATTLELIST, BS_RAID_ENDLIST: the account's raids running (its friends' too), over
             {
                 bool over = q.Code == 0x1402;
                 int me = Answers.CurrentAccID;
                 lock (s_rooms)
                 {
-                    List<Room> list = s_rooms.FindAll(r => r.Members.ContainsKey(me) && (State(r) != BATTLE) == over);
+                    List<Room> list = s_rooms.FindAll(r => (r.Members.ContainsKey(me) || !over && r.Type == FRIEND && Friends.Are(me, r.Finder)) && (State(r) != BATTLE) == over);
                     a.Write(Answers.SUCCESS).Write((short)list.Count);
                     foreach (Room r in list)
                     {
