@@ -157,6 +157,41 @@ public class RaidTests : SessionTest
         Assert.Contains(GameServer.Mail.Of(GameMgr.Instance.Player.AccID), m => m.Code == Myutility.ConvertStrCodeToIntCode("MM001") && m.Count == 3000);   // the first rank's reward, mailed
     }
 
+    // A friend's raid (issue 32): the other player, the game's friend, finds a raid and hits it; the game's raid list shows it
+    // (its finder, the HP left), joins it and fights it; the ranks count both, and the other's beating it ends it for the members.
+    [Fact]
+    public void AFriendsRaidIsJoinedAndBothRankInIt()
+    {
+        Assert.True(GameSession.JoinAsGuest("레이드친구"));
+        using (OtherPlayer other = new OtherPlayer(m_server.Port, "레이드발견자"))
+        {
+            other.Request(0xB10, new GameServer.PacketWriter().Write(GameMgr.Instance.Player.AccID));   // it allows the game's request: friends
+            other.Request(0x1408, new GameServer.PacketWriter().Write((int)eRaidType.FRIEND));
+            other.Request(0x1410, new GameServer.PacketWriter().Write(100));   // its battle's damage
+            PlayerLoop.Run(2f);
+            GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnRaid");
+            Assert.True(GameSession.RunUntil(() => UI2_UIManager.Instance.IsActiveSelf(UI2_ViewCode.RaidList) && RequestAsync.ReqCount == 0));
+            Assert.Equal("레이드발견자", GameSession.Label(RUNNING + "labelFinderNickname"));
+            Assert.Equal("500/600", GameSession.Label(RUNNING + "labelCurrentHP"));
+            GameSession.Tap(RUNNING + "btnJoin");
+            Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == MainLoungeSceneController.FISHING_SCENE && FishingSceneController.Instance.FishingState == eFishingState.FightRaid));
+            Assert.Equal(500, FishingSceneController.Instance.fish.GetComponent<FishScript>().currentHP);
+            Assert.True(GameSession.RunUntil(() => GameObject.Find(NOTE) != null));
+            for (int f = 0; f < 27; f++) PlayerLoop.Frame();
+            GameSession.Tap(NOTE);
+            Assert.True(GameSession.RunUntil(ResultShown));
+            int damage = FishingSceneController.Instance.Cs_NoteMgr.StackDmg;
+            Assert.Equal((500 - damage) + "/600", GameSession.Label(RESULT + "labelRemainHP"));
+            bool first = damage >= 100;   // the game's account, the older, first at a tie
+            Assert.Equal(first ? "레이드친구" : "레이드발견자", GameSession.Label(RESULT + "dragPanel/Grid/cell_0/cell/_lbName"));
+            Assert.Equal(first ? "레이드발견자" : "레이드친구", GameSession.Label(RESULT + "dragPanel/Grid/cell_1/cell/_lbName"));
+            Assert.Equal(first ? "1위" : "2위", GameSession.Label(RESULT + "labelRank"));
+
+            other.Request(0x1410, new GameServer.PacketWriter().Write(1000));   // the other beats it: the end to both
+            Assert.NotNull(other.Next(0x1412));
+        }
+    }
+
     // How many times the screen shows the text (the popups' labels among them).
     static int Shown(string text)
     {
