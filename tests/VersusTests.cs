@@ -158,6 +158,64 @@ public class VersusTests : SessionTest
         Assert.Equal("100,000점", GameSession.Label(RANK + "tab1" + LINE + "_lbScore"));
     }
 
+    // The other player's side after both are matched, the game's player ready: ready and loaded, the game on in the fishing scene.
+    static void BothReady(OtherPlayer other, string nickname)
+    {
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(VS + "player2/labelID") == nickname && GameObject.Find(VS + "btnReady/OFF") != null));
+        GameSession.Tap(VS + "btnReady");
+        other.Request(0xC12, new GameServer.PacketWriter());
+        other.Request(0xC16, new GameServer.PacketWriter());
+        Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == MainLoungeSceneController.FISHING_SCENE && FishingSceneController.Instance.FishingState == eFishingState.DrivingMode));
+    }
+
+    // Another connected player's invite (issue 32) shows the lounge's VS alert; its popup accepts: one room, the inviter (the
+    // room's master) sets the rule, both ready; the inviter's points show on the boat, and at time up each side gets its result.
+    [Fact]
+    public void AnotherPlayersInviteIsReceivedAcceptedAndPlayed()
+    {
+        Level15WithGear("초대받은이");
+        using (OtherPlayer other = new OtherPlayer(m_server.Port, "초대한이"))
+        {
+            other.Request(1332, new GameServer.PacketWriter().Write(other.AccID));   // its battle server's init: connected
+            other.Request(0xC04, new GameServer.PacketWriter().Write(GameMgr.Instance.Player.AccID));
+            Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/MainLoungeView/view/btnVSAlert") != null));
+            GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnVSAlert");
+            Assert.True(GameSession.RunUntil(() => GameObject.Find("/GameMgr/PopupLayer80/POPUP_TWO/mainBtn") != null));
+            GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO/mainBtn");
+            Assert.True(GameSession.RunUntil(() => GameMgr.Instance.Vsmode.IsSetVsPlayerInfo));   // accepted, both told
+            Assert.Equal(GameMgr.Instance.Player.AccID, other.Next(0xC11).ReadInt());
+            GameServer.PacketWriter rule = new GameServer.PacketWriter().Write((int)DefineEnum.VSRuleType.ONLYMANY).Write(GameMgr.Instance.Stage.GetFishingStageCode(0));
+            other.Request(0xC20, rule.WriteZeros(4 * 2 * GameServer.Versus.TARGET_COUNT));
+            BothReady(other, "초대한이");
+            Assert.Equal(DefineEnum.eGameMode.VSMODE_FRIEND, GameMgr.Instance.GameMode);
+            other.Request(0xC1A, new GameServer.PacketWriter().Write(1));
+            Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/BattleBoat/view/VSModeObject/player1/labelProgress") == "1"));
+            GameServer.Versus.GameSeconds = 0;
+            Assert.Equal((byte)DefineEnum.eVSMODEWINSTATE.WIN, other.Next(0xC23).ReadByte());
+            Assert.True(GameSession.RunUntil(() => GameMgr.Instance.Vsmode.VSResult == DefineEnum.eVSMODEWINSTATE.LOSE));
+        }
+    }
+
+    // Two connected players that both wait for a random match are paired: the first waiting sets the rule, both play one game.
+    [Fact]
+    public void TwoWaitingPlayersAreRandomMatched()
+    {
+        Level15WithGear("먼저기다림");
+        OpenVersus();
+        GameSession.Tap(VS + "btnDuelRandom");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(VS + "waitingView") != null));
+        using (OtherPlayer other = new OtherPlayer(m_server.Port, "나중기다림"))
+        {
+            other.Request(1332, new GameServer.PacketWriter().Write(other.AccID));
+            other.Request(0xC00, new GameServer.PacketWriter().Write(1));
+            Assert.Equal(GameMgr.Instance.Player.AccID, other.Next(0xC11).ReadInt());
+            BothReady(other, "나중기다림");   // the game's player, the room's master, set the rule
+            Assert.Equal(SYSMgr_VSMode.eVSMODPLAYSTATE.START, GameMgr.Instance.Vsmode.PlayState);
+            GameServer.Versus.GameSeconds = 0;
+            Assert.Equal((byte)DefineEnum.eVSMODEWINSTATE.Draw, other.Next(0xC23).ReadByte());
+        }
+    }
+
     // The VS mode opens from level 15 with fishing gear worn; a friend duel lists only friends who can play (level 15 or more):
     // with none, the game says so.
     [Fact]

@@ -30,6 +30,7 @@ namespace GameServer
         }
 
         public void Close() { lock (this) m_closed = true; }
+        public bool Closed { get { return m_closed; } }
 
         void Write(byte[] packet)
         {
