@@ -14,10 +14,16 @@ public static class GameSession
     public static void Tap(string path) { UICamera.Tap(GameObject.Find(path)); PlayerLoop.Frame(); }
     public static void Type(string path, string text) { GameObject.Find(path).GetComponent<UIInput>().Submit(text); PlayerLoop.Frame(); }
 
-    // Frames until done, for at most 20 seconds of wall time (the server answers on its own threads).
+    // Frames until done, for at most 600 seconds of the game's time: as in the start, a frame that the network waits on takes
+    // its real time (the server answers on its own threads), so the bound is the same on a busy machine as on an idle one.
     public static bool RunUntil(Func<bool> done)
     {
-        for (Stopwatch wall = Stopwatch.StartNew(); !done() && wall.Elapsed.TotalSeconds < 20; Thread.Sleep(1)) PlayerLoop.Frame();
+        for (int i = 0; !done() && i < 600 / PlayerLoop.FrameStep; i++)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            PlayerLoop.Frame();
+            do Thread.Sleep(1); while (NetworkManager.Busy && clock.ElapsedMilliseconds < PlayerLoop.FrameStep * 1000);
+        }
         return done();
     }
 
