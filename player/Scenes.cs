@@ -11,7 +11,7 @@ public static class Scenes
 
     static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>
     {
-        { "Boot", () => { Notice(AchievementDone(LevelUp(NetworkWindow(Root<GameMgr>())))).Database.COMMONDATA = "commondata.assetbundle"; Root<CIViewController>(); Root<SYSMgr_Audio>(); } },
+        { "Boot", () => { LicenceUp(Notice(AchievementDone(LevelUp(NetworkWindow(Root<GameMgr>()))))).Database.COMMONDATA = "commondata.assetbundle"; Root<CIViewController>(); Root<SYSMgr_Audio>(); } },
         { "Logo", () => Root<ShowLogo>() },
         { GameMgr.LOGIN_SCENE, () => { Root<UI2_UIManager>(); Root<LoginSceneController>().PatchServer = "file://" + Application.dataPath + "/Resources/PatchIndex"; } },
         { GameMgr.LOUNGE_SCENE, () => { Lounge(Root<UI2_UIManager>()); CharacterSelect(Root<MainLoungeSceneController>()); } },
@@ -696,6 +696,15 @@ public static class Scenes
         Transform view = ((GameObject)Get(gm._noticeViewController, "m_view")).transform;
         foreach (string name in new[] { "m_btnClose", "m_btnNext" }) ((GameObject)Get(gm._noticeViewController, name)).transform.SetParent(view, false);
         ((UITexture)Get(gm._noticeViewController, "m_texBanner")).transform.SetParent(view, false);
+        return gm;
+    }
+
+    // The licence-up view (on GameMgr, wired once): its licence label and OK button stand in the view, shown with it.
+    static GameMgr LicenceUp(GameMgr gm)
+    {
+        Transform view = ((GameObject)Get(gm.LicenceUpViewController, "m_view")).transform;
+        ((GameObject)Get(gm.LicenceUpViewController, "m_btnOK")).transform.SetParent(view, false);
+        ((UILabel)Get(gm.LicenceUpViewController, "m_lbLicence")).transform.SetParent(view, false);
         return gm;
     }
 

@@ -8,6 +8,12 @@ public class UI2_LicenceUpViewController : MonoBehaviour, UI2_Move
 	[SerializeField] private UILabel m_lbLicence;
 	[SerializeField] private GameObject m_btnOK;
 
+	// The screen starts hidden: it shows only at a licence up.
+	void Awake()
+	{
+		Hide();
+	}
+
 	public bool IsActive
 	{
 		get { return m_view.activeSelf; }

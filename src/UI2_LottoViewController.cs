@@ -33,6 +33,7 @@ public class UI2_LottoViewController : MonoUI2, UI2_Move
 		}
 
 		Myutility.SafeActive(m_view.gameObject, false);
+		Myutility.SafeActive(m_lottoMachine.gameObject, false);   // the machines and their cameras show with the screen
 	}
 
 	public override bool ViewActiveSelf { get { return m_view.gameObject.activeSelf; } }
