@@ -9,12 +9,13 @@ public class UI2_LoginViewController : MonoUI2, UI2_Move
 {
     const string KEY_FACEBOOK_ID = "FACEBOOK_ID";
     const int RES_NO_ACCOUNT = 5;
+    const int TEXT_TITLE = 1316, TEXT_NO_NICKNAME = 1416, TEXT_WRONG_ID = 1344;   // "알림", "닉네임을 입력하세요.", "사용할 수 없는 아이디입니다."
 
     #region Prefab Binding
     [SerializeField] private UI2_LoginView m_view;
     #endregion
 
-    // A guest or Facebook join that waits for the nickname to be typed.
+    // A guest or Facebook join that waits for the nickname to be typed (again after a refused one).
     private Action<string> m_joinWithNickName;
 
     public override void Init()
@@ -38,7 +39,6 @@ public class UI2_LoginViewController : MonoUI2, UI2_Move
         if (IsActiveAble == false)
             return;
 
-        SYSMgr_Account account = GameMgr.Instance.Account;
         if (g == m_view.BtnGuestLogin)
         {
             StartRequest(GameMgr.Instance.ILogin.RequestGuestLogin, nick => GameMgr.Instance.ILogin.RequestCreateGuestAccount(nick, JoinResult(Act_GuestLogin)));
@@ -49,8 +49,7 @@ public class UI2_LoginViewController : MonoUI2, UI2_Move
         }
         else if (g == m_view.BtnJoin)
         {
-            IsActiveAble = false;
-            StartCoroutine(RequestRoutine(account.RequestAccountCreate(m_view.InputID.text, m_view.InputPassword.text, m_view.InputNickName.text), JoinResult(Act_AccountLogin)));
+            Act_Join();
         }
         else if (g == m_view.BtnFacebookLogin)
         {
@@ -61,6 +60,33 @@ public class UI2_LoginViewController : MonoUI2, UI2_Move
     private void Act_GuestLogin()
     {
         StartRequest(GameMgr.Instance.ILogin.RequestGuestLogin, null);
+    }
+
+    // An e-mail join: an empty field is refused with the game's text; the nickname check says with its popup whether the
+    // nickname is taken (a taken one stops the join); a join that the server still refuses (its id taken) says the id cannot be used.
+    private void Act_Join()
+    {
+        SYSMgr_Account account = GameMgr.Instance.Account;
+        if (string.IsNullOrEmpty(m_view.InputID.text) || string.IsNullOrEmpty(m_view.InputPassword.text) || string.IsNullOrEmpty(m_view.InputNickName.text))
+        {
+            UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(TEXT_TITLE), SYSMgr_Localize.GetText(string.IsNullOrEmpty(m_view.InputNickName.text) ? TEXT_NO_NICKNAME : TEXT_WRONG_ID), 0);
+            return;
+        }
+        IsActiveAble = false;
+        StartCoroutine(RequestRoutine(account.RequestAccountNickCheck(m_view.InputNickName.text), check =>
+        {
+            if (check != RequestAsync.RES_OK)
+            {
+                IsActiveAble = true;
+                return;
+            }
+            StartCoroutine(RequestRoutine(account.RequestAccountCreate(m_view.InputID.text, m_view.InputPassword.text, m_view.InputNickName.text), result =>
+            {
+                if (result != RequestAsync.RES_OK)
+                    UI_PopupMgr.CreatePopup(SYSMgr_Localize.GetText(TEXT_TITLE), SYSMgr_Localize.GetText(TEXT_WRONG_ID), 0);
+                JoinResult(Act_AccountLogin)(result);
+            }));
+        }));
     }
 
     private void Act_AccountLogin()
@@ -124,9 +150,9 @@ public class UI2_LoginViewController : MonoUI2, UI2_Move
             }
             else if (result == RES_NO_ACCOUNT && join != null)
             {
+                m_joinWithNickName = join;
                 if (string.IsNullOrEmpty(m_view.InputNickName.text))
                 {
-                    m_joinWithNickName = join;
                     m_view.InputNickName.selected = true;
                 }
                 else
@@ -155,10 +181,8 @@ public class UI2_LoginViewController : MonoUI2, UI2_Move
     {
         if (m_joinWithNickName == null || string.IsNullOrEmpty(nickName) || IsActiveAble == false)
             return;
-        Action<string> join = m_joinWithNickName;
-        m_joinWithNickName = null;
         IsActiveAble = false;
-        join(nickName);
+        m_joinWithNickName(nickName);
     }
 
     #region Page Open & Close

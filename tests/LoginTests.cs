@@ -6,7 +6,8 @@ using UnityEngine;
 using Xunit;
 
 // The login job from the start, as a user types it on the login screen, against the server stand-in
-// (in-process on a free 127.0.0.1 port): a new guest joins and reaches the lounge; a wrong password shows the error popup.
+// (in-process on a free 127.0.0.1 port): a new guest joins and reaches the lounge; a wrong password shows the error popup;
+// a refused e-mail join says why.
 public class LoginTests : SessionTest
 {
     const string VIEW = "/UI2_UIManager/LoginView/view/";
@@ -51,5 +52,25 @@ public class LoginTests : SessionTest
         PlayerLoop.Run(1.5f);
         Assert.Empty(UI_PopupMgr.IndexList);
         Assert.False(popup);
+    }
+
+    // A refused e-mail join says why: a taken nickname by the nickname check's popup, then a taken id by the game's text.
+    [Fact]
+    public void RefusedMailJoinSaysWhy()
+    {
+        GameServer.Answers.Join(GameServer.Answers.MAIL + "taken@sea.kr", "선점", "pw");
+        Func<string, bool> says = text => Program.Show().Contains("\"" + text + "\"") && UI2_UIManager.Instance.GetUIController(UI2_ViewCode.LoginView).IsActiveAble;
+        GameSession.Type(VIEW + "inputID", "new@sea.kr");
+        GameSession.Type(VIEW + "inputPassword", "pw");
+        GameSession.Type(VIEW + "inputNickName", "선점");
+        GameSession.Tap(VIEW + "btnJoin");
+        Assert.True(GameSession.RunUntil(() => says("이미 사용 중인 닉네임입니다.")));
+
+        GameSession.Type(VIEW + "inputID", "taken@sea.kr");
+        GameSession.Type(VIEW + "inputNickName", "새이름");
+        GameSession.Tap(VIEW + "btnJoin");
+        Assert.True(GameSession.RunUntil(() => says("사용할 수 없는 아이디입니다.")));
+        Assert.Equal(GameMgr.LOGIN_SCENE, Application.loadedLevelName);
+        Assert.Equal(0, GameMgr.Instance.Player.AccID);
     }
 }

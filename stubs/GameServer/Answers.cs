@@ -31,6 +31,7 @@ namespace GameServer
         {
             ByCode[258] = (q, a, s) => { q.ReadInt(); Login(a, s, MAIL + q.ReadString(), q.ReadCharString(), WRONG_PASSWORD, NO_ACCOUNT_ID); };
             ByCode[260] = (q, a, s) => { string id = q.ReadString(), pw = q.ReadCharString(); a.Write(Join(MAIL + id, q.ReadString(), pw)); };
+            ByCode[262] = (q, a, s) => { string nick = q.ReadString(); a.Write(string.IsNullOrEmpty(nick) || Users().Exists(u => u.Value == nick) ? DUPLICATED : SUCCESS); };   // the nickname check
             ByCode[264] = (q, a, s) => { q.ReadInt(); Login(a, s, "fb:" + q.ReadCharString(), null, 0, NO_ACCOUNT); };
             ByCode[266] = (q, a, s) => { string id = q.ReadCharString(); a.Write(Join("fb:" + id, q.ReadString(), null)).Write((short)0); };
             ByCode[276] = (q, a, s) => { q.ReadInt(); Login(a, s, "guest:" + q.ReadCharString(), null, 0, NO_ACCOUNT); };
