@@ -43,7 +43,8 @@ public class UI2_GuildMemberViewController : MonoBehaviour
 		}
 
 		int hourDiff = (int)(Define.GetCurrentTime().ToLocalTime() - info.LastAccessLocalTime).TotalHours;
-		m_profileInfo.SetData(info.m_nickName, (int)info.m_level, info.m_licence, info.m_guildName, fishName, info.m_bigFishData.length, info.m_bigFishData.weight, hourDiff);
+		// 고른 길드원은 내 길드의 길드원이다: 길드 이름은 내 길드 정보의 것.
+		m_profileInfo.SetData(info.m_nickName, (int)info.m_level, info.m_licence, GameMgr.Instance.Guild.MyGuildInfoData.Name, fishName, info.m_bigFishData.length, info.m_bigFishData.weight, hourDiff);
 		m_profileInfo.SetProfileImange(ProfileImangeManager.GetProfileImgUrl(accID));
 
 		Myutility.SafeActive(m_view, true);
