@@ -16,7 +16,8 @@ public class RacingTests : SessionTest
     }
 
     // A level-10 player with a yacht: the racing view shows it with the records and the remaining count; Start runs the
-    // race in the racing scene until the fuel is out, the record goes to the server and the game comes back to the lounge.
+    // race in the racing scene until the fuel is out, the record goes to the server and the game comes back to the lounge;
+    // the server keeps the races used, so the view shows one race fewer left.
     [Fact]
     public void RacingViewOpensAndARaceSendsItsRecord()
     {
@@ -40,5 +41,11 @@ public class RacingTests : SessionTest
         Assert.True(RacingSceneController.Instance.RunDistance > 0 && RacingSceneController.Instance.PlayerSpeed > 0);   // the yacht speeds along
         Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == GameMgr.LOUNGE_SCENE));
         Assert.True(GameMgr.Instance.Rank.GetMyRankDataWithStageCode(GameMgr.Instance.Stage.GetRacingStageCode(0)).m_score > 0);   // the server's record
+
+        // The view opened again asks the server for the races used (issue 33): the race started counts, one left fewer.
+        GameSession.Tap("/GameMgr/PopupLayer80/POPUP_ONE/mainBtn");   // the record's popup
+        Assert.True(GameSession.RunUntil(() => UI2_UIManager.Instance.GetUIController(UI2_ViewCode.MainLoungeView).IsActiveAble));
+        GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnRacingMode");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(VIEW + "labelRemainCount") == (GameMgr.Instance.Player.MaxKeyCount - 1).ToString()));
     }
 }
