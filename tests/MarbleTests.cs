@@ -160,8 +160,14 @@ public class MarbleTests : SessionTest
         GameSession.Tap(BODY + "D_TAB_COMPOSITION/Tab");
         Cell(BODY + "D_TAB_COMPOSITION" + LIST, 1);
         Transform list = GameObject.Find(BODY + "D_TAB_COMPOSITION" + LIST).transform;
-        Assert.Equal(2, list.childCount);   // marbles 6 and 7; not 5 (level 1)
-        foreach (Transform line in list) Assert.Equal("Lv 3", line.Find("cell/cellView/ICON/PREFAB_ITEM_ICON_1/LEVEL/Label").GetComponent<UILabel>().text);
+        int shown = 0;
+        foreach (Transform line in list)
+        {
+            if (!line.gameObject.activeSelf) continue;   // a line that the list made beyond its marbles
+            shown++;
+            Assert.Equal("Lv 3", line.Find("cell/cellView/ICON/PREFAB_ITEM_ICON_1/LEVEL/Label").GetComponent<UILabel>().text);
+        }
+        Assert.Equal(2, shown);   // marbles 6 and 7; not 5 (level 1)
         GameSession.Tap(BODY + "B_TAB_EQUIP/Tab");
         Cell(BODY + "B_TAB_EQUIP" + LIST, 0);
         TapCell(BODY + "B_TAB_EQUIP" + LIST, 0);
