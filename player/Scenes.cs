@@ -456,7 +456,7 @@ public static class Scenes
     // A list of item cells: its clipped area and its line of one cell, the template that its panel copies.
     static void ItemCells(UIDraggablePanel2 panel)
     {
-        panel.panel.clipRange = new Vector4(0f, 0f, 1000f, 400f);   // the list's clipped area (five cells wide), as the shop's: the panel makes its lines for it
+        panel.panel.clipRange = new Vector4(500f, 0f, 1000f, 400f);   // the list's clipped area, five cells wide from its first line (where the panel counts its scroll from): the panel makes its lines for it
         GameObject cellLine = GameObject.Placeholder("itemLine", false);
         cellLine.transform.SetParent(panel.transform, false);
         UI2_ItemSlotCellViewController cell = Part<UI2_ItemSlotCellViewController>(cellLine.transform, "cell");
