@@ -1035,12 +1035,13 @@ public static class Scenes
     static readonly Dictionary<string, Action<Transform>> s_prefabs = new Dictionary<string, Action<Transform>>
     {
         { "DA-_1", t => {
-            Tagged(t, "Stage", "Stage"); Part<EnvironmentRenderSetting>(t, "Stage/EnvironmentRenderSetting"); Part<Water>(t, "Stage/Daylight Water"); Part<Transform>(t, "Stage/Coordinate/Plane");
+            Tagged(t, "Stage", "Stage"); Part<EnvironmentRenderSetting>(t, "Stage/EnvironmentRenderSetting"); Part<Water>(t, "Stage/Daylight Water"); Transform plane = Part<Transform>(t, "Stage/Coordinate/Plane");
+            plane.localPosition = new Vector3(-200, 0, -200); plane.localScale = new Vector3(40, 1, 40);   // the sea of the step map (data/make_step_map.py): 400 by 400 about the start
             Tagged(t, "CameraAni_T", "CameraAni_T").gameObject.AddComponent<Animation>().clip = new AnimationClip { name = "intro" };
             Tagged(t, "StartPoint", "StartPoint");
             Part<Transform>(t, "Stage/SHOP NPC").localPosition = new Vector3(0, 0, 30);   // the clean shop's NPC (issue 26)
             Transform steps = Tagged(t, "StepInfo", "StepInfo");
-            for (int i = 0; i < 5; i++) Part<Transform>(steps, i.ToString()).localPosition = new Vector3(100 * i, 0, 0); } },
+            for (int i = 0; i < 5; i++) Part<Transform>(steps, i.ToString()).localPosition = new Vector3(20 + 40 * i, 0, 0); } },   // each in its own step of the map
         { "DA-_2", t => { Tagged(t, "UnderSea", "UnderSea"); Part<EnvironmentRenderSetting>(t, "UnderSea/EnvironmentRenderSetting"); } },
         { "DA-_3", t => { Tagged(t, "RunFish_Stage", "RunFish_Stage"); Part<Water>(t, "RunFish_Stage/Daylight Water"); Tagged(t, "RunFish_Pos", "RunFish_Pos").localPosition = new Vector3(0, -0.5f, 0); } },   // low enough that the bait, which the cast's clip (not run here) would drop, is in the water
         { "Z-", t => Paths(t, "Z-007_1", "pv") },

@@ -235,6 +235,11 @@ public class FishingTests : SessionTest
         Assert.Null(GameObject.Find(MAP + "fishList/fish2"));
         GameSession.Tap(MAP + "btnFastMove");
         Assert.True(GameSession.RunUntil(() => FishingSceneController.Instance.yacht.transform.position == FishingSceneController.Instance.GetStepPosition(1)));
+        // there the step map (data/Resources/M-Minimap/M-001-002.png) reads the second step, on water, and the game says so
+        Vector2 place = FishingSceneController.Instance.PlayerPositionInMinimap();
+        Assert.Equal(1, FishingSceneController.Instance.GetStepIndex(place.x, place.y));
+        Assert.True(FishingSceneController.Instance.IsFishing(place.x, place.y));
+        Assert.True(GameSession.RunUntil(() => GameSession.Label("/GameMgr/LabelAlert") == "2구역에 들어왔어요."));
     }
 
     // Fishing needs a rod, a reel and a yacht worn: a user who took the rod off is told so and stays in the lounge.

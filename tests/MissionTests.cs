@@ -217,7 +217,7 @@ public class MissionTests : SessionTest
 
         Assert.True(GameSession.RunUntil(() => GameSession.Label(TALK + "labelTalkText") == "이번엔 붕어를 잡아 볼까?"));
         GameSession.Tap(TALK + "btnTouch");
-        Assert.Equal("붕어는 다섯 번째 구역에 살아.", GameSession.Label(TALK + "labelTalkText"));
+        Assert.Equal("붕어는 첫 번째 구역에 살아.", GameSession.Label(TALK + "labelTalkText"));
         GameSession.Tap(TALK + "btnTouch");
         Transform ask = System.Linq.Enumerable.Last(System.Linq.Enumerable.Cast<Transform>(GameObject.Find("/GameMgr/PopupLayer80").transform));   // the newest popup
         Assert.Equal("두 번째 의뢰\n\n붕어 잡기", ask.Find("mainBodyLabel").GetComponent<UILabel>().text);

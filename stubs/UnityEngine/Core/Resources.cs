@@ -70,7 +70,7 @@ namespace UnityEngine
         internal static Object LoadFile(string folder, string name, Type type)
         {
             string file = FindFile(folder, name);
-            if (file != null && (type == typeof(Object) || typeof(Texture).IsAssignableFrom(type)) && Path.GetExtension(file) == ".png") return new Texture2D { name = Path.GetFileNameWithoutExtension(file) };   // an image: blank, no decoder here
+            if (file != null && (type == typeof(Object) || typeof(Texture).IsAssignableFrom(type)) && Path.GetExtension(file) == ".png") return Texture2D.ReadPng(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file));   // an image: its pixels
             if (file == null || !(type == typeof(Object) || type == typeof(TextAsset))) return null;
             return new TextAsset(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file));
         }

@@ -65,7 +65,7 @@ namespace UnityEngine
         public int height { get; protected set; }
     }
 
-    // A texture that the project holds no file for is a blank 2x2 one.
+    // A texture that the project holds no file for is a blank 2x2 one; a PNG that it holds is read (ReadPng).
     public class Texture2D : Texture
     {
         Color[] m_pixels;
@@ -76,6 +76,43 @@ namespace UnityEngine
             if (width <= 0 || height <= 0) return new Color(0f, 0f, 0f, 0f);
             x = ((x % width) + width) % width; y = ((y % height) + height) % height;
             return m_pixels[y * width + x];
+        }
+        // A PNG's pixels (8-bit RGB or RGBA, not interlaced), as Unity imports the images that the game reads by GetPixel: the IDAT
+        // chunks inflated, each row unfiltered (None, Sub, Up, Average, Paeth); Unity's y counts from the bottom row.
+        internal static Texture2D ReadPng(string name, byte[] png)
+        {
+            int at = 8, channels = 3, w = 0, h = 0;
+            System.IO.MemoryStream idat = new System.IO.MemoryStream();
+            while (at + 8 <= png.Length)
+            {
+                int length = (png[at] << 24) | (png[at + 1] << 16) | (png[at + 2] << 8) | png[at + 3];
+                string kind = System.Text.Encoding.ASCII.GetString(png, at + 4, 4);
+                if (kind == "IHDR") { w = (png[at + 8] << 24) | (png[at + 9] << 16) | (png[at + 10] << 8) | png[at + 11]; h = (png[at + 12] << 24) | (png[at + 13] << 16) | (png[at + 14] << 8) | png[at + 15]; channels = png[at + 17] == 6 ? 4 : 3; }
+                if (kind == "IDAT") idat.Write(png, at + 8, length);
+                at += 12 + length;
+            }
+            idat.Position = 0;
+            System.IO.MemoryStream raw = new System.IO.MemoryStream();
+            using (System.IO.Compression.ZLibStream z = new System.IO.Compression.ZLibStream(idat, System.IO.Compression.CompressionMode.Decompress)) z.CopyTo(raw);
+            byte[] data = raw.ToArray();
+            int stride = w * channels;
+            byte[] prev = new byte[stride], row = new byte[stride];
+            Texture2D tex = new Texture2D(w, h) { name = name };
+            for (int y = 0; y < h; y++)
+            {
+                int filter = data[y * (stride + 1)];
+                for (int i = 0; i < stride; i++)
+                {
+                    int a = i >= channels ? row[i - channels] : 0, b = prev[i], c = i >= channels ? prev[i - channels] : 0;
+                    int p = a + b - c, pa = System.Math.Abs(p - a), pb = System.Math.Abs(p - b), pc = System.Math.Abs(p - c);
+                    int guess = filter == 1 ? a : filter == 2 ? b : filter == 3 ? (a + b) / 2 : filter == 4 ? (pa <= pb && pa <= pc ? a : pb <= pc ? b : c) : 0;
+                    row[i] = (byte)(data[y * (stride + 1) + 1 + i] + guess);
+                }
+                for (int x = 0; x < w; x++)
+                    tex.m_pixels[(h - 1 - y) * w + x] = new Color32(row[x * channels], row[x * channels + 1], row[x * channels + 2], channels == 4 ? row[x * channels + 3] : (byte)255);
+                byte[] t = prev; prev = row; row = t;
+            }
+            return tex;
         }
         // No image encoder stands in here: the bytes are empty.
         public byte[] EncodeToJPG() { return new byte[0]; }
