@@ -11,7 +11,7 @@ public static class Scenes
 
     static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>
     {
-        { "Boot", () => { Notice(AchievementDone(LevelUp(NetworkWindow(Root<GameMgr>())))).Database.COMMONDATA = "commondata.assetbundle"; Root<CIViewController>(); Root<SYSMgr_Audio>(); } },
+        { "Boot", () => { Notice(AchievementDone(LevelUp(NetworkWindow(TutorialBlocks(Root<GameMgr>()))))).Database.COMMONDATA = "commondata.assetbundle"; Root<CIViewController>(); Root<SYSMgr_Audio>(); } },
         { "Logo", () => Root<ShowLogo>() },
         { GameMgr.LOGIN_SCENE, () => { Root<UI2_UIManager>(); Root<LoginSceneController>().PatchServer = "file://" + Application.dataPath + "/Resources/PatchIndex"; } },
         { GameMgr.LOUNGE_SCENE, () => { Lounge(Root<UI2_UIManager>()); CharacterSelect(Root<MainLoungeSceneController>()); } },
@@ -30,6 +30,21 @@ public static class Scenes
     {
         UI2_LevelUpView view = gm.LevelUpViewController.GetComponentsInChildren<UI2_LevelUpView>(true)[0];
         Field(view, "m_rewardList", new[] { Reward(view.transform, "reward0"), Reward(view.transform, "reward1"), Reward(view.transform, "reward2") });
+        return gm;
+    }
+
+    // The tutorial's blocks (on GameMgr, wired once; SYSMgr_Tutorial finds them by their numbers): each its talk, do and complete
+    // parts; a lesson without a talk (the note lessons) waits, the game's time stopped, for a tap on its block's talk part.
+    static GameMgr TutorialBlocks(GameMgr gm)
+    {
+        Transform blocks = ((GameObject)Get(gm.Tutorial, "m_tutorialBlock")).transform;
+        for (int i = 1; i <= 18; i++)
+        {
+            Transform block = Part<Transform>(blocks, i.ToString());
+            GameObject talk = Part<Transform>(block, "talk").gameObject;
+            UIEventListener.Get(talk).onClick = g => gm.Tutorial.SendMessage("TalkComplete");
+            block.gameObject.AddComponent<UIObjectSelect>().Init(talk, Part<Transform>(block, "do").gameObject, Part<Transform>(block, "complete").gameObject);
+        }
         return gm;
     }
 
@@ -1041,7 +1056,7 @@ public static class Scenes
             Tagged(t, "StartPoint", "StartPoint");
             Part<Transform>(t, "Stage/SHOP NPC").localPosition = new Vector3(0, 0, 30);   // the clean shop's NPC (issue 26)
             Transform steps = Tagged(t, "StepInfo", "StepInfo");
-            for (int i = 0; i < 5; i++) Part<Transform>(steps, i.ToString()).localPosition = new Vector3(20 + 40 * i, 0, 0); } },   // each in its own step of the map
+            for (int i = 0; i < 5; i++) Part<Transform>(steps, i.ToString()).localPosition = new Vector3(180 - 40 * i, 0, 0); } },   // each in its own step of the map
         { "DA-_2", t => { Tagged(t, "UnderSea", "UnderSea"); Part<EnvironmentRenderSetting>(t, "UnderSea/EnvironmentRenderSetting"); } },
         { "DA-_3", t => { Tagged(t, "RunFish_Stage", "RunFish_Stage"); Part<Water>(t, "RunFish_Stage/Daylight Water"); Tagged(t, "RunFish_Pos", "RunFish_Pos").localPosition = new Vector3(0, -0.5f, 0); } },   // low enough that the bait, which the cast's clip (not run here) would drop, is in the water
         { "Z-", t => Paths(t, "Z-007_1", "pv") },
