@@ -28,10 +28,7 @@ public class CleanPointGnerator : MonoBehaviour
             GameObject obj = new GameObject(string.Format("CleanPoint_{0}", codes[i]));
             obj.transform.parent = transform;
             CleanPointObject point = obj.AddComponent<CleanPointObject>().Init();
-            // its step, read at its place on the step map
-            StageInfo stageInfo = FishingSceneController.Instance.StageInfo;
-            Vector2 mapPos = Myutility.ConvertSourcePositionToDestPosition(new Vector2(x, z), stageInfo.Offset, stageInfo.Size, new Vector2(64f, 64f), new Vector2(128f, 128f));
-            point.SetActiveObject(FishingSceneController.Instance.GetStepIndex(mapPos.x, mapPos.y), codes[i],
+            point.SetActiveObject(FishingSceneController.Instance.StageInfo.GetStepIndex(x, z), codes[i],   // its step, read at its place on the step map
                 clean.GetAttribute(CleanObjectData.eInt.ResourceCode), x, z);
             m_objects.Add(point);
         }

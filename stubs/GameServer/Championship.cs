@@ -188,11 +188,7 @@ namespace GameServer
                     a.Write(Answers.SUCCESS);
                     if (ranking.Count > 0 && !Better(m, record, ranking[0].Value)) return;
                     foreach (KeyValuePair<int, Player> p in s_in)
-                        if (p.Value.Match == m)
-                        {
-                            PacketWriter best = new PacketWriter().Write(record);
-                            if (p.Value.Link == Server.Current) p.Value.Link.Later(BEST_ALERT, best); else p.Value.Link.Send(BEST_ALERT, best);
-                        }
+                        if (p.Value.Match == m) p.Value.Link.Alert(BEST_ALERT, new PacketWriter().Write(record));
                 }
             };
         }

@@ -28,11 +28,7 @@ namespace GameServer
                     foreach (var m in s_members) if (m.Value.Key == me.Key) channel.Add(m.Key);
                 }
                 a.Write(Answers.SUCCESS);
-                foreach (Connection c in channel)
-                {
-                    PacketWriter alert = new PacketWriter().Write(me.Value).Write(nick).Write(text);
-                    if (c == Server.Current) c.Later(ALERT, alert); else c.Send(ALERT, alert);
-                }
+                foreach (Connection c in channel) c.Alert(ALERT, new PacketWriter().Write(me.Value).Write(nick).Write(text));
             };
         }
     }

@@ -19,6 +19,9 @@ namespace GameServer
 
         public void Send(int code, PacketWriter body) { Write(body.ToPacket(code, 0)); }
 
+        // An alert: after the answer being written when this is the connection being answered (Server.Current), else at once.
+        public void Alert(int code, PacketWriter body) { if (this == Server.Current) Later(code, body); else Send(code, body); }
+
         public void Answer(byte[] answer)
         {
             lock (this)

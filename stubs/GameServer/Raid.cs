@@ -58,8 +58,7 @@ namespace GameServer
             r.Clock.Dispose();
             r.Clock = null;
             foreach (Member m in r.Members.Values)
-                if (m.Link != null && m.Link == Server.Current) m.Link.Later(END_ALERT, new PacketWriter().Write(Answers.SUCCESS));
-                else if (m.Link != null) m.Link.Send(END_ALERT, new PacketWriter().Write(Answers.SUCCESS));
+                if (m.Link != null) m.Link.Alert(END_ALERT, new PacketWriter().Write(Answers.SUCCESS));
         }
 
         // The members by their damage, most first.

@@ -61,8 +61,7 @@ namespace GameServer
         // An alert to a side's client: after the answer when it is the connection being answered, else at once.
         static void Alert(Side side, int code, PacketWriter body)
         {
-            if (side.Link == null) return;
-            if (side.Link == Server.Current) side.Link.Later(code, body); else side.Link.Send(code, body);
+            if (side.Link != null) side.Link.Alert(code, body);
         }
 
         // A new room of the connection being answered, its first side.
