@@ -64,6 +64,7 @@ public static class Scenes
         UI2_MainLoungeView lounge = view.AddComponent<UI2_MainLoungeViewController>().GetComponentsInChildren<UI2_MainLoungeView>(true)[0];
         lounge.BtnRankRewardList = Children(lounge.GridRankReward.transform, "btnRankReward", 4);
         lounge._eventList = EventButtons(lounge._eventGrid);
+        Myutility.SafeActive((Component)Get(view.GetComponent<UI2_MainLoungeViewController>(), "m_VSModeSelectController"), false);   // stands for the duel choice (DUAL_SELECT), which the game takes in its stead
         GameObject.Placeholder(UI2_ViewCode.LOUNGE_MENU.ToString(), false).AddComponent<UI2_LoungeMenuViewController>().transform.SetParent(ui.transform, false);   // the top bar's menu
         Part<UI2_OptionViewController>(ui.transform, UI2_ViewCode.OPTION.ToString());   // the menu's options screen
         Inventory(ui);
@@ -207,6 +208,8 @@ public static class Scenes
         stage.m_camera.AddComponent<ThirdPersonCamera_Mode>();
         UI2_1vs1View view = (UI2_1vs1View)Get(vs, "m_view");
         Paths(view.BtnReady.transform, "ON", "OFF");
+        foreach (GameObject[] state in new[] { new[] { view.M_1v1View, view.BtnDuelFriend, view.BtnDuelRandom }, new[] { view.WaitingView, view.BtnMatchCancle }, new[] { view.WaitingFriendView, view.BtnFriendMatchCancle } })
+            for (int i = 1; i < state.Length; i++) state[i].transform.SetParent(state[0].transform, false);   // each button in the view of the state that uses it
         foreach (Battle1vs1PlayerInfo player in new[] { view.Player1, view.Player2 })   // each player's two labels under its own object
         {
             Transform p = Part<Transform>(view.transform, player == view.Player1 ? "player1" : "player2");
@@ -310,15 +313,7 @@ public static class Scenes
         for (int m = 0; m < money.Length; m++) Part<UILabel>(money[m].transform, "TEXT");
         UI2_ShopPopupView popup = (UI2_ShopPopupView)Get(Get(shop, "m_popupViewController"), "m_view");
         Field(popup.Price, "m_moneyType", Children(popup.Price.transform, "money", money.Length));
-        UI2_ItemDetailInfo detail = popup.ItemDetailInfo;   // the buy popup's item detail, as ItemDetail wires one
-        Transform d = detail.transform, grid = Part<UIGrid>(d, "DETAIL/INFO/grid").transform;
-        GameObject[] rows = Children(grid, "state", 5);
-        foreach (GameObject row in rows) { Part<UILabel>(row.transform, "Label"); Part<UILabel>(row.transform, "TEXT"); Part<UILabel>(row.transform, "TITLE"); }
-        Field(detail, "m_statuseInfoList", rows);
-        Field(detail, "m_grid", grid.GetComponent<UIGrid>());
-        Part<UIDraggablePanel>(d, "DETAIL"); Part<UIPanel>(d, "DETAIL"); Part<BoxCollider>(d, "DETAIL/INFO");
-        Part<UILabel>(((UI2_ItemSlotView)Get(detail, "m_itemSlot")).transform, "ENCHANT/Label");
-        for (int g = 1; g <= 7; g++) Part<UILabel>(((UI2_ItemNameView)Get(detail, "m_itemName")).transform, "GRADE/GRADE_" + g + "/TEXT");
+        Detail(popup.ItemDetailInfo);   // the buy popup's item detail
     }
 
     // The cash charge screen (issue 17, on GameMgr, wired once): a shop slot cell a line, its price in real money (the price's fifth money widget).
@@ -408,7 +403,10 @@ public static class Scenes
         foreach (UI2_GuildMemberViewController member in view.transform.parent.GetComponentsInChildren<UI2_GuildMemberViewController>(true))
             foreach (Transform part in member.transform)   // a member's window (my guild's, the management's): its parts on its view, shown with it
                 if (part.name != "view") part.SetParent(member.transform.Find("view"), false);
+        foreach (string screen in new[] { "m_markViewController", "m_skillUpViewController", "m_joinListViewController" })   // stand for the mark, skill and join list screens, which the game takes in their stead
+            Myutility.SafeActive((Component)Get(view.transform.parent.GetComponent<UI2_GuildViewController>(), screen), false);
         UI2_Guild_GuildMarkViewController mark = Part<UI2_Guild_GuildMarkViewController>(ui.transform, UI2_ViewCode.GUILD_MARKLIST.ToString());
+        InView(mark, "m_btnClose");
         UIIcon[] marks = new UIIcon[6];
         for (int i = 0; i < marks.Length; i++) marks[i] = Part<UIIcon>(((GameObject)Get(mark, "m_view")).transform, "mark" + i);
         Field(mark, "m_markList", marks);
@@ -646,6 +644,7 @@ public static class Scenes
     {
         UI2_BattleResultView result = ui.Find(UI2_ViewCode.BattleResult.ToString()).GetComponentsInChildren<UI2_BattleResultView>(true)[0];   // the result's medal places (new fish, new record, boss)
         Field(result, "m_medalPosition", new[] { Part<Transform>(result.transform, "medal0"), Part<Transform>(result.transform, "medal1"), Part<Transform>(result.transform, "medal2") });
+        Price((UI2_Price)Get(result, "m_price"));   // its sell price, a widget a money kind as the shop's
         RankView(ui, UI2_ViewCode.RANK_STAGE);
         UI2_BattleFishRankView fish = Part<UI2_BattleFishRankViewController>(ui, UI2_ViewCode.RANK_FISH.ToString()).GetComponentsInChildren<UI2_BattleFishRankView>(true)[0];
         Part<UISprite>(fish.transform, "tab0/Tab"); Part<UISprite>(fish.transform, "tab1/Tab");
@@ -678,7 +677,8 @@ public static class Scenes
         {
             rows[i] = GameObject.Placeholder("state" + i, false);
             rows[i].transform.SetParent(grid, false);
-            Part<UILabel>(rows[i].transform, "Label"); Part<UILabel>(rows[i].transform, "TEXT"); Part<UILabel>(rows[i].transform, "TITLE");
+            new GameObject("Label", typeof(UILabel)).transform.SetParent(rows[i].transform, false);   // the stat's name, a plain label: the game takes a localize label off it, and one made for it would blank it
+            Part<UILabel>(rows[i].transform, "TEXT"); Part<UILabel>(rows[i].transform, "TITLE");
             Part<UILabel>(rows[i].transform, "AFTER"); Part<Transform>(rows[i].transform, "IMAGE");
         }
         Field(detail, "m_statuseInfoList", rows);

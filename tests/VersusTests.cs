@@ -26,7 +26,7 @@ public class VersusTests : SessionTest
         GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnVSMode");
         Assert.True(GameSession.RunUntil(() => UI2_UIManager.Instance.IsActiveSelf(UI2_ViewCode.DUAL_SELECT)));
         GameSession.Tap("/UI2_UIManager/DUAL_SELECT/view/btnVSMode");
-        Assert.True(GameSession.RunUntil(() => GameObject.Find(VS + "btnDuelRandom") != null));
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(VS + "1v1View/btnDuelRandom") != null));
     }
 
     // From the lounge to a random match's VS battle in the fishing scene, against the account that joined before the player.
@@ -35,7 +35,7 @@ public class VersusTests : SessionTest
         GameServer.Answers.Join(GameServer.Answers.MAIL + rival + "@sea.kr", rival, "pw");
         Level15WithGear(nickname);
         OpenVersus();
-        GameSession.Tap(VS + "btnDuelRandom");
+        GameSession.Tap(VS + "1v1View/btnDuelRandom");
         Assert.True(GameSession.RunUntil(() => GameObject.Find(VS + "waitingView") != null));   // waits for the match
         Assert.True(GameSession.RunUntil(() => GameSession.Label(VS + "player2/labelID") == rival && GameObject.Find(VS + "btnReady/OFF") != null));   // matched, the rule set
         Assert.Equal(DefineEnum.eGameMode.VSMODE_MATCHING, GameMgr.Instance.GameMode);
@@ -125,7 +125,7 @@ public class VersusTests : SessionTest
         Level15WithGear("친구대결");
         GameServer.Friends.Befriend(GameMgr.Instance.Player.AccID, pal);
         OpenVersus();
-        GameSession.Tap(VS + "btnDuelFriend");
+        GameSession.Tap(VS + "1v1View/btnDuelFriend");
         const string CELL = "/UI2_UIManager/VSMODE_FRIENDLIST/view/dragPanel/Grid/friendLine/cell/";
         Assert.True(GameSession.RunUntil(() => GameSession.Label(CELL + "_lbName") == "뱃사람친구"));
         Assert.Equal("Lv.15", GameSession.Label(CELL + "_lbLevel"));
@@ -202,7 +202,7 @@ public class VersusTests : SessionTest
     {
         Level15WithGear("먼저기다림");
         OpenVersus();
-        GameSession.Tap(VS + "btnDuelRandom");
+        GameSession.Tap(VS + "1v1View/btnDuelRandom");
         Assert.True(GameSession.RunUntil(() => GameObject.Find(VS + "waitingView") != null));
         using (OtherPlayer other = new OtherPlayer(m_server.Port, "나중기다림"))
         {
@@ -237,7 +237,7 @@ public class VersusTests : SessionTest
         UI_PopupMgr.ClearPopup();
         FishingTests.WearStarterGear();
         OpenVersus();
-        GameSession.Tap(VS + "btnDuelFriend");
+        GameSession.Tap(VS + "1v1View/btnDuelFriend");
         Assert.True(GameSession.RunUntil(() => Program.Show().Contains("\"대결할 수 있는 친구가 없어요. (접속 중, 레벨 15 이상)\"")));
         Assert.False(UI2_UIManager.Instance.IsActiveSelf(UI2_ViewCode.VSMODE_FRIENDLIST));
     }
