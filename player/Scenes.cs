@@ -905,16 +905,21 @@ public static class Scenes
     }
 
     // The fishing scene's raid parts (issue 17): the raid's under sea left unset (RaidStageLoad makes it from its prefab), the
-    // casting screen's raid item (the first of its using items: its states none, held, in use, each with its count) with the
-    // screen's buy popup, and the raid battle's result (a rank cell a line).
+    // casting screen's using items (a slot each of Define.CASTING_USING_ITEMCODE, the raid item first, the big fish zone detectors
+    // last: each its states none, held, in use, with its count) with the screen's buy popup, and the raid battle's result (a rank
+    // cell a line).
     static void RaidBattle(FishingSceneController scene, Transform ui, UI2_BattleCastingView cast)
     {
         UnityEngine.Object.Destroy(scene.m_raidStage); scene.m_raidStage = null;
-        BattleUsingItemClass item = new BattleUsingItemClass { Btn = Part<Transform>(cast.transform, "usingItem0").gameObject };
-        foreach (string state in new[] { "NONE", "NORMAL", "USE" }) { Part<UILabel>(item.Btn.transform, state + "/panel/NUMBER"); Part<UIIcon>(item.Btn.transform, state + "/ICON"); }
-        Part<UILabel>(item.Btn.transform, "Label");
-        Field(item, "m_recommendIcon", Part<Transform>(item.Btn.transform, "recommend").gameObject);
-        cast.UsingItemList = new[] { item };
+        cast.UsingItemList = new BattleUsingItemClass[8];   // Define.CASTING_USING_ITEMCODE's eight
+        for (int i = 0; i < cast.UsingItemList.Length; i++)
+        {
+            BattleUsingItemClass item = new BattleUsingItemClass { Btn = Part<Transform>(cast.transform, "usingItem" + i).gameObject };
+            foreach (string state in new[] { "NONE", "NORMAL", "USE" }) { Part<UILabel>(item.Btn.transform, state + "/panel/NUMBER"); Part<UIIcon>(item.Btn.transform, state + "/ICON"); }
+            Part<UILabel>(item.Btn.transform, "Label");
+            Field(item, "m_recommendIcon", Part<Transform>(item.Btn.transform, "recommend").gameObject);
+            cast.UsingItemList[i] = item;
+        }
         GameObject popup = GameObject.Placeholder("shopPopup", true);   // the screen's buy popup (of the raid item too): a prefab, copied under its root
         UI2_ShopPopupView popupView = (UI2_ShopPopupView)Get(popup.AddComponent<UI2_ExShopPopupViewController>(), "m_view");
         Detail(popupView.ItemDetailInfo); Price(popupView.Price);

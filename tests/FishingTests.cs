@@ -151,6 +151,28 @@ public class FishingTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameSession.Label("/GameMgr/Mission/questTalkController/view/labelTalkText") == "잘했어! 첫 물고기를 잡았구나."));
     }
 
+    // The game's next roll (Random.Range) comes out as its lowest, the first share of a draw; the others as before.
+    class LowRoll : System.Random
+    {
+        bool m_rolled;
+        public LowRoll() : base(12345) { }
+        public override int Next(int min, int max) { if (m_rolled) return base.Next(min, max); m_rolled = true; return min; }
+    }
+
+    // The king marble (BO1004, from the normal lotto) worn: its passive boss chance puts the step's boss, its second fish, into the
+    // draw of the fish that bite, before the others (without it the lowest roll draws the step's 붕어); a cast at the start (the
+    // fifth step) draws its 대왕 잉어 (CA010), fought as the boss.
+    [Fact]
+    public void WithTheKingMarbleWornTheBossBites()
+    {
+        ToTheCastingScreen("대왕낚시꾼");
+        NoteGameTests.WearAMarble(Myutility.ConvertCodeToInt(Define.MC_DATA_MARBLE, 1004), true);
+        typeof(Random).GetField("s_rng", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new LowRoll());
+        Cast(Define.BAIT_LIST[0]);
+        Assert.Equal(eBattleType.BOSS, FishingSceneController.Instance.m_battleType);
+        Assert.Equal(Myutility.ConvertCodeToInt(Define.MC_DATA_FISH, 10), FishingSceneController.Instance.m_fishData.fishBasecode);
+    }
+
     const string NOTE = "/FishingSceneController/ui_Note/Clone/note_nor(Clone)";
 
     // A note is judged by the tap's time in its one-second ring: at once bad (little damage), at two thirds good, near the

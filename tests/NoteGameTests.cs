@@ -23,16 +23,24 @@ public class NoteGameTests : SessionTest
     static void HookWithAMarble(string nickname, int marble, bool worn, int bait)
     {
         FishingTests.ToTheCastingScreen(nickname);
+        WearAMarble(marble, worn);
+        FishingTests.Cast(bait);
+        Hook();
+    }
+
+    // The marble in the socket of its colour (red, green, blue) of the worn rod (or, not worn, of a rod in the bag).
+    internal static void WearAMarble(int marble, bool worn)
+    {
         int acc = GameMgr.Instance.Player.AccID;
         long item = worn ? GameMgr.Instance.Inventory.GetPatsIDs(GameMgr.Instance.Player.SelectCharacter)[(int)DefineEnum.eParts.ROD] : GameMgr.Instance.Inventory.AddEquipItem(Myutility.ConvertCodeToInt(Define.MC_DATA_ROD, 1));
+        long[] socket = new long[3];
+        socket[GameMgr.Instance.Database.FindData<MarbleData>(marble).GetAttribute(MarbleData.eInt.Color) - 1] = 9;
         GameServer.Marbles.Give(acc, 9, marble, 0);
-        GameServer.Marbles.GiveSocket(acc, new GameServer.Marbles.Socket { ID = 1, EquipID = item, Count = 1, Color = new[] { SYSMgr_MarbleSocket.COLOR_RED, SYSMgr_MarbleSocket.COLOR_GREEN, SYSMgr_MarbleSocket.COLOR_BLUE }, MarbleID = new long[] { marble == FLAME ? 9 : 0, marble == WIND ? 9 : 0, marble == LUCK ? 9 : 0 } });
+        GameServer.Marbles.GiveSocket(acc, new GameServer.Marbles.Socket { ID = 1, EquipID = item, Count = 1, Color = new[] { SYSMgr_MarbleSocket.COLOR_RED, SYSMgr_MarbleSocket.COLOR_GREEN, SYSMgr_MarbleSocket.COLOR_BLUE }, MarbleID = socket });
         bool loaded = false;   // the marbles and sockets, as the login asks them
         GameMgr.Instance.RequestWait(() => loaded = true, GameMgr.Instance.SysMarble.RequestMarbleList(acc), GameMgr.Instance.SysMarble.RequestSocketList(acc));
         Assert.True(GameSession.RunUntil(() => loaded));
         GameMgr.Instance.SysMarble.Setup();
-        FishingTests.Cast(bait);
-        Hook();
     }
 
     static bool NoteOnScreen()
