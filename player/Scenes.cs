@@ -111,7 +111,12 @@ public static class Scenes
         CellTemplate<UI2_ChampionShipMatchCellViewController>(((UI2_ChampionShipInfoView)Get(Part<UI2_ChampionShipInfoViewController>(ui.transform, UI2_ViewCode.CHAMP_INFO.ToString()), "m_view")).dragPanel, "matchLine");
         UI2_ChampionShipResultViewController result = Part<UI2_ChampionShipResultViewController>(ui.transform, UI2_ViewCode.CHAMP_RESULT.ToString());
         CellTemplate<UI2_RankListCellViewControlloer>(((UI2_ChampionShipResultView)Get(result, "m_view")).dragPanel, "rankLine");
-        Transform reward = Collection(result.m_rewardViewController).transform;
+        RewardLines(Collection(result.m_rewardViewController).transform);
+    }
+
+    // A rank reward view's close and its six lines, each its rank (a medal, a number), two rewards, the plus between them and "none".
+    static void RewardLines(Transform reward)
+    {
         Part<Transform>(reward, "View/BtnClose");
         for (int i = 1; i <= 6; i++)
         {
@@ -217,9 +222,7 @@ public static class Scenes
         CellTemplate<UI2_Battle_1vs1_ListCellViewController>(((UI2_1vs1FriendListView)Get(friends, "m_view")).DragPanel, "friendLine");
         UI2_RankVSViewController rank = Part<UI2_RankVSViewController>(ui.transform, UI2_ViewCode.RANK_VSMODE.ToString());
         UI2_RankVSView rankView = (UI2_RankVSView)Get(rank, "m_view");
-        Transform reward = rank.m_rewardViewController.GetComponentsInChildren<UIViewCollection>(true)[0].transform;   // last week's reward list, as the racing rank's
-        Part<Transform>(reward, "View/BtnClose");
-        for (int i = 1; i <= 6; i++) Part<Transform>(reward, "View/RewardList/" + i);
+        RewardLines(rank.m_rewardViewController.GetComponentsInChildren<UIViewCollection>(true)[0].transform);   // the reward list, as the racing rank's
         Type[] tabs = { typeof(UI2_RankVS_FriendTabView), typeof(UI2_RankVS_WorldTabView) };
         rankView.TabList = new GeneralTabView[tabs.Length];
         for (int i = 0; i < tabs.Length; i++)
@@ -628,9 +631,7 @@ public static class Scenes
     {
         UI2_RankViewController rank = Part<UI2_RankViewController>(ui, code.ToString());
         UIDraggablePanel2 panel = rank.GetComponentsInChildren<UI2_RankStageView>(true)[0].DragPanel;
-        Transform reward = rank.m_rewardViewController.GetComponentsInChildren<UIViewCollection>(true)[0].transform;   // last week's reward list: six rank lines
-        Part<Transform>(reward, "View"); Part<Transform>(reward, "View/BtnClose");
-        for (int i = 1; i <= 6; i++) Part<Transform>(reward, "View/RewardList/" + i);
+        RewardLines(rank.m_rewardViewController.GetComponentsInChildren<UIViewCollection>(true)[0].transform);   // the reward list: six rank lines
         GameObject cellLine = GameObject.Placeholder("rankLine", false);
         cellLine.transform.SetParent(panel.transform, false);
         UI2_RankListCellViewControlloer cell = Part<UI2_RankListCellViewControlloer>(cellLine.transform, "cell");

@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// The ranks from the lounge: the rank popup's racing and raid ranks list the records that the server holds (issues 10, 16);
-// the Velrovo build's leaderboard posts the score that exp adds.
+// The ranks from the lounge: the rank popup's racing and raid ranks list the records that the server holds (issues 10, 16); a
+// week's end pays the rank rewards (issue 39); the Velrovo build's leaderboard posts the score that exp adds.
 public class RankTests : SessionTest
 {
     const string RANK = "/UI2_UIManager/RANK_RACING/view/";
@@ -52,6 +52,29 @@ public class RankTests : SessionTest
         RankData mine = GameMgr.Instance.Rank.GetMyRankDataWithStageCode(SYSMgr_Rank.RAIDSTAGECODE);
         Assert.Equal(321, mine.m_score);
         Assert.NotNull(Cell("_lbRank  \"" + mine.m_rank + "\"", RAID));
+    }
+
+    // A week ended by the server's clock: the player placed first in last week's stage rank is told that its reward waits, the
+    // lounge's stage reward button shows and, tapped, takes it: mailed once, by its place as the operators' file sets it.
+    [Fact]
+    public void AWeeksEndMailsTheRankRewardOnce()
+    {
+        const string REWARD1 = "/UI2_UIManager/MainLoungeView/view/gridRankReward/btnRankReward1";
+        Assert.True(GameSession.JoinAsGuest("주간보상"));
+        GameMgr.Instance.RequestWait(null, GameMgr.Instance.Rank.RequestStageUpdateScore(0, 99999999));   // the best score that a catch sends
+        Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
+        System.DateTime ended = GameServer.Ranks.WeekStart = System.DateTime.UtcNow.AddSeconds(-GameServer.Ranks.WeekSeconds);   // the week's time is up
+        Assert.True(GameSession.RunUntil(() => GameServer.Ranks.WeekStart > ended));
+        PlayerLoop.Run(2f);
+        GameMgr.Instance.CheckModeAlert();   // as the lounge asks past the tutorial
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(REWARD1) != null));
+        GameSession.Tap(REWARD1);
+        Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0 && GameObject.Find(REWARD1) == null));
+        GameMgr.Instance.CheckModeAlert();   // taken: none waits any more
+        Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
+        Assert.Null(GameObject.Find(REWARD1));
+        var mail = GameServer.Mail.Of(GameMgr.Instance.Player.AccID).FindAll(m => m.Type == (int)DefineEnum.eRegistItemType.RANK);
+        Assert.Equal(new[] { 3000, 5 }, mail.ConvertAll(m => m.Count).ToArray());   // the first place's gold and cash
     }
 
     // In the Velrovo build exp adds to the leaderboard's score and posts it; the server keeps it and answers it back.

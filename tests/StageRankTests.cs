@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// The fishing stage's ranks (issue 16): the stage rank from the boat (this week's list with the player's own rank, last week's,
-// the reward list), the caught fish's best records (friends' and world's), and the lounge's button that takes the stage's reward.
+// The fishing stage's ranks (issues 16, 39): the stage rank from the boat (this week's list with the player's own rank, last week's,
+// the reward list) and the caught fish's best records (friends' and world's).
 public class StageRankTests : SessionTest
 {
     const string RANK = "/UI2_UIManager/RANK_STAGE/view/";
@@ -79,38 +79,31 @@ public class StageRankTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameObject.Find(FISH) == null));
     }
 
-    // The lounge's stage reward button shows only while a reward waits (none for a new player; then as the server's rank reward
-    // check says one does) and takes it from the server, hiding again; the rank's week button shows last week's (the stand-in keeps
-    // no week past: none), and its reward button the reward list of the week shown (none held).
+    // After a week ended by the server's clock this week's list is empty, the rank's week button shows last week's (the player's
+    // score of the week past) and its reward button the rewards by place of the week shown, as the operators' file sets them.
     [Fact]
-    public void TheRankRewardViewShowsLastWeeksRewardAndTheLoungeTakesIt()
+    public void TheStageRankShowsLastWeeksListAndItsRewards()
     {
-        const string REWARD1 = "/UI2_UIManager/MainLoungeView/view/gridRankReward/btnRankReward1";
-        Assert.True(GameSession.JoinAsGuest("보상받기"));
-        PlayerLoop.Run(2f);
-        Assert.Null(GameObject.Find(REWARD1));
-        Assert.Null(GameObject.Find("/UI2_UIManager/MainLoungeView/view/btnVSAlert"));   // no invite either
-        GameMgr.Instance.Player.UserBasicInfo.m_isStageRankReward = 1;   // as the check's answer sets it
-        NewAlertHandler.AddAlertCount(NewAlertHandler.eAlert.STAGEREWARD, 1);
-        GameSession.Tap(REWARD1);
-        Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0 && GameObject.Find(REWARD1) == null));
-        Assert.Equal(0, GameMgr.Instance.Player.UserBasicInfo.m_isStageRankReward);
-        Assert.Null(GameObject.Find(POPUP + "mainBtn"));   // no error
-
+        Assert.True(GameSession.JoinAsGuest("지난주순위"));
         ToTheBoat();
         GameMgr.Instance.RequestWait(null, GameMgr.Instance.Rank.RequestStageUpdateScore(Myutility.GetSubCodeIndexByCode(GameMgr.Instance.StageCode), 500));   // a score this week
         Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
+        System.DateTime ended = GameServer.Ranks.WeekStart = System.DateTime.UtcNow.AddSeconds(-GameServer.Ranks.WeekSeconds);   // the week's time is up
+        Assert.True(GameSession.RunUntil(() => GameServer.Ranks.WeekStart > ended));
         GameSession.Tap("/UI2_UIManager/BattleBoat/view/btnRank");
-        Assert.True(GameSession.RunUntil(() => Cell("_lbRank  \"1\"") != null));   // this week's
-        GameSession.Tap(RANK + "btnLastRank");
-        Assert.True(GameSession.RunUntil(() => GameSession.Label(RANK + "labelWeek") == "지난 주 순위"));
-        Assert.Equal("순위 정보가 없습니다.", GameSession.Label(POPUP + "mainBodyLabel"));
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(POPUP + "mainBodyLabel") == "순위 정보가 없습니다."));   // none this week yet
         ClosePopup();
+        GameSession.Tap(RANK + "btnLastRank");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(RANK + "labelWeek") == "지난 주 순위" && Cell("_lbName  \"지난주순위\"") != null));
+        Assert.NotNull(Cell("_lbScore  \"500점\""));
         GameSession.Tap(RANK + "btnReward");
         const string REWARD = "/UI2_UIManager/RANK_STAGE/rewardViewController/uicollection/View/";
-        Assert.True(GameSession.RunUntil(() => GameObject.Find(REWARD + "BtnClose") != null));
-        Assert.NotNull(GameObject.Find(REWARD + "RewardList"));
-        Assert.Null(GameObject.Find(REWARD + "RewardList/1"));   // no reward held for any rank
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(REWARD + "RewardList/1") != null));
+        Assert.Equal("3,000", GameSession.Label(REWARD + "RewardList/1/B_PREFAB_REWARD_2/GOLD/TEXT"));   // the first place's gold and cash
+        Assert.Equal("5", GameSession.Label(REWARD + "RewardList/1/C_PREFAB_REWARD_2/CASH/TEXT"));
+        Assert.Equal("4~10위", GameSession.Label(REWARD + "RewardList/4/A_RANK/NUMBER"));
+        Assert.Equal("순위 밖", GameSession.Label(REWARD + "RewardList/5/A_RANK/NUMBER"));   // every place after
+        Assert.Null(GameObject.Find(REWARD + "RewardList/6"));   // the file's five lines
         GameSession.Tap(REWARD + "BtnClose");
         Assert.True(GameSession.RunUntil(() => GameObject.Find(REWARD) == null));
     }

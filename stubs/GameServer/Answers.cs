@@ -62,21 +62,14 @@ namespace GameServer
             };
             ByCode[1330] = ByCode[1332] = (q, a, s) => { Identify(q.ReadInt()); a.Write(SUCCESS).WriteZeros(ZERO_FILL); };   // the chat and battle servers' inits
             ByCode[0x510] = (q, a, s) => a.Write(SUCCESS).Write(DateTimeOffset.UtcNow.ToUnixTimeSeconds());   // GS_USER_TIME: the server's clock (issue 12)
-            // The yacht (racing) records, kept by racing map index (issue 10): the logged-in account's record update answers
-            // its rank; the list is the map's records by score (accID, rank, score, nickname, level); the rank is the account's own.
+            // The yacht (racing) records of this week, kept by racing map index (issue 10): the logged-in account's record update answers
+            // its rank; the rank is the account's own, this week's and last week's (the lists: Ranks.cs).
             ByCode[0xF04] = (q, a, s) => { int map = q.ReadInt(); long rec = q.ReadLong(); a.Write(SUCCESS).Write(map).Write(Record(map, rec)).Write(rec); };
-            ByCode[0xF06] = (q, a, s) =>
-            {
-                byte type = q.ReadByte(); int map = q.ReadInt(), offset = Math.Max(1, q.ReadInt()), count = q.ReadInt();
-                List<KeyValuePair<Account, long>> list = Records(map);
-                a.Write(SUCCESS).Write(type).Write(map).Write((short)Math.Max(0, Math.Min(count, list.Count - offset + 1)));
-                for (int i = offset - 1; i < list.Count && i < offset - 1 + count; i++) a.Write(list[i].Key.AccID).Write(i + 1).Write(list[i].Value).Write(list[i].Key.Nick).Write(LevelOf(list[i].Key.AccID));
-            };
-            ByCode[0xF0A] = (q, a, s) => { int map = q.ReadInt(); a.Write(SUCCESS).Write(map).Write(Record(map, -1)).Write(Score(map)).Write(0).Write(0L); };
+            ByCode[0xF0A] = (q, a, s) => { int map = q.ReadInt(); Ranks.WriteLast(a.Write(SUCCESS).Write(map).Write(Record(map, -1)).Write(Score(map)), Ranks.RACING, map, CurrentAccID); };
             // A fishing stage's best scores, kept as the racing maps' records are (key STAGE + the stage's index): the update
             // answers the rank and the score, the stage's rank the account's own.
             ByCode[0xF00] = (q, a, s) => { int stage = q.ReadInt(); long score = q.ReadLong(); a.Write(SUCCESS).Write(stage).Write(Record(STAGE + stage, score)).Write((int)Score(STAGE + stage)); };
-            ByCode[0xF08] = (q, a, s) => { int stage = q.ReadInt(); a.Write(SUCCESS).Write(stage).Write(Record(STAGE + stage, -1)).Write(Score(STAGE + stage)).Write(0).Write(0L); };
+            ByCode[0xF08] = (q, a, s) => { int stage = q.ReadInt(); Ranks.WriteLast(a.Write(SUCCESS).Write(stage).Write(Record(STAGE + stage, -1)).Write(Score(STAGE + stage)), Ranks.STAGE, stage, CurrentAccID); };
             Items.Register();   // the equip items each account holds (Items.cs)
             Aquariums.Register(ByCode);   // the aquarium list and updates (Aquariums.cs)
             Missions.Register(ByCode);   // the story quest and the achievements (Missions.cs)
@@ -87,7 +80,7 @@ namespace GameServer
             Marbles.Register(ByCode);   // the marbles, sockets and enchant jewels each account holds (Marbles.cs, issue 13)
             Treasure.Register();   // the treasure map pieces, relic pieces and relic items each account holds (Treasure.cs, issue 11)
             Versus.Register();   // the VS mode's matches, games and rank (Versus.cs, issue 9)
-            Ranks.Register();   // the stages' rank lists (Ranks.cs, issue 16)
+            Ranks.Register();   // the rank lists, this week's and last week's, and their rewards (Ranks.cs, issues 16, 39)
             FishBook.Register();   // the fish book's records and bonuses, the world records of each fish (FishBook.cs, issue 8)
             Guild.Register();   // the guilds, their members, the guild skills and contributions (Guild.cs, issue 15)
             Mail.Register();   // the mailboxes (Mail.cs, issue 15)
@@ -134,6 +127,17 @@ namespace GameServer
         }
         // A map's records by score, best first, as (account id, nickname, record), for the areas' own files (Ranks.cs).
         public static List<Tuple<int, string, long>> RecordList(int map) { return Records(map).ConvertAll(r => Tuple.Create(r.Key.AccID, r.Key.Nick, r.Value)); }
+        // Every map's records as RecordList has them, by map, none kept after (a week's end: Ranks.cs).
+        public static Dictionary<int, List<Tuple<int, string, long>>> TakeRecords()
+        {
+            lock (s_records)
+            {
+                Dictionary<int, List<Tuple<int, string, long>>> taken = new Dictionary<int, List<Tuple<int, string, long>>>();
+                foreach (int map in s_records.Keys) taken[map] = RecordList(map);
+                s_records.Clear();
+                return taken;
+            }
+        }
         static long Score(int map) { Account me = Current; foreach (var r in Records(map)) if (r.Key == me) return r.Value; return 0; }
         // Keeps a better record of the current account (record < 0: none); answers its rank (0: none).
         static int Record(int map, long record)

@@ -17,7 +17,7 @@ namespace GameServer
         static long s_lastID;
 
         // A mail's title by its type (the client's DefineEnum.eRegistItemType), as the server writes it.
-        static readonly Dictionary<int, string> s_titles = new Dictionary<int, string> { { 2, "레벨업 보상" }, { 4, "의뢰 보상" }, { 5, "업적 보상" },
+        static readonly Dictionary<int, string> s_titles = new Dictionary<int, string> { { 2, "레벨업 보상" }, { 3, "랭킹 보상" }, { 4, "의뢰 보상" }, { 5, "업적 보상" },
             { 6, "도감 보너스 보상" }, { 9, "친구 초대 보상" }, { 11, "레이드 보상" }, { 18, "낚시 보상" }, { 23, "보물찾기 보상" }, { 28, "일일 미션 보상" }, { 29, "주간 미션 보상" } };
 
         public static List<Item> Of(int accID) { lock (s_mail) return s_mail.FindAll(m => m.To == accID); }

@@ -1,7 +1,8 @@
 // What the game's operators set, which the real servers hold in their own tables: the stand-in reads it from small readable
 // files beside it (tab-separated; '#' starts a comment line), copied next to its program: Notices.tsv, the notice banners that
 // the banner list (0x1604) answers; RaidRewards.tsv, the mail that a won raid pays its members by rank (Raid.cs); Events.tsv and
-// EventShop.tsv, the running events and the event shop's items (Events.cs).
+// EventShop.tsv, the running events and the event shop's items (Events.cs); RankRewards.tsv, the ranks' week and their rewards
+// by place (Ranks.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -27,7 +27,7 @@ namespace GameServer
         const int FIND_ALERT = 0x1413, END_ALERT = 0x1412, MAIL_RAID = 11;   // the client's eRegistItemType.RAID
         const int FRIEND = 0;   // the client's eRaidType.FRIEND
 
-        class Member { public int Battles, Damage; public bool Rewarded; public Connection Link; }
+        class Member { public int Battles, Damage, Week; public bool Rewarded; public Connection Link; }   // Week: its damage this week (the world raid rank's)
         class Room
         {
             public long ID, Start, End;
@@ -77,18 +77,21 @@ namespace GameServer
             return Ranking(r).FindIndex(e => e.Key == accID) + 1;
         }
 
-        // Each account's damage to all the raids, summed, most first (the world raid rank's records: Ranks.cs).
+        // Each account's damage to all the raids this week, summed, most first (the world raid rank's records: Ranks.cs).
         public static List<KeyValuePair<int, long>> Damages()
         {
             Dictionary<int, long> sum = new Dictionary<int, long>();
             lock (s_rooms)
                 foreach (Room r in s_rooms)
                     foreach (KeyValuePair<int, Member> m in r.Members)
-                        if (m.Value.Damage > 0) { long d; sum.TryGetValue(m.Key, out d); sum[m.Key] = d + m.Value.Damage; }
+                        if (m.Value.Week > 0) { long d; sum.TryGetValue(m.Key, out d); sum[m.Key] = d + m.Value.Week; }
             List<KeyValuePair<int, long>> list = new List<KeyValuePair<int, long>>(sum);
             list.Sort((x, y) => y.Value != x.Value ? y.Value.CompareTo(x.Value) : x.Key.CompareTo(y.Key));
             return list;
         }
+
+        // A new week (Ranks.cs): no damage this week yet.
+        public static void NewWeek() { lock (s_rooms) foreach (Room r in s_rooms) foreach (Member m in r.Members.Values) m.Week = 0; }
 
         // A raid as RaidInfo.UnPack reads it, for the account.
         static void Write(PacketWriter a, Room r, int accID)
@@ -168,6 +171,7 @@ namespace GameServer
                     if (State(r) == BATTLE && damage > 0)
                     {
                         r.Members[me].Damage += damage;
+                        r.Members[me].Week += damage;
                         r.Members[me].Link = Server.Current;
                         r.HP = Math.Max(0, r.HP - damage);
                         if (r.HP == 0) { r.End = Now; End(r); }

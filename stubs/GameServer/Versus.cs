@@ -11,7 +11,7 @@
 // a target rule, when a side has its three targets: each connected side is told its result (eVSMODEWINSTATE: 0 draw,
 // 1 win, 2 lose; the higher score wins), and a random match's sides win 10 or lose 5 ranking points (not below 0).
 // A side that leaves a game on (0xC1E) loses it. The games, wins, losses and ranking points are kept by account (the user
-// info answers them) and ranked for the VS rank (this week's, the accounts that played; last week's is empty).
+// info answers them) and ranked for the VS rank (this week's, the accounts that played a random match this week: Ranks.cs).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -25,7 +25,7 @@ namespace GameServer
         const int FAST_TARGET = 1, FAST_TARGETGRADE = 2;
         public static int GameSeconds = TIMEOVERSEC;   // a game's time (tests may shorten it)
 
-        public class Record { public int Games, Wins, Losses, Points; }
+        public class Record { public int Games, Wins, Losses, Points; }   // Games: this week's
         static readonly Dictionary<int, Record> s_records = new Dictionary<int, Record>();
 
         public static Record Of(int accID)
@@ -157,8 +157,8 @@ namespace GameServer
             }
         }
 
-        // The accounts that played a random match by their ranking points, best first.
-        static List<KeyValuePair<int, Record>> Ranking()
+        // The accounts that played a random match this week by their ranking points, best first.
+        public static List<KeyValuePair<int, Record>> Ranking()
         {
             lock (s_records)
             {
@@ -168,6 +168,9 @@ namespace GameServer
                 return list;
             }
         }
+
+        // A new week (Ranks.cs): no game played this week yet.
+        public static void NewWeek() { lock (s_records) foreach (Record r in s_records.Values) r.Games = 0; }
 
         public static void Register()
         {
@@ -273,20 +276,10 @@ namespace GameServer
                     if ((room.Rule == FAST_TARGET || room.Rule == FAST_TARGETGRADE) && score >= TARGET_COUNT) End(room, side);
                 }
             };
-            byCode[0xF0C] = (q, a, s) =>   // GS_RANK_VSMODE_RANK (an account): its rank and ranking points this week (last week: none)
+            byCode[0xF0C] = (q, a, s) =>   // GS_RANK_VSMODE_RANK (an account): its rank and ranking points this week, and last week's (the VS rank list: Ranks.cs)
             {
                 int accID = q.ReadInt();
-                a.Write(Answers.SUCCESS).Write(accID).Write(Ranking().FindIndex(r => r.Key == accID) + 1).Write(Of(accID).Points).Write(0).Write(0);
-            };
-            byCode[0xF0E] = (q, a, s) =>   // GS_RANK_VSMODE_RANK_LIST (week, offset from 1, count): accID, rank, points, nickname, level
-            {
-                byte type = q.ReadByte();
-                int offset = Math.Max(1, q.ReadInt()), count = q.ReadInt();
-                List<KeyValuePair<int, Record>> list = type == 0 ? Ranking() : new List<KeyValuePair<int, Record>>();
-                List<KeyValuePair<int, string>> users = Answers.Users();
-                a.Write(Answers.SUCCESS).Write(type).Write((short)Math.Max(0, Math.Min(count, list.Count - offset + 1)));
-                for (int i = offset - 1; i < list.Count && i < offset - 1 + count; i++)
-                    a.Write(list[i].Key).Write(i + 1).Write(list[i].Value.Points).Write(users.Find(u => u.Key == list[i].Key).Value).Write(Answers.LevelOf(list[i].Key));
+                Ranks.WriteLast(a.Write(Answers.SUCCESS).Write(accID).Write(Ranking().FindIndex(r => r.Key == accID) + 1).Write(Of(accID).Points), Ranks.VS, 0, accID);
             };
         }
     }
