@@ -2711,6 +2711,8 @@ public class FishingSceneController : MonoBehaviour, IF_SceneRelease
    private void VSModeGameEnd()
    {
       m_vsModeResult = true;
+      if (m_gameMode == DefineEnum.eGameMode.VSMODE_MATCHING)
+         GameMgr.Instance.Player.VSModeGetWinPoint(GameMgr.Instance.Vsmode.VSResult);
 
       if (fishingState == eFishingState.CastingMode)
       {

@@ -21,7 +21,7 @@ public class UI2_ChampionShipMatchCellViewController : UI2_CellViewController
 	public void SetViewData(ChampionShipMatchGame match, bool running)
 	{
 		labelNumber.text = string.Format(SYSMgr_Localize.GetText(3104), match.MatchNumber);   // {0}경기
-		labelTime.text = string.Format("{0:HH:mm} ~ {1:HH:mm}", match.StartTime, match.EndTime);
+		labelTime.text = string.Format("{0:MM/dd HH:mm} ~ {1:MM/dd HH:mm}", match.StartTime, match.EndTime);
 		labelFish.text = GameMgr.Instance.Database.FindData<FishBaseData>(match.TargetFishCode).GetTextData();
 		labelRule.text = SYSMgr_Localize.GetText(3100 + match.Rule);   // the rule's name (ChamsShipRuleType 1 to 3)
 		labelLevel.text = string.Format("Lv.{0}~{1}", match.MinLevel, match.MaxLevel);

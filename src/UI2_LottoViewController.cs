@@ -119,6 +119,10 @@ public class UI2_LottoViewController : MonoUI2, UI2_Move
 			yield break;
 		}
 		PlayerMgrScript player = GameMgr.Instance.Player;
+		LottoData lottoData = GameMgr.Instance.Database.FindData<LottoData>(lotto.GetLottoCode(type));
+		foreach (int index in lotto.GetListLottoProductCodeIndex(type))   // no room for a product that the draws may give: unpaid
+			if (player.IsFullInvenAndPopup(lottoData.GetAttribute((LottoData.eInt)(1 + index * 2)), lottoData.GetAttribute((LottoData.eInt)(2 + index * 2)) * count))
+				yield break;
 		if (player.IsCheckingMoneyWithAddValue(payType, -cost) == false)
 			yield break;
 

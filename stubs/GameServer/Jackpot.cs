@@ -1,6 +1,7 @@
 // The stages' jackpots (one set a server, shared by its players): a fish sold in a stage saves part of its price into the
 // stage's pot (0x1004; the saving-total alert tells the new pot), the pot is asked by stage (0x1000); a jackpot (0x1006) pays the share of the pot that the client
-// drew (percent) to the account that logged in last, takes it from the pot and lists the winner first (0x1002: five at most).
+// drew (percent) to the account that logged in last, takes it from the pot (the saving-total alert tells the pot left) and lists the
+// winner first (0x1002: five at most).
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -53,6 +54,7 @@ namespace GameServer
                     stage.Winners.Insert(0, new Winner { AccID = accID, Nick = Nick(accID), Money = money, Time = DateTime.UtcNow });
                     if (stage.Winners.Count > WINNERS) stage.Winners.RemoveAt(WINNERS);
                     a.Write(Answers.SUCCESS).Write(index).Write(money);
+                    Server.Current.Alert(SAVING_ALERT, new PacketWriter().Write(Answers.SUCCESS).Write(index).Write(stage.Pot));   // the pot less the payout
                 }
             };
             Answers.ByCode[0x1002] = (q, a, s) =>
