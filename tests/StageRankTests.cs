@@ -86,7 +86,7 @@ public class StageRankTests : SessionTest
     {
         Assert.True(GameSession.JoinAsGuest("지난주순위"));
         ToTheBoat();
-        GameMgr.Instance.RequestWait(null, GameMgr.Instance.Rank.RequestStageUpdateScore(Myutility.GetSubCodeIndexByCode(GameMgr.Instance.StageCode), 500));   // a score this week
+        GameMgr.Instance.RequestWait(null, GameMgr.Instance.Rank.RequestStageUpdateScore(Myutility.GetSubCodeIndexByCode(GameMgr.Instance.StageCode), 99999999));   // a score this week, above any that the other tests send
         Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
         System.DateTime ended = GameServer.Ranks.WeekStart = System.DateTime.UtcNow.AddSeconds(-GameServer.Ranks.WeekSeconds);   // the week's time is up
         Assert.True(GameSession.RunUntil(() => GameServer.Ranks.WeekStart > ended));
@@ -95,7 +95,7 @@ public class StageRankTests : SessionTest
         ClosePopup();
         GameSession.Tap(RANK + "btnLastRank");
         Assert.True(GameSession.RunUntil(() => GameSession.Label(RANK + "labelWeek") == "지난 주 순위" && Cell("_lbName  \"지난주순위\"") != null));
-        Assert.NotNull(Cell("_lbScore  \"500점\""));
+        Assert.NotNull(Cell("_lbScore  \"99,999,999점\""));
         GameSession.Tap(RANK + "btnReward");
         const string REWARD = "/UI2_UIManager/RANK_STAGE/rewardViewController/uicollection/View/";
         Assert.True(GameSession.RunUntil(() => GameObject.Find(REWARD + "RewardList/1") != null));
