@@ -729,7 +729,8 @@ public static class Scenes
         return target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
     }
 
-    // The quest screen (issue 14): its story and event tabs ("tabN/Tab", "tabN/View"); the story tab shows the current quest and its two rewards.
+    // The quest screen (issue 14): its story and event tabs ("tabN/Tab", "tabN/View"); the story tab shows the current quest and its two rewards
+    // (its "content", which the story's end hides for its "empty").
     static void Quest(UI2_UIManager ui)
     {
         GameObject obj = GameObject.Placeholder(UI2_ViewCode.QUEST.ToString(), false);
@@ -738,7 +739,9 @@ public static class Scenes
         GeneralTabView[] tabs = new GeneralTabView[2];
         for (int i = 0; i < tabs.Length; i++) { Part<Transform>(view.transform, "tab" + i + "/Tab"); tabs[i] = new GeneralTabView().Init(Part<Transform>(view.transform, "tab" + i + "/View").parent.gameObject); }
         UI2_Quest_QuestTabView story = tabs[0].View.AddComponent<UI2_Quest_QuestTabView>();
-        Field(story, "m_reward", new[] { Reward(story.transform, "reward0"), Reward(story.transform, "reward1") });
+        Transform content = ((GameObject)Get(story, "m_content")).transform;
+        foreach (string label in new[] { "m_labelTitle", "m_labelObject", "m_labelStory" }) ((UILabel)Get(story, label)).transform.SetParent(content, false);
+        Field(story, "m_reward", new[] { Reward(content, "reward0"), Reward(content, "reward1") });
         Part<UILabel>(story.BtnGoQuestPosition.transform, "Label");   // the teleport's free count
         view.TabList = tabs;
     }

@@ -18,7 +18,7 @@ public class MissionTests : SessionTest
         Missions.Of(m_server).Quest = new Missions.Mission { Code = 11200010, Count = 1 };   // the client sent its first catch earlier
         Join("의뢰");
         GameSession.Tap(LOUNGE + "btnQuest");
-        const string STORY = "/UI2_UIManager/QUEST/view/tab0/View/";
+        const string STORY = "/UI2_UIManager/QUEST/view/tab0/View/content/";
         Assert.True(GameSession.RunUntil(() => GameSession.Label(STORY + "labelTitle") == "첫 번째 의뢰"));
         Assert.Equal("물고기 잡기 (1/1)", GameSession.Label(STORY + "labelObject"));
         Assert.Equal("항구의 선장이 낚시를 가르쳐 주겠다고 한다.", GameSession.Label(STORY + "labelStory"));
@@ -197,7 +197,7 @@ public class MissionTests : SessionTest
     [Fact]
     public void TheNextQuestIsAcceptedThroughTheCaptainsTalk()
     {
-        const string RESULT = "/UI2_UIManager/BattleResult", TALK = "/GameMgr/Mission/questTalkController/view/", LEVEL = "/GameMgr/LevelUpViewController/";
+        const string RESULT = "/UI2_UIManager/BattleResult", TALK = "/GameMgr/Mission/questTalkController/view/";
         FishingTests.CastFromTheLounge("다음의뢰", Define.BAIT_LIST[0]);
         Assert.True(GameSession.RunUntil(FishingTests.HookShows));
         GameSession.Tap(FishingTests.HOOK);
@@ -206,14 +206,7 @@ public class MissionTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameSession.Label(TALK + "labelTalkText") == "잘했어! 첫 물고기를 잡았구나."));
         GameSession.Tap(TALK + "btnTouch");
         GameSession.Tap(TALK + "btnTouch");
-        Assert.True(GameSession.RunUntil(() => GameObject.Find("/GameMgr/Mission/questCompleteController/view/btnOK") != null));
-        PlayerLoop.Run(1f);
-        GameSession.Tap("/GameMgr/Mission/questCompleteController/view/btnOK");
-        Assert.True(GameSession.RunUntil(() => GameObject.Find(LEVEL + "levelUpView/btnOK") != null));
-        PlayerLoop.Run(1f);
-        GameSession.Tap(LEVEL + "levelUpView/btnOK");
-        Assert.True(GameSession.RunUntil(() => GameObject.Find(LEVEL + "shopView/btnClose") != null));
-        GameSession.Tap(LEVEL + "shopView/btnClose");
+        TakeTheReward();
 
         Assert.True(GameSession.RunUntil(() => GameSession.Label(TALK + "labelTalkText") == "이번엔 붕어를 잡아 볼까?"));
         GameSession.Tap(TALK + "btnTouch");
@@ -227,6 +220,45 @@ public class MissionTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameObject.Find(TALK + "labelTalkText") == null));
         Assert.Equal(SYSMgr_Mission.QuestState.DOING, GameMgr.Instance.Mission.currentQuestState);
         Assert.Equal(11200020, Missions.Of(m_server).Quest.Code);
+    }
+
+    // The story quests' end: the last lesson's quest (the second step's 붕어, caught) pays its reward once, on the first step where it is
+    // taken, and the quests go on to the code's end quest, which holds nothing to pay at a login or a stage entry; a cast there bites.
+    [Fact]
+    public void TheLastStoryQuestPaysOnceAndACastOnTheFirstStepBites()
+    {
+        const string TALK = "/GameMgr/Mission/questTalkController/view/", MAP = "/UI2_UIManager/MINIMAP/view/";
+        Missions.Of(m_server).Quest = new Missions.Mission { Code = Define.TUTO_SECONDNOTE_QUESTCODE, Count = 1, State = 1 };
+        FishingTests.ToTheBoat("마지막의뢰");
+        GameSession.Tap("/UI2_UIManager/BattleBoat/view/minimap");
+        GameSession.Tap(MAP + "mapPosition/M-001-000/Area1");
+        GameSession.Tap(MAP + "btnFastMove");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label("/GameMgr/LabelAlert") == "1구역에 들어왔어요."));
+        GameSession.Tap(MAP + "btnClose");
+        GameSession.Tap("/UI2_UIManager/BattleBoat/view/btnFishingMode");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(TALK + "labelTalkText") == "잘했어! 이제 혼자서도 낚시할 수 있겠구나."));
+        GameSession.Tap(TALK + "btnTouch");
+        TakeTheReward();
+        Assert.True(GameSession.RunUntil(() => Missions.Of(m_server).Quest.Code == Define.END_QUESTCODE));
+        Assert.Equal(0, Missions.Of(m_server).Quest.State);   // taken, not complete: a login pays nothing again
+
+        FishingTests.Cast(Define.BAIT_LIST[0]);   // the first step's fish bites
+        Assert.Equal(0, FishingSceneController.Instance.GetTutoNumber());
+        Assert.Single(GameServer.Mail.Of(GameMgr.Instance.Player.AccID), m => m.Type == (int)DefineEnum.eRegistItemType.QUEST);
+    }
+
+    // A quest's complete view taken (its reward paid), then its level-up closed.
+    static void TakeTheReward()
+    {
+        const string LEVEL = "/GameMgr/LevelUpViewController/";
+        Assert.True(GameSession.RunUntil(() => GameObject.Find("/GameMgr/Mission/questCompleteController/view/btnOK") != null));
+        PlayerLoop.Run(1f);
+        GameSession.Tap("/GameMgr/Mission/questCompleteController/view/btnOK");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(LEVEL + "levelUpView/btnOK") != null));
+        PlayerLoop.Run(1f);
+        GameSession.Tap(LEVEL + "levelUpView/btnOK");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(LEVEL + "shopView/btnClose") != null));
+        GameSession.Tap(LEVEL + "shopView/btnClose");
     }
 
     // A player whose server keeps the quest buys the locked second aquarium from the lounge.
