@@ -95,12 +95,22 @@ public static class Program
 
     static void Show(Transform t, string path, bool world, StringBuilder text)
     {
-        if (!t.gameObject.activeInHierarchy) return;
+        if (!t.gameObject.activeInHierarchy || Clipped(t)) return;
         UILabel[] labels = t.GetComponents<UILabel>();
         text.Append(path).Append(labels.Length > 0 && !string.IsNullOrEmpty(labels[0].text) ? "  \"" + labels[0].text + "\"" : "");
         if (world && t.position != Vector3.zero && t.GetComponents<MonoBehaviour>().Length > 0)
             text.Append("  at ").Append(t.position).Append(Mathf.RoundToInt(t.eulerAngles.y) % 360 == 0 ? "" : " heading " + Mathf.RoundToInt(t.eulerAngles.y));
         text.Append('\n');
         foreach (Transform child in t) Show(child, path + "/" + child.gameObject.name, world, text);
+    }
+
+    // A list's line that the list's clipped area leaves out (scrolled past), which the screen does not draw: a drag shows the next.
+    static bool Clipped(Transform t)
+    {
+        UIDraggablePanel2 list = t.GetComponents<cUIScrollListBase>().Length > 0 ? t.GetComponentInParent<UIDraggablePanel2>() : null;
+        if (list == null || list.panel.clipRange.z <= 0f) return false;
+        Vector4 clip = list.panel.clipRange;
+        Vector3 at = list.transform.InverseTransformPoint(t.position);
+        return Mathf.Abs(at.x - clip.x) > clip.z * 0.5f + 1f || Mathf.Abs(at.y - clip.y) > clip.w * 0.5f + 1f;
     }
 }

@@ -256,17 +256,13 @@ public static class Scenes
         UI2_LottoViewController lotto = Part<UI2_LottoViewController>(ui.transform, UI2_ViewCode.Lotto.ToString());
         GameObject cellLine = GameObject.Placeholder("productLine", false);
         UIDraggablePanel2 panel = lotto.GetComponentsInChildren<UI2_LottoView>(true)[0].DragPanel;
-        panel.panel.clipRange = new Vector4(0f, 0f, 1000f, 400f);   // the list's clipped area (five cells wide), as the shop's: the panel makes its lines for it
         cellLine.transform.SetParent(panel.transform, false);
         UI2_ItemSlotCellViewController cell = Part<UI2_ItemSlotCellViewController>(cellLine.transform, "cell");
-        cell.gameObject.AddComponent<UIDragPanelContents>();
         Transform v = cell.View.transform;
         Part<UI2_ItemSlotView>(v, "ICON/PREFAB_ITEM_ICON_1"); Part<UILabel>(v, "ICON/PREFAB_ITEM_ICON_1/ENCHANT/Label"); Part<UI2_ItemNameView>(v, "NAME/PREFAB_ITEM_NAME_1");
         Part<UILabel>(v, "BASIC/A_LEVEL/LEVEL"); Part<UILabel>(v, "BASIC/B_EQUIP/EQUIP"); Part<UILabel>(v, "BACKGROUND/Label"); Part<UISprite>(v, "BACKGROUND/Sprite (498.psd)");
         for (int g = 1; g <= 7; g++) Part<UILabel>(v, "NAME/PREFAB_ITEM_NAME_1/GRADE/GRADE_" + g + "/TEXT");
-        cellLine.AddComponent<cUIScrollListBase>().lineCell = new[] { cell.gameObject };
-        cellLine.SetActive(false);
-        panel.TemplatePrefab = cellLine;
+        Template(panel, cellLine, cell.gameObject);
 
         LottoMachineController machine = (LottoMachineController)Get(lotto, "m_lottoMachine");
         machine.m_mainCamera.gameObject.AddComponent<ThirdPersonCamera_Mode>();
@@ -305,7 +301,6 @@ public static class Scenes
         UI2_ShopViewController shop = Part<UI2_ShopViewController>(ui, code.ToString());
         InView(shop, "m_topView", "m_dragPanel");   // its top bar and list on its view, shown with it
         UIDraggablePanel2 panel = (UIDraggablePanel2)Get(shop, "m_dragPanel");
-        panel.panel.clipRange = new Vector4(0f, 0f, 1000f, 400f);   // the list's clipped area (five cells wide): the panel makes its lines for it
         GameObject[] money = ShopCells(panel, "shopLine", (int)DefineEnum.eCashType.CLEANPOINT + 1);
         for (int m = 0; m < money.Length; m++) Part<UILabel>(money[m].transform, "TEXT");
         UI2_ShopPopupView popup = (UI2_ShopPopupView)Get(Get(shop, "m_popupViewController"), "m_view");
@@ -336,15 +331,12 @@ public static class Scenes
         GameObject cellLine = GameObject.Placeholder(name, false);
         cellLine.transform.SetParent(panel.transform, false);
         UI2_ShopSlotCellViewController cell = Part<UI2_ShopSlotCellViewController>(cellLine.transform, "cell");
-        cell.gameObject.AddComponent<UIDragPanelContents>();
         Transform v = cell.View.transform;
         Part<UILabel>(v, "itemSlotView/ENCHANT/Label");
         for (int g = 1; g <= 7; g++) Part<UILabel>(v, "itemNameView/GRADE/GRADE_" + g + "/TEXT");
         GameObject[] money = Children(Part<UI2_Price>(v, "price").transform, "money", count);
         Field(Get(cell.View, "m_price"), "m_moneyType", money);
-        cellLine.AddComponent<cUIScrollListBase>().lineCell = new[] { cell.gameObject };
-        cellLine.SetActive(false);
-        panel.TemplatePrefab = cellLine;
+        Template(panel, cellLine, cell.gameObject);
         return money;
     }
 
@@ -368,14 +360,7 @@ public static class Scenes
             if (i == 2) { Field(v, "m_objectNone", Part<Transform>(tabView.transform, "objectNone").gameObject); Field(v, "m_dragPanel", Part<UIDraggablePanel2>(tabView.transform, "dragPanel")); }
             tabs[i] = new GeneralTabView().Init(root.gameObject);
             if (cells[i] == null) continue;
-            UIDraggablePanel2 panel = (UIDraggablePanel2)v.GetType().GetProperty("DragPanel").GetValue(v);
-            GameObject cellLine = GameObject.Placeholder("friendLine", false);
-            cellLine.transform.SetParent(panel.transform, false);
-            GameObject cell = Part<Transform>(cellLine.transform, "cell").gameObject;
-            cell.AddComponent(cells[i]); cell.AddComponent<UIDragPanelContents>();
-            cellLine.AddComponent<cUIScrollListBase>().lineCell = new[] { cell };
-            cellLine.SetActive(false);
-            panel.TemplatePrefab = cellLine;
+            CellTemplate((UIDraggablePanel2)v.GetType().GetProperty("DragPanel").GetValue(v), "friendLine", cells[i]);
         }
         UI2_Friend_InviteTabView invite = tabs[0].View.GetComponent<UI2_Friend_InviteTabView>();
         foreach (GameObject button in new[] { invite.BtnInvite, invite.BtnEmail, invite.BtnMMS, invite.BtnLine }) Part<UILabel>(button.transform, "Label");
@@ -468,18 +453,10 @@ public static class Scenes
         effect.GetComponent<UIObjectSelect>().Init(Part<Transform>(effect, "FAIL").gameObject, Part<Transform>(effect, "SUCCESS").gameObject);
     }
 
-    // A list of item cells: its clipped area and its line of one cell, the template that its panel copies.
+    // A list of item cells: its line of one cell, the template that its panel copies.
     static void ItemCells(UIDraggablePanel2 panel)
     {
-        panel.panel.clipRange = new Vector4(500f, 0f, 1000f, 400f);   // the list's clipped area, five cells wide from its first line (where the panel counts its scroll from): the panel makes its lines for it
-        GameObject cellLine = GameObject.Placeholder("itemLine", false);
-        cellLine.transform.SetParent(panel.transform, false);
-        UI2_ItemSlotCellViewController cell = Part<UI2_ItemSlotCellViewController>(cellLine.transform, "cell");
-        cell.gameObject.AddComponent<UIDragPanelContents>();
-        ItemCellView(cell.View.transform);
-        cellLine.AddComponent<cUIScrollListBase>().lineCell = new[] { cell.gameObject };
-        cellLine.SetActive(false);
-        panel.TemplatePrefab = cellLine;
+        ItemCellView(CellTemplate<UI2_ItemSlotCellViewController>(panel, "itemLine").View.transform);
     }
 
     // An item cell's parts: icon slot, name (in each grade's colour), level, parts, worn mark.
@@ -559,13 +536,29 @@ public static class Scenes
     }
 
     // A list's line of one cell, the template that its panel copies.
-    static void CellTemplate<T>(UIDraggablePanel2 panel, string name) where T : UI2_CellViewController
+    static T CellTemplate<T>(UIDraggablePanel2 panel, string name) where T : UI2_CellViewController
+    {
+        return (T)CellTemplate(panel, name, typeof(T));
+    }
+
+    static Component CellTemplate(UIDraggablePanel2 panel, string name, Type type)
     {
         GameObject cellLine = GameObject.Placeholder(name, false);
         cellLine.transform.SetParent(panel.transform, false);
-        T cell = Part<T>(cellLine.transform, "cell");
-        cell.gameObject.AddComponent<UIDragPanelContents>();
-        cellLine.AddComponent<cUIScrollListBase>().lineCell = new[] { cell.gameObject };
+        Transform cell = Part<Transform>(cellLine.transform, "cell");
+        Component controller = cell.GetComponent(type) ?? cell.gameObject.AddComponent(type);
+        Template(panel, cellLine, cell.gameObject);
+        return controller;
+    }
+
+    // A list's template line (its cells, each a part of the list that a finger drags), the one that its panel copies, and the list's
+    // clipped area as its prefab's panel had it (issues 33, 37): five lines wide from its first line (where the panel counts its scroll
+    // from), so the panel makes a line for each that it shows and two more, which a drag gives the next items.
+    static void Template(UIDraggablePanel2 panel, GameObject cellLine, params GameObject[] cells)
+    {
+        panel.panel.clipRange = new Vector4(500f, 0f, 1000f, 400f);
+        foreach (GameObject cell in cells) cell.AddComponent<UIDragPanelContents>();
+        cellLine.AddComponent<cUIScrollListBase>().lineCell = cells;
         cellLine.SetActive(false);
         panel.TemplatePrefab = cellLine;
     }
@@ -585,13 +578,10 @@ public static class Scenes
         for (int i = 0; i < cards.Length; i++)
         {
             UI2_AlmanacCardlistCellViewControlloer card = Part<UI2_AlmanacCardlistCellViewControlloer>(cardLine.transform, "cell" + i);
-            card.gameObject.AddComponent<UIDragPanelContents>();
             CardGrades(card.View);
             cards[i] = card.gameObject;
         }
-        cardLine.AddComponent<cUIScrollListBase>().lineCell = cards;
-        cardLine.SetActive(false);
-        fish.DragPanel.TemplatePrefab = cardLine;
+        Template(fish.DragPanel, cardLine, cards);
         CellTemplate<UI2_AlmanacMapListCellViewController>(bonus.MapDragPanel, "mapLine");
         CellTemplate<UI2_AlmanacBonusListCellViewController>(bonus.BonusDragPanel, "bonusLine");
         Reward(bonus.BonusDragPanel.TemplatePrefab.transform.Find("cell"), "_reward");
@@ -631,13 +621,7 @@ public static class Scenes
         Transform reward = rank.m_rewardViewController.GetComponentsInChildren<UIViewCollection>(true)[0].transform;   // last week's reward list: six rank lines
         Part<Transform>(reward, "View"); Part<Transform>(reward, "View/BtnClose");
         for (int i = 1; i <= 6; i++) Part<Transform>(reward, "View/RewardList/" + i);
-        GameObject cellLine = GameObject.Placeholder("rankLine", false);
-        cellLine.transform.SetParent(panel.transform, false);
-        UI2_RankListCellViewControlloer cell = Part<UI2_RankListCellViewControlloer>(cellLine.transform, "cell");
-        cell.gameObject.AddComponent<UIDragPanelContents>();
-        cellLine.AddComponent<cUIScrollListBase>().lineCell = new[] { cell.gameObject };
-        cellLine.SetActive(false);
-        panel.TemplatePrefab = cellLine;
+        CellTemplate<UI2_RankListCellViewControlloer>(panel, "rankLine");
     }
 
     // The fishing battle's ranks and menu (issues 8, 16): the result's medals, the stage's rank, the caught fish's best records (a tab

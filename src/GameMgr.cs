@@ -401,7 +401,7 @@ public class GameMgr : MonoBehaviour
         TouchBlockController.Instance.isEnabled = true;
     }
 
-    // Puts a reward item into the player's marbles or inventory, tells the server and logs it; result.state 1 on success.
+    // Puts a reward item into the player's marbles, relic pieces or inventory, tells the server and logs it; result.state 1 on success.
     public IEnumerator GetRewardItemRoutine(int itemCode, int count, IEResult result, PlayerMgrScript.ActionSort action, PlayerMgrScript.ItemAction itemAction)
     {
         try
@@ -415,6 +415,11 @@ public class GameMgr : MonoBehaviour
             if (Myutility.GetMainCodeIndexByCode(itemCode) == Define.MC_DATA_MARBLE)
             {
                 request = SysMarble.RequestMarbleAdd(SysMarble.AddMarble(itemCode));
+            }
+            else if (Myutility.GetMainCodeIndexByCode(itemCode) == Define.MC_DATA_RELICPIECE)
+            {
+                SysRelic.Relic.Add(itemCode, count);   // relic pieces (the treasure sea's boxes): the six counts, sent whole
+                request = SysRelic.RequestRelicListUpdate();
             }
             else if (Define.SeparateItemTypeByItemcode(itemCode) == SYSMgr_Inventory.eItemType.USING)
             {

@@ -71,14 +71,19 @@ public class UIDraggablePanel : MonoBehaviour
 		return false;
 	}
 
-	// A finger on the content: the content follows its drags; let go, it springs back into the clipped area.
+	// A finger on the content: the content follows its drags (a spring begun while it is held, as a list's lines made again begin
+	// one, stops at the drag); let go, it springs back into the clipped area.
 	public void Press(bool pressed)
 	{
 		if (pressed) DisableSpring();
 		else RestrictWithinBounds(false);
 	}
 
-	public void Drag(Vector2 delta) { MoveRelative(new Vector3(delta.x, delta.y, 0f)); }
+	public void Drag(Vector2 delta)
+	{
+		DisableSpring();
+		MoveRelative(new Vector3(delta.x, delta.y, 0f));
+	}
 
 	// The panel has no scroll bars here: this only asks for the bounds to be measured again.
 	public void UpdateScrollbars(bool recalculateBounds)
@@ -86,12 +91,12 @@ public class UIDraggablePanel : MonoBehaviour
 		if (recalculateBounds) mCalculatedBounds = false;
 	}
 
-	// Shows the part of the content at (x, y): 0 is the left / top edge, 1 the right / bottom edge.
+	// Shows the part of the content at (x, y): 0 is the left / top edge, 1 the right / bottom edge; along an axis where the content
+	// is flat (a row of lines is, in height) the panel stays as it is.
 	public virtual void SetDragAmount(float x, float y, bool updateScrollbars)
 	{
 		DisableSpring();
 		Bounds b = bounds;
-		if (b.min.x == b.max.x || b.min.y == b.max.y) return;
 		Vector4 cr = panel.clipRange;
 		float hx = cr.z * 0.5f;
 		float hy = cr.w * 0.5f;
@@ -99,8 +104,8 @@ public class UIDraggablePanel : MonoBehaviour
 		float right = b.max.x - hx;
 		float bottom = b.min.y + hy;
 		float top = b.max.y - hy;
-		float ox = Mathf.Lerp(left, right, x);
-		float oy = Mathf.Lerp(top, bottom, y);
+		float ox = b.min.x == b.max.x ? cr.x : Mathf.Lerp(left, right, x);
+		float oy = b.min.y == b.max.y ? cr.y : Mathf.Lerp(top, bottom, y);
 		if (!updateScrollbars)
 		{
 			Transform t = mTrans != null ? mTrans : transform;
