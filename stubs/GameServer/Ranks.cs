@@ -155,7 +155,7 @@ namespace GameServer
         {
             string[] week = Operators.Read("RankRewards.tsv").Find(r => r[0] == "week");
             if (week != null) WeekSeconds = int.Parse(week[1]) * 60;
-            s_clock = new Timer(_ => { if (DateTime.UtcNow >= WeekStart.AddSeconds(WeekSeconds)) EndWeek(); }, null, 100, 100);
+            s_clock = new Timer(_ => EndWeek(), null, 100, 100);   // EndWeek looks at the clock itself
             var byCode = Answers.ByCode;
             byCode[0xF02] = (q, a, s) =>   // GS_RANK_STAGE_LIST_SCOR (week, stage, offset from 1, count)
             {
