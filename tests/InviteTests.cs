@@ -36,16 +36,8 @@ public class InviteTests : SessionTest
     [Fact]
     public void AFriendIsCheeredOnceADay()
     {
-        GameServer.Answers.Join(GameServer.Answers.MAIL + "cheer@sea.kr", "응원받이", "pw");
-        int pal = GameServer.Answers.AccID(GameServer.Answers.MAIL + "cheer@sea.kr");
-        Assert.True(GameSession.JoinAsGuest("응원단장"));
-        GameServer.Friends.Befriend(GameMgr.Instance.Player.AccID, pal);
-        PlayerLoop.Run(1f);
-        GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnFreind");
-        Assert.True(GameSession.RunUntil(() => GameObject.Find(FRIEND + "tab3/Tab") != null && RequestAsync.ReqCount == 0));
-        GameSession.Tap(FRIEND + "tab3/Tab");
+        int pal = FriendTests.OpenListWithFriend("응원단장", "cheer@sea.kr", "응원받이");
         const string CELL = FRIEND + "tab3/View/dragPanel/Grid/friendLine/cell/";
-        Assert.True(GameSession.RunUntil(() => GameSession.Label(CELL + "_lbName") == "응원받이" && RequestAsync.ReqCount == 0));
         GameSession.Tap(CELL + "_btnCheer");
         Assert.True(GameSession.RunUntil(() => GameObject.Find(CELL + "_cheerDone") != null));
         Assert.Null(GameObject.Find(CELL + "_btnCheer"));

@@ -1,7 +1,7 @@
 // The friend search and the friend requests, the invites and the cheers (issue 15): a search answers the accounts whose nickname holds the text
 // (not the searcher's own); a request is kept from the logged-in account to the account it asked; an account lists the
 // requests it was sent, and one it allows makes the two friends (the friend list: a visit to a friend's aquarium, issue 12;
-// the VS mode's friend duel and rank, issue 9).
+// the VS mode's friend duel and rank, issue 9); a friend is not asked again, and one deleted is so for both (issue 42).
 using System;
 using System.Collections.Generic;
 
@@ -9,7 +9,7 @@ namespace GameServer
 {
     public static class Friends
     {
-        public const byte ALREADY_ASKED = 5;
+        public const byte ALREADY_ASKED = 5, ALREADY_FRIEND = 6;
         static readonly HashSet<KeyValuePair<int, int>> s_requests = new HashSet<KeyValuePair<int, int>>();
 
         public static bool Asked(int from, int to) { lock (s_requests) return s_requests.Contains(new KeyValuePair<int, int>(from, to)); }
@@ -19,6 +19,7 @@ namespace GameServer
         static readonly HashSet<KeyValuePair<int, int>> s_friends = new HashSet<KeyValuePair<int, int>>();
         public static void Befriend(int a, int b) { lock (s_friends) { s_friends.Add(new KeyValuePair<int, int>(a, b)); s_friends.Add(new KeyValuePair<int, int>(b, a)); } }
         public static bool Are(int a, int b) { lock (s_friends) return s_friends.Contains(new KeyValuePair<int, int>(a, b)); }
+        public static void Unfriend(int a, int b) { lock (s_friends) { s_friends.Remove(new KeyValuePair<int, int>(a, b)); s_friends.Remove(new KeyValuePair<int, int>(b, a)); } }
 
         // A user as UserSimpleData.UnPack reads it (accID, nickname, ranking points, level, licence).
         internal static void User(PacketWriter a, KeyValuePair<int, string> u) { a.Write(u.Key).Write(u.Value).Write(Versus.Of(u.Key).Points).Write(Answers.LevelOf(u.Key)).Write((short)Answers.START_LICENCE); }
@@ -57,9 +58,10 @@ namespace GameServer
                 a.Write(Answers.SUCCESS).Write((short)found.Count);
                 foreach (var u in found) User(a, u);
             };
-            byCode[0xB0A] = (q, a, s) =>   // GS_FRIEND_PROPOSEFRIEND_ADDFRIEND: the request is kept
+            byCode[0xB0A] = (q, a, s) =>   // GS_FRIEND_PROPOSEFRIEND_ADDFRIEND: the request is kept (not to a friend)
             {
-                a.Write(Ask(Answers.CurrentAccID, q.ReadInt()) ? Answers.SUCCESS : ALREADY_ASKED);
+                int other = q.ReadInt();
+                a.Write(Are(Answers.CurrentAccID, other) ? ALREADY_FRIEND : Ask(Answers.CurrentAccID, other) ? Answers.SUCCESS : ALREADY_ASKED);
             };
             byCode[0xB0E] = (q, a, s) =>   // GS_FRIEND_ALLOWWAITFRIEND_LIST: the users who asked the logged-in account
             {
@@ -75,6 +77,7 @@ namespace GameServer
                 Befriend(me, other);
                 a.Write(Answers.SUCCESS);
             };
+            byCode[0xB16] = (q, a, s) => { Unfriend(Answers.CurrentAccID, q.ReadInt()); a.Write(Answers.SUCCESS); };   // GS_FRIEND_REMOVE_REQ: the friend's accID; the two are friends no more
             byCode[0xB14] = (q, a, s) =>   // GS_FRIEND_LIST: ExFriendData.UnPack a friend (the user, connected: the stand-in plays any account it holds, Versus.cs; its last access, no rank)
             {
                 int me = Answers.CurrentAccID;
