@@ -179,7 +179,7 @@ public static class Scenes
             Transform grid = ((Component)Get(relic.GetComponent<UI2_RelicItemDetailInfo>(), "m_grid")).transform;
             for (int i = 0; i < 7; i++) { Part<UILabel>(grid, i + "/Name"); Part<UILabel>(grid, i + "/Number"); Part<UISprite>(grid, i + "/Grade"); }
             Part<UILabel>(grid, "0/FishName"); Part<UILabel>(grid, "0/KillerRate");
-            for (int g = 1; g <= 7; g++) Part<UILabel>(relic.GetComponent<UI2_RelicItemDetailInfo>().ItemName.transform, "GRADE/GRADE_" + g + "/TEXT");
+            SlotLabels(relic.GetComponent<UI2_RelicItemDetailInfo>().ItemSlot); NameLabels(relic.GetComponent<UI2_RelicItemDetailInfo>().ItemName);
         }
     }
 
@@ -264,10 +264,7 @@ public static class Scenes
         UIDraggablePanel2 panel = lotto.GetComponentsInChildren<UI2_LottoView>(true)[0].DragPanel;
         cellLine.transform.SetParent(panel.transform, false);
         UI2_ItemSlotCellViewController cell = Part<UI2_ItemSlotCellViewController>(cellLine.transform, "cell");
-        Transform v = cell.View.transform;
-        Part<UI2_ItemSlotView>(v, "ICON/PREFAB_ITEM_ICON_1"); Part<UILabel>(v, "ICON/PREFAB_ITEM_ICON_1/ENCHANT/Label"); Part<UI2_ItemNameView>(v, "NAME/PREFAB_ITEM_NAME_1");
-        Part<UILabel>(v, "BASIC/A_LEVEL/LEVEL"); Part<UILabel>(v, "BASIC/B_EQUIP/EQUIP"); Part<UILabel>(v, "BACKGROUND/Label"); Part<UISprite>(v, "BACKGROUND/Sprite (498.psd)");
-        for (int g = 1; g <= 7; g++) Part<UILabel>(v, "NAME/PREFAB_ITEM_NAME_1/GRADE/GRADE_" + g + "/TEXT");
+        ItemCellView(cell.View.transform);
         Template(panel, cellLine, cell.gameObject);
 
         LottoMachineController machine = (LottoMachineController)Get(lotto, "m_lottoMachine");
@@ -330,8 +327,7 @@ public static class Scenes
         cellLine.transform.SetParent(panel.transform, false);
         UI2_ShopSlotCellViewController cell = Part<UI2_ShopSlotCellViewController>(cellLine.transform, "cell");
         Transform v = cell.View.transform;
-        Part<UILabel>(v, "itemSlotView/ENCHANT/Label");
-        for (int g = 1; g <= 7; g++) Part<UILabel>(v, "itemNameView/GRADE/GRADE_" + g + "/TEXT");
+        SlotLabels(cell.View.ItemSlotView); NameLabels(cell.View.ItemNameView);
         GameObject[] money = Children(Part<UI2_Price>(v, "price").transform, "money", count);
         Field(Get(cell.View, "m_price"), "m_moneyType", money);
         Template(panel, cellLine, cell.gameObject);
@@ -463,9 +459,21 @@ public static class Scenes
     // An item cell's parts: icon slot, name (in each grade's colour), level, parts, worn mark.
     static void ItemCellView(Transform v)
     {
-        Part<UI2_ItemSlotView>(v, "ICON/PREFAB_ITEM_ICON_1"); Part<UILabel>(v, "ICON/PREFAB_ITEM_ICON_1/ENCHANT/Label"); Part<UILabel>(v, "ICON/PREFAB_ITEM_ICON_1/LEVEL/Label"); Part<UI2_ItemNameView>(v, "NAME/PREFAB_ITEM_NAME_1");
+        SlotLabels(Part<UI2_ItemSlotView>(v, "ICON/PREFAB_ITEM_ICON_1")); NameLabels(Part<UI2_ItemNameView>(v, "NAME/PREFAB_ITEM_NAME_1"));
         Part<UILabel>(v, "BASIC/A_LEVEL/LEVEL"); Part<UILabel>(v, "BASIC/B_EQUIP/EQUIP"); Part<UILabel>(v, "BACKGROUND/Label"); Part<UISprite>(v, "BACKGROUND/Sprite (498.psd)");
-        for (int g = 1; g <= 7; g++) Part<UILabel>(v, "NAME/PREFAB_ITEM_NAME_1/GRADE/GRADE_" + g + "/TEXT");
+    }
+
+    // An item's icon slot's labels: its enchant (+N), marble level (Lv N) and count (xN).
+    static UI2_ItemSlotView SlotLabels(UI2_ItemSlotView slot)
+    {
+        foreach (string label in new[] { "ENCHANT/Label", "LEVEL/Label", "COUNT/Label" }) Part<UILabel>(slot.transform, label);
+        return slot;
+    }
+
+    // An item's name view's labels: the name in each grade's colour.
+    static void NameLabels(UI2_ItemNameView name)
+    {
+        for (int g = 1; g <= 7; g++) Part<UILabel>(name.transform, "GRADE/GRADE_" + g + "/TEXT");
     }
 
     // The marble socket shop (issue 13, "03_UI_SOCKET"): four tabs ("BOTTOM/BODY/<tab>/Tab" and ".../View"): holes (an item's
@@ -476,7 +484,7 @@ public static class Scenes
         UI2_MarbleSocketEditViewController edit = Part<UI2_MarbleSocketEditViewController>(ui.transform, UI2_ViewCode.Shop_MarbleEdit.ToString());
         Transform root = edit.transform, body = Part<Transform>(root, "03_UI_SOCKET/BOTTOM/BODY");
         Part<UI2_MarbleTopStateView_AddBack>(root, "03_UI_SOCKET/TOP/PREFAB_TOP_BACK");
-        Field(Collection(edit), "uiList", new[] { Part<Transform>(root, "ENCHANT_EFFECT_POPUP").gameObject, Part<UI2_ItemSlotView>(root, "ENCHANT_EFFECT_POPUP/ENCHANT_ITEM_SLOT").gameObject });
+        Field(Collection(edit), "uiList", new[] { Part<Transform>(root, "ENCHANT_EFFECT_POPUP").gameObject, SlotLabels(Part<UI2_ItemSlotView>(root, "ENCHANT_EFFECT_POPUP/ENCHANT_ITEM_SLOT")).gameObject });
         foreach (string tab in new[] { "A_TAB_HOLE", "B_TAB_EQUIP", "C_TAB_ENCHANT", "D_TAB_COMPOSITION" })
         {
             Part<Transform>(body, tab + "/Tab");
@@ -492,8 +500,7 @@ public static class Scenes
         UI2_MarbleDetailInfo marble = Part<UI2_MarbleDetailInfo>(enchant, "PREFAB_MARBLE_INFO_1");
         Transform state = ((GameObject)Get(marble, "m_statuseInfo")).transform;
         Part<UILabel>(state, "TEXT"); Part<UILabel>(state, "TITLE");
-        Part<UILabel>(((GameObject)Get(marble, "m_statuseInfo_level")).transform, "TEXT"); Part<UILabel>(marble.ItemSlot.transform, "LEVEL/Label");
-        for (int g = 1; g <= 7; g++) Part<UILabel>(marble.ItemName.transform, "GRADE/GRADE_" + g + "/TEXT");
+        Part<UILabel>(((GameObject)Get(marble, "m_statuseInfo_level")).transform, "TEXT"); SlotLabels(marble.ItemSlot); NameLabels(marble.ItemName);
         Part<Transform>(enchant, "BUY/BUTTON_BUY_PRICE"); Part<UI2_ButtonCounter>(enchant, "ENCHANT_MARBLE/MARBLE/BTNZ"); Part<Transform>(enchant, "ENCHANT_EFFECT/LEVELUP");
         Transform composition = Part<Transform>(body, "D_TAB_COMPOSITION/View");
         foreach (string slot in new[] { "MARBLE_1", "MARBLE_2", "MARBLE_RESULT" })
@@ -669,9 +676,7 @@ public static class Scenes
         Field(detail, "m_statuseInfoList", rows);
         Field(detail, "m_grid", grid.GetComponent<UIGrid>());
         Part<UIDraggablePanel>(d, "DETAIL"); Part<UIPanel>(d, "DETAIL"); Part<BoxCollider>(d, "DETAIL/INFO");
-        Part<UILabel>(((UI2_ItemSlotView)Get(detail, "m_itemSlot")).transform, "ENCHANT/Label");
-        Transform name = ((UI2_ItemNameView)Get(detail, "m_itemName")).transform;
-        for (int g = 1; g <= 7; g++) Part<UILabel>(name, "GRADE/GRADE_" + g + "/TEXT");
+        SlotLabels((UI2_ItemSlotView)Get(detail, "m_itemSlot")); NameLabels((UI2_ItemNameView)Get(detail, "m_itemName"));
     }
 
     // A price: a widget a money kind (gold, cash, ...).
@@ -794,7 +799,7 @@ public static class Scenes
         string[] kinds = { "CASH", "CLEAN", "NORMALCOUPON", "PREMIUMCOUPON", "EXP", "GOLD", "STAMINA" };
         GameObject[] parts = new GameObject[kinds.Length + 1];
         for (int i = 0; i < kinds.Length; i++) parts[i] = Part<UILabel>(reward.transform, kinds[i] + "/TEXT").transform.parent.gameObject;
-        parts[kinds.Length] = Part<UI2_ItemSlotView>(reward.transform, "ITEM").gameObject;
+        parts[kinds.Length] = SlotLabels(Part<UI2_ItemSlotView>(reward.transform, "ITEM")).gameObject;
         Field(reward.GetComponentsInChildren<UIViewCollection>(true)[0], "uiList", parts);
         return reward;
     }
@@ -843,9 +848,10 @@ public static class Scenes
         Part<Transform>(Part<UI2_BattleResultViewController>(ui, UI2_ViewCode.BattleResult.ToString()).GetComponentsInChildren<UI2_BattleResultView>(true)[0].BtnSell.transform, "JACKPOT");   // the catch's result
         AquariumList(UI2_UIManager.Instance);   // the result's keep: the list of aquariums (issue 12)
         UI2_BattleCastingView cast = Part<UI2_BattleCastingViewController>(ui, UI2_ViewCode.BattleCasting.ToString()).GetComponentsInChildren<UI2_BattleCastingView>(true)[0];
-        Paths(cast.transform, "LEFT/BAIT/PREFAB_ITEM_ICON_2", "LEFT/BAIT/NAME/PREFAB_ITEM_NAME_1", "LEFT/BAIT/INFO/A_LEVEL/Label", "LEFT/BAIT/INFO/A_LEVEL/STAT", "LEFT/BAIT/BUTTON_BUY/Button", "LEFT/BAIT/AUTO",
+        SlotLabels(Part<UI2_ItemSlotView>(cast.transform, "LEFT/BAIT/PREFAB_ITEM_ICON_2")); NameLabels(Part<UI2_ItemNameView>(cast.transform, "LEFT/BAIT/NAME/PREFAB_ITEM_NAME_1"));   // the chosen bait, and each of the list's
+        Paths(cast.transform, "LEFT/BAIT/INFO/A_LEVEL/Label", "LEFT/BAIT/INFO/A_LEVEL/STAT", "LEFT/BAIT/BUTTON_BUY/Button", "LEFT/BAIT/AUTO",
             "BOTTOM/CASTING/BAIT_LIST/BUTTON/BUTTON_LEFT", "BOTTOM/CASTING/BAIT_LIST/BUTTON/BUTTON_RIGHT", "BOTTOM/CASTING/BAIT_LIST/PAGE/Label");
-        for (int i = 1; i <= 8; i++) Paths(cast.transform, "BOTTOM/CASTING/BAIT_LIST/LIST/" + i + "/PREFAB_ITEM_ICON_1/SELECT");
+        for (int i = 1; i <= 8; i++) { SlotLabels(Part<UI2_ItemSlotView>(cast.transform, "BOTTOM/CASTING/BAIT_LIST/LIST/" + i + "/PREFAB_ITEM_ICON_1")); Paths(cast.transform, "BOTTOM/CASTING/BAIT_LIST/LIST/" + i + "/PREFAB_ITEM_ICON_1/SELECT"); }
         Paths(cast.BtnAutoMode.transform, "ON", "OFF");
         VersusBattle(ui, boatView);
         foreach (GameObject info in new[] { boatView.ChampionShipObject, cast.ChampionShipObject }) info.AddComponent<UI2_Battle_ChampionShipInfo>();   // the championship's part (issue 27)
@@ -986,8 +992,7 @@ public static class Scenes
         RollList roll = Part<RollList>(result, "VIEW/ItemSlot");
         GameObject cell = (GameObject)Get(roll, "cellObj");
         Transform cellParts = Collection(cell.AddComponent<UI2_ItemScoreCellView>()).transform;
-        Part<UILabel>(cellParts, "LB_Score"); Reward(cellParts, "Icon"); Part<UI2_ItemNameView>(cellParts, "Name");
-        for (int g = 1; g <= 7; g++) Part<UILabel>(cellParts, "Name/GRADE/GRADE_" + g + "/TEXT");
+        Part<UILabel>(cellParts, "LB_Score"); Reward(cellParts, "Icon"); NameLabels(Part<UI2_ItemNameView>(cellParts, "Name"));
         Part<UI2_BattleMiniMapViewController>(ui.transform, UI2_ViewCode.MINIMAP.ToString());
     }
 
