@@ -810,7 +810,7 @@ public static class Scenes
         PlayerAvataController avatar = scene.Player.GetComponent<PlayerAvataController>();
         CsRunFishMovements fishMove = scene.fish.GetComponent<CsRunFishMovements>();
         avatar.m_mainCamera.SetActive(false); fishMove.m_csMainCamera.gameObject.SetActive(false);   // one main camera in the scene
-        avatar.m_mainCamera = scene.cameras[0].gameObject; fishMove.m_csMainCamera = scene.cameras[0].GetComponent<ThirdPersonCamera_Mode>();
+        avatar.m_mainCamera = scene.cameras[0].gameObject; fishMove.m_csMainCamera = scene.cameras[0].GetComponent<ThirdPersonCamera_Sea>();   // its one follower, the sea's, which the fever turns too
         avatar.bait.SetActive(false); avatar.bait = scene.bait;   // the player's bait is the scene's
         foreach (Component c in new Component[] { avatar, fishMove })   // each cut of the fight's direction: its two tracked objects
             foreach (System.Reflection.FieldInfo f in c.GetType().GetFields())

@@ -173,6 +173,25 @@ public class FishingTests : SessionTest
         Assert.Equal(Myutility.ConvertCodeToInt(Define.MC_DATA_FISH, 10), FishingSceneController.Instance.m_fishData.fishBasecode);
     }
 
+    // After a fever (the wind marble worn) the camera follows the fish again: the next cast's hook tapped is judged as the first,
+    // and the fish is hooked and fought.
+    [Fact]
+    public void AfterAFeverTheNextHookIsJudged()
+    {
+        NoteGameTests.Fever("피버뒤낚시꾼");
+        Assert.True(GameSession.RunUntil(() =>   // a new record's ranks closed, the fish sold
+        {
+            if (GameObject.Find("/UI2_UIManager/RANK_FISH/view/btnClose") != null) GameSession.Tap("/UI2_UIManager/RANK_FISH/view/btnClose");
+            else if (GameObject.Find("/UI2_UIManager/BattleResult/view/btnSell") != null) GameSession.Tap("/UI2_UIManager/BattleResult/view/btnSell");
+            return GameObject.Find(CAST + "casting/btnCast") != null;
+        }));
+        Cast(Define.BAIT_LIST[0]);
+        Assert.True(GameSession.RunUntil(HookShows));
+        GameSession.Tap(HOOK);
+        FishScript fish = FishingSceneController.Instance.fish.GetComponent<FishScript>();
+        Assert.True(GameSession.RunUntil(() => fish.currentHP < fish.MaxHP));
+    }
+
     const string NOTE = "/FishingSceneController/ui_Note/Clone/note_nor(Clone)";
 
     // A note is judged by the tap's time in its one-second ring: at once bad (little damage), at two thirds good, near the
