@@ -181,4 +181,23 @@ public class MarbleTests : SessionTest
         Assert.Equal(0L, Marbles.SocketsOf(AccID)[0].MarbleID[0]);
         Assert.False(GameMgr.Instance.SysMarble.FindMarbleByID(5).isEquip);
     }
+
+    // A relic held (an equip item in the cloth list, code KE001) has no socket: the socket shop opens past it, the hole tab
+    // lists the shirt, and each of the four tabs shows.
+    [Fact]
+    public void TheSocketShopOpensWithARelicHeld()
+    {
+        const int RELIC = 16400010;
+        OpenSocketShop(acc =>
+        {
+            Items.Give(acc, 78, RELIC);
+            Treasure.GiveRelic(acc, new Treasure.RelicItem { ID = 1, ItemID = 78, Code = RELIC, Level = 1, States = new[] { 100, 100, 100, 100, 100, 100 } });
+        });
+        Assert.Equal("낡은 셔츠", GameSession.Label(Cell(BODY + "A_TAB_HOLE" + LIST, 0) + "/cellView/NAME/PREFAB_ITEM_NAME_1/GRADE/GRADE_2/TEXT"));
+        foreach (string tab in new[] { "B_TAB_EQUIP", "C_TAB_ENCHANT", "D_TAB_COMPOSITION", "A_TAB_HOLE" })
+        {
+            GameSession.Tap(BODY + tab + "/Tab");
+            Assert.True(GameSession.RunUntil(() => GameObject.Find(BODY + tab + "/View") != null));
+        }
+    }
 }
