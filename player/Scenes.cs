@@ -174,12 +174,6 @@ public static class Scenes
             Part<UI2_ButtonCounter>(tab, "Btn_Count"); Price(Part<UI2_Price>(tab, "Price"));
             UI2_AllItemDetailInfo info = Part<UI2_AllItemDetailInfo>(tab, "Info/ItemInfo");
             ItemDetail(info);
-            Transform relic = ((Component)Get(info, "m_relicItemInfo")).transform;
-            Part<UIPanel>(relic, "RELICS"); Part<UIDraggablePanel>(relic, "RELICS"); Part<BoxCollider>(relic, "RELICS/GRID");
-            Transform grid = ((Component)Get(relic.GetComponent<UI2_RelicItemDetailInfo>(), "m_grid")).transform;
-            for (int i = 0; i < 7; i++) { Part<UILabel>(grid, i + "/Name"); Part<UILabel>(grid, i + "/Number"); Part<UISprite>(grid, i + "/Grade"); }
-            Part<UILabel>(grid, "0/FishName"); Part<UILabel>(grid, "0/KillerRate");
-            SlotLabels(relic.GetComponent<UI2_RelicItemDetailInfo>().ItemSlot); NameLabels(relic.GetComponent<UI2_RelicItemDetailInfo>().ItemName);
         }
     }
 
@@ -651,13 +645,21 @@ public static class Scenes
         return new[] { Part<UI2_BattleFishRankListRank>(tab, "rank1"), Part<UI2_BattleFishRankListRank>(tab, "rank2"), Part<UI2_BattleFishRankListRank>(tab, "rank3") };
     }
 
-    // An item's detail (the info popup's): its icon, name, level, parts and the rows of its stats.
+    // An item's detail (the info popup's): its icon, name, level, parts and the rows of its stats; a relic's, its own view.
     static void ItemDetail(UI2_AllItemDetailInfo collection)
     {
         Myutility.SafeActive((Component)Get(collection, "m_itemInfo"), false);   // wired past the depth limit: made again whole
         UI2_ItemDetailInfo detail = Part<UI2_ItemDetailInfo>(collection.transform, "itemDetail");
         Field(collection, "m_itemInfo", detail);
         Detail(detail);
+        Myutility.SafeActive((Component)Get(collection, "m_relicItemInfo"), false);   // a relic's, made again whole too: its stats' grid, slot and name
+        UI2_RelicItemDetailInfo relic = Part<UI2_RelicItemDetailInfo>(collection.transform, "relicDetail");
+        Field(collection, "m_relicItemInfo", relic);
+        Part<UIPanel>(relic.transform, "RELICS"); Part<UIDraggablePanel>(relic.transform, "RELICS"); Part<BoxCollider>(relic.transform, "RELICS/GRID");
+        Transform grid = ((Component)Get(relic, "m_grid")).transform;
+        for (int i = 0; i < 7; i++) { Part<UILabel>(grid, i + "/Name"); Part<UILabel>(grid, i + "/Number"); Part<UISprite>(grid, i + "/Grade"); }
+        Part<UILabel>(grid, "0/FishName"); Part<UILabel>(grid, "0/KillerRate");
+        SlotLabels(relic.ItemSlot); NameLabels(relic.ItemName);
     }
 
     // An item's detail view: its state rows (each with the value after an enchant), slot and name in each grade.

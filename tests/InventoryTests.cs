@@ -86,4 +86,25 @@ public class InventoryTests : SessionTest
         Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
         Assert.Equal(77L, GameServer.Items.Parts(GameMgr.Instance.Player.AccID, GameMgr.Instance.Player.SelectCharacter)[Define.MC_DATA_TOP]);
     }
+
+    [Fact]
+    public void ARelicHeldShowsItsOwnInfoAndIsWorn()
+    {
+        LoginWithShirt(acc =>
+        {
+            GameServer.Items.Give(acc, 78, 16400010);
+            GameServer.Treasure.GiveRelic(acc, new GameServer.Treasure.RelicItem { ID = 1, ItemID = 78, Code = 16400010, Level = 1, States = new[] { 100, 100, 100, 100, 100, 100 } });
+        });
+        PlayerLoop.Run(1f);
+        GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnInventory");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/Inventory/view/tab0/dragPanel/Grid/cell_1/cell") != null));
+        GameSession.Tap("/UI2_UIManager/Inventory/view/tab0/dragPanel/Grid/cell_1/cell");
+        const string RELIC = POPUP + "iteminfoCollection/relicDetail/";
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(RELIC + "labelWearParts") == "모자"));
+        Assert.Equal("낡은 투구", GameSession.Label(RELIC + "itemName/GRADE/GRADE_2/TEXT"));
+        GameSession.Tap(POPUP + "btnWear");
+        Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/Inventory/view/labelSlotCount") == "1/12"));
+        Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
+        Assert.Contains(78L, GameServer.Items.Parts(GameMgr.Instance.Player.AccID, GameMgr.Instance.Player.SelectCharacter));
+    }
 }
