@@ -87,14 +87,17 @@ public class InventoryTests : SessionTest
         Assert.Equal(77L, GameServer.Items.Parts(GameMgr.Instance.Player.AccID, GameMgr.Instance.Player.SelectCharacter)[Define.MC_DATA_TOP]);
     }
 
+    // The server holds a relic (KE001, an equip item in the cloth list) for the account, as the relic shop's exchange leaves it.
+    internal static void GiveRelic(int acc)
+    {
+        GameServer.Items.Give(acc, 78, 16400010);
+        GameServer.Treasure.GiveRelic(acc, new GameServer.Treasure.RelicItem { ID = 1, ItemID = 78, Code = 16400010, Level = 1, States = new[] { 100, 100, 100, 100, 100, 100 } });
+    }
+
     [Fact]
     public void ARelicHeldShowsItsOwnInfoAndIsWorn()
     {
-        LoginWithShirt(acc =>
-        {
-            GameServer.Items.Give(acc, 78, 16400010);
-            GameServer.Treasure.GiveRelic(acc, new GameServer.Treasure.RelicItem { ID = 1, ItemID = 78, Code = 16400010, Level = 1, States = new[] { 100, 100, 100, 100, 100, 100 } });
-        });
+        LoginWithShirt(GiveRelic);
         PlayerLoop.Run(1f);
         GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnInventory");
         Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/Inventory/view/tab0/dragPanel/Grid/cell_1/cell") != null));

@@ -187,12 +187,7 @@ public class MarbleTests : SessionTest
     [Fact]
     public void TheSocketShopOpensWithARelicHeld()
     {
-        const int RELIC = 16400010;
-        OpenSocketShop(acc =>
-        {
-            Items.Give(acc, 78, RELIC);
-            Treasure.GiveRelic(acc, new Treasure.RelicItem { ID = 1, ItemID = 78, Code = RELIC, Level = 1, States = new[] { 100, 100, 100, 100, 100, 100 } });
-        });
+        OpenSocketShop(InventoryTests.GiveRelic);
         Assert.Equal("낡은 셔츠", GameSession.Label(Cell(BODY + "A_TAB_HOLE" + LIST, 0) + "/cellView/NAME/PREFAB_ITEM_NAME_1/GRADE/GRADE_2/TEXT"));
         foreach (string tab in new[] { "B_TAB_EQUIP", "C_TAB_ENCHANT", "D_TAB_COMPOSITION", "A_TAB_HOLE" })
         {
