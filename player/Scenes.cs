@@ -433,7 +433,7 @@ public static class Scenes
         Part<UILabel>(((UI2_ItemInfoPopupView)Get(inven.InfoPopupViewController, "m_view")).BtnEnchant.transform, "Label");
         Field(inven, "m_tabButtons", Children(obj.transform.Find("view"), "btnTab", 5));
         UI2_PartsItemSlotView[] parts = new UI2_PartsItemSlotView[8];   // the parts worn (head .. reel), a slot each
-        for (int i = 0; i < parts.Length; i++) parts[i] = Part<UI2_PartsItemSlotView>(obj.transform, "view/parts" + i);
+        for (int i = 0; i < parts.Length; i++) SlotLabels((parts[i] = Part<UI2_PartsItemSlotView>(obj.transform, "view/parts" + i)).View);
         Field(inven, "m_partsItemViews", parts);
         MarbleEdit(ui);
         UI2_ItemEnchantViewController enchant = Part<UI2_ItemEnchantViewController>(ui.transform, UI2_ViewCode.ITEMENCHANT.ToString());   // the item's enchant screen
@@ -442,6 +442,7 @@ public static class Scenes
         Detail(enchantView.ItemDetailInfo);
         Transform effect = ((GameObject)Get(enchant, "m_effectView")).transform;
         effect.GetComponent<UIObjectSelect>().Init(Part<Transform>(effect, "FAIL").gameObject, Part<Transform>(effect, "SUCCESS").gameObject);
+        foreach (string part in new[] { "SUCCESS", "FAIL" }) SlotLabels((UI2_ItemSlotView)Get(enchant, "_" + part.ToLower() + "_effectItemSlots")).transform.SetParent(effect.Find(part), false);   // the item shown with its effect
     }
 
     // A list of item cells: its line of one cell, the template that its panel copies.

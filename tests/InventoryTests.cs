@@ -85,13 +85,14 @@ public class InventoryTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameObject.Find(TOP + "/female_top-002_001") != null));
         Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
         Assert.Equal(77L, GameServer.Items.Parts(GameMgr.Instance.Player.AccID, GameMgr.Instance.Player.SelectCharacter)[Define.MC_DATA_TOP]);
+        Assert.Equal("+2", GameSession.Label("/UI2_UIManager/Inventory/view/parts1/view/ENCHANT/Label"));   // the worn slot shows its enchant
     }
 
     // The server holds a relic (KE001, an equip item in the cloth list) for the account, as the relic shop's exchange leaves it.
     internal static void GiveRelic(int acc)
     {
         GameServer.Items.Give(acc, 78, 16400010);
-        GameServer.Treasure.GiveRelic(acc, new GameServer.Treasure.RelicItem { ID = 1, ItemID = 78, Code = 16400010, Level = 1, States = new[] { 100, 100, 100, 100, 100, 100 } });
+        GameServer.Treasure.GiveRelic(acc, new GameServer.Treasure.RelicItem { ID = 1, ItemID = 78, Code = 16400010, Level = 1, States = new[] { 5000, 5000, 5000, 5000, 5000, 5000 } });
     }
 
     [Fact]

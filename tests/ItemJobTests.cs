@@ -52,12 +52,13 @@ public class ItemJobTests : SessionTest
 
     const string ENCHANT = "/UI2_UIManager/ITEMENCHANT/";
 
-    // Taps the normal enchant with the roll given and waits until its effect is over.
-    static void Enchant(int roll)
+    // Taps the normal enchant with the roll given and waits until its effect, which shows the item's enchant, is over.
+    static void Enchant(int roll, string shown)
     {
         s_rng.SetValue(null, new Roll(roll));
         GameSession.Tap(ENCHANT + "view/btnNormalEnchant");
         Assert.True(GameSession.RunUntil(() => GameObject.Find(ENCHANT + "effectView") != null));
+        Assert.Equal(shown, GameSession.Label(ENCHANT + (roll >= 63 ? "effectView/FAIL/_fail" : "effectView/SUCCESS/_success") + "_effectItemSlots/ENCHANT/Label"));
         Assert.True(GameSession.RunUntil(() => GameObject.Find(ENCHANT + "effectView") == null && RequestAsync.ReqCount == 0));
     }
 
@@ -72,11 +73,11 @@ public class ItemJobTests : SessionTest
         GameSession.Tap(InventoryTests.POPUP + "btnEnchant");
         Assert.True(GameSession.RunUntil(() => GameObject.Find(ENCHANT + "view/btnNormalEnchant") != null));
         Assert.Equal("299", GameSession.Label(ENCHANT + "view/btnNormalEnchant/PRICE/PREFAB_PRICE_1/money0/lebelPrice"));
-        Enchant(63);
+        Enchant(63, "+2");
         Assert.Equal("+2", GameSession.Label(ENCHANT + "view/itemDetailInfo/itemSlot/ENCHANT/Label"));
         Assert.Equal("701", GameSession.Label(INVEN + "view/topView/labelGold"));
         Assert.Equal(2, GameServer.Items.Of(GameMgr.Instance.Player.AccID).Find(e => e.ID == 77).Enchant);
-        Enchant(62);
+        Enchant(62, "+2");
         Assert.Equal("+3", GameSession.Label(ENCHANT + "view/itemDetailInfo/itemSlot/ENCHANT/Label"));
         Assert.Equal("402", GameSession.Label(INVEN + "view/topView/labelGold"));
         Assert.Equal(3, GameServer.Items.Of(GameMgr.Instance.Player.AccID).Find(e => e.ID == 77).Enchant);

@@ -219,6 +219,7 @@ public class TreasureTests : SessionTest
         GameSession.Tap(TAB + "Btn_Exchange");
         Assert.True(GameSession.RunUntil(() => GameServer.Treasure.RelicsOf(acc).Count == 1 && GameServer.Treasure.RelicPiecesOf(acc)[0] == 2));
         Assert.Equal(GameServer.Treasure.RelicsOf(acc)[0].ItemID, GameMgr.Instance.SysRelic.RelicItemList[0].itemID);   // the relic is an equip item too
+        Assert.All(GameServer.Treasure.RelicsOf(acc)[0].States, v => Assert.NotEqual(0, v / 1000));   // its six states drawn from its row, shown in whole units
         Assert.True(GameSession.RunUntil(() => GameSession.Label(TAB + "RelicObj_1/Lb_Count") == "2"));
         Assert.True(GameSession.RunUntil(() => Program.Show().Contains("\"교환이 완료되었습니다.\"")));
     }
@@ -227,7 +228,7 @@ public class TreasureTests : SessionTest
 
     static void GiveRelic(int acc)
     {
-        GameServer.Treasure.GiveRelic(acc, new GameServer.Treasure.RelicItem { ID = 1, ItemID = 77, Code = RELIC, KillerRate = 1000, Level = 1, States = new[] { 100, 100, 100, 100, 100, 100 } });
+        GameServer.Treasure.GiveRelic(acc, new GameServer.Treasure.RelicItem { ID = 1, ItemID = 77, Code = RELIC, KillerRate = 1000, Level = 1, States = new[] { 5000, 5000, 5000, 5000, 5000, 5000 } });
     }
 
     // The enchant tab lists the relics held: five pieces counted in raise the chosen relic to level 2 for gold; the server keeps it.
