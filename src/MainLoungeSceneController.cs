@@ -64,6 +64,7 @@ public class MainLoungeSceneController : MonoBehaviour, IF_SceneRelease
         }
         else
         {
+            gm.Player.SetAllOptionSetup();   // the chosen character's options, as its select sets them up (the player's updates wait for them)
             uiMgr.ShowUI(UI2_ViewCode.MainLoungeView);
         }
         gm.Sceneloader.CompleteInitialize();

@@ -75,11 +75,7 @@ public class SecondLoginTests : SessionTest
         GameMgr.Instance.Player.ProcessStaminaWithAddValue(-3);
         GameMgr.Instance.Player.UpdateUserInfo();
         Assert.True(GameSession.RunUntil(() => GameObject.Find(LOUNGE + "topView/btnMenue") != null && RequestAsync.ReqCount == 0));
-        LogOut();
-        GameSession.Type(GameSession.LOGIN_VIEW + "inputID", id);
-        GameSession.Type(GameSession.LOGIN_VIEW + "inputPassword", "pw");
-        GameSession.Tap(GameSession.LOGIN_VIEW + "btnLogin");
-        Assert.True(GameSession.ToTheLounge());
+        LogOutAndIn(id);
         Assert.True(GameSession.RunUntil(() => GameSession.Label(LOUNGE + "topView/labelGold") == "2,600"));
         Assert.Equal("0", GameSession.Label(LOUNGE + "topView/labelCash"));
         Assert.Equal("7/10", GameSession.Label(LOUNGE + "topView/widgetStamina/labelStamina"));
@@ -87,5 +83,21 @@ public class SecondLoginTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameSession.Label("/UI2_UIManager/Inventory/view/labelSlotCount") == "0/15"));
         Assert.Null(GameObject.Find(InventoryTests.CELL));
         Assert.Equal(77L, GameMgr.Instance.Inventory.FindPartsItemByparsIndex((int)DefineEnum.eParts.TOP).itemID);
+
+        GameSession.Tap("/UI2_UIManager/Inventory/view/topView/btnBack");   // the character already chosen, its updates go out as well
+        GameMgr.Instance.Player.ProcessStaminaWithAddValue(-1);
+        GameMgr.Instance.Player.UpdateUserInfo();
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(LOUNGE + "topView/btnMenue") != null && RequestAsync.ReqCount == 0));
+        LogOutAndIn(id);
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(LOUNGE + "topView/widgetStamina/labelStamina") == "6/10"));
+    }
+
+    static void LogOutAndIn(string id)
+    {
+        LogOut();
+        GameSession.Type(GameSession.LOGIN_VIEW + "inputID", id);
+        GameSession.Type(GameSession.LOGIN_VIEW + "inputPassword", "pw");
+        GameSession.Tap(GameSession.LOGIN_VIEW + "btnLogin");
+        Assert.True(GameSession.ToTheLounge());
     }
 }
