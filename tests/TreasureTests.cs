@@ -224,18 +224,11 @@ public class TreasureTests : SessionTest
         Assert.True(GameSession.RunUntil(() => Program.Show().Contains("\"교환이 완료되었습니다.\"")));
     }
 
-    const int RELIC = 16400010;   // KE001, a relic head enchanted with the first relic piece kind (ten exp a piece, level 2 at fifty)
-
-    static void GiveRelic(int acc)
-    {
-        GameServer.Treasure.GiveRelic(acc, new GameServer.Treasure.RelicItem { ID = 1, ItemID = 77, Code = RELIC, KillerRate = 1000, Level = 1, States = new[] { 5000, 5000, 5000, 5000, 5000, 5000 } });
-    }
-
     // The enchant tab lists the relics held: five pieces counted in raise the chosen relic to level 2 for gold; the server keeps it.
     [Fact]
     public void RelicPiecesEnchantARelic()
     {
-        int acc = OpenRelicShop(7, GiveRelic);
+        int acc = OpenRelicShop(7, InventoryTests.GiveRelic);   // KE001, enchanted with the first relic piece kind (ten exp a piece, level 2 at fifty)
         GameSession.Tap(RELICS + "view/btnTab1");
         const string TAB = RELICS + "enchantTab/uicollection/";
         GameSession.Tap(TAB + "ListWindow/Grid/itemLine/cell");
@@ -250,7 +243,7 @@ public class TreasureTests : SessionTest
     [Fact]
     public void ARelicIsReStated()
     {
-        int acc = OpenRelicShop(3, GiveRelic);
+        int acc = OpenRelicShop(3, InventoryTests.GiveRelic);
         GameSession.Tap(RELICS + "view/btnTab2");
         const string TAB = RELICS + "reStateTab/uicollection/";
         GameSession.Tap(TAB + "ListWindow/Grid/itemLine/cell");
@@ -265,7 +258,7 @@ public class TreasureTests : SessionTest
     [Fact]
     public void RelicsNeedTheirPieces()
     {
-        int acc = OpenRelicShop(3, GiveRelic);
+        int acc = OpenRelicShop(3, InventoryTests.GiveRelic);
         GameSession.Tap(RELICS + "relicTab/uicollection/Btn_Exchange");
         Assert.True(GameSession.RunUntil(() => Program.Show().Contains("\"유물 조각이 부족합니다.\"")));
         GameSession.Tap("/GameMgr/PopupLayer80/POPUP_ONE/mainBtn");
