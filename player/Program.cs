@@ -31,7 +31,9 @@ public static class Program
         switch (parts[0])
         {
             case "wait":
-                Frames(parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : 1f);
+                float waitSeconds = 1f;
+                if (parts.Length > 1 && !float.TryParse(parts[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out waitSeconds)) { Console.WriteLine("wait SECONDS"); break; }
+                Frames(waitSeconds);
                 break;
             case "show":
                 Console.Write(Show());
@@ -48,7 +50,10 @@ public static class Program
                 break;
             case "drag":
                 if (parts.Length != 3) { Console.WriteLine("drag DX DY"); break; }
-                UICamera.Drag(new Vector2(float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture)));
+                float dragX, dragY;
+                if (!float.TryParse(parts[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dragX)
+                    || !float.TryParse(parts[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dragY)) { Console.WriteLine("drag DX DY"); break; }
+                UICamera.Drag(new Vector2(dragX, dragY));
                 Frames(0f);
                 break;
             case "tap":
