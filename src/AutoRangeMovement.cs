@@ -23,7 +23,7 @@ public class AutoRangeMovement : MonoBehaviour
 		if(Vector3.Distance(transform.position,rndShift) > 0.1f)
 		{
 			transform.position = Vector3.MoveTowards(transform.position, rndShift, Time.deltaTime*speed*GlobalEventHandler.timeScale);
-			Quaternion s = Quaternion.LookRotation(rndShift - transform.position*GlobalEventHandler.timeScale);
+			Quaternion s = Quaternion.LookRotation(rndShift - transform.position);
 			transform.rotation = Quaternion.Lerp(transform.rotation, s, Time.deltaTime*speed*GlobalEventHandler.timeScale);
 		}
 		else
