@@ -83,7 +83,7 @@ public class BigFishingZone : MonoBehaviour
         Vector2 chk = new Vector2(dir.x, dir.z);
 
 
-        float dist = chk.sqrMagnitude;
+        float dist = chk.magnitude;
 
         if (m_isApper)
         {
