@@ -568,6 +568,16 @@ public class CharacterCostumScript : MonoBehaviour, IF_CameraMove
                 first = item.GetAttribute(ItemData.eShort.Obj_Firtst);
                 second = item.GetAttribute(ItemData.eShort.Obj_Second);
                 _rodEffectType = TYPE_ROD_NONEFFECT;
+                int reelCode = _partsList[(int)eInventPart.Line_Wheel];
+                if (reelCode != 0)
+                {
+                    ItemData reelItem = GameMgr.Instance.Database.FindData<ItemData>(reelCode);
+                    generator.ChangeElement(equipCategory[1], GetObjectName(m_characterType, equipCategory[1], reelItem.GetAttribute(ItemData.eShort.Obj_Firtst), reelItem.GetAttribute(ItemData.eShort.Obj_Second)));
+                }
+                else
+                {
+                    generator.ChangeElement(equipCategory[1], GetObjectName(m_characterType, equipCategory[1], 1, 1));
+                }
             }
             
             string category = equipCategory[0];
