@@ -2682,7 +2682,7 @@ public class CsNoteManager : MonoBehaviour, ILog
         int addDmgRate = 0;
         int activeDmg = marbleSkillMgr.GetActiveValue(eNewState.SWING_ATK);
 
-        this.JudgeSwingDmg(nJudge, this.ConvertRateToAddRate(rateValue), addDmgRate, activeDmg);
+        this.JudgeSwingDmg(nJudge, this.ConvertRateToAddRate(rateValue) + addDmg, addDmgRate, activeDmg);
 
         this.CurrState = CsRunNote.STATE_TURN;
 
@@ -4149,12 +4149,15 @@ public class CsNoteManager : MonoBehaviour, ILog
         {
             m_addAllNoteDamageRate = 0;
             m_addFeverGage = 0;
+            m_addFeverTime = 0;
             m_addNoteDelay = 0;
             m_addGoldRate = 0;
             m_addMissDist = 0;
             m_addSlideNoteDamageRate = 0;
             m_addSwingNoteDamageRate = 0;
             m_addHoldNoteDamageRate = 0;
+            m_addallNoteDamageRate_75Dist = 0;
+            m_addMissDist_75Dist = 0;
 
             m_FISHING_ACTIVE_DOUBLENOTE_DOT_RATE.Reset();
             m_FISHING_ACTIVE_HALFHP_DOT_RATE.Reset();
