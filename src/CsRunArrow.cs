@@ -45,6 +45,7 @@ public class CsRunArrow : MonoBehaviour
         SoundInit();
 
 		m_nOnStart 		= false;
+		m_vTouch		= Vector2.zero;
 		Cs_NoteMgr		= FishingSceneController.Instance.Cs_NoteMgr;
 	}
 

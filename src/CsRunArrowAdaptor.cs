@@ -32,6 +32,7 @@ public class CsRunArrowAdaptor : MonoBehaviour
         SoundInit();
 
 		m_nOnStart 		= false;
+		m_vTouch		= Vector2.zero;
 		Cs_NoteMgr		= FishingSceneController.Instance.Cs_NoteMgr;
 	}
 
