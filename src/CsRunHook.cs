@@ -99,8 +99,8 @@ public class CsRunHook : MonoBehaviour
 	{
 		if (!isDown)
 		{
-			this.bJudge = true;
 			this.Judge();
+			this.bJudge = !this.m_nOnStart;
 		}
 	}
 
