@@ -84,7 +84,7 @@ public class CsRunNoteDouble : CsRunNoteNormal
 				return;
 			}
 		}
-		else if (this.mNoteState == 3)
+		else if (this.mNoteState == 3 && this.m_nCount != 0)
 		{
 			this.m_bKeep = true;
 			this.ChangeAnimation("note", 0);
