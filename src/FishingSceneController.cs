@@ -354,6 +354,7 @@ public class FishingSceneController : MonoBehaviour, IF_SceneRelease
          g.transform.rotation = Quaternion.identity;
          m_raidStage = g;
       }
+      m_raidStage.SetActive(true);
 
       EnvironmentRenderSetting env = Myutility.FindChildrenByPath<EnvironmentRenderSetting>(m_raidStage, "EnvironmentRenderSetting");
       Vector3 pos = m_yacht.transform.position + m_yacht.transform.forward * 3.5f;
