@@ -30,7 +30,7 @@ public class HierarchyPath {
         Transform parentTran = targetTran.parent;
         while (parentTran != null && parentTran != rootTran)
         {
-            path = Path.Combine(parentTran.name, path);
+            path = parentTran.name + "/" + path;
             parentTran = parentTran.parent;
         }
 
