@@ -149,7 +149,19 @@ namespace JoyPad
 
         void UpdatePosition()
         {
-            Vector2 posfinger = Input.GetTouch(m_fingerId).position - screenPivot;
+            int touchIndex = -1;
+            for (int i = 0; i < Input.touchCount; ++i)
+            {
+                if (Input.GetTouch(i).fingerId == m_fingerId)
+                {
+                    touchIndex = i;
+                    break;
+                }
+            }
+            if (touchIndex == -1)
+                return;
+
+            Vector2 posfinger = Input.GetTouch(touchIndex).position - screenPivot;
 
             Vector2 posReal = new Vector2(posfinger.x * screenRate.x, posfinger.y * screenRate.y);
 
