@@ -120,7 +120,7 @@ public class LoadAllDataScript : MonoBehaviour
         #endregion
 
         m_intList.Clear(); m_byteList.Clear(); m_uintList.Clear(); m_shortList.Clear(); m_stringList.Clear();
-        datas.Clear();
+        datas = null;
     }
     public void LoadAllData()
     {
