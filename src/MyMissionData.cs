@@ -116,7 +116,7 @@ public class MyMissionData
         this.complete = complete;
 
         if (this.currentCompleteCount >= this.completeCount &&
-            this.complete != MissonComplete.DONE)
+            this.complete == MissonComplete.DONE)
         {
             this.complete = MissonComplete.COMPLETE;
         }
@@ -277,10 +277,20 @@ public class MyMissionData
             else
             {
                 AchievementData achievementData = GameMgr.Instance.Database.FindData<AchievementData>(m_code);
-                completeCount = achievementData.GetAttribute(AchievementData.eShort.CompleteCount);
-                completeMainCode = achievementData.GetAttribute(AchievementData.eInt.CompleteMainCode);
-                completeSubCode = achievementData.GetAttribute(AchievementData.eInt.CompleteSubCode);
-                SetSubCode(completeSubCode);
+                if (achievementData == null)
+                {
+                    completeCount = 1;
+                    completeMainCode = -1;
+                    completeSubCode = 0;
+                    SetSubCode(0);
+                }
+                else
+                {
+                    completeCount = achievementData.GetAttribute(AchievementData.eShort.CompleteCount);
+                    completeMainCode = achievementData.GetAttribute(AchievementData.eInt.CompleteMainCode);
+                    completeSubCode = achievementData.GetAttribute(AchievementData.eInt.CompleteSubCode);
+                    SetSubCode(completeSubCode);
+                }
             }
         }
     }
