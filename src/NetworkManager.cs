@@ -191,6 +191,7 @@ public class NetworkManager : MonoBehaviour
             }
             else if (socket.State == NetworkState.DISCONNECTED)
             {
+                for (byte[] packet; socket.TryReceive(out packet); ) Dispatch(type, packet);
                 // Requests that were sent and not answered go again on the next connection.
                 foreach (WaitRequest w in s_waiting.FindAll(w => w._req.ServerType == type))
                 {
