@@ -207,7 +207,6 @@ public class ProfileImangeManager : FG_SingletoneGeneric<ProfileImangeManager>
 	{
 		userUrl.Clear();
 		userImage.Clear();
-		eventDic.Clear();
 		
 		isFull = false;
 	}
