@@ -68,7 +68,7 @@ public class RacingCameraController : MonoBehaviour {
 		if(ani != null)
 			ani.enabled = state;
 		
-		Transform _transform = Myutility.FindChildrenByPath<Transform>(gameObject, "Race caemra/Camera/WaterDrops_Race");
+		Transform _transform = Myutility.FindChildrenByPath<Transform>(gameObject, "Race camera/Camera/WaterDrops_Race");
 		if(_transform != null)
 			_transform.gameObject.SetActive(state);
 	}
