@@ -74,6 +74,11 @@ public class RacingSharkContoller : MonoBehaviour {
 	}
 
 	public void Reset() {
+		furyLevel = 0;
+		furyCheckTime = 0;
+		atkTime = 4.0f;
+		atkCheckTime = 0;
+		atkTimeDecCheckTime = 0;
 		speed_Z = 1000.0f;
 		speed_X = s_Controller.c_PlayerYacht.SideMoveSpeed*0.2f;
 		c_Distance = Vector3.zero;
