@@ -165,6 +165,7 @@ public class RacingYachtController : MonoBehaviour {
 		if (trans != null) {
 			trans.localPosition = Vector3.zero;
 			trans.localEulerAngles = Vector3.zero;
+			curLinePosX = 0;
 		}
 		_backMirror.SetActive(true);
 		
