@@ -18,7 +18,7 @@ public partial class RandomCountItemBoxData : IF_DataClassFunction< RandomCountI
         N_MAX_Count,
         N_GET_PR,
 
-        S_MIN_Count = 21,
+        S_MIN_Count = N_MIN_Count + (NORMAL_COUNT * 3),
         S_MAX_Count,
         S_GET_PR,
     }
