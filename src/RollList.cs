@@ -51,6 +51,8 @@ public class RollList : MonoBehaviour {
 		{
 			objRoot.SetRootPos(startDragRootPos + input.GetDragDistance());
 
+			listener.UpdateDrag(input.GetDragDistance());
+
 			RefreshCells();
 		}
 

@@ -21,6 +21,11 @@ public class RollListListener
         if (onStartDrag != null) onStartDrag();
     }
 
+    public void UpdateDrag(float distance)
+    {
+        if (onUpdateDrag != null) onUpdateDrag(distance);
+    }
+
     public void EndDrag()
     {
         if (onEndDrag != null) onEndDrag();
