@@ -977,6 +977,9 @@ public class SYSMgr_Aquarium : MonoBehaviour
 							
 							totalAddPoint *= frameCount;
 							
+							if(isEffectApply)
+								totalAddPoint += (int)(totalAddPoint * upRate);
+							
 							m_aquariumList[i].AddRewardPoint(totalAddPoint);
 							
 							m_aquariumList[i].LastAddPointTime = saveTime;
