@@ -53,7 +53,7 @@ public class SYSMgr_Audio : MonoBehaviour {
 
 	public void OnDestroy()
 	{
-		instance = null;
+		if (instance == this) instance = null;
 	}
 			
 	void Init()
@@ -139,6 +139,13 @@ public class SYSMgr_Audio : MonoBehaviour {
 
 		m_bgmID = soundID;
 		m_id[INDEX_BGM] = instanceID;
+
+		if(m_isFading)
+		{
+			StopAllCoroutines();
+			m_isFading = false;
+			m_audioSourceList[INDEX_BGM].volume = 1f;
+		}
 
 		if(m_audioSourceList[INDEX_BGM].clip != clip)
 		{
