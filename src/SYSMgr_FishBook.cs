@@ -492,6 +492,7 @@ public class SYSMgr_FishBook : MonoBehaviour
             {
 
                 m_fishBookList = new FishData[dataCount];
+                m_haveTotalCount = 0;
 
 
 
@@ -504,6 +505,8 @@ public class SYSMgr_FishBook : MonoBehaviour
                         continue;
 
                     m_fishBookList[index] = newFish;
+                    if (newFish.grade > 0)
+                        m_haveTotalCount++;
                 }
 
             }
