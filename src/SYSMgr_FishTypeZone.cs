@@ -102,7 +102,7 @@ public class SYSMgr_FishTypeZone : MonoBehaviour {
 
 		while(m_isActive)
 		{
-			if( m_currentZoneCount < m_maxCreateFishingZoneCount)
+			if( m_currentZoneCount < m_maxCreateFishingZoneCount && m_currentZoneCount < m_maxFishingZoneData)
 			{
 				
 				CreateBigFishingZone(force);
@@ -133,7 +133,7 @@ public class SYSMgr_FishTypeZone : MonoBehaviour {
 			
 			for( int i = 0; i < m_maxCreateFishingZoneCount; ++i)
 			{
-				if(selectTypeZoneCode == m_FishingTypeZoneList[i].GetFishTypeZoneCode())
+				if(m_FishingTypeZoneList[i].IsActive() && selectTypeZoneCode == m_FishingTypeZoneList[i].GetFishTypeZoneCode())
 				{
 					isDuplicate=true;
 					break;
