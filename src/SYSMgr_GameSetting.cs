@@ -113,7 +113,11 @@ public class SYSMgr_GameSetting : MonoBehaviour
 	// 기본 설정으로 초기화
 	public void ResetGameSetting()
 	{
-		Init();
+		for( int i = 0, imax = m_options.Length ; i < imax ; ++i )
+			m_options[i] = true;
+
+		_noticeCheckTime = DateTime.Now;
+		_isHideNotice = false;
 		SetGameSystem();
 	}
 
