@@ -229,6 +229,7 @@ public class SYSMgr_Guild : MonoBehaviour
         int reqID = RequestAsync.GetREQID();
 
         m_guildListData.Clear();
+        m_listOffset = offset;
 
         CMsg.PushStart(PROTOCOL, reqID);
         CMsg.Write(offset);
@@ -244,11 +245,9 @@ public class SYSMgr_Guild : MonoBehaviour
         byte failCode = CMsg.ReadByte();
         if (failCode == (byte)FAILCODE.SUCCESS)
         {
-            m_guildListData.Clear();
-            
             //리스트의 크기 확인
             short count = CMsg.ReadShort();
-            m_listOffset = (int)count;
+            m_listOffset += (int)count;
 
             if (((int)count + m_guildListData.Count) > MAXGUILDLIST)
             {
