@@ -118,7 +118,7 @@ public class SYSMgr_Jackpot : MonoBehaviour
         const float stand3 =   5f;
         const float stand4 =   35f;
 
-        return stand1 + (int)(stand1 + stand2 / (stand3 - jackpotMoneyRate) - jackpotMoneyRate * jackpotMoneyRate / stand4);
+        return (int)(stand1 + stand2 / (stand3 - jackpotMoneyRate) - jackpotMoneyRate * jackpotMoneyRate / stand4);
     }
 
     public int GetSavingMoneyInStage(int fishGold)
