@@ -146,7 +146,7 @@ public class SYSMgr_MarbleSocket : UnityEngine.MonoBehaviour
         eSOCKETCOLORBIT result = 0;
 
         for (int i = 0, imax = color.Length; i < imax; ++i)
-            result |= (eSOCKETCOLORBIT)(1 << color[i]);
+            result |= (eSOCKETCOLORBIT)((color[i] > COLOR_NONE) ? (1 << (color[i] - 1)) : 0);
 
         return result;
     }
@@ -837,6 +837,7 @@ public class SYSMgr_MarbleSocket : UnityEngine.MonoBehaviour
             }
 
             socket.color[i] = ConvertMarbleColorByEnum(socketTempColor[i]);
+            SetEquipStateMarble(socket.marbleID[i], false);
             socket.marbleID[i] = 0;
             socket.count++;
         }
@@ -844,6 +845,7 @@ public class SYSMgr_MarbleSocket : UnityEngine.MonoBehaviour
         for (int i = count, imax = SYSMgr_MarbleSocket.MAXSOCKET; i < imax; ++i)
         {
             socket.color[i] = 0;
+            SetEquipStateMarble(socket.marbleID[i], false);
             socket.marbleID[i] = 0;
         }
     }
@@ -914,7 +916,7 @@ public class SYSMgr_MarbleSocket : UnityEngine.MonoBehaviour
             if (randYes < percentYes)
                 return (temp ^ (firstColor | secondColor));
 
-            return CalcuralateSecondSocketColor(firstColor | secondColor);
+            return CalcuralateSocketColor(firstColor | secondColor);
         }
     }
 
