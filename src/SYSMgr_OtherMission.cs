@@ -166,7 +166,7 @@ public class SYSMgr_OtherMission
 
     private bool IsVertifyMissionComplete(OtherMyMissionData info)
     {
-        if (info.MaxCount == (short)0)
+        if (info == null || info.MaxCount == (short)0)
         {
             return false;
         }
@@ -193,12 +193,7 @@ public class SYSMgr_OtherMission
             yield break;
         }
 
-        if (info.State == OtherMyMissionData.MissonComplete.COMPLETE)
-        {
-            StaticCoroutine.StartRoutine(GameMgr.Instance.Mail.RegistItemMail(
-                                                DefineEnum.eRegistItemType.DAILYMISSION,
-                                                info.RewardCode, info.RewardCount));
-        }
+        bool rewardMail = info.State == OtherMyMissionData.MissonComplete.COMPLETE;
         info.SendRewardComplete();
 
         using (RequestAsync reqAsync = RequestDailyQuestUpdate(info))
@@ -207,7 +202,18 @@ public class SYSMgr_OtherMission
             int reqResult = reqAsync.GetResult();
             if (reqResult == RESULT_SUCCESS)
             {
-
+                if (rewardMail)
+                {
+                    StaticCoroutine.StartRoutine(GameMgr.Instance.Mail.RegistItemMail(
+                                                        DefineEnum.eRegistItemType.DAILYMISSION,
+                                                        info.RewardCode, info.RewardCount));
+                }
+            }
+            else
+            {
+                yield return StaticCoroutine.StartRoutine(RequestDailyMissionInfoRoutine());
+                if (failAction != null) { failAction(); }
+                yield break;
             }
         }
         if (successAction != null) { successAction(); }
@@ -223,12 +229,7 @@ public class SYSMgr_OtherMission
             yield break;
         }
 
-        if (info.State == OtherMyMissionData.MissonComplete.COMPLETE)
-        {
-            StaticCoroutine.StartRoutine(GameMgr.Instance.Mail.RegistItemMail(
-                                                DefineEnum.eRegistItemType.WEEKLYMISSION, 
-                                                info.RewardCode, info.RewardCount));
-        }
+        bool rewardMail = info.State == OtherMyMissionData.MissonComplete.COMPLETE;
         info.SendRewardComplete();
 
         using (RequestAsync reqAsync = RequestWeeklyQuestUpdate(info))
@@ -237,7 +238,18 @@ public class SYSMgr_OtherMission
             int reqResult = reqAsync.GetResult();
             if (reqResult == RESULT_SUCCESS)
             {
-
+                if (rewardMail)
+                {
+                    StaticCoroutine.StartRoutine(GameMgr.Instance.Mail.RegistItemMail(
+                                                        DefineEnum.eRegistItemType.WEEKLYMISSION, 
+                                                        info.RewardCode, info.RewardCount));
+                }
+            }
+            else
+            {
+                yield return StaticCoroutine.StartRoutine(RequestWeeklyMissionInfoRoutine());
+                if (failAction != null) { failAction(); }
+                yield break;
             }
         }
 
