@@ -275,6 +275,7 @@ public class SYSMgr_Rank : MonoBehaviour
                     continue;
                 else
                     ++idx;
+                continue;
             }
 
             if (rankCheck == 0)
