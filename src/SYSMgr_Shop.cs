@@ -90,8 +90,11 @@ public class SYSMgr_Shop : MonoBehaviour
             result = req.GetResult();
         }
 
-        NetworkManager.Request(PlayerMgrScript.RequestCommonLog_Item(PlayerMgrScript.ItemType.GET, PlayerMgrScript.ItemAction.BUY, itemCode, count,
-            PlayerMgrScript.ConvertToGoodsSort(type), price), null);
+        if (result == (int)DefineEnum.eNetRequest.Success)
+            NetworkManager.Request(PlayerMgrScript.RequestCommonLog_Item(PlayerMgrScript.ItemType.GET, PlayerMgrScript.ItemAction.BUY, itemCode, count,
+                PlayerMgrScript.ConvertToGoodsSort(type), price), null);
+        else
+            yield return StartCoroutine(player.ProcessMoneyWithAddActionWithValue(PlayerMgrScript.ActionSort.SHOP_BUY, type, price));
         NetworkManager.Request(player.RequestUpdateUserInfo(), null);
         if (type == DefineEnum.eCashType.CLEANPOINT)
             NetworkManager.Request(player.RequestUpdateCleanPoint(), null);   // the clean points are not in the user info
