@@ -87,6 +87,9 @@ public class SYSMgr_Tutorial : MonoBehaviour
 
     public void Reset()
     {
+        if (this.m_state == eTutorialState.TALK && m_cachTutorialData != null && m_cachTutorialData.isTimeStop)
+            Time.timeScale = 1;
+
         m_cachTutorialData = null;
         m_currentBlock = null;
         m_currentCompleteCount = 0;
@@ -613,8 +616,18 @@ public class SYSMgr_Tutorial : MonoBehaviour
         SetBlockType(m_currentBlock, eBlockType.COMPLETE);
 
         int nextTutoCode = m_cachTutorialData.failNextCode;
-        this.m_currentTutorialCode = nextTutoCode;
-        m_state = eTutorialState.START;
+
+        if (nextTutoCode == 0)
+        {
+            this.m_currentTutorialCode = 0;
+            this.m_cachTutorialData = null;
+            this.m_state = eTutorialState.NONE;
+        }
+        else
+        {
+            this.m_currentTutorialCode = nextTutoCode;
+            m_state = eTutorialState.START;
+        }
 
         while (m_state == eTutorialState.FAIL)
             yield return null;
