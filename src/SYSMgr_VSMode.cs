@@ -289,6 +289,8 @@ public class SYSMgr_VSMode : MonoBehaviour
             m_vsResult = DefineEnum.eVSMODEWINSTATE.WIN;
             m_playState = eVSMODPLAYSTATE.END;
         }
+        else if (m_playState != eVSMODPLAYSTATE.END)
+            ResetGame();
         m_vsPlayer.Clear();
         return RequestAsync.RES_OK;
     }

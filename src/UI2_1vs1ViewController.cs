@@ -225,6 +225,7 @@ public class UI2_1vs1ViewController : MonoUI2, UI2_Move {
 
 
 		while(_vsMode.PlayState != SYSMgr_VSMode.eVSMODPLAYSTATE.START) {
+			if(IsOutCheck()) { yield break; }
 			yield return null;
 		}
 		
