@@ -3,6 +3,7 @@ using UnityEngine;
 public class ShowStatusScript : MonoBehaviour
 {
    int state;
+   [SerializeField]
    GameObject[] g_status;
    void Show()
    {
