@@ -841,8 +841,10 @@ public class TM_kraken : MonoBehaviour {
 
     eANI curAni;
     Action curAnicallback;
+    int aniPlayId = 0;
     void ShowSettingKrakenAni(eANI ani, Action anicallback) {
         isPlayAni = true;
+        int playId = ++aniPlayId;
         curAni = ani;
         curAnicallback = anicallback;
 
@@ -869,7 +871,7 @@ public class TM_kraken : MonoBehaviour {
         aniObject.SetActive(true);
 
         Timer.SetTimer((int)(krakenAniList[(int)ani].time * 1000f), false, () => {
-            if(isPlayAni) {
+            if(isPlayAni && playId == aniPlayId) {
                 isPlayAni = false;
                 EndKrakenAni(ani, anicallback);
             }
