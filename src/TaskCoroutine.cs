@@ -8,6 +8,7 @@ public class TaskCoroutine
     MonoBehaviour mono;
     bool isPause;
     bool isComplete;
+    int taskId;
 
     public TaskCoroutine(MonoBehaviour mono, System.Collections.IEnumerator ie, System.Action<int> completeCallback)
     {
@@ -41,6 +42,7 @@ public class TaskCoroutine
         if (isPause && !isComplete)
         {
             isPause = false;
+            taskId++;
             mono.StartCoroutine(Task());
         }
     }
@@ -60,9 +62,10 @@ public class TaskCoroutine
 
     IEnumerator Task()
     {
+        int id = taskId;
         while (true)
         {
-            if (isPause)
+            if (isPause || id != taskId)
             { break; }
             if (currentIE.MoveNext())
             {
