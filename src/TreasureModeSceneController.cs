@@ -1023,6 +1023,10 @@ public class TreasureModeSceneController : MonoBehaviour, IF_SceneRelease
 
     public void SuccessTreasureMode()
     {
+        if (_currState == eState.RESULT)
+        {
+            return;
+        }
         UICamera.SetCameraMutiTouch(false);
         Debug.Log("TreasureMode End");
         SendResultLog(RESULT_SUCCESS);
