@@ -16,6 +16,7 @@ public class UI2_DailyMissionTabViewController : MonoUI2,UI2_Move
 	{
 		base.Init ();
 		_dragPanel = GetUI<UIDraggablePanel2>("DragPanel");
+		_view = gameObject;
 	}
 	
     public override bool ViewActiveSelf { get { return _view.activeSelf; } }
