@@ -105,6 +105,10 @@ public class UI2_InputValidator : MonoBehaviour
 
 	public static char Validate(string text, char ch)
 	{
+		if(UnicodeList == null)
+		{
+			return ch;
+		}
 		int cacheChar = ch;
 		for(int i=0, imax=UnicodeList.Length; i< imax ; i++)
 		{
