@@ -281,6 +281,8 @@ public class UI2_ItemDetailInfo : MonoBehaviour
 
 			_isSocket = false;
 
+			m_panel.clipRange = RECT_NONSOCKET_PANEL;
+
 			return;
 
 		}
