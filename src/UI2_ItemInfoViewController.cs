@@ -86,6 +86,9 @@ public class UI2_ItemInfoViewController : MonoUI2, UI2_Move
 	{
 		LoadAllDataScript database = GameMgr.Instance.Database;
 		DefineEnum.eRewardItemType type = Define.ConvertRewardCodeToEnum(itemCode);
+		_enChant = enchant;
+		_itemCode = itemCode;
+		_itemCount = itemCount;
 
 		
 		BasicItemDetailData detailData = new BasicItemDetailData().InitWithEnchant(GameMgr.Instance.Database, itemCode, enchant);
