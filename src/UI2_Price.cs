@@ -56,6 +56,7 @@ public class UI2_Price : UI_VersionPrefab
 				}
 			}
 		}
+		if (type >= m_moneyType.Length) return;	// a prefab without this money's widget
 		Widget2_Price component = m_moneyType[type].GetComponent<Widget2_Price>();
 		if (component != null)
 		{
