@@ -188,6 +188,7 @@ public class UI2_TMMapSelectViewController : MonoUI2, UI2_Move
             int reqResult = reqAsync.GetResult();
             if (reqResult != 1)
             { 
+                sysMapPiece.AddTreasureMapPiece(mapPeiceCode, usingCount);
                 yield break;
             }
         }
