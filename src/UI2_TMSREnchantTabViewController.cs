@@ -123,7 +123,7 @@ public class UI2_TMSREnchantTabViewController : MonoUI2, UI2_Move
 
     void ChangeCounter(int count)
     {
-        if (count < 0)
+        if (count < 0 || selectedIndex < 0)
             return;
 
         _doEffect = false;
@@ -327,7 +327,7 @@ public class UI2_TMSREnchantTabViewController : MonoUI2, UI2_Move
                     relicObjViewController.SetData();
                 }
 
-                if(beforeItemcode != rItem.itemCode)
+                if(result == 1 && beforeItemcode != rItem.itemCode)
                 {
                     GameMgr.Instance.Inventory.UpgradeItem(rItem.itemID, rItem.itemCode);
 
