@@ -258,6 +258,9 @@ public class UI2_TMSRReStateTabViewController : MonoUI2, UI2_Move
 
     void RelicInit()
     {
+        if (selectedIndex < 0)
+            return;
+
         int id                              = GetRelicItemId(selectedIndex);
 
         if (!GameMgr.Instance.SysRelic.IsInitEnoughCash(id))
@@ -305,6 +308,9 @@ public class UI2_TMSRReStateTabViewController : MonoUI2, UI2_Move
 
     void RelicReState()
     {
+        if (selectedIndex < 0)
+            return;
+
         int id                              = GetRelicItemId(selectedIndex);
 
         if (!GameMgr.Instance.SysRelic.IsRestateEnoughGold(id))
