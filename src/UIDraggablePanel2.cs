@@ -233,7 +233,7 @@ public class UIDraggablePanel2 : UIDraggablePanel
         }
         for (int j = 0; j < mList.Count; j++)
         {
-            mList[j].Target.SetActive(j <= count);
+            mList[j].Target.SetActive(j < count);
         }
         mCurrentIndex = 0;
         UpdatePosition();
