@@ -75,12 +75,20 @@ public class UI_LoadingView : MonoBehaviour
     public void SetViewData(string title, string[] tips)
     {
         m_headLabel.text = title;
+        m_tips.Clear();
         m_tips.AddRange(tips);
+
+        ShuffleTipIndex(m_tips.Count);
+
+        m_currentTipCount = 0;
+        SetTip();
     }
 
     void OnDisable()
     {
         m_tips.Clear();
+        m_index.Clear();
+        m_currentTipCount = 0;
         StopCoroutine("ShowTipRoutin");
     }
 }
