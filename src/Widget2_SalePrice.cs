@@ -58,6 +58,14 @@ public class Widget2_SalePrice : MonoBehaviour {
 				scale.x = m_labelOriginalPrice.relativeSize.x;
 				m_objectLine.transform.localScale = scale;
 			}
+			else if(realType == 2) {
+				m_labelSaleRate.text = string.Format("{0}{1}%",saleRate>0?"-":string.Empty,saleRate.ToString());
+				m_labelOriginalPrice.text = string.Format("{0}.{1} $", (originPrice/100).ToString(), (originPrice%100).ToString("00"));
+				m_labelSaleAfterPrice.text = string.Format("{0}.{1} $", (afterPrice/100).ToString(), (afterPrice%100).ToString("00"));
+				Vector3 scale = m_objectLine.transform.localScale;
+				scale.x = m_labelOriginalPrice.relativeSize.x;
+				m_objectLine.transform.localScale = scale;
+			}
 		}
 	}
 
