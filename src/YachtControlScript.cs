@@ -477,6 +477,9 @@ public class YachtControlScript : MonoBehaviour, IF_RaacingEffect
         }
 
         m_maxVelocity += colorMaxVelocity;
+
+        if (m_isSpeedEffect && value > 0)
+            m_maxVelocity = Mathf.Max(0f, m_maxVelocity + m_addMaxSpeed);
     }
     #endregion
 
@@ -506,7 +509,7 @@ public class YachtControlScript : MonoBehaviour, IF_RaacingEffect
         int adjustAccel = GetAddAccel();
         if (IsSpeedUpFrontMoving(targetSpeed))
         {
-            value = (ACCEL + adjustAccel) * Time.deltaTime;
+            value = (ACCEL + adjustAccel + m_addAccel) * Time.deltaTime;
             this.velocity += value;
 
             if (IsChangeFrontMovingVector())
@@ -761,6 +764,8 @@ public class YachtControlScript : MonoBehaviour, IF_RaacingEffect
 
         float yachtSpeedRotateRatio = velocity / MAX_VELOCITY_FOR_BOAT_ROTATION;
         float rotY = _joypad.horizon;
+        if (m_isDisoderEffect)
+            rotY *= m_disoderDir;
         
         if (velocity != 0f)
         {
