@@ -15,9 +15,9 @@ public static class Scenes
         { "Logo", () => Root<ShowLogo>() },
         { GameMgr.LOGIN_SCENE, () => { Root<UI2_UIManager>(); Root<LoginSceneController>().PatchServer = "file://" + Application.dataPath + "/Resources/PatchIndex"; } },
         { GameMgr.LOUNGE_SCENE, () => { Lounge(Root<UI2_UIManager>()); CharacterSelect(Root<MainLoungeSceneController>()); } },
-        { MainLoungeSceneController.RACING_SCENE, () => { Root<UI2_UIManager>(); YachtClips(Root<RacingSceneController>().c_PlayerYacht); } },   // the race (issue 10): yacht, camera, map, shark and play view wired
-        { MainLoungeSceneController.FISHING_SCENE, () => { BattleScreens(Root<UI2_UIManager>()); Fishing(); } },   // the fishing battle (issues 6, 7)
-        { MainLoungeSceneController.TREASURE_SCENE, () => { TreasureUI(Root<UI2_UIManager>()); TreasureMode(); } },   // the treasure map mode (issue 11)
+        { MainLoungeSceneController.RACING_SCENE, () => { Root<UI2_UIManager>(); YachtClips(Root<RacingSceneController>().c_PlayerYacht); } },   // the race: yacht, camera, map, shark and play view wired
+        { MainLoungeSceneController.FISHING_SCENE, () => { BattleScreens(Root<UI2_UIManager>()); Fishing(); } },   // the fishing battle
+        { MainLoungeSceneController.TREASURE_SCENE, () => { TreasureUI(Root<UI2_UIManager>()); TreasureMode(); } },   // the treasure map mode
     };
 
     static T Root<T>() where T : Component
@@ -25,7 +25,7 @@ public static class Scenes
         return GameObject.Placeholder(typeof(T).Name, false).AddComponent<T>();
     }
 
-    // The level-up view (issue 5, on GameMgr, wired once): its three reward cells.
+    // The level-up view (on GameMgr, wired once): its three reward cells.
     static GameMgr LevelUp(GameMgr gm)
     {
         UI2_LevelUpView view = gm.LevelUpViewController.GetComponentsInChildren<UI2_LevelUpView>(true)[0];
@@ -48,7 +48,7 @@ public static class Scenes
         return gm;
     }
 
-    // The network wait window (issue 23, on GameMgr, wired once): shown while a request waits for its answer.
+    // The network wait window (on GameMgr, wired once): shown while a request waits for its answer.
     static GameMgr NetworkWindow(GameMgr gm)
     {
         Part<UINetworkWindow>(gm.transform, "NetworkWindow");
@@ -78,26 +78,26 @@ public static class Scenes
         Friend(ui);
         Guild(ui);
         MailBox(ui);
-        InView(Part<UI2_ChattingViewController>(ui.transform, UI2_ViewCode.CHATTING_2.ToString()), "m_btnClose", "m_input", "m_labelChat");   // the top bar's chat (issue 15)
+        InView(Part<UI2_ChattingViewController>(ui.transform, UI2_ViewCode.CHATTING_2.ToString()), "m_btnClose", "m_input", "m_labelChat");   // the top bar's chat
         InView(Part<UI2_DuelChoiceViewController>(ui.transform, UI2_ViewCode.DUAL_SELECT.ToString()), "m_btnClose", "m_btnVSMode", "m_btnChampionShip");   // the lounge's duel choice
-        Part<UI2_SharePopupViewController>(ui.transform, UI2_ViewCode.ShareList.ToString());   // the lounge's share popup (issue 15)
+        Part<UI2_SharePopupViewController>(ui.transform, UI2_ViewCode.ShareList.ToString());   // the lounge's share popup
         CashCharge(GameMgr.Instance.CashCharageViewController);
         Shop(ui);
         Lotto(ui);
-        Part<UI2_VIPViewController>(ui.transform, UI2_ViewCode.VIP.ToString());   // the top bar's VIP popup (issue 17)
+        Part<UI2_VIPViewController>(ui.transform, UI2_ViewCode.VIP.ToString());   // the top bar's VIP popup
         TreasureMapSelect(ui);
         RelicShop(ui);
         Versus(ui);
         Raid(ui);
         Championship(ui);
         Events(ui.transform);
-        Profile(ui, UI2_ViewCode.Profile);   // the lounge menu's own profile (issue 23)
+        Profile(ui, UI2_ViewCode.Profile);   // the lounge menu's own profile
         ui.transform.Find("Profile/view/Btn_Close").gameObject.SetActive(false);   // it goes back by its top bar: the popup's close would leave no screen
-        InView(Part<UI2_AccountBindViewController>(ui.transform, UI2_ViewCode.ACCOUNT_BIND.ToString()), "m_btnFacebook", "m_btnGoogle", "m_btnClose");   // the menu's connect (issue 23)
+        InView(Part<UI2_AccountBindViewController>(ui.transform, UI2_ViewCode.ACCOUNT_BIND.ToString()), "m_btnFacebook", "m_btnGoogle", "m_btnClose");   // the menu's connect
         CharacterSelectLock(ui);
     }
 
-    // Character select's screen (issue 25): the lock's button, level and price lie in its lock object, shown for a locked character only.
+    // Character select's screen: the lock's button, level and price lie in its lock object, shown for a locked character only.
     static void CharacterSelectLock(UI2_UIManager ui)
     {
         UI2_CharacterSelectView view = Part<UI2_CharacterSelectViewController>(ui.transform, UI2_ViewCode.CharacterSelectView.ToString()).GetComponentsInChildren<UI2_CharacterSelectView>(true)[0];
@@ -105,7 +105,7 @@ public static class Scenes
         view.gameObject.SetActive(false);   // until the lounge shows it
     }
 
-    // The championship (issue 27, the duel choice's championship button): its screen (a match game cell a line) and the results of
+    // The championship (the duel choice's championship button): its screen (a match game cell a line) and the results of
     // its match games (a rank cell a line) with their rewards by rank (the rank reward view: six lines, each its rank, two rewards).
     static void Championship(UI2_UIManager ui)
     {
@@ -138,7 +138,7 @@ public static class Scenes
         }
     }
 
-    // The fishing scene's screens that the battle opens as the lounge does (issue 23): the mailbox, the battle menu's fish book,
+    // The fishing scene's screens that the battle opens as the lounge does: the mailbox, the battle menu's fish book,
     // bag and shop (gear, cloth, sockets, relics) and achievements, the boat's and casting screen's quest and missions, a rank
     // line's profile and the item info; a sale's jackpot.
     static void BattleScreens(UI2_UIManager ui)
@@ -155,7 +155,7 @@ public static class Scenes
         InView(Part<UI2_JackpotViewController>(ui.transform, UI2_ViewCode.JACKPOT.ToString()), "m_labelStage", "m_labelRate", "m_labelMoney", "m_btnOK");
     }
 
-    // The relic shop (issue 11, the shop menu's relics button): three tab buttons and three tabs (exchange, enchant, re-state),
+    // The relic shop (the shop menu's relics button): three tab buttons and three tabs (exchange, enchant, re-state),
     // each tab its parts by name: a list of item cells, the item info (an item's or a relic's detail), the six relic piece kinds.
     static void RelicShop(UI2_UIManager ui)
     {
@@ -177,7 +177,7 @@ public static class Scenes
         }
     }
 
-    // The treasure map select (issue 11): a map cell a line, the items that the map drops (item cells), and its three
+    // The treasure map select: a map cell a line, the items that the map drops (item cells), and its three
     // helping items (each an item cell with the count kept and the price), bought through the shop's popup.
     static void TreasureMapSelect(UI2_UIManager ui)
     {
@@ -197,7 +197,7 @@ public static class Scenes
         }
     }
 
-    // The 1vs1 VS mode (issue 9): its screen with the lounge's two-character stage (1p, 2p) and the ready button's ON/OFF,
+    // The 1vs1 VS mode: its screen with the lounge's two-character stage (1p, 2p) and the ready button's ON/OFF,
     // the list of friends to challenge (a friend cell a line) and the VS rank (tabs: friends, world; a rank cell a line).
     static void Versus(UI2_UIManager ui)
     {
@@ -233,7 +233,7 @@ public static class Scenes
         }
     }
 
-    // The raid (issue 17): the raid list (tabs: running, over; a raid cell a line) and a raid's info with its ranks (a rank cell a line).
+    // The raid: the raid list (tabs: running, over; a raid cell a line) and a raid's info with its ranks (a rank cell a line).
     static void Raid(UI2_UIManager ui)
     {
         UI2_RaidListView view = Part<UI2_RaidListViewController>(ui.transform, UI2_ViewCode.RaidList.ToString()).m_view;
@@ -249,7 +249,7 @@ public static class Scenes
         CellTemplate<UI2_RankListCellViewControlloer>(Part<UI2_RaidInfoViewController>(ui.transform, UI2_ViewCode.RaidInfo.ToString()).m_view.dragPanel, "rankLine");
     }
 
-    // The lotto (issue 17): its screen, a product cell a line (an item cell as the inventory's), its two machines (each a
+    // The lotto: its screen, a product cell a line (an item cell as the inventory's), its two machines (each a
     // "Ball" animation holding a result ball a grade) with their camera, and the prize's item info.
     static void Lotto(UI2_UIManager ui)
     {
@@ -282,7 +282,7 @@ public static class Scenes
         Field(Collection(info), "uiList", new[] { detail.gameObject, Part<Transform>(infoView, "IsDrop").gameObject });
     }
 
-    // The shop (issue 17): the lounge's shop menu (its parts found by path) and the gear and cloth shops, a shop slot cell a line.
+    // The shop: the lounge's shop menu (its parts found by path) and the gear and cloth shops, a shop slot cell a line.
     static void Shop(UI2_UIManager ui)
     {
         Transform menu = Part<UI2_ShopMainViewController>(ui.transform, UI2_ViewCode.Shop_Lounge.ToString()).transform;
@@ -305,7 +305,7 @@ public static class Scenes
         Detail(popup.ItemDetailInfo);   // the buy popup's item detail
     }
 
-    // The cash charge screen (issue 17, on GameMgr, wired once): a shop slot cell a line, its price in real money (the price's fifth money widget).
+    // The cash charge screen (on GameMgr, wired once): a shop slot cell a line, its price in real money (the price's fifth money widget).
     static void CashCharge(UI2_CashChargeViewController charge)
     {
         UIDraggablePanel2 panel = charge.GetComponentsInChildren<UI2_CashChargeView>(true)[0].dragPanel;
@@ -328,7 +328,7 @@ public static class Scenes
         return money;
     }
 
-    // The friend screen (issue 15): four tabs (invite, add, requests, list), each a "Tab" button and a "View"; the add,
+    // The friend screen: four tabs (invite, add, requests, list), each a "Tab" button and a "View"; the add,
     // request and list tabs a list of user cells; the friend count label among the screen's parts.
     static void Friend(UI2_UIManager ui)
     {
@@ -356,7 +356,7 @@ public static class Scenes
         Profile(ui, UI2_ViewCode.PROFILE_POPUP);
     }
 
-    // The guild screen (issue 15): three tabs (rank, my guild, management), each a "Tab" button and a "View"; the rank tab a list of
+    // The guild screen: three tabs (rank, my guild, management), each a "Tab" button and a "View"; the rank tab a list of
     // guild cells, the other two a list of member cells; the mark list (six marks), the skill list (a skill a line) and the join list.
     static void Guild(UI2_UIManager ui)
     {
@@ -394,7 +394,7 @@ public static class Scenes
         CellTemplate<UI2_FriendRequestCellViewController>((UIDraggablePanel2)Get(joinList, "m_dragPanel"), "userLine");
     }
 
-    // The mailbox (issue 15, the top bar's and the battle menu's): a mail cell a line, each with its reward.
+    // The mailbox (the top bar's and the battle menu's): a mail cell a line, each with its reward.
     static void MailBox(UI2_UIManager ui)
     {
         UI2_MailBoxViewController mailBox = Part<UI2_MailBoxViewController>(ui.transform, UI2_ViewCode.MailBox.ToString());
@@ -404,7 +404,7 @@ public static class Scenes
         Reward(panel.TemplatePrefab.transform.Find("cell"), "_reward");
     }
 
-    // A user's profile popup (the friend list's visit, the way to a friend's aquarium, issue 12; the player's own, issue 23): its close
+    // A user's profile popup (the friend list's visit, the way to a friend's aquarium; the player's own): its close
     // button among its parts, its two kinds of profile (the player's own, another user's), its item info.
     static void Profile(UI2_UIManager ui, UI2_ViewCode code)
     {
@@ -415,7 +415,7 @@ public static class Scenes
         ItemInfo((UI2_ItemInfoViewController)Get(profile, "m_infoPopupViewController"));
     }
 
-    // The inventory (issue 13): five tabs (cloth, marble, gear, boat, using), each a list of item cells.
+    // The inventory: five tabs (cloth, marble, gear, boat, using), each a list of item cells.
     static void Inventory(UI2_UIManager ui)
     {
         GameObject obj = GameObject.Placeholder(UI2_ViewCode.Inventory.ToString(), false);
@@ -471,7 +471,7 @@ public static class Scenes
         for (int g = 1; g <= 7; g++) Part<UILabel>(name.transform, "GRADE/GRADE_" + g + "/TEXT");
     }
 
-    // The marble socket shop (issue 13, "03_UI_SOCKET"): four tabs ("BOTTOM/BODY/<tab>/Tab" and ".../View"): holes (an item's
+    // The marble socket shop ("03_UI_SOCKET"): four tabs ("BOTTOM/BODY/<tab>/Tab" and ".../View"): holes (an item's
     // sockets made again for gold), equip (marbles into an item's sockets, by the marble setting popup), enchant (a marble's exp
     // from enchant jewels) and composition (two full marbles into the next).
     static void MarbleEdit(UI2_UIManager ui)
@@ -519,7 +519,7 @@ public static class Scenes
         return (UIViewCollection)typeof(MonoUI2).GetField("uicollection", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(controller);
     }
 
-    // The aquarium (issue 12): the aquarium screen with its six reward buttons (each its reward and its block), its fish list
+    // The aquarium: the aquarium screen with its six reward buttons (each its reward and its block), its fish list
     // (a fish a line) and the list of aquariums.
     static void Aquarium(UI2_UIManager ui)
     {
@@ -555,7 +555,7 @@ public static class Scenes
     }
 
     // A list's template line (its cells, each a part of the list that a finger drags), the one that its panel copies, and the list's
-    // clipped area as its prefab's panel had it (issues 33, 37): five lines wide from its first line (where the panel counts its scroll
+    // clipped area as its prefab's panel had it: five lines wide from its first line (where the panel counts its scroll
     // from), so the panel makes a line for each that it shows and two more, which a drag gives the next items.
     static void Template(UIDraggablePanel2 panel, GameObject cellLine, params GameObject[] cells)
     {
@@ -566,7 +566,7 @@ public static class Scenes
         panel.TemplatePrefab = cellLine;
     }
 
-    // The fish book (issue 8): two tabs (the fish, the collection bonuses), each a button "tabN/Tab" and a view "tabN/View"
+    // The fish book: two tabs (the fish, the collection bonuses), each a button "tabN/Tab" and a view "tabN/View"
     // with its list of maps and its list of cards or bonuses; the fish card and the bonus's fish list over it.
     static void FishBook(UI2_UIManager ui)
     {
@@ -607,7 +607,7 @@ public static class Scenes
         Field(card, "m_gradeList", Children(card.transform, "grade", 6));
     }
 
-    // The rank popup, the rank list of a racing map (issues 10, 16: a rank cell a line) and the racing mode screen.
+    // The rank popup, the rank list of a racing map (a rank cell a line) and the racing mode screen.
     static void RankAndRacing(UI2_UIManager ui)
     {
         Part<UI2_RankPopupViewController>(ui.transform, UI2_ViewCode.RankList.ToString());
@@ -625,7 +625,7 @@ public static class Scenes
         CellTemplate<UI2_RankListCellViewControlloer>(panel, "rankLine");
     }
 
-    // The fishing battle's ranks and menu (issues 8, 16): the result's medals, the stage's rank, the caught fish's best records (a tab
+    // The fishing battle's ranks and menu: the result's medals, the stage's rank, the caught fish's best records (a tab
     // for the friends', one for the world's, three records each) and the battle menu.
     static void BattleRanks(Transform ui)
     {
@@ -688,7 +688,7 @@ public static class Scenes
         Field(price, "m_moneyType", Children(price.transform, "money", 5));
     }
 
-    // A completed achievement's notice (issue 14, on GameMgr's mission manager, wired once): its reward cell.
+    // A completed achievement's notice (on GameMgr's mission manager, wired once): its reward cell.
     static GameMgr AchievementDone(GameMgr gm)
     {
         UI2_QuestAchievementCompleteView view = gm.Mission.GetComponentsInChildren<UI2_QuestAchievementCompleteView>(true)[0];   // deeper than placeholders wire
@@ -699,7 +699,7 @@ public static class Scenes
         return gm;
     }
 
-    // The notice banners' view (issue 25, on GameMgr, wired once): its close and next buttons and its banner stand in the view.
+    // The notice banners' view (on GameMgr, wired once): its close and next buttons and its banner stand in the view.
     static GameMgr Notice(GameMgr gm)
     {
         Transform view = ((GameObject)Get(gm._noticeViewController, "m_view")).transform;
@@ -722,7 +722,7 @@ public static class Scenes
         return target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
     }
 
-    // The quest screen (issue 14): its story and event tabs ("tabN/Tab", "tabN/View"); the story tab shows the current quest and its two rewards
+    // The quest screen: its story and event tabs ("tabN/Tab", "tabN/View"); the story tab shows the current quest and its two rewards
     // (its "content", which the story's end hides for its "empty").
     static void Quest(UI2_UIManager ui)
     {
@@ -739,7 +739,7 @@ public static class Scenes
         view.TabList = tabs;
     }
 
-    // The day's and the week's missions and the achievement list (issue 14): the mission screen's parts named in its own collection
+    // The day's and the week's missions and the achievement list: the mission screen's parts named in its own collection
     // ("View", "BtnClose", the tabs "TabDailyMission" and "TabWeeklyMission", each "Tab" and "View" with its list of mission
     // cells); the achievement list's close button and count on its view.
     static void Missions(UI2_UIManager ui)
@@ -766,7 +766,7 @@ public static class Scenes
     }
 
     // The lounge's buttons with their new-alert marks; the four rank reward buttons (VS, stage, racing, world raid) and the VS invite
-    // alert are themselves shown by their alert's count (issue 23): a reward waits, an invite came.
+    // alert are themselves shown by their alert's count: a reward waits, an invite came.
     static void LoungeAlerts(UI2_MainLoungeView lounge)
     {
         var marks = new Dictionary<GameObject, NewAlertHandler.eAlert> { { lounge._otherMission, NewAlertHandler.eAlert.OTHER_MISSION }, { lounge.BtnSingleMode, NewAlertHandler.eAlert.FISHING },
@@ -849,7 +849,7 @@ public static class Scenes
         Part<UI2_BattleMenuViewController>(ui, UI2_ViewCode.BATTLE_MENU.ToString());   // the top bar's menu, and its options screen
         Part<UI2_OptionViewController>(ui, UI2_ViewCode.OPTION.ToString());
         Part<Transform>(Part<UI2_BattleResultViewController>(ui, UI2_ViewCode.BattleResult.ToString()).GetComponentsInChildren<UI2_BattleResultView>(true)[0].BtnSell.transform, "JACKPOT");   // the catch's result
-        AquariumList(UI2_UIManager.Instance);   // the result's keep: the list of aquariums (issue 12)
+        AquariumList(UI2_UIManager.Instance);   // the result's keep: the list of aquariums
         UI2_BattleCastingView cast = Part<UI2_BattleCastingViewController>(ui, UI2_ViewCode.BattleCasting.ToString()).GetComponentsInChildren<UI2_BattleCastingView>(true)[0];
         SlotLabels(Part<UI2_ItemSlotView>(cast.transform, "LEFT/BAIT/PREFAB_ITEM_ICON_2")); NameLabels(Part<UI2_ItemNameView>(cast.transform, "LEFT/BAIT/NAME/PREFAB_ITEM_NAME_1"));   // the chosen bait, and each of the list's
         Paths(cast.transform, "LEFT/BAIT/INFO/A_LEVEL/Label", "LEFT/BAIT/INFO/A_LEVEL/STAT", "LEFT/BAIT/BUTTON_BUY/Button", "LEFT/BAIT/AUTO",
@@ -857,7 +857,7 @@ public static class Scenes
         for (int i = 1; i <= 8; i++) { SlotLabels(Part<UI2_ItemSlotView>(cast.transform, "BOTTOM/CASTING/BAIT_LIST/LIST/" + i + "/PREFAB_ITEM_ICON_1")); Paths(cast.transform, "BOTTOM/CASTING/BAIT_LIST/LIST/" + i + "/PREFAB_ITEM_ICON_1/SELECT"); }
         Paths(cast.BtnAutoMode.transform, "ON", "OFF");
         VersusBattle(ui, boatView);
-        foreach (GameObject info in new[] { boatView.ChampionShipObject, cast.ChampionShipObject }) info.AddComponent<UI2_Battle_ChampionShipInfo>();   // the championship's part (issue 27)
+        foreach (GameObject info in new[] { boatView.ChampionShipObject, cast.ChampionShipObject }) info.AddComponent<UI2_Battle_ChampionShipInfo>();   // the championship's part
         BattleRanks(ui);
         RaidBattle(scene, ui, cast);
         Events(ui);
@@ -865,13 +865,13 @@ public static class Scenes
     }
 
     // The lounge's and the boat's eight event buttons (catch, gold, clean, sale, exp, cash, cash2, shop), each in a holder of its own
-    // that its running event shows (issue 26).
+    // that its running event shows.
     static GameObject[] EventButtons(UIGrid grid)
     {
         return Array.ConvertAll(new[] { "CATCH", "GOLD", "CLEAN", "SALE", "EXP", "CASH", "CASH2", "SHOP" }, kind => Part<Transform>(grid.transform, kind + "/btnEvent").gameObject);
     }
 
-    // The event screens (issue 26): the catch event's mission (six fish, each its name, count and done mark) and the event shop.
+    // The event screens: the catch event's mission (six fish, each its name, count and done mark) and the event shop.
     static void Events(Transform ui)
     {
         UI2_EventMissionViewController mission = Part<UI2_EventMissionViewController>(ui, UI2_ViewCode.EventMission.ToString());
@@ -884,7 +884,7 @@ public static class Scenes
         ShopList(ui, UI2_ViewCode.EVENT_SHOP);
     }
 
-    // The fishing scene's clean points (issue 26): the scores that fly up when the boat gathers one (three of each kind: a score, a
+    // The fishing scene's clean points: the scores that fly up when the boat gathers one (three of each kind: a score, a
     // jackpot's big score), the clean shop that the stage's NPC opens, and the yacht on the player's layer, which the clean objects take.
     static void CleanPoints(FishingSceneController scene, Transform ui, Transform boatView)
     {
@@ -901,7 +901,7 @@ public static class Scenes
         scene.yacht.layer = LayerMask.NameToLayer("YachtPlayer");
     }
 
-    // The fishing scene's raid parts (issue 17): the raid's under sea left unset (RaidStageLoad makes it from its prefab), the
+    // The fishing scene's raid parts: the raid's under sea left unset (RaidStageLoad makes it from its prefab), the
     // casting screen's using items (a slot each of Define.CASTING_USING_ITEMCODE, the raid item first, the big fish zone detectors
     // last: each its states none, held, in use, with its count) with the screen's buy popup, and the raid battle's result (a rank
     // cell a line).
@@ -924,7 +924,7 @@ public static class Scenes
         CellTemplate<UI2_RankListCellViewControlloer>(Part<UI2_RaidResultViewController>(ui, UI2_ViewCode.RaidResult.ToString()).m_view.dragPanel, "rankLine");
     }
 
-    // The fishing scene's VS parts (issue 9): the boat's 1vs1 info (time left, both players' progress), the rule view (the rule,
+    // The fishing scene's VS parts: the boat's 1vs1 info (time left, both players' progress), the rule view (the rule,
     // its three targets, both players' target slots: none, caught, a record, locked) and the result (win, lose or draw; both players).
     static void VersusBattle(Transform ui, UI2_BattleBoatView boatView)
     {
@@ -961,7 +961,7 @@ public static class Scenes
         }
     }
 
-    // The treasure mode's scene (issue 11): its controller with its camera, the stage (the sea's pieces come as prefabs), the
+    // The treasure mode's scene: its controller with its camera, the stage (the sea's pieces come as prefabs), the
     // player (the character and the yacht) and the kraken; made whole before any of them wakes.
     static void TreasureMode()
     {
@@ -1065,7 +1065,7 @@ public static class Scenes
             plane.localPosition = new Vector3(-200, 0, -200); plane.localScale = new Vector3(40, 1, 40);   // the sea of the step map (data/make_step_map.py): 400 by 400 about the start
             Tagged(t, "CameraAni_T", "CameraAni_T").gameObject.AddComponent<Animation>().clip = new AnimationClip { name = "intro" };
             Tagged(t, "StartPoint", "StartPoint");
-            Part<Transform>(t, "Stage/SHOP NPC").localPosition = new Vector3(0, 0, 30);   // the clean shop's NPC (issue 26)
+            Part<Transform>(t, "Stage/SHOP NPC").localPosition = new Vector3(0, 0, 30);   // the clean shop's NPC
             Transform steps = Tagged(t, "StepInfo", "StepInfo");
             for (int i = 0; i < 5; i++) Part<Transform>(steps, i.ToString()).localPosition = new Vector3(180 - 40 * i, 0, 0); } },   // each in its own step of the map
         { "DA-_2", t => { Tagged(t, "UnderSea", "UnderSea"); Part<EnvironmentRenderSetting>(t, "UnderSea/EnvironmentRenderSetting"); } },
@@ -1157,7 +1157,7 @@ public static class Scenes
         target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
     }
 
-    // Character select's stage (issue 5): its two characters (1p, 2p), each dressed by its CharacterCostumScript.
+    // Character select's stage: its two characters (1p, 2p), each dressed by its CharacterCostumScript.
     static void CharacterSelect(MainLoungeSceneController scene)
     {
         CharacterSelectLoungeController select = (CharacterSelectLoungeController)typeof(MainLoungeSceneController).GetField("m_characterSelectController", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(scene);

@@ -61,8 +61,8 @@ namespace GameServer
                 a.Write(SUCCESS).WriteZeros(ZERO_FILL);
             };
             ByCode[1330] = ByCode[1332] = (q, a, s) => { Identify(q.ReadInt()); a.Write(SUCCESS).WriteZeros(ZERO_FILL); };   // the chat and battle servers' inits
-            ByCode[0x510] = (q, a, s) => a.Write(SUCCESS).Write(DateTimeOffset.UtcNow.ToUnixTimeSeconds());   // GS_USER_TIME: the server's clock (issue 12)
-            // The yacht (racing) records of this week, kept by racing map index (issue 10): the logged-in account's record update answers
+            ByCode[0x510] = (q, a, s) => a.Write(SUCCESS).Write(DateTimeOffset.UtcNow.ToUnixTimeSeconds());   // GS_USER_TIME: the server's clock
+            // The yacht (racing) records of this week, kept by racing map index: the logged-in account's record update answers
             // its rank; the rank is the account's own, this week's and last week's (the lists: Ranks.cs).
             ByCode[0xF04] = (q, a, s) => { int map = q.ReadInt(); long rec = q.ReadLong(); a.Write(SUCCESS).Write(map).Write(Record(map, rec)).Write(rec); };
             ByCode[0xF0A] = (q, a, s) => { int map = q.ReadInt(); Ranks.WriteLast(a.Write(SUCCESS).Write(map).Write(Record(map, -1)).Write(Score(map)), Ranks.RACING, map, CurrentAccID); };
@@ -73,22 +73,22 @@ namespace GameServer
             Items.Register();   // the equip items each account holds (Items.cs)
             Aquariums.Register(ByCode);   // the aquarium list and updates (Aquariums.cs)
             Missions.Register(ByCode);   // the story quest and the achievements (Missions.cs)
-            Friends.Register(ByCode);   // the friend search and requests (Friends.cs, issue 15)
-            Lotto.Register();   // the lottos each account holds (Lotto.cs, issue 17)
-            Vip.Register();   // the VIP level and points (Vip.cs, issue 17)
-            Jackpot.Register();   // the stages' jackpots (Jackpot.cs, issue 17)
-            Marbles.Register(ByCode);   // the marbles, sockets and enchant jewels each account holds (Marbles.cs, issue 13)
-            Treasure.Register();   // the treasure map pieces, relic pieces and relic items each account holds (Treasure.cs, issue 11)
-            Versus.Register();   // the VS mode's matches, games and rank (Versus.cs, issue 9)
-            Ranks.Register();   // the rank lists, this week's and last week's, and their rewards (Ranks.cs, issues 16, 39)
-            FishBook.Register();   // the fish book's records and bonuses, the world records of each fish (FishBook.cs, issue 8)
-            Guild.Register();   // the guilds, their members, the guild skills and contributions (Guild.cs, issue 15)
-            Mail.Register();   // the mailboxes (Mail.cs, issue 15)
-            Chat.Register();   // the chat channels (Chat.cs, issue 15)
-            Raid.Register();   // the raids found, joined, their damage, ranks and rewards (Raid.cs, issue 17)
-            Championship.Register();   // the championship, its match games, the records and results (Championship.cs, issue 27)
-            Events.Register();   // the running events, each account's progress in them, the event shop's items (Events.cs, issue 26)
-            CleanPoints.Register();   // the clean points each account gathered (CleanPoints.cs, issue 26)
+            Friends.Register(ByCode);   // the friend search and requests (Friends.cs)
+            Lotto.Register();   // the lottos each account holds (Lotto.cs)
+            Vip.Register();   // the VIP level and points (Vip.cs)
+            Jackpot.Register();   // the stages' jackpots (Jackpot.cs)
+            Marbles.Register(ByCode);   // the marbles, sockets and enchant jewels each account holds (Marbles.cs)
+            Treasure.Register();   // the treasure map pieces, relic pieces and relic items each account holds (Treasure.cs)
+            Versus.Register();   // the VS mode's matches, games and rank (Versus.cs)
+            Ranks.Register();   // the rank lists, this week's and last week's, and their rewards (Ranks.cs)
+            FishBook.Register();   // the fish book's records and bonuses, the world records of each fish (FishBook.cs)
+            Guild.Register();   // the guilds, their members, the guild skills and contributions (Guild.cs)
+            Mail.Register();   // the mailboxes (Mail.cs)
+            Chat.Register();   // the chat channels (Chat.cs)
+            Raid.Register();   // the raids found, joined, their damage, ranks and rewards (Raid.cs)
+            Championship.Register();   // the championship, its match games, the records and results (Championship.cs)
+            Events.Register();   // the running events, each account's progress in them, the event shop's items (Events.cs)
+            CleanPoints.Register();   // the clean points each account gathered (CleanPoints.cs)
             Counts.Register();   // the lotto coupons and the teleports (Counts.cs)
             Operators.Register();   // the notices, from the operators' file (Operators.cs)
         }
@@ -205,7 +205,7 @@ namespace GameServer
             for (int i = 0; i < 3; i++) answer.WriteChar(Server.HOST).Write(server.Port);
         }
 
-        // The Facebook and Google users connected to an account (the lounge menu's connect, issue 23): either logs in to it. A user
+        // The Facebook and Google users connected to an account (the lounge menu's connect): either logs in to it. A user
         // with an account of its own, or connected to another account, is refused.
         static readonly Dictionary<string, Account> s_connected = new Dictionary<string, Account>();
         static Account Find(string key)

@@ -1,4 +1,4 @@
-// The championship (issue 27): the battle server's championship as the game's operators set it, read from Championship.txt (a
+// The championship: the battle server's championship as the game's operators set it, read from Championship.txt (a
 // file beside this one, copied beside the program) at the stand-in's start, which is the championship's start (to the minute).
 // The info (0x1200: id, title, start, stage, the time until the results are final) and the match games (0x1202: ChampionShipMatchGame
 // as the client reads it) answer it. An account enters the match game running now by the server's clock (0x120C) and leaves it

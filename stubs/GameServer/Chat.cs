@@ -1,4 +1,4 @@
-// The chat server's channels (issue 15), kept while this process runs: a connection joins a channel, and a message that it sends
+// The chat server's channels, kept while this process runs: a connection joins a channel, and a message that it sends
 // goes to every connection of its channel, its own too (the chat alert: the sender's account, the nickname and the text as sent).
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// The fish book (issue 8), kept by account while this process runs: its records (a fish's best grade, length and weight) and
+// The fish book, kept by account while this process runs: its records (a fish's best grade, length and weight) and
 // its collection bonuses (each bonus's five checks), as the client adds and updates them; the world records, an account's best
 // of each fish as the catch sent it, with the day it came; the friend records are the account's own (the stand-in keeps no friends).
 using System;

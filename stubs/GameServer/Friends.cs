@@ -1,7 +1,7 @@
-// The friend search and the friend requests, the invites and the cheers (issue 15): a search answers the accounts whose nickname holds the text
+// The friend search and the friend requests, the invites and the cheers: a search answers the accounts whose nickname holds the text
 // (not the searcher's own); a request is kept from the logged-in account to the account it asked; an account lists the
-// requests it was sent, and one it allows makes the two friends (the friend list: a visit to a friend's aquarium, issue 12;
-// the VS mode's friend duel and rank, issue 9); a friend is not asked again, and one deleted is so for both (issue 42).
+// requests it was sent, and one it allows makes the two friends (the friend list: a visit to a friend's aquarium;
+// the VS mode's friend duel and rank); a friend is not asked again, and one deleted is so for both.
 using System;
 using System.Collections.Generic;
 
@@ -24,7 +24,7 @@ namespace GameServer
         // A user as UserSimpleData.UnPack reads it (accID, nickname, ranking points, level, licence).
         internal static void User(PacketWriter a, KeyValuePair<int, string> u) { a.Write(u.Key).Write(u.Value).Write(Versus.Of(u.Key).Points).Write(Answers.LevelOf(u.Key)).Write((short)Answers.START_LICENCE); }
 
-        // Each account's invites (issue 15): the total and today's by kind (1 Facebook, 2 e-mail, 3 SMS, 4 Line), as the client counts them.
+        // Each account's invites: the total and today's by kind (1 Facebook, 2 e-mail, 3 SMS, 4 Line), as the client counts them.
         static readonly Dictionary<int, int[]> s_invites = new Dictionary<int, int[]>();
         public static int[] Invites(int accID) { lock (s_invites) { int[] n; if (!s_invites.TryGetValue(accID, out n)) s_invites[accID] = n = new int[5]; return n; } }
 

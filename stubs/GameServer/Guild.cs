@@ -1,4 +1,4 @@
-// The guilds (issue 15), kept while this process runs: a guild is made with the name and mark that its master sent (a new guild:
+// The guilds, kept while this process runs: a guild is made with the name and mark that its master sent (a new guild:
 // level 1, the first of the game's guild level table, and the game's first member limit, 10), joined by a request that its master
 // allows, and keeps the notice, intro, mark, gold, exp and member positions that its members send. The user info answers each
 // account's guild and position (Answers.UserInfo); each account's guild skill levels and contribution are kept as the client sends them.

@@ -1,4 +1,4 @@
-// The mailboxes (issue 15), kept while this process runs: an item that the client registers (a reward of a quest, a level-up,
+// The mailboxes, kept while this process runs: an item that the client registers (a reward of a quest, a level-up,
 // a mission, an invite...) becomes a mail of the logged-in account, with the type, code and count sent (from the game's operators,
 // its title by its type, its body empty, its date the day it came); the server tells the client that mail came (the mail alert).
 // The list answers the account's mail; a mail is read, its attachment taken once, or deleted.

@@ -1,4 +1,4 @@
-// The raids (issue 17): the battle server's raid rooms, kept while this process runs.
+// The raids: the battle server's raid rooms, kept while this process runs.
 // A find (0x1408, the raid type) makes a raid from a row of the game's RaidData table (data/source, read as the client's
 // data): its fish (the friend's or the guild's, by the type) with that fish's HP (FishBaseData), level 1, found by the
 // logged-in account at once (its first battle); the client is told by the find alert (0x1413) and the account's last find time (0x536) is kept.

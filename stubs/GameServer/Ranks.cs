@@ -1,4 +1,4 @@
-// The weekly ranks (issues 16, 39). This week's lists come from what the clients send: a fishing stage's best scores and a racing
+// The weekly ranks. This week's lists come from what the clients send: a fishing stage's best scores and a racing
 // map's best records (kept in Answers by stage and map), each account's damage to the raids (Raid.cs), the ranking points of the
 // accounts that played a VS random match (Versus.cs); each by score, best first (RankListData: accID, rank, score, nickname, level).
 // The stand-in ends its week by its own clock, the week's length as the operators set it (RankRewards.tsv, its "week" line in

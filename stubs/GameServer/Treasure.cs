@@ -1,4 +1,4 @@
-// The treasure map pieces, the relic pieces and the relic items that each account holds (issue 11), kept while this
+// The treasure map pieces, the relic pieces and the relic items that each account holds, kept while this
 // process runs. The client counts and rolls everything itself and sends what it holds: the map pieces (6152 asks,
 // 6154 sets the six counts), the relic pieces (6148 asks, 6150 sets the six counts) and the relic items (6144 lists,
 // 6146 updates one, 6156 adds one, 6158 removes one by its id; 6160 lists another account's). A new account holds none.

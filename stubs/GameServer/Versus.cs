@@ -1,5 +1,5 @@
-// The 1vs1 VS mode (issue 9): the battle server's rooms and the game server's VS rank.
-// A random match (0xC00) or an invite (0xC04) makes a room of two sides. Two players (issue 32): a random match pairs two connected
+// The 1vs1 VS mode: the battle server's rooms and the game server's VS rank.
+// A random match (0xC00) or an invite (0xC04) makes a room of two sides. Two players: a random match pairs two connected
 // clients that both wait; an invite to a friend whose client is connected (its battle init came, its connection is open) reaches
 // that client (0xC07), which accepts (0xC0C: the room's second side) or rejects (0xC0E: the inviter is told, 0xC0B); an invite
 // cancelled (0xC08) tells the invited (0xC0A). A player alone (no other client waited MATCH_WAIT seconds) or a friend not connected:
