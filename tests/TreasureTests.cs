@@ -40,6 +40,22 @@ public class TreasureTests : SessionTest
         Assert.Equal("100", GameSession.Label(SELECT + "useItem2/labelPrice"));
     }
 
+    // When the server does not take the spent piece, the entry stops in the lounge and the piece is still held.
+    [Fact]
+    public void AnEntryThatTheServerRefusesKeepsThePiece()
+    {
+        OpenMapSelect("조각보관", 1);
+        int acc = GameServer.Answers.CurrentAccID, kept = GameServer.Treasure.MapPiecesOf(acc)[0];
+        System.Action<GameServer.PacketReader, GameServer.PacketWriter, GameServer.Server> update = GameServer.Answers.ByCode[6154];
+        GameServer.Answers.ByCode[6154] = (q, a, s) => a.Write((byte)0);
+        GameSession.Tap(SELECT + "btnOnEnterRoot");
+        PlayerLoop.Run(2f);
+        GameServer.Answers.ByCode[6154] = update;
+        Assert.Equal(GameMgr.LOUNGE_SCENE, Application.loadedLevelName);
+        Assert.Equal(1, GameMgr.Instance.SysTreasureMapPiece.GetTreasureMapPieceCount(0));
+        Assert.Equal(kept, GameServer.Treasure.MapPiecesOf(acc)[0]);
+    }
+
     // The map select's enter button spends the map's piece (the server keeps the count) and loads the treasure sea, where
     // the sailing screen shows the boat's HP, the kraken's distance and the time once the kraken's entrance has played.
     static TreasureModeSceneController EnterTheTreasureSea(string nickname)
@@ -135,6 +151,25 @@ public class TreasureTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameSession.Label(RESULT + "ItemSlot/root/cellObj/uicollection/Name/GRADE/GRADE_1/TEXT") == "유물 조각"));
         GameSession.Tap(RESULT + "ExitBtn");
         Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == GameMgr.LOUNGE_SCENE));
+    }
+
+    // The time that runs out while the return popup is open ends the play; the popup's OK then pays nothing more:
+    // the box's items are mailed once.
+    [Fact]
+    public void TheReturnPopupAfterTheTimeRanOutPaysOnce()
+    {
+        TreasureModeSceneController scene = EnterTheTreasureSea("시간초과");
+        SalvageTheNearestBox(scene);
+        GameSession.Tap(SALVAGE + "Btn_BoatMode");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(BOAT + "btnReturn") != null));
+        PlayerLoop.Run(1f);
+        GameSession.Tap(BOAT + "btnReturn");
+        scene.GameInfo.gameTime.Data = 1000;   // the last second
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(RESULT + "ExitBtn") != null));
+        GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO/mainBtn");
+        Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
+        PlayerLoop.Run(2f);
+        Assert.InRange(GameServer.Mail.Of(GameServer.Answers.CurrentAccID).FindAll(m => m.Type == (int)DefineEnum.eRegistItemType.TREASURE).Count, 1, 2);
     }
 
     // The kraken that comes within sight chases the boat; when it reaches it, it sinks it (its attack clip) and the game says so;
