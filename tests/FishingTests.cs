@@ -119,6 +119,16 @@ public class FishingTests : SessionTest
         Assert.True(GameSession.RunUntil(() => Program.Show().Contains("\"물고기가 바늘에서 빠졌어요!\"")));
     }
 
+    // A hook tapped while its ring misses the fish is not judged: the hook runs out its time and the fish gets away.
+    [Fact]
+    public void AHookTappedOnAMissRunsOutAndTheFishIsLost()
+    {
+        CastFromTheLounge("헛챔낚시꾼", Define.BAIT_LIST[1]);
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(HOOK) != null && GameObject.Find(HOOK + "/hook_jud").GetComponent<Animation>().IsPlaying("miss")));
+        GameSession.Tap(HOOK);
+        Assert.True(GameSession.RunUntil(() => FishingSceneController.Instance.FishingState == eFishingState.Lose));
+    }
+
     // With the auto bait (its option is the auto fishing skill) the hooked fish is fought by the note game itself: the note
     // set's notes come (normal, twin, hold, slide, trap) and are judged, the fish's HP runs down through the swing and the
     // reeling, and the catch shows its result;

@@ -141,6 +141,15 @@ public class MissionTests : SessionTest
     }
 
     [Fact]
+    public void AQuestWhoseRewardWasTakenStaysEnded()
+    {
+        Missions.Of(m_server).Quest = new Missions.Mission { Code = 11200020, Count = 1, State = 2 };
+        Join("보상받은의뢰");
+        Assert.Equal(11200020, GameMgr.Instance.Mission.GetCurrentMainQuestCode());
+        Assert.Equal(SYSMgr_Mission.QuestState.END, GameMgr.Instance.Mission.currentQuestState);
+    }
+
+    [Fact]
     public void AnUnfinishedMissionPaysNoReward()
     {
         Join("미완료");
