@@ -88,6 +88,7 @@ public class ShopTests : SessionTest
     {
         const string SHOP = "/UI2_UIManager/Shop_Gear/", INVEN = "/UI2_UIManager/Inventory/";
         Assert.True(GameSession.JoinAsGuest("첫장비손님"));
+        Program.Run("wait x");   // a mistyped command only prints its usage; the typed session goes on
         Tap("/UI2_UIManager/MainLoungeView/view/btnShop");
         Tap("/UI2_UIManager/Shop_Lounge/03_UI_SHOP_LOUNGE/RIGHT/BTNZ/A_GEAR/Button");
         for (int i = 0; i < 3; i++)
