@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The aquarium's fish (issue 12): a catch kept from the fishing result, the kept fish swimming in the aquarium and
+// The aquarium's fish: a catch kept from the fishing result, the kept fish swimming in the aquarium and
 // taken out of it, the rewards that the fish earn, and a friend's aquarium visited.
 public class AquariumFishTests : SessionTest
 {

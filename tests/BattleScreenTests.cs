@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The fishing scene's screens that the battle opens (issue 23): the battle menu's fish book over the casting screen and back to
+// The fishing scene's screens that the battle opens: the battle menu's fish book over the casting screen and back to
 // it, and the jackpot popup that a sale's draw shows.
 public class BattleScreenTests : SessionTest
 {

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// The championship from the lounge (issue 27): at level 15 with fishing gear, the duel choice's championship button opens the
+// The championship from the lounge: at level 15 with fishing gear, the duel choice's championship button opens the
 // server stand-in's championship (stubs/GameServer/Championship.txt: its first match game, free, runs from its start); the running
 // match game is entered and the fishing scene loads in the championship mode; a caught target fish sends its record, which the
 // server tells back as the match game's best; the player leaves; once the match game is over its results rank the player first,

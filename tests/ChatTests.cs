@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The chat (issue 15): the top bar's chat button joins a channel; a message goes to the channel and comes back to it with its
+// The chat: the top bar's chat button joins a channel; a message goes to the channel and comes back to it with its
 // banned words masked (the word lists: data/Resources/Localize/ChattingFilter, NameFilter).
 public class ChatTests : SessionTest
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The game's running events (issue 26), as the server stand-in serves them from its Events.tsv: the lounge's event buttons and
+// The game's running events, as the server stand-in serves them from its Events.tsv: the lounge's event buttons and
 // the catch event's mission, an event's value in play (the lotto event's discount); the event shop; the clean points that the
 // boat gathers in the sea and the clean shop at the stage's NPC.
 public class EventTests : SessionTest

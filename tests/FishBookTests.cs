@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The fish book (issue 8): from the lounge it lists the stage's maps and fish with what was caught; a card turns over to its
+// The fish book: from the lounge it lists the stage's maps and fish with what was caught; a card turns over to its
 // record and the world's; the bonus tab shows the collection bonuses, one taken; the fishing scene's big fish zones and today's fish.
 public class FishBookTests : SessionTest
 {

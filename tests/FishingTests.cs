@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The fishing battle from the lounge (issues 6, 7): the single mode lists the stages; a stage tapped loads the fishing
+// The fishing battle from the lounge: the single mode lists the stages; a stage tapped loads the fishing
 // scene, where the boat drives, the casting screen opens, a cast spends the bait and a fish bites; then the hook and the
 // note mini-game.
 public class FishingTests : SessionTest

@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// The friend screen from the lounge (issue 15): the add tab finds a user by name and sends a friend request; a friend deleted
-// stays deleted for both (issue 42).
+// The friend screen from the lounge: the add tab finds a user by name and sends a friend request; a friend deleted
+// stays deleted for both.
 public class FriendTests : SessionTest
 {
     const string FRIEND = "/UI2_UIManager/Friend/view/", LISTED = FRIEND + "tab3/View/dragPanel/Grid/friendLine/cell/_lbName";

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The guild from the lounge (issue 15, level 5 and up): a guild is made with its name and mark, asked to join from the guild list,
+// The guild from the lounge (level 5 and up): a guild is made with its name and mark, asked to join from the guild list,
 // managed by its master (notice, intro, mark, the join list, members' positions) and its skills levelled up.
 public class GuildTests : SessionTest
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Invites, cheers and the share (issue 15): the friend screen's invite tab invites by e-mail (one a day, counted by the server),
+// Invites, cheers and the share: the friend screen's invite tab invites by e-mail (one a day, counted by the server),
 // the friend list cheers a friend (the friend's gift, once a day), and the lounge's share popup shares on Facebook through the
 // platform's launcher and invites by SMS.
 public class InviteTests : SessionTest

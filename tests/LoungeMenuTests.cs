@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The lounge menu's profile and connect (issue 23): the player's own profile and its way back to the lounge; the connect,
+// The lounge menu's profile and connect: the player's own profile and its way back to the lounge; the connect,
 // which a guest is refused and an account ties to this device's Facebook user.
 public class LoungeMenuTests : SessionTest
 {

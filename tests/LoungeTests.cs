@@ -52,7 +52,7 @@ public class LoungeTests : SessionTest
     }
 }
 
-// The lounge's alert line and the network wait window (issue 23), both held by the game manager.
+// The lounge's alert line and the network wait window, both held by the game manager.
 public class LoungeAlertTests : SessionTest
 {
     const string LOUNGE = "/UI2_UIManager/MainLoungeView/view/";

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The mailbox (issue 15): rewards that the game mails (a level-up's) are listed from the top bar's mail button and their
+// The mailbox: rewards that the game mails (a level-up's) are listed from the top bar's mail button and their
 // attachments taken once.
 public class MailTests : SessionTest
 {

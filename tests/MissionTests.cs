@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using Missions = GameServer.Missions;
 
-// The story quest, the day's and the week's missions, the achievements, the tutorial and the guide (issue 14), from the lounge.
+// The story quest, the day's and the week's missions, the achievements, the tutorial and the guide, from the lounge.
 public class MissionTests : SessionTest
 {
     const string LOUNGE = "/UI2_UIManager/MainLoungeView/view/";

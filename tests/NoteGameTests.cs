@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The note game's fever, bars, skills and marble skills (issue 7), in fights reached from the lounge as FishingTests does.
+// The note game's fever, bars, skills and marble skills, in fights reached from the lounge as FishingTests does.
 public class NoteGameTests : SessionTest
 {
     const string UI = "/FishingSceneController/ui_Note/";

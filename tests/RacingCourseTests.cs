@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The race's course (issue 10): the shark chases the yacht and bites its fuel away; obstacles knock it back;
+// The race's course: the shark chases the yacht and bites its fuel away; obstacles knock it back;
 // recovery items refill the fuel. The yacht steers with the play view's left and right buttons.
 public class RacingCourseTests : SessionTest
 {

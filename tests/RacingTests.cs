@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Racing mode from the lounge (issue 10): it opens from level 10; a new user is told so and stays in the lounge.
+// Racing mode from the lounge: it opens from level 10; a new user is told so and stays in the lounge.
 public class RacingTests : SessionTest
 {
     [Fact]
@@ -42,7 +42,7 @@ public class RacingTests : SessionTest
         Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == GameMgr.LOUNGE_SCENE));
         Assert.True(GameMgr.Instance.Rank.GetMyRankDataWithStageCode(GameMgr.Instance.Stage.GetRacingStageCode(0)).m_score > 0);   // the server's record
 
-        // The view opened again asks the server for the races used (issue 33): the race started counts, one left fewer.
+        // The view opened again asks the server for the races used: the race started counts, one left fewer.
         GameSession.Tap("/GameMgr/PopupLayer80/POPUP_ONE/mainBtn");   // the record's popup
         Assert.True(GameSession.RunUntil(() => UI2_UIManager.Instance.GetUIController(UI2_ViewCode.MainLoungeView).IsActiveAble));
         GameSession.Tap("/UI2_UIManager/MainLoungeView/view/btnRacingMode");

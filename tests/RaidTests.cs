@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The raid (issue 17): the casting screen's raid item bought and set, a cast finds a raid (the server stand-in makes it from
+// The raid: the casting screen's raid item bought and set, a cast finds a raid (the server stand-in makes it from
 // RaidData) and its battle sends the damage; the lounge's raid list shows the raid and joins it; a won raid's reward is taken
 // from the list of raids over.
 public class RaidTests : SessionTest
@@ -157,7 +157,7 @@ public class RaidTests : SessionTest
         Assert.Contains(GameServer.Mail.Of(GameMgr.Instance.Player.AccID), m => m.Code == Myutility.ConvertStrCodeToIntCode("MM001") && m.Count == 3000);   // the first rank's reward, mailed
     }
 
-    // A friend's raid (issue 32): the other player, the game's friend, finds a raid and hits it; the game's raid list shows it
+    // A friend's raid: the other player, the game's friend, finds a raid and hits it; the game's raid list shows it
     // (its finder, the HP left), joins it and fights it; the ranks count both, and the other's beating it ends it for the members.
     [Fact]
     public void AFriendsRaidIsJoinedAndBothRankInIt()

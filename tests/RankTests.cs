@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// The ranks from the lounge: the rank popup's racing and raid ranks list the records that the server holds (issues 10, 16); a
-// week's end pays the rank rewards (issue 39); the Velrovo build's leaderboard posts the score that exp adds.
+// The ranks from the lounge: the rank popup's racing and raid ranks list the records that the server holds; a
+// week's end pays the rank rewards; the Velrovo build's leaderboard posts the score that exp adds.
 public class RankTests : SessionTest
 {
     const string RANK = "/UI2_UIManager/RANK_RACING/view/";

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// A logout and a second login in one run (issue 25): the next login starts clean, and what the server stand-in keeps of the
+// A logout and a second login in one run: the next login starts clean, and what the server stand-in keeps of the
 // account's play comes back.
 public class SecondLoginTests : SessionTest
 {

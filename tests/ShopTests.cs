@@ -82,7 +82,7 @@ public class ShopTests : SessionTest
     }
 
     // A new guest's 1,000 gold buys the starter rod, reel and yacht in the gear shop (its list's lines cell_0..cell_2), the
-    // inventory wears them (a worn item leaves its tab's list) and the lounge's single mode then enters the fishing scene (issue 6).
+    // inventory wears them (a worn item leaves its tab's list) and the lounge's single mode then enters the fishing scene.
     [Fact]
     public void ANewGuestBuysAndWearsTheStarterGearAndGoesFishing()
     {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The fishing stage's ranks (issues 16, 39): the stage rank from the boat (this week's list with the player's own rank, last week's,
+// The fishing stage's ranks: the stage rank from the boat (this week's list with the player's own rank, last week's,
 // the reward list) and the caught fish's best records (friends' and world's).
 public class StageRankTests : SessionTest
 {
@@ -54,7 +54,7 @@ public class StageRankTests : SessionTest
         Assert.NotNull(Cell("_lbRank  \"" + mine + "\""));
         Assert.Equal(mine, GameMgr.Instance.Rank.GetRank(0).m_rank);
 
-        string line = Cell("_lbName  \"스테이지왕\"");   // a line's profile (issue 23), over the rank; its close leaves the rank
+        string line = Cell("_lbName  \"스테이지왕\"");   // a line's profile, over the rank; its close leaves the rank
         GameSession.Tap(line.Substring(0, line.IndexOf("/_lbName")) + "/_btnProfile");
         const string PROFILE = "/UI2_UIManager/PROFILE_POPUP/";
         Assert.True(GameSession.RunUntil(() => GameSession.Label(PROFILE + "view/myProfile/labelNickname") == "스테이지왕"));

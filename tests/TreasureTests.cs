@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// The treasure map mode and the relics (issue 11): the map select from the lounge, the treasure sea's scene (sailing,
+// The treasure map mode and the relics: the map select from the lounge, the treasure sea's scene (sailing,
 // floating items, salvage, the kraken), its result, and the relic shop's tabs against the server stand-in.
 public class TreasureTests : SessionTest
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The 1vs1 VS mode from the lounge (issue 9): from level 15 with fishing gear, the duel choice opens the 1vs1 view; a random
+// The 1vs1 VS mode from the lounge: from level 15 with fishing gear, the duel choice opens the 1vs1 view; a random
 // match (the server stand-in's opponent: an account it holds, whose score stays 0) is ready and moves to the fishing scene;
 // a caught fish wins the game; the game's end shows the result; the friend duel lists friends; the rank popup opens the VS
 // rank's friend and world tabs.
@@ -168,7 +168,7 @@ public class VersusTests : SessionTest
         Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == MainLoungeSceneController.FISHING_SCENE && FishingSceneController.Instance.FishingState == eFishingState.DrivingMode));
     }
 
-    // Another connected player's invite (issue 32) shows the lounge's VS alert; its popup accepts: one room, the inviter (the
+    // Another connected player's invite shows the lounge's VS alert; its popup accepts: one room, the inviter (the
     // room's master) sets the rule, both ready; the inviter's points show on the boat, and at time up each side gets its result.
     [Fact]
     public void AnotherPlayersInviteIsReceivedAcceptedAndPlayed()
