@@ -216,6 +216,29 @@ public class VersusTests : SessionTest
         }
     }
 
+    // A matched player that leaves after both are ready, before the game is loaded: the VS screen goes back to its lobby.
+    [Fact]
+    public void AnOpponentWhoLeavesBeforeTheStartEndsTheMatch()
+    {
+        Level15WithGear("남은이");
+        OpenVersus();
+        GameSession.Tap(VS + "1v1View/btnDuelRandom");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(VS + "waitingView") != null));
+        using (OtherPlayer other = new OtherPlayer(m_server.Port, "떠난이"))
+        {
+            other.Request(1332, new GameServer.PacketWriter().Write(other.AccID));
+            other.Request(0xC00, new GameServer.PacketWriter().Write(1));
+            Assert.True(GameSession.RunUntil(() => GameSession.Label(VS + "player2/labelID") == "떠난이" && GameObject.Find(VS + "btnReady/OFF") != null));
+            GameSession.Tap(VS + "btnReady");
+            other.Request(0xC12, new GameServer.PacketWriter());
+            Assert.True(GameSession.RunUntil(() => GameMgr.Instance.Vsmode.PlayState == SYSMgr_VSMode.eVSMODPLAYSTATE.READY));
+            PlayerLoop.Run(2f);   // the game loaded, waiting for the other's
+            other.Request(0xC1E, new GameServer.PacketWriter());
+            Assert.True(GameSession.RunUntil(() => GameSession.Label(VS + "player2/labelID") == "????"));
+            Assert.Equal(SYSMgr_VSMode.eVSMODPLAYSTATE.NONE, GameMgr.Instance.Vsmode.PlayState);
+        }
+    }
+
     // The VS mode opens from level 15 with fishing gear worn; a friend duel lists only friends who can play (level 15 or more):
     // with none, the game says so.
     [Fact]
