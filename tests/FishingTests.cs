@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The fishing battle from the lounge (issues 6, 7): the single mode lists the stages; a stage tapped loads the fishing
+// The fishing battle from the lounge: the single mode lists the stages; a stage tapped loads the fishing
 // scene, where the boat drives, the casting screen opens, a cast spends the bait and a fish bites; then the hook and the
 // note mini-game.
 public class FishingTests : SessionTest
@@ -117,6 +117,16 @@ public class FishingTests : SessionTest
         Assert.True(GameSession.RunUntil(HookShows));   // and is let go
         Assert.True(GameSession.RunUntil(() => FishingSceneController.Instance.FishingState == eFishingState.Lose));
         Assert.True(GameSession.RunUntil(() => Program.Show().Contains("\"물고기가 바늘에서 빠졌어요!\"")));
+    }
+
+    // A hook tapped while its ring misses the fish is not judged: the hook runs out its time and the fish gets away.
+    [Fact]
+    public void AHookTappedOnAMissRunsOutAndTheFishIsLost()
+    {
+        CastFromTheLounge("헛챔낚시꾼", Define.BAIT_LIST[1]);
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(HOOK) != null && GameObject.Find(HOOK + "/hook_jud").GetComponent<Animation>().IsPlaying("miss")));
+        GameSession.Tap(HOOK);
+        Assert.True(GameSession.RunUntil(() => FishingSceneController.Instance.FishingState == eFishingState.Lose));
     }
 
     // With the auto bait (its option is the auto fishing skill) the hooked fish is fought by the note game itself: the note

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using Missions = GameServer.Missions;
 
-// The story quest, the day's and the week's missions, the achievements, the tutorial and the guide (issue 14), from the lounge.
+// The story quest, the day's and the week's missions, the achievements, the tutorial and the guide, from the lounge.
 public class MissionTests : SessionTest
 {
     const string LOUNGE = "/UI2_UIManager/MainLoungeView/view/";
@@ -138,6 +138,15 @@ public class MissionTests : SessionTest
         Join("상태" + kept);
         Assert.Equal(11200010, GameMgr.Instance.Mission.GetCurrentMainQuestCode());
         Assert.Equal(state, GameMgr.Instance.Mission.currentQuestState);
+    }
+
+    [Fact]
+    public void AQuestWhoseRewardWasTakenStaysEnded()
+    {
+        Missions.Of(m_server).Quest = new Missions.Mission { Code = 11200020, Count = 1, State = 2 };
+        Join("보상받은의뢰");
+        Assert.Equal(11200020, GameMgr.Instance.Mission.GetCurrentMainQuestCode());
+        Assert.Equal(SYSMgr_Mission.QuestState.END, GameMgr.Instance.Mission.currentQuestState);
     }
 
     [Fact]

@@ -82,12 +82,13 @@ public class ShopTests : SessionTest
     }
 
     // A new guest's 1,000 gold buys the starter rod, reel and yacht in the gear shop (its list's lines cell_0..cell_2), the
-    // inventory wears them (a worn item leaves its tab's list) and the lounge's single mode then enters the fishing scene (issue 6).
+    // inventory wears them (a worn item leaves its tab's list) and the lounge's single mode then enters the fishing scene.
     [Fact]
     public void ANewGuestBuysAndWearsTheStarterGearAndGoesFishing()
     {
         const string SHOP = "/UI2_UIManager/Shop_Gear/", INVEN = "/UI2_UIManager/Inventory/";
         Assert.True(GameSession.JoinAsGuest("첫장비손님"));
+        Program.Run("wait x");   // a mistyped command only prints its usage; the typed session goes on
         Tap("/UI2_UIManager/MainLoungeView/view/btnShop");
         Tap("/UI2_UIManager/Shop_Lounge/03_UI_SHOP_LOUNGE/RIGHT/BTNZ/A_GEAR/Button");
         for (int i = 0; i < 3; i++)

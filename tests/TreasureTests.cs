@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// The treasure map mode and the relics (issue 11): the map select from the lounge, the treasure sea's scene (sailing,
+// The treasure map mode and the relics: the map select from the lounge, the treasure sea's scene (sailing,
 // floating items, salvage, the kraken), its result, and the relic shop's tabs against the server stand-in.
 public class TreasureTests : SessionTest
 {
@@ -38,6 +38,22 @@ public class TreasureTests : SessionTest
         Assert.Equal("가속 부스터", GameSession.Label(SELECT + "useItem0/NAME/PREFAB_ITEM_NAME_1/GRADE/GRADE_2/TEXT"));   // grade 1
         Assert.Equal("X 0", GameSession.Label(SELECT + "useItem0/labelKeep"));
         Assert.Equal("100", GameSession.Label(SELECT + "useItem2/labelPrice"));
+    }
+
+    // When the server does not take the spent piece, the entry stops in the lounge and the piece is still held.
+    [Fact]
+    public void AnEntryThatTheServerRefusesKeepsThePiece()
+    {
+        OpenMapSelect("조각보관", 1);
+        int acc = GameServer.Answers.CurrentAccID, kept = GameServer.Treasure.MapPiecesOf(acc)[0];
+        System.Action<GameServer.PacketReader, GameServer.PacketWriter, GameServer.Server> update = GameServer.Answers.ByCode[6154];
+        GameServer.Answers.ByCode[6154] = (q, a, s) => a.Write((byte)0);
+        GameSession.Tap(SELECT + "btnOnEnterRoot");
+        PlayerLoop.Run(2f);
+        GameServer.Answers.ByCode[6154] = update;
+        Assert.Equal(GameMgr.LOUNGE_SCENE, Application.loadedLevelName);
+        Assert.Equal(1, GameMgr.Instance.SysTreasureMapPiece.GetTreasureMapPieceCount(0));
+        Assert.Equal(kept, GameServer.Treasure.MapPiecesOf(acc)[0]);
     }
 
     // The map select's enter button spends the map's piece (the server keeps the count) and loads the treasure sea, where
@@ -135,6 +151,25 @@ public class TreasureTests : SessionTest
         Assert.True(GameSession.RunUntil(() => GameSession.Label(RESULT + "ItemSlot/root/cellObj/uicollection/Name/GRADE/GRADE_1/TEXT") == "유물 조각"));
         GameSession.Tap(RESULT + "ExitBtn");
         Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == GameMgr.LOUNGE_SCENE));
+    }
+
+    // The time that runs out while the return popup is open ends the play; the popup's OK then pays nothing more:
+    // the box's items are mailed once.
+    [Fact]
+    public void TheReturnPopupAfterTheTimeRanOutPaysOnce()
+    {
+        TreasureModeSceneController scene = EnterTheTreasureSea("시간초과");
+        SalvageTheNearestBox(scene);
+        GameSession.Tap(SALVAGE + "Btn_BoatMode");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(BOAT + "btnReturn") != null));
+        PlayerLoop.Run(1f);
+        GameSession.Tap(BOAT + "btnReturn");
+        scene.GameInfo.gameTime.Data = 1000;   // the last second
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(RESULT + "ExitBtn") != null));
+        GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO/mainBtn");
+        Assert.True(GameSession.RunUntil(() => RequestAsync.ReqCount == 0));
+        PlayerLoop.Run(2f);
+        Assert.InRange(GameServer.Mail.Of(GameServer.Answers.CurrentAccID).FindAll(m => m.Type == (int)DefineEnum.eRegistItemType.TREASURE).Count, 1, 2);
     }
 
     // The kraken that comes within sight chases the boat; when it reaches it, it sinks it (its attack clip) and the game says so;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The 1vs1 VS mode from the lounge (issue 9): from level 15 with fishing gear, the duel choice opens the 1vs1 view; a random
+// The 1vs1 VS mode from the lounge: from level 15 with fishing gear, the duel choice opens the 1vs1 view; a random
 // match (the server stand-in's opponent: an account it holds, whose score stays 0) is ready and moves to the fishing scene;
 // a caught fish wins the game; the game's end shows the result; the friend duel lists friends; the rank popup opens the VS
 // rank's friend and world tabs.
@@ -168,7 +168,7 @@ public class VersusTests : SessionTest
         Assert.True(GameSession.RunUntil(() => Application.loadedLevelName == MainLoungeSceneController.FISHING_SCENE && FishingSceneController.Instance.FishingState == eFishingState.DrivingMode));
     }
 
-    // Another connected player's invite (issue 32) shows the lounge's VS alert; its popup accepts: one room, the inviter (the
+    // Another connected player's invite shows the lounge's VS alert; its popup accepts: one room, the inviter (the
     // room's master) sets the rule, both ready; the inviter's points show on the boat, and at time up each side gets its result.
     [Fact]
     public void AnotherPlayersInviteIsReceivedAcceptedAndPlayed()
@@ -213,6 +213,29 @@ public class VersusTests : SessionTest
             Assert.Equal(SYSMgr_VSMode.eVSMODPLAYSTATE.START, GameMgr.Instance.Vsmode.PlayState);
             GameServer.Versus.GameSeconds = 0;
             Assert.Equal((byte)DefineEnum.eVSMODEWINSTATE.Draw, other.Next(0xC23).ReadByte());
+        }
+    }
+
+    // A matched player that leaves after both are ready, before the game is loaded: the VS screen goes back to its lobby.
+    [Fact]
+    public void AnOpponentWhoLeavesBeforeTheStartEndsTheMatch()
+    {
+        Level15WithGear("남은이");
+        OpenVersus();
+        GameSession.Tap(VS + "1v1View/btnDuelRandom");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(VS + "waitingView") != null));
+        using (OtherPlayer other = new OtherPlayer(m_server.Port, "떠난이"))
+        {
+            other.Request(1332, new GameServer.PacketWriter().Write(other.AccID));
+            other.Request(0xC00, new GameServer.PacketWriter().Write(1));
+            Assert.True(GameSession.RunUntil(() => GameSession.Label(VS + "player2/labelID") == "떠난이" && GameObject.Find(VS + "btnReady/OFF") != null));
+            GameSession.Tap(VS + "btnReady");
+            other.Request(0xC12, new GameServer.PacketWriter());
+            Assert.True(GameSession.RunUntil(() => GameMgr.Instance.Vsmode.PlayState == SYSMgr_VSMode.eVSMODPLAYSTATE.READY));
+            PlayerLoop.Run(2f);   // the game loaded, waiting for the other's
+            other.Request(0xC1E, new GameServer.PacketWriter());
+            Assert.True(GameSession.RunUntil(() => GameSession.Label(VS + "player2/labelID") == "????"));
+            Assert.Equal(SYSMgr_VSMode.eVSMODPLAYSTATE.NONE, GameMgr.Instance.Vsmode.PlayState);
         }
     }
 
