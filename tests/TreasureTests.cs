@@ -131,18 +131,25 @@ public class TreasureTests : SessionTest
         SalvageTheNearestBox(scene);
     }
 
+    // In the treasure sea, a box salvaged and back in boat mode, the return button asks whether to go back to the lounge.
+    static TreasureModeSceneController ReturnAfterABox(string nickname)
+    {
+        TreasureModeSceneController scene = EnterTheTreasureSea(nickname);
+        SalvageTheNearestBox(scene);
+        GameSession.Tap(SALVAGE + "Btn_BoatMode");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(BOAT + "btnReturn") != null));
+        PlayerLoop.Run(1f);
+        GameSession.Tap(BOAT + "btnReturn");
+        return scene;
+    }
+
     // Returning from the sea ends the play: the boxes' drops (relic pieces) go to the mailbox, the score to the gold, and the
     // result view counts the boxes' items, the ancient items and the repair parts and lists what was gained; its exit goes
     // back to the lounge.
     [Fact]
     public void ReturningShowsTheResultOfTheItemsGained()
     {
-        TreasureModeSceneController scene = EnterTheTreasureSea("인양왕");
-        SalvageTheNearestBox(scene);
-        GameSession.Tap(SALVAGE + "Btn_BoatMode");
-        Assert.True(GameSession.RunUntil(() => GameObject.Find(BOAT + "btnReturn") != null));
-        PlayerLoop.Run(1f);
-        GameSession.Tap(BOAT + "btnReturn");
+        ReturnAfterABox("인양왕");
         Assert.Contains("\"여기까지 하고 라운지로 돌아갈까요?\"", Program.Show());
         GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO/mainBtn");
         Assert.True(GameSession.RunUntil(() => GameObject.Find(RESULT + "ExitBtn") != null));
@@ -158,12 +165,7 @@ public class TreasureTests : SessionTest
     [Fact]
     public void TheReturnPopupAfterTheTimeRanOutPaysOnce()
     {
-        TreasureModeSceneController scene = EnterTheTreasureSea("시간초과");
-        SalvageTheNearestBox(scene);
-        GameSession.Tap(SALVAGE + "Btn_BoatMode");
-        Assert.True(GameSession.RunUntil(() => GameObject.Find(BOAT + "btnReturn") != null));
-        PlayerLoop.Run(1f);
-        GameSession.Tap(BOAT + "btnReturn");
+        TreasureModeSceneController scene = ReturnAfterABox("시간초과");
         scene.GameInfo.gameTime.Data = 1000;   // the last second
         Assert.True(GameSession.RunUntil(() => GameObject.Find(RESULT + "ExitBtn") != null));
         GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO/mainBtn");

@@ -196,18 +196,25 @@ public class VersusTests : SessionTest
         }
     }
 
+    // The player waits for a random match; another connected player, also waiting, is paired with it.
+    OtherPlayer WaitingAndMatched(string nickname, string rival)
+    {
+        Level15WithGear(nickname);
+        OpenVersus();
+        GameSession.Tap(VS + "1v1View/btnDuelRandom");
+        Assert.True(GameSession.RunUntil(() => GameObject.Find(VS + "waitingView") != null));
+        OtherPlayer other = new OtherPlayer(m_server.Port, rival);
+        other.Request(1332, new GameServer.PacketWriter().Write(other.AccID));
+        other.Request(0xC00, new GameServer.PacketWriter().Write(1));
+        return other;
+    }
+
     // Two connected players that both wait for a random match are paired: the first waiting sets the rule, both play one game.
     [Fact]
     public void TwoWaitingPlayersAreRandomMatched()
     {
-        Level15WithGear("먼저기다림");
-        OpenVersus();
-        GameSession.Tap(VS + "1v1View/btnDuelRandom");
-        Assert.True(GameSession.RunUntil(() => GameObject.Find(VS + "waitingView") != null));
-        using (OtherPlayer other = new OtherPlayer(m_server.Port, "나중기다림"))
+        using (OtherPlayer other = WaitingAndMatched("먼저기다림", "나중기다림"))
         {
-            other.Request(1332, new GameServer.PacketWriter().Write(other.AccID));
-            other.Request(0xC00, new GameServer.PacketWriter().Write(1));
             Assert.Equal(GameMgr.Instance.Player.AccID, other.Next(0xC11).ReadInt());
             BothReady(other, "나중기다림");   // the game's player, the room's master, set the rule
             Assert.Equal(SYSMgr_VSMode.eVSMODPLAYSTATE.START, GameMgr.Instance.Vsmode.PlayState);
@@ -220,14 +227,8 @@ public class VersusTests : SessionTest
     [Fact]
     public void AnOpponentWhoLeavesBeforeTheStartEndsTheMatch()
     {
-        Level15WithGear("남은이");
-        OpenVersus();
-        GameSession.Tap(VS + "1v1View/btnDuelRandom");
-        Assert.True(GameSession.RunUntil(() => GameObject.Find(VS + "waitingView") != null));
-        using (OtherPlayer other = new OtherPlayer(m_server.Port, "떠난이"))
+        using (OtherPlayer other = WaitingAndMatched("남은이", "떠난이"))
         {
-            other.Request(1332, new GameServer.PacketWriter().Write(other.AccID));
-            other.Request(0xC00, new GameServer.PacketWriter().Write(1));
             Assert.True(GameSession.RunUntil(() => GameSession.Label(VS + "player2/labelID") == "떠난이" && GameObject.Find(VS + "btnReady/OFF") != null));
             GameSession.Tap(VS + "btnReady");
             other.Request(0xC12, new GameServer.PacketWriter());
