@@ -110,9 +110,9 @@ public class OtherUserAquariumInfo
         for (int i = 0; i < size; ++i) {
             AquariumFishData data = m_fishList[i];
             FishData fishData = data.FishData;
-            FishBaseData fishBase = GameMgr.Instance.Database.FindData<FishBaseData>(fishData.fishBasecode);
-
             if (fishData == null) continue;
+
+            FishBaseData fishBase = GameMgr.Instance.Database.FindData<FishBaseData>(fishData.fishBasecode);
 
             FishObject obj = new FishObject();
             obj.m_code = data.Code;
@@ -134,9 +134,9 @@ public class OtherUserAquariumInfo
         for (int i = 0; i < size; ++i) {
             AquariumFishData data = m_fishList[i];
             FishData fishData = data.FishData;
-            FishBaseData fishBase = GameMgr.Instance.Database.FindData<FishBaseData>(fishData.fishBasecode);
-
             if (fishData == null) continue;
+
+            FishBaseData fishBase = GameMgr.Instance.Database.FindData<FishBaseData>(fishData.fishBasecode);
 
             FishObject obj = new FishObject();
             obj.m_code = data.Code;

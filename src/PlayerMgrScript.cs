@@ -1805,7 +1805,7 @@ public class PlayerMgrScript : MonoBehaviour, ISkillSystem
 		CMsg.PushStart( reqCommand, reqID );
 		CMsg.Write( _skillIndex ); // 스킬 업을 원하는 스킬 인덱스
 		CMsg.PushStop();
-		return RequestAsync.SendAsync( SeverType.GAME, reqCommand, reqID, CMsg.GetMsg() );
+		return RequestAsync.SendAsync( SeverType.GAME, reqCommand, reqID, CMsg.GetMsg(), ResponseGuildSkillUp );
 	}
 	
 	private int ResponseGuildSkillUp()							//1325

@@ -215,7 +215,7 @@ public class ResourcePatchMgr : MonoBehaviour
 
     public static string GetFilePatchPath(string middlePath, string filePath)
     {
-        return string.Format("{0}/{1}", Application.persistentDataPath, middlePath);
+        return string.Format("{0}/{1}/{2}", Application.persistentDataPath, middlePath, filePath);
     }
 
     private long _totalFIleSize = 0;

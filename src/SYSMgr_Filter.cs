@@ -74,10 +74,10 @@ public class SYSMgr_Filter
             // 관휭槻댔
             if (filteredStr.IsAbleTargetStr(targetStr, filterStrs[i]) == false)
             {
-                return true;
+                return false;
             }
         }
 
-        return false;
+        return true;
     }
 }

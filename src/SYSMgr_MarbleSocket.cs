@@ -442,8 +442,10 @@ public class SYSMgr_MarbleSocket : UnityEngine.MonoBehaviour
                 yield return NetworkManager.WaitRequest(reqAsync);
 
                 int outResult = reqAsync.GetResult();
-                if (outResult == 1)
+                if (outResult != 1)
                 {
+                    result.state = 0;
+                    yield break;
                 }
             }
         }
@@ -454,8 +456,10 @@ public class SYSMgr_MarbleSocket : UnityEngine.MonoBehaviour
                 yield return NetworkManager.WaitRequest(reqAsync);
 
                 int outResult = reqAsync.GetResult();
-                if (outResult == 1)
+                if (outResult != 1)
                 {
+                    result.state = 0;
+                    yield break;
                 }
             }
         }

@@ -27,13 +27,13 @@ public class ScoreFlying : MonoBehaviour
    public void PlayScore( string text )
    {
       m_labelScore.text = text;
-      gameObject.SetActive( true );
 
       if( m_isPlay )
       {
          Clear();
          CancelInvoke( "Clear" );
       }
+      gameObject.SetActive( true );
       Invoke( "Clear", 2f );
       m_isPlay = true;
    }

@@ -69,6 +69,7 @@ public class TM_Player : MonoBehaviour {
 
 		seatPoint = Myutility.FindChildrenByPath<Transform>(bundle.gameObject, chracterType.ToString());
 		seatPoint.parent = Myutility.FindChildrenByPath<Transform>(bundle.parent.gameObject, "BoatObj");
+		castPoint = GameObject.FindGameObjectWithTag("FishingPos").transform;
 	}
 	
 	public void ChangeBoatMode()

@@ -428,6 +428,8 @@ public class TreasureModeSceneController : MonoBehaviour, IF_SceneRelease
 
         UI2_UIManager.Instance.ShowUI(UI2_ViewCode.TM_Salvage, null);
 
+        tmPlayer.ChangeSalvageMode();
+
         while (_currState == eState.SALVAGEMODE)
         {
             yield return null;

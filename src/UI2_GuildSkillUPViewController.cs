@@ -163,8 +163,8 @@ public class UI2_GuildSkillUPViewController : MonoUI2, UI2_Move {
             using (var reqAsync = GameMgr.Instance.Player.RequestGuildSkillUp(skillIndex)) {
                 yield return NetworkManager.WaitRequest(reqAsync);
                 int reqResult = reqAsync.GetResult();
+                if (reqResult == 1) GameMgr.Instance.Player.GuildSkillUp(skillIndex);
             }
-            GameMgr.Instance.Player.GuildSkillUp(skillIndex);
         }
         ShowView(m_parent);
     }

@@ -27,7 +27,7 @@ public class ChatTests : SessionTest
         Assert.Equal("***! 그만해", chat.TargetStrToFilteredStr("멍청이! 그만해"));
         Assert.Equal("바보야 안녕", chat.TargetStrToFilteredStr("바보야 안녕"));
         Assert.Equal("** 낚시꾼", name.TargetStrToFilteredStr("gm 낚시꾼"));
-        Assert.True(name.IsAbleTargetStr("운영자"));
-        Assert.False(name.IsAbleTargetStr("낚시왕"));
+        Assert.False(name.IsAbleTargetStr("운영자"));
+        Assert.True(name.IsAbleTargetStr("낚시왕"));
     }
 }

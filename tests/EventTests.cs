@@ -58,6 +58,8 @@ public class EventTests : SessionTest
         Assert.True(FishingSceneController.Instance.yacht.GetComponent<YachtControlScript>().VeloCity < 10f);   // the NPC cut the full 20 to a fifth
         Program.Run("release /UI2_UIManager/BattleBoat/view/gearLeft/gear/pad");
         Assert.True(player.CleanPoint >= 60);
+        for (int i = 0; i < 4; i++) ScoreFlying.ShowEffect(ScoreFlying.eType.SCORE, "10");   // a fourth score while the three still fly
+        Assert.All(new[] { 0, 1, 2 }, i => Assert.NotNull(GameObject.Find("/UI2_UIManager/BattleBoat/view/SCORE" + i)));
         Assert.Equal(player.CleanPoint.ToString("#,0"), GameSession.Label("/UI2_UIManager/BattleBoat/view/topView/labelCleanPoint"));
         Assert.Equal("이벤트 미끼", GameSession.Label(SHOP + "view/dragPanel/Grid/cell_0/cell/cellView/itemNameView/GRADE/GRADE_2/TEXT"));
 

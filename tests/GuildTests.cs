@@ -119,25 +119,50 @@ public class GuildTests : SessionTest
         Assert.True(GameSession.RunUntil(() => guild.Members[pal] == GameServer.Guild.SUBMASTER));
     }
 
-    [Fact]
-    public void AMemberLevelsUpAGuildSkillForGold()
+    const string SKILL = "/UI2_UIManager/GUILD_SKILLLIST/view/";
+
+    // A guild master's skill list, its first skill's level up asked and confirmed.
+    static void LevelUpTheFirstSkill(string nickname, string guildName)
     {
-        Join("스킬장인");
-        OwnGuild("기술자들");
+        Join(nickname);
+        OwnGuild(guildName);
         OpenGuild();
-        Assert.True(GameSession.RunUntil(() => GameSession.Label(MY + "guildView/_lbName") == "기술자들"));
+        Assert.True(GameSession.RunUntil(() => GameSession.Label(MY + "guildView/_lbName") == guildName));
         GameSession.Tap(MY + "guildView/btnSkillUpgrade");
-        const string SKILL = "/UI2_UIManager/GUILD_SKILLLIST/view/";
         Assert.True(GameSession.RunUntil(() => GameSession.Label(SKILL + "labelRemainPoint") == "1"));   // a level-1 guild's one point
         Assert.Equal("10,000", GameSession.Label(SKILL + "dragPanel/Grid/skillLine/cell/_lbNeedGold"));
         GameSession.Tap(SKILL + "dragPanel/Grid/skillLine/cell/_btnLevelUp");
         Assert.Equal("길드 스킬을 올릴까요?", GameSession.Label("/GameMgr/PopupLayer80/POPUP_TWO/mainBodyLabel"));
         GameSession.Tap("/GameMgr/PopupLayer80/POPUP_TWO/mainBtn");
+    }
+
+    [Fact]
+    public void AMemberLevelsUpAGuildSkillForGold()
+    {
+        LevelUpTheFirstSkill("스킬장인", "기술자들");
         Assert.True(GameSession.RunUntil(() => GameSession.Label(SKILL + "labelRemainPoint") == "0"));
         Assert.Equal(1, GameServer.Guild.SkillsOf(GameMgr.Instance.Player.AccID)[0]);
         Assert.Equal(1, GameMgr.Instance.Player.GetSkillLevel(0));
         Assert.Equal("Lv.1", GameSession.Label(SKILL + "dragPanel/Grid/skillLine/cell/_lbLevel"));
         Assert.Equal(90000, GameMgr.Instance.Player.CurrentMoney(false));
+    }
+
+    // A level up that the server refuses leaves the skill where the server has it.
+    [Fact]
+    public void ASkillLevelUpThatTheServerRefusesLeavesTheSkill()
+    {
+        System.Action<GameServer.PacketReader, GameServer.PacketWriter, GameServer.Server> skillUp = GameServer.Answers.ByCode[0x52C];
+        bool asked = false;
+        GameServer.Answers.ByCode[0x52C] = (q, a, s) => { asked = true; a.Write((byte)0); };
+        try
+        {
+            LevelUpTheFirstSkill("헛손질", "서툰길드");
+            Assert.True(GameSession.RunUntil(() => asked));
+            PlayerLoop.Run(1f);   // the answer taken
+        }
+        finally { GameServer.Answers.ByCode[0x52C] = skillUp; }
+        Assert.Equal(0, GameMgr.Instance.Player.GetSkillLevel(0));
+        Assert.Equal("1", GameSession.Label(SKILL + "labelRemainPoint"));
     }
 
     // A guild's name: 2 to 10 letters (else no request) and not another guild's; a master does not leave a guild with members.

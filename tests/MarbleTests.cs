@@ -45,10 +45,8 @@ public class MarbleTests : SessionTest
         UICamera.Tap(GameObject.Find("/GameMgr/PopupLayer80").transform.GetChild(0).Find("mainBtn").gameObject);
     }
 
-    // The hole tab lists the socket items without marbles; making its holes again costs 2,400 gold and gives it 1 to 3
-    // sockets of random colours, which the server keeps.
-    [Fact]
-    public void MakingAnItemsHolesCostsGoldAndTheServerKeepsTheSockets()
+    // The hole tab lists the socket items without marbles: the first one's holes made again with 5,000 gold held.
+    static void MakeTheHoles()
     {
         OpenSocketShop(null);
         GameMgr.Instance.Player.UserBasicInfo.m_gold = 5000;
@@ -62,12 +60,30 @@ public class MarbleTests : SessionTest
         ConfirmPopup();
         Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/Shop_MarbleEdit/ENCHANT_EFFECT_POPUP") != null));
         Assert.True(GameSession.RunUntil(() => GameObject.Find("/UI2_UIManager/Shop_MarbleEdit/ENCHANT_EFFECT_POPUP") == null && RequestAsync.ReqCount == 0));
+    }
+
+    // Making an item's holes again costs 2,400 gold and gives it 1 to 3 sockets of random colours, which the server keeps.
+    [Fact]
+    public void MakingAnItemsHolesCostsGoldAndTheServerKeepsTheSockets()
+    {
+        MakeTheHoles();
         Assert.Equal(2600, PlayerMgrScript.GetCurrentGoods(DefineEnum.eCashType.GOLD));
         Marbles.Socket socket = Assert.Single(Marbles.SocketsOf(AccID));
         Assert.Equal(77L, socket.EquipID);
         EquipSocket kept = GameMgr.Instance.SysMarble.FindSocketInfo(77);
         Assert.Equal(kept.color, socket.Color);
         Assert.InRange(System.Array.FindAll(socket.Color, c => c != 0).Length, 1, 3);
+    }
+
+    // Holes that the server does not take cost no gold.
+    [Fact]
+    public void HolesThatTheServerRefusesCostNoGold()
+    {
+        System.Action<PacketReader, PacketWriter, Server> add = Answers.ByCode[5900];
+        Answers.ByCode[5900] = (q, a, s) => a.Write((byte)0);
+        try { MakeTheHoles(); } finally { Answers.ByCode[5900] = add; }
+        Assert.Equal(5000, PlayerMgrScript.GetCurrentGoods(DefineEnum.eCashType.GOLD));
+        Assert.Empty(Marbles.SocketsOf(AccID));
     }
 
     // The shirt with one red hole and a red marble: the equip tab's setting popup puts the marble into the hole, the

@@ -112,6 +112,7 @@ public class TreasureTests : SessionTest
         SailTo(scene, box.Value, 1f);
         GameSession.Tap(BOAT + "btnChangeSalvageModeLeft");
         Assert.True(GameSession.RunUntil(() => GameObject.Find(SALVAGE + "Btn_Salvage") != null));
+        Assert.Equal("FishingPos", scene.TmPlayer.avata.Character.transform.parent.tag);   // the avatar stands at the boat's cast point
         Program.Run("press " + SALVAGE + "Btn_Salvage");
         Assert.True(GameSession.RunUntil(() => scene.GameInfo.treasureBoxCount.Data == 1));
         Program.Run("release " + SALVAGE + "Btn_Salvage");
