@@ -27,6 +27,17 @@ public static class GameSession
         return done();
     }
 
+    // Runs act while the server stand-in refuses the request code (its result byte 0), then waits until that request has been
+    // answered and the answer taken; the code's own answer is put back after.
+    public static void Refused(int code, Action act)
+    {
+        Action<GameServer.PacketReader, GameServer.PacketWriter, GameServer.Server> answer = GameServer.Answers.ByCode[code];
+        bool asked = false;
+        GameServer.Answers.ByCode[code] = (q, a, s) => { asked = true; a.Write((byte)0); };
+        try { act(); Assert.True(RunUntil(() => asked)); PlayerLoop.Run(1f); }
+        finally { GameServer.Answers.ByCode[code] = answer; }
+    }
+
     public static string Label(string path)
     {
         GameObject label = GameObject.Find(path);

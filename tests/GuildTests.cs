@@ -151,16 +151,7 @@ public class GuildTests : SessionTest
     [Fact]
     public void ASkillLevelUpThatTheServerRefusesLeavesTheSkill()
     {
-        System.Action<GameServer.PacketReader, GameServer.PacketWriter, GameServer.Server> skillUp = GameServer.Answers.ByCode[0x52C];
-        bool asked = false;
-        GameServer.Answers.ByCode[0x52C] = (q, a, s) => { asked = true; a.Write((byte)0); };
-        try
-        {
-            LevelUpTheFirstSkill("헛손질", "서툰길드");
-            Assert.True(GameSession.RunUntil(() => asked));
-            PlayerLoop.Run(1f);   // the answer taken
-        }
-        finally { GameServer.Answers.ByCode[0x52C] = skillUp; }
+        GameSession.Refused(0x52C, () => LevelUpTheFirstSkill("헛손질", "서툰길드"));
         Assert.Equal(0, GameMgr.Instance.Player.GetSkillLevel(0));
         Assert.Equal("1", GameSession.Label(SKILL + "labelRemainPoint"));
     }

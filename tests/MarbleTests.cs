@@ -79,9 +79,7 @@ public class MarbleTests : SessionTest
     [Fact]
     public void HolesThatTheServerRefusesCostNoGold()
     {
-        System.Action<PacketReader, PacketWriter, Server> add = Answers.ByCode[5900];
-        Answers.ByCode[5900] = (q, a, s) => a.Write((byte)0);
-        try { MakeTheHoles(); } finally { Answers.ByCode[5900] = add; }
+        GameSession.Refused(5900, MakeTheHoles);
         Assert.Equal(5000, PlayerMgrScript.GetCurrentGoods(DefineEnum.eCashType.GOLD));
         Assert.Empty(Marbles.SocketsOf(AccID));
     }

@@ -46,11 +46,7 @@ public class TreasureTests : SessionTest
     {
         OpenMapSelect("조각보관", 1);
         int acc = GameServer.Answers.CurrentAccID, kept = GameServer.Treasure.MapPiecesOf(acc)[0];
-        System.Action<GameServer.PacketReader, GameServer.PacketWriter, GameServer.Server> update = GameServer.Answers.ByCode[6154];
-        GameServer.Answers.ByCode[6154] = (q, a, s) => a.Write((byte)0);
-        GameSession.Tap(SELECT + "btnOnEnterRoot");
-        PlayerLoop.Run(2f);
-        GameServer.Answers.ByCode[6154] = update;
+        GameSession.Refused(6154, () => GameSession.Tap(SELECT + "btnOnEnterRoot"));
         Assert.Equal(GameMgr.LOUNGE_SCENE, Application.loadedLevelName);
         Assert.Equal(1, GameMgr.Instance.SysTreasureMapPiece.GetTreasureMapPieceCount(0));
         Assert.Equal(kept, GameServer.Treasure.MapPiecesOf(acc)[0]);
